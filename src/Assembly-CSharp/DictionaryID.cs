@@ -1,0 +1,5 @@
+public enum DictionaryID
+{
+    online,
+    offline
+};

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+namespace GalleNo.BurgerManager
+{
+	public class BMAdjustCameraSizeToResolution : MonoBehaviour
+	{
+		public void Start()
+		{
+			if (Camera.main.aspect >= 1.25f && Camera.main.aspect <= 1.4f)
+			{
+				Camera.main.orthographicSize = 7f;
+			}
+			else if (Camera.main.aspect > 1.4f && Camera.main.aspect <= 1.56f)
+			{
+				Camera.main.orthographicSize = 6.2f;
+			}
+			else if (Camera.main.aspect > 1.56f && Camera.main.aspect <= 1.7f)
+			{
+				Camera.main.orthographicSize = 5.8f;
+			}
+			else if (Camera.main.aspect > 1.7f && Camera.main.aspect <= 1.85f)
+			{
+				Camera.main.orthographicSize = 5.3f;
+			}
+		}
+	}
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+using DG.Tweening;
+using GalleNo.LocalizationSpace;
+using UnityEngine.UI;
+
+namespace GalleNo.SushiManager
+{
+public class BMCreditsScreen : UIScreen
+{	
+	public Text title;
+	public Text text;
+	
+	public override void Start()
+	{
+		base.Start();
+		title.text = BMLanguagePack.GetTranslatedString("TID_CREDITS");
+		text.text = BMLanguagePack.GetTranslatedString("GAME_TITLE") + "\n\n" + BMLanguagePack.GetTranslatedString("GAME_VERSION")+ "\n" +
+			BMLanguagePack.GetTranslatedString("TID_CREDITS_TEXT");
+	}
+	
+	private void Update()
+	{}
+	
+	public override void onBack()
+	{
+		base.onBack();
+		
+		if (parentScreen != null)
+		{
+			parentScreen.EnableScreen();
+			parentScreen.ShowScreen();
+			
+			DisableScreen();
+			HideScreen();
+		}
+	}
+}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace GalleNo.PizzaManager
+{
+    [RequireComponent(typeof(Text))]
+    public class PMUIText : UIText
+    {
+
+    }
+}

@@ -1,0 +1,139 @@
+using UnityEngine;
+
+namespace GalleNo.BurgerManager {
+	public class BMDecorationParam : BMUpgradeParam {
+		
+		public static int eWall = 0;
+		public static int eFloor = 1;
+		public static int eCeiling = 2;
+		public static int ePlant = 3;
+		public static int eChair = 4;
+		public static int eLamp = 5;
+		public static int eKitchenCounter = 6;
+		public static int eKitchenTables = 7;
+        public static int eOven = 8;
+		public static int eMax = 9;
+
+		public static string[] nameXML = {"DecorationWall", 
+										  "DecorationFloor", 
+										  "DecorationCeiling", 
+										  "DecorationPlant", 
+										  "DecorationChair",
+										  "DecorationLamp",
+										  "DecorationCounter",
+										  "DecorationTables",
+                                          "DecorationOven"};
+
+		public static string[] name = {"TID_UPGRADE_5",
+ 									   "TID_UPGRADE_5",
+ 									   "TID_UPGRADE_5",
+ 									   "TID_UPGRADE_6",
+ 									   "TID_UPGRADE_7",
+ 									   "TID_UPGRADE_8",
+ 									   "TID_UPGRADE_9",
+									   "TID_UPGRADE_10",
+									   "TID_UPGRADE_11"};
+
+		private float[] waitingTime;
+		private float[] tipAmount;
+
+		public BMDecorationParam () : base (4) {
+			waitingTime = new float[count];
+			tipAmount = new float[count];
+		}						
+
+		public void Init(int level, float waitingTime, float tipAmount){
+			this.waitingTime [level] = waitingTime;
+			this.tipAmount [level] = tipAmount;
+		}
+
+		public float GetWaitingTime(int id){
+			return waitingTime [id];
+		}
+
+		public float GetTipAmount(int id){
+			return tipAmount [id];
+		}
+
+		public float GetWaitingTime(){
+			float result = 0;
+			for (int i = 0; i <= currentLevel; i ++) {
+				result += waitingTime [i];
+			}
+			return result;
+		}
+
+		public float GetTipAmount(){
+			float result = 0;
+			for (int i = 0; i <= currentLevel; i ++) {
+				result += tipAmount [i];
+			}
+			return result;
+		}
+
+		public float GetAvailableWaitingTime(){
+			float result = 0;
+			for (int i = 0; i < waitingTime.Length; i++) {
+				if (isAvailable [i]) {
+					result += waitingTime [i];
+				}
+			}
+			return result;
+		}
+
+		public float GetAvailableTipAmount(){
+			float result = 0;
+			for (int i = 0; i < tipAmount.Length; i++) {
+				if (isAvailable [i]) {
+					result += tipAmount [i];
+				}
+			}
+			return result;
+		}
+
+		public float GetMaxWaitingTime(){
+			float result = 0;
+			for (int i = 0; i < waitingTime.Length; i++) {
+				if (waitingTime [i] > result) {
+					result = waitingTime [i];
+				}
+			}
+			return result;
+		}
+
+		public float GetAllTipAmount(){
+			float result = 0;
+			for (int i = 0; i < tipAmount.Length; i++) {
+					result += tipAmount [i];
+			}
+			return result;
+		}
+
+		public float GetAllWaitingTime(){
+			float result = 0;
+			for (int i = 0; i < waitingTime.Length; i++) {
+				result += waitingTime [i];
+			}
+			return result;
+		}
+
+		public float GetMaxTipAmount(){
+			float result = 0;
+			for (int i = 0; i < tipAmount.Length; i++) {
+				if (tipAmount [i] > result) {
+					result = tipAmount [i];
+				}
+			}
+			return result;
+		}
+
+		public override void Reset(){
+			base.Reset ();
+			for (int i = 0; i < count; i++) {
+				waitingTime [i] = 0;
+				tipAmount [i] = 0;
+			}
+		}
+
+	}
+}

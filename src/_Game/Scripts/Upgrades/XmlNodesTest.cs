@@ -1,0 +1,12 @@
+namespace AssemblyCSharp
+{
+	public class EquipmentUpgradeVegetableSaladBaseIngredientDescriptor
+	{
+
+	}
+
+	public class EquipmentUpgradeVegetableIngredientDescriptor
+	{
+		
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace GalleNo.BreakfastManager
+{
+	[RequireComponent(typeof(Text))]
+	public class BMUIText : UIText
+	{
+	}
+}
