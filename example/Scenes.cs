@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Example
+{
+	// The host's part of each scene: the objects that the scene file would hold, with the
+	// fields that the scene would set. Art and UI are blank placeholders.
+	public static partial class Scenes
+	{
+		public static readonly Dictionary<string, Action> Table = new Dictionary<string, Action>();
+
+		static Scenes()
+		{
+			AddStart(Table);
+			AddBurger(Table);
+			AddBreakfast(Table);
+			AddSushi(Table);
+			AddPizza(Table);
+			AddSalad(Table);
+			AddShared(Table);
+		}
+
+		static partial void AddStart(Dictionary<string, Action> table);
+		static partial void AddBurger(Dictionary<string, Action> table);
+		static partial void AddBreakfast(Dictionary<string, Action> table);
+		static partial void AddSushi(Dictionary<string, Action> table);
+		static partial void AddPizza(Dictionary<string, Action> table);
+		static partial void AddSalad(Dictionary<string, Action> table);
+		static partial void AddShared(Dictionary<string, Action> table);
+
+		// Builds the named scene's objects; a scene with no entry is empty.
+		public static void Build(string sceneName)
+		{
+			Action build;
+			if (Table.TryGetValue(sceneName, out build))
+			{
+				build();
+			}
+		}
+
+		// A GameObject holding T, every null public Object field of T filled with a blank placeholder.
+		public static T Screen<T>(string name = null) where T : Component
+		{
+			GameObject gameObject = new GameObject(name ?? typeof(T).Name);
+			T component = gameObject.AddComponent<T>();
+			Fill(component);
+			return component;
+		}
+
+		// Fills the null public fields of a component that hold engine objects with blank ones,
+		// each on a child named after the field.
+		public static void Fill(Component component)
+		{
+			foreach (FieldInfo field in component.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+			{
+				if (field.GetValue(component) as UnityEngine.Object != null || field.IsInitOnly)
+				{
+					continue;
+				}
+				UnityEngine.Object placeholder = Placeholder(field.FieldType, field.Name, component.transform);
+				if (placeholder != null)
+				{
+					field.SetValue(component, placeholder);
+				}
+			}
+		}
+
+		public static UnityEngine.Object Placeholder(Type type, string name, Transform parent)
+		{
+			if (type == typeof(GameObject))
+			{
+				GameObject child = new GameObject(name);
+				child.transform.SetParent(parent);
+				return child;
+			}
+			if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && IsEngineType(type))
+			{
+				GameObject child = new GameObject(name);
+				child.transform.SetParent(parent);
+				return type == typeof(Transform) ? child.transform : child.AddComponent(type);
+			}
+			if (type == typeof(Sprite))
+			{
+				return new Sprite();
+			}
+			if (type == typeof(AudioClip))
+			{
+				return new AudioClip();
+			}
+			return null;
+		}
+
+		static bool IsEngineType(Type type)
+		{
+			return type.Assembly == typeof(GameObject).Assembly;
+		}
+	}
+}
