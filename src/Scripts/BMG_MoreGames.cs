@@ -135,7 +135,7 @@ public class BMG_MoreGames : MonoBehaviour
             yield return wwwGames;
             yield return wwwLang;
 
-            if (wwwGames.error != null && wwwLang.error != null)
+            if (wwwGames.error != null || wwwLang.error != null)
             {
                 Debug.LogWarning("Can not connect to " + QuamelixAdress);
                 if (OnReadComplete != null)

@@ -178,7 +178,7 @@ public class AdsButton : MonoBehaviour
 
     void SavePoints()
     {
-        PlayerPrefs.SetFloat("Money", UserCareer.Instance.Money);
+        UserCareer.Instance.Save();
     }
     
     public void MoneyForAdvert()
