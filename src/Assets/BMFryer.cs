@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using GalleNo.Gameplay;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using GalleNo.Gameplay;
 
 namespace GalleNo.BurgerManager
 {

@@ -21,6 +21,7 @@ public static class BMLanguagePack
     public static void Create(MemoryStream langPack, int selectedLanguage, string baseID = "default")
 	{
 	    currentLanguageID = selectedLanguage;
+        StringTranslations.Remove(baseID);
         if (!StringTranslations.ContainsKey(baseID))
         {
             try

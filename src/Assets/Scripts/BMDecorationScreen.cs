@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using GalleNo.LocalizationSpace;
 using UnityEngine.UI;
 
 namespace GalleNo.SushiManager

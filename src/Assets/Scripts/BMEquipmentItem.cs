@@ -55,7 +55,7 @@ public class BMEquipmentItem : MonoBehaviour
 	{
 		UpdateIcon();
 		
-		name.text = GalleNo.LocalizationSpace.BMLanguagePack.GetTranslatedString(BMEquipmentParam.name[equipmentParamID]);
+		name.text = global::BMLanguagePack.GetTranslatedString(BMEquipmentParam.name[equipmentParamID]);
 	}
 	
 	private void Update()

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityExtensionMethods;
 
 namespace GalleNo.BreakfastManager
 {

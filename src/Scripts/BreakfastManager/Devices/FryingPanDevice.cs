@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityExtensionMethods;
 using System;
 using System.Linq;
 using System.Collections.Generic;

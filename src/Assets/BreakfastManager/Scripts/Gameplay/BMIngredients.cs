@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using GalleNo.BreakfastManager;
-using GalleNo.CareerPath;
 
 namespace GalleNo.BreakfastManager
 {

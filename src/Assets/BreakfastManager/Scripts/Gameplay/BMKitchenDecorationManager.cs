@@ -1,5 +1,4 @@
 using UnityEngine;
-using GalleNo.CareerPath;
 
 namespace GalleNo.BreakfastManager
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using GalleNo;
 using GalleNo.Dispatcher;
-using Stores;
 
 namespace GalleNo.BurgerManager
 {

@@ -1,0 +1,9 @@
+namespace GalleNo.BreakfastManager.Share
+{
+	public enum EquipmentProgressKind
+	{
+		Price,
+		Portions,
+		Speedup
+	}
+}

@@ -1,0 +1,6 @@
+namespace GalleNo.PizzaManager
+{
+	public class PMUpgradeBar : BMUpgradeBar
+	{
+	}
+}
