@@ -44,6 +44,8 @@ namespace UnityEngine.Advertisements
 			{
 				UnityHost.FrameUpdate -= AnswerPendingResults;
 				UnityHost.FrameUpdate += AnswerPendingResults;
+				UnityHost.ResetHook -= pendingResults.Clear;
+				UnityHost.ResetHook += pendingResults.Clear;
 				pendingResults.Add(showOptions.resultCallback);
 			}
 		}

@@ -233,6 +233,8 @@ namespace DG.Tweening
 		{
 			UnityHost.FrameUpdate -= Update;
 			UnityHost.FrameUpdate += Update;
+			UnityHost.ResetHook -= Clear;
+			UnityHost.ResetHook += Clear;
 			tweens.Add(tween);
 		}
 
@@ -258,6 +260,11 @@ namespace DG.Tweening
 		{
 			tween.active = false;
 			tweens.Remove(tween);
+		}
+
+		private static void Clear()
+		{
+			tweens.Clear();
 		}
 
 		private static void Update()
