@@ -630,6 +630,15 @@ namespace UnityEngine
 			pointerUpPending = true;
 		}
 
+		// The application goes to the background (true) or comes back (false).
+		public static void ApplicationPause(bool paused)
+		{
+			foreach (MonoBehaviour behaviour in Running())
+			{
+				Call(behaviour, "OnApplicationPause", paused);
+			}
+		}
+
 		public static void PressKey(KeyCode key)
 		{
 			keysPending.Add(key);
