@@ -126,7 +126,7 @@ public class BMG_LoadSprites : MonoBehaviour
         spritesPath = gamesData.GetIconsPath();
         foreach (var id in spritesPath.Keys)
         {
-            if (gamesData.GetIconSprite(id) == null)
+            if (gamesData.GetIsIcons()[id] && gamesData.GetIconSprite(id) == null)
             {
                 return false;
             }

@@ -99,6 +99,7 @@ public class BMG_Carousel : MonoBehaviour
             SetHeaderDataToItemCtrl();
             SetPositions();
             SetHeadersSprites();
+            InvokeAutoScroll();
 
             ActivateHoverArea(true);
         }
