@@ -62,7 +62,7 @@ public class BMIceCreamMachine : BMPlaceStore {
     public override void SetContainer(GameObject temp) {
         
         BMFoodContainer tempCon = temp.GetComponent<BMFoodContainer>();
-        if (tempCon.FindIngredient(BMIngredient.IceCream_chocolate)) {
+        if (tempCon.FindIngredient(BMIngredient.IceCreamChocolate)) {
             burntPizzaType = meltChocolate;
             makeAnim = makeAnim_Black;
         } else {

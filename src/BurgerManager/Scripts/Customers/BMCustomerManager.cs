@@ -356,7 +356,7 @@ namespace GalleNo.BurgerManager {
 
 		public void CreateCustomer(int id){
 			emptyPlace [id] = false;
-			int startID = Random.Range (0, startPosition.Length);
+			int startID = Random.Range (0, this.startPosition.Length);
 			int endID = Random.Range (0, endPosition.Length);
 			int customerID = 0;
 			if (BMTutorial.isTutorial) {

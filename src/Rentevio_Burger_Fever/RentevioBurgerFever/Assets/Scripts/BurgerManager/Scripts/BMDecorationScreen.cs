@@ -171,8 +171,8 @@ namespace GalleNo.BurgerManager
                         waitingTimeBar.SetUpgrade(upgradeWaitingTime);
                         tipAmountBar.SetUpgrade(upgradeTipAmount);
 
-                        waitingTimeValueText.text = upgradeWaitingTime >= 0.0f ? "+" + upgradeWaitingTime : "-" + upgradeWaitingTime;
-                        tipAmountValueText.text = upgradeTipAmount >= 0.0f ? "+" + upgradeTipAmount : "-" + upgradeTipAmount;
+                        waitingTimeValueText.text = upgradeWaitingTime >= 0.0f ? "+" + upgradeWaitingTime : "" + upgradeWaitingTime;
+                        tipAmountValueText.text = upgradeTipAmount >= 0.0f ? "+" + upgradeTipAmount : "" + upgradeTipAmount;
                     }
                     else
                     {

@@ -1,0 +1,11 @@
+namespace GalleNo.BurgerManager
+{
+	public enum BMStoreType
+	{
+		Creator,
+		Plate,
+		Trash,
+		Customer,
+		Money
+	}
+}
