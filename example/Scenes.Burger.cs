@@ -86,6 +86,16 @@ namespace Example
 				popup.spriteIcons = new[] { new Sprite(), new Sprite(), new Sprite(), new Sprite(), new Sprite(), new Sprite() };
 			};
 
+			table[BMScenesList.Gameplay] = BurgerGameplay;
+
+			table[BMScenesList.Score] = () =>
+			{
+				BMScoreScreen score = Screen<BMScoreScreen>("Score");
+				score.stars = Children(score, "star", 3);
+				score.starsEmpty = Children(score, "starEmpty", 3);
+				score.ingredientsSprites = Sprites(BMEquipmentParam.eMax);
+			};
+
 			table[BMScenesList.Congratulations] = () => Screen<BMCongratulationsScreen>("Congratulations");
 
 			table[BMScenesList.FoodUpgrade] = () =>
@@ -183,15 +193,225 @@ namespace Example
 			};
 		}
 
+		// The smallest kitchen that plays the first levels: rolls, beef, two frying pans with their heaters,
+		// two burger plates, juice, the deep fryer station, the trash, two customer places with their money.
+		static void BurgerGameplay()
+		{
+			new GameObject("Camera").AddComponent<Camera>();
+			BMMenuCard menuCard = new GameObject("MenuCard").AddComponent<BMMenuCard>();
+			GameObject rawBeef = Dish("RawBeef", 0, 0, BMIngredient.Beef);
+			GameObject friedBeef = Dish("FriedBeef", 0, 1, BMIngredient.Beef);
+			GameObject roll = Dish("Roll", 0, 0, BMIngredient.Roll);
+			GameObject rawJuice = Dish("JuiceGlass", 0, 0, BMIngredient.Juice);
+			GameObject rawFries = Dish("RawFries", 0, 0, BMIngredient.Fries);
+			List<GameObject> dishes = new List<GameObject>(BurgerDishes());
+			dishes.Add(friedBeef);
+			menuCard.dishes = dishes.ToArray();
+
+			BMPlaceStore rollCreator = Place<BMPlaceStore>("Roll", 0, 0, BMStoreType.Creator, menuCard);
+			rollCreator.ingredient = roll;
+			BMPlaceStore beefCreator = Place<BMPlaceStore>("Beef", 3, 0, BMStoreType.Creator, menuCard);
+			beefCreator.ingredient = rawBeef;
+
+			BMFryingPan[] pans = new BMFryingPan[2];
+			GameObject[] heaters = new GameObject[2];
+			for (int i = 0; i < pans.Length; i++)
+			{
+				pans[i] = Place<BMFryingPan>("FryingPan" + (i + 1), 6 + 3 * i, 0, BMStoreType.Plate, menuCard);
+				pans[i].requiredType = new[] { rawBeef };
+				pans[i].requiredState = new[] { 0 };
+				pans[i].onlyRequired = true;
+				pans[i].door.AddComponent<SpriteRenderer>();
+				pans[i].burntFryingPanBurger = Dish("BurntBeef", 0, 2, BMIngredient.Beef);
+				pans[i].burntFryingPanBacon = Dish("BurntBacon", 0, 2, BMIngredient.BaconForBurger);
+				pans[i].burntFryingPanPoultry = Dish("BurntPoultry", 0, 2, BMIngredient.Poultry);
+				heaters[i] = Place<BMHeater>("Heater" + (i + 1), 6 + 3 * i, -3, BMStoreType.Plate, menuCard).gameObject;
+			}
+			BMFryingPanUpgradeManager panUpgrades = Screen<BMFryingPanUpgradeManager>("FryingPans");
+			panUpgrades.ovenPlate = new[] { pans[0].gameObject, pans[1].gameObject };
+			panUpgrades.heaters = heaters;
+			panUpgrades.doorClose = Sprites(4);
+			panUpgrades.doorOpen = Sprites(4);
+
+			BMPlaceStore[] plates = new BMPlaceStore[2];
+			for (int i = 0; i < plates.Length; i++)
+			{
+				plates[i] = Place<BMPlaceStore>("BurgerPlate" + (i + 1), 3 * i, -3, BMStoreType.Plate, menuCard);
+				plates[i].requiredType = new[] { roll };
+				plates[i].IgnoredObjectsWithState = new[] { rawBeef };
+				plates[i].gameObject.AddComponent<BMKitchenUpgrade>().upgradeLevels = new GameObject[0];
+			}
+
+			BMJuice juice = Place<BMJuice>("Juice", 0, 3, BMStoreType.Creator, menuCard);
+			juice.ingredient = rawJuice;
+			juice.visible = true;
+			juice.prepareSpeed = 0.5f;
+
+			BMTrash trash = Place<BMTrash>("Trash", 6, 3, BMStoreType.Trash, menuCard);
+			trash.openFrames = Sprites(2);
+			trash.closeFrames = Sprites(2);
+			trash.trashAnimSpeed = 10f;
+			trash.animRenderer = trash.GetComponent<SpriteRenderer>();
+
+			GameObject fryerStation = new GameObject("DeepFryerStation");
+			BMPlaceStore readyFries = Place<BMPlaceStore>("ReadyFries", 12, -3, BMStoreType.Plate, menuCard);
+			BMDeepFryer fryer = Place<BMDeepFryer>("DeepFryer", 12, 0, BMStoreType.Plate, menuCard);
+			fryer.requiredType = new[] { rawFries };
+			fryer.requiredState = new[] { 0 };
+			fryer.onlyRequired = true;
+			fryer.door.AddComponent<SpriteRenderer>();
+			fryer.autoPutOnDestPlace = true;
+			fryer.destPlaceStore = new[] { readyFries.gameObject };
+			fryer.burntFries = Dish("BurntFries", 0, 0, BMIngredient.BurntDeepFryierFries);
+			fryer.burntOnionRings = Dish("BurntOnionRings", 0, 0, BMIngredient.BurntDeepFryierOnionRings);
+			fryer.burntHotWings = Dish("BurntHotWings", 0, 0, BMIngredient.BurntDeepFryierHotWings);
+			fryer.burntNuggets = Dish("BurntNuggets", 0, 0, BMIngredient.BurntDeepFryierNuggets);
+			BMPlaceStore friesCreator = Place<BMPlaceStore>("RawFries", 12, 3, BMStoreType.Creator, menuCard);
+			friesCreator.ingredient = rawFries;
+			foreach (BMPlaceStore place in new[] { readyFries, fryer, friesCreator })
+			{
+				place.transform.SetParent(fryerStation.transform);
+			}
+			BMDeepFryerUpgradeManager fryerUpgrades = Screen<BMDeepFryerUpgradeManager>("DeepFryers");
+			fryerUpgrades.ovenPlate = new[] { fryer.gameObject };
+			fryerUpgrades.doorClose = Sprites(4);
+			fryerUpgrades.doorOpen = Sprites(4);
+
+			BMKitchenUpgradeManager kitchen = Screen<BMKitchenUpgradeManager>("Kitchen");
+			kitchen.burgerPlate_1 = plates[0].gameObject;
+			kitchen.burgerPlate_2 = plates[1].gameObject;
+			kitchen.burgerPlate_3 = null;
+			kitchen.burgerPlate_4 = null;
+			kitchen.deepFryer = fryerStation;
+
+			BMCustomerManager customers = Screen<BMCustomerManager>("CustomerManager");
+			customers.menuCard = menuCard;
+			customers.differentCustomers = false;
+			customers.moneyPlace = new[] { Place<BMPlaceStore>("Money1", 0, 6, BMStoreType.Money, menuCard), Place<BMPlaceStore>("Money2", 6, 6, BMStoreType.Money, menuCard) };
+			customers.waitPosition = new[] { new Vector2(0, 9), new Vector2(6, 9) };
+			customers.startPosition = new[] { new Vector2(-10, 9), new Vector2(-10, 9) };
+			customers.endPosition = new[] { new Vector2(16, 9) };
+			customers.customers = new[] { CustomerPrefab() };
+			customers.moneyPrefab = new[] { Dish("Cash", 0, 0), Dish("CashAndTip", 0, 0) };
+			customers.orderBackground = UnityHost.CreatePrefab("OrderList");
+			customers.orderBackground.AddComponent<BMOrderList>().orderBakground = customers.orderBackground.AddComponent<SpriteRenderer>();
+			customers.customerTimerPrefab = UnityHost.CreatePrefab("CustomerTimer");
+			customers.customerTimerPrefab.AddComponent<BMCustomerTimer>().timeProgress = customers.customerTimerPrefab.AddComponent<Image>();
+			customers.maleVoiceAngry = Sources(customers, "male_angry");
+			customers.maleVoiceHappy = Sources(customers, "male_happy");
+			customers.femaleVoiceAngry = Sources(customers, "female_angry");
+			customers.femaleVoiceHappy = Sources(customers, "female_happy");
+
+			BMGameplayManager gameplay = Screen<BMGameplayManager>("GameplayManager");
+			gameplay.customerManager = customers;
+			BMHoldObject hold = new GameObject("HoldObject").AddComponent<BMHoldObject>();
+			hold.scale = 1f;
+
+			BMHudScreen hud = Screen<BMHudScreen>("Hud");
+			hud.CustomerManager = customers;
+			hud.stars = Children(hud, "star", 3);
+			hud.starsEmpty = Children(hud, "starEmpty", 3);
+			foreach (GameObject star in hud.stars)
+			{
+				star.AddComponent<RectTransform>();
+			}
+			foreach (GameObject star in hud.starsEmpty)
+			{
+				star.AddComponent<RectTransform>();
+			}
+			BMPauseScreen pause = Screen<BMPauseScreen>("Pause");
+			pause.stars = Children(pause, "star", 3);
+			pause.starsEmpty = Children(pause, "starEmpty", 3);
+			pause.goalPointer = Children(pause, "goalPointer", 3);
+			pause.gameObject.SetActive(false);
+			hud.pauseScreen = pause;
+
+			BMTutorialInfo texts = Screen<BMTutorialInfo>("TutorialTexts");
+			texts.continueTexts = new Text[0];
+			texts.skipTexts = new Text[0];
+			BMTutorial tutorial = Screen<BMTutorial>("Tutorial");
+			tutorial.customerManager = customers;
+			tutorial.welcome = texts.welcomeText.gameObject;
+			tutorial.takeCake = texts.takeCake.gameObject;
+			tutorial.createPizza = texts.createPizza.gameObject;
+			tutorial.bakePizza = texts.bakePizza.gameObject;
+			tutorial.loadingWheel = texts.waitOven.gameObject;
+			tutorial.burnPizza = texts.burnPizza.gameObject;
+			tutorial.givePizza = texts.givePizza.gameObject;
+			tutorial.giveJuice = texts.giveJuice.gameObject;
+			tutorial.takeMoney = texts.takeMoney.gameObject;
+			tutorial.customerTime = texts.customerTime.gameObject;
+			tutorial.completed = texts.tutorialCompleted.gameObject;
+			tutorial.upgradeNagScreen = texts.upgradeNagScreen.gameObject;
+			tutorial.screen_UsingDeepFryier_Intro = texts.screen_UsingDeepFryier_Intro.gameObject;
+			tutorial.screen_UsingDeepFryier_MoveRawFriesToDeepFryier = texts.screen_UsingDeepFryier_MoveRawFriesToDeepFryier.gameObject;
+			tutorial.screen_UsingDeepFryier_WaitForFries = texts.screen_UsingDeepFryier_WaitForFries.gameObject;
+			tutorial.screen_UsingDeepFryier_MoveReadyFriesToClient = texts.screen_UsingDeepFryier_MoveReadyFriesToClient.gameObject;
+			tutorial.screen_UsingDeepFryier_Finish = texts.screen_UsingDeepFryier_Finish.gameObject;
+			tutorial.screen_IceMelting = texts.screen_IceMelting.gameObject;
+			tutorial.takeCake_Cake = rollCreator;
+			tutorial.takeCake_Plate = plates[0];
+			tutorial.bakePizza_Plate = beefCreator;
+			tutorial.bakePizza_Oven = pans[0];
+			tutorial.createPizza_Ketchup = pans[0];
+			tutorial.createPizza_Plate = plates[0];
+			tutorial.givePizza_Oven = plates[0];
+			tutorial.takeMoney_Money = customers.moneyPlace[1];
+			tutorial.giveJuice_Juice = juice;
+			tutorial.place_RawFries = friesCreator;
+			tutorial.place_DeepFryier = fryer;
+			tutorial.place_ReadyFries = readyFries;
+		}
+
+		static T Place<T>(string name, float x, float y, BMStoreType type, BMMenuCard menuCard) where T : BMPlaceStore
+		{
+			GameObject place = new GameObject(name);
+			place.transform.position = new Vector3(x, y, 0);
+			place.AddComponent<SpriteRenderer>();
+			T store = place.AddComponent<T>();
+			store.type = type;
+			store.menuCard = menuCard;
+			store.requiredType = new GameObject[0];
+			store.requiredState = new int[0];
+			store.destPlaceStore = new GameObject[0];
+			store.orders = new GameObject[0];
+			Fill(store);
+			return store;
+		}
+
+		static GameObject CustomerPrefab()
+		{
+			GameObject customer = UnityHost.CreatePrefab("Customer");
+			customer.AddComponent<BoxCollider2D>();
+			BMCustomer script = customer.AddComponent<BMCustomer>();
+			script.placeStore = customer.AddComponent<BMPlaceStore>();
+			script.placeStore.type = BMStoreType.Customer;
+			script.placeStore.requiredType = new GameObject[0];
+			script.placeStore.requiredState = new int[0];
+			script.placeStore.destPlaceStore = new GameObject[0];
+			script.moveSpeed = 10f;
+			script.customerType = 1;
+			script.faces = Sprites(3);
+			script.animationsName = new[] { "eyes_idle", "eyes_look" };
+			script.bodySprite = (SpriteRenderer)Placeholder(typeof(SpriteRenderer), "body", customer.transform);
+			script.headSprite = (SpriteRenderer)Placeholder(typeof(SpriteRenderer), "head", customer.transform);
+			script.faceSprite = (SpriteRenderer)Placeholder(typeof(SpriteRenderer), "face", customer.transform);
+			script.eyes = Placeholder(typeof(Animator), "eyes", customer.transform) is Animator eyes ? eyes.gameObject : null;
+			script.eyes.AddComponent<SpriteRenderer>();
+			script.eyesClsed = Placeholder(typeof(Animator), "eyesClosed", customer.transform) is Animator closed ? closed.gameObject : null;
+			script.eyesClsed.AddComponent<SpriteRenderer>();
+			return customer;
+		}
+
 		// The dishes that customers order, as BMFoodPrefabs and the menu cards hold them (orderID 1..21).
 		static GameObject[] BurgerDishes()
 		{
 			return new[]
 			{
 				Dish("Burger", 1, 0, BMIngredient.Roll, BMIngredient.Beef),
-				Dish("Juice", 2, 0, BMIngredient.Juice),
+				Dish("Juice", 2, 1, BMIngredient.Juice),
 				Dish("Fries", 3, 1, BMIngredient.Fries),
-				Dish("Cola", 4, 0, BMIngredient.Cola),
+				Dish("Cola", 4, 1, BMIngredient.Cola),
 				Dish("Cheeseburger", 5, 0, BMIngredient.Roll, BMIngredient.Beef, BMIngredient.CheeseForBurger),
 				Dish("ChickenBurger", 6, 0, BMIngredient.Roll, BMIngredient.Poultry),
 				Dish("OnionRings", 7, 1, BMIngredient.OnionRings),

@@ -92,14 +92,14 @@ namespace GalleNo.BurgerManager
 
             if (tutorialEquipment_BurgerPlateBuy)
             {
-                if (upgrade && BMUserCareer.equipment[BMEquipmentParam.ePlate1].GetCurrentLevel() == 1)
+                if (upgrade && BMUserCareer.equipment[BMEquipmentParam.eBurgerPlate].GetCurrentLevel() == 1)
                 {
                     ShowCongratulation("TID_TUTORIAL_SHOP_END_2");
                 }
             }
             else if (tutorialEquipment_BeefBuy)
             {
-                if (upgrade && BMUserCareer.equipment[BMEquipmentParam.eKetchup].GetCurrentLevel() == 1)
+                if (upgrade && BMUserCareer.equipment[BMEquipmentParam.eBeef].GetCurrentLevel() == 1)
                 {
                     ShowCongratulation("TID_TUTORIAL_SHOP_END_3");
                 }

@@ -687,13 +687,6 @@ namespace UnityEngine
 		static void ProcessMouse()
 		{
 			Collider2D hit = HitTest();
-			if (hit != hovered)
-			{
-				SendMouse(hovered, "OnMouseExit");
-				hovered = hit;
-				SendMouse(hovered, "OnMouseEnter");
-			}
-			SendMouse(hovered, "OnMouseOver");
 			if (pointerDownFrame)
 			{
 				pressed = hit;
@@ -713,6 +706,14 @@ namespace UnityEngine
 					SendMouse(released, "OnMouseUpAsButton");
 				}
 			}
+			// as in Unity, the hover messages follow the button's
+			if (hit != hovered)
+			{
+				SendMouse(hovered, "OnMouseExit");
+				hovered = hit;
+				SendMouse(hovered, "OnMouseEnter");
+			}
+			SendMouse(hovered, "OnMouseOver");
 		}
 
 		// ---- the loop ----
