@@ -128,7 +128,7 @@ namespace GalleNo.BreakfastManager
             if (SoundBurnt != null)
                 SoundBurnt.Stop();
             EnableAutoPut(true);
-            if (BMUserCareer.equipment[(int)BMEquipmentParam.EquipmentId.FryingPan_device].GetCurrentLevel() >= 3)
+            if (BMUserCareer.equipment[(int)BMEquipmentParam.EquipmentId.DeviceFryingPan].GetCurrentLevel() >= 3)
             {
                 if (HelperDestPlaces != null)
                 {
@@ -139,7 +139,7 @@ namespace GalleNo.BreakfastManager
 
         private void EnableAutoPut(bool value)
         {
-            if (BMUserCareer.equipment[(int)BMEquipmentParam.EquipmentId.FryingPan_device].GetCurrentLevel() >= 3)
+            if (BMUserCareer.equipment[(int)BMEquipmentParam.EquipmentId.DeviceFryingPan].GetCurrentLevel() >= 3)
             {
                 autoPutOnDestPlace = value;
             }
@@ -233,7 +233,7 @@ namespace GalleNo.BreakfastManager
             if (GetContainer() == null)
             {
                 EnableAutoPut(true);
-                if (BMUserCareer.equipment[(int)BMEquipmentParam.EquipmentId.FryingPan_device].GetCurrentLevel() >= 3)
+                if (BMUserCareer.equipment[(int)BMEquipmentParam.EquipmentId.DeviceFryingPan].GetCurrentLevel() >= 3)
                 {
                     if (HelperDestPlaces != null)
                     {

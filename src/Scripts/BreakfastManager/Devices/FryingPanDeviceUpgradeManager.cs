@@ -9,7 +9,7 @@ namespace GalleNo.BreakfastManager
         // Use this for initialization
         void Start()
         {
-            int lvl = BMUserCareer.equipment[(int)BMEquipmentParam.EquipmentId.FryingPan_device].GetCurrentLevel();
+            int lvl = BMUserCareer.equipment[(int)BMEquipmentParam.EquipmentId.DeviceFryingPan].GetCurrentLevel();
             for (int i = 0; i < Devices.Length; i++)
             {
                 FryingPanDevice device = Devices[i].GetComponent<FryingPanDevice>();

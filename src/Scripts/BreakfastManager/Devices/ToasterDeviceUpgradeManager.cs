@@ -18,7 +18,7 @@ namespace GalleNo.BreakfastManager
         {
             if (Toasters.Length > 0)
             {
-                int mlvl = BMUserCareer.equipment[(int)BMEquipmentParam.EquipmentId.Toster_device].GetCurrentLevel();
+                int mlvl = BMUserCareer.equipment[(int)BMEquipmentParam.EquipmentId.DeviceToaster].GetCurrentLevel();
                 if (mlvl >= 0)
                 {
                     int lvl = Mathf.Min(Mathf.Max(mlvl, 0), Toasters.Length - 1);

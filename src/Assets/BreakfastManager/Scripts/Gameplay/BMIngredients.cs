@@ -25,7 +25,6 @@ namespace GalleNo.BreakfastManager
 			type[(int)BMIngredient.CoffeeCup] 			= (int)BMEquipmentParam.EquipmentId.DrinkCoffee;
 			type[(int)BMIngredient.JuiceGlass] 			= (int)BMEquipmentParam.EquipmentId.DrinkJuice;
 			type[(int)BMIngredient.TeaCup] 				= (int)BMEquipmentParam.EquipmentId.DrinkTea;
-			type[(int)BMIngredient.BoiledEgg] 			= (int)BMEquipmentParam.EquipmentId.BoiledEgg;
 			type[(int)BMIngredient.FriedEgg] 			= (int)BMEquipmentParam.EquipmentId.FriedEgg;
 			type[(int)BMIngredient.Pancake] 			= (int)BMEquipmentParam.EquipmentId.FriedPancake;
 			type[(int)BMIngredient.FriedSausage] 		= (int)BMEquipmentParam.EquipmentId.FriedSausage;

@@ -25,7 +25,7 @@ namespace GalleNo.BreakfastManager
 		void Start () 
 		{
 			SetSprites(wall, wallSprite, BMUserCareer.decorationUpgrade[BMDecorationParam.eWall].GetCurrentLevel());
-			SetSprites(floor, floorSprite, BMUserCareer.decorationUpgrade[BMDecorationParam.eWall].GetCurrentLevel());
+			SetSprites(floor, floorSprite, BMUserCareer.decorationUpgrade[BMDecorationParam.eFloor].GetCurrentLevel());
 			SetSprites(ceiling, ceilingSprite, BMUserCareer.decorationUpgrade[BMDecorationParam.eCeiling].GetCurrentLevel());
 
 			SetSprites(chairs, chairSprite, BMUserCareer.decorationUpgrade[BMDecorationParam.eChair].GetCurrentLevel());

@@ -616,9 +616,9 @@ namespace GalleNo.BreakfastManager
                     if (objTypeNode != null)
                     {
                         DrinkDevice_PrepareTime1 = objTypeNode.GetFloatValue("PrepareTime1", 0);
-                        DrinkDevice_PrepareTime2 = objTypeNode.GetFloatValue("PrepareTime1", 0);
-                        DrinkDevice_PrepareTime3 = objTypeNode.GetFloatValue("PrepareTime1", 0);
-                        DrinkDevice_PrepareTime4 = objTypeNode.GetFloatValue("PrepareTime1", 0);
+                        DrinkDevice_PrepareTime2 = objTypeNode.GetFloatValue("PrepareTime2", 0);
+                        DrinkDevice_PrepareTime3 = objTypeNode.GetFloatValue("PrepareTime3", 0);
+                        DrinkDevice_PrepareTime4 = objTypeNode.GetFloatValue("PrepareTime4", 0);
                     }
                 }
                 {

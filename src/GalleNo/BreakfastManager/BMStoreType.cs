@@ -1,0 +1,11 @@
+namespace GalleNo.BreakfastManager
+{
+	public enum BMStoreType
+	{
+		Ingredient,
+		Plate,
+		Trash,
+		Customer,
+		Money
+	}
+}
