@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using GalleNo.BreakfastManager.Share;
 
 namespace GalleNo.BreakfastManager
 {
