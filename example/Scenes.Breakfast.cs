@@ -89,6 +89,8 @@ namespace Example
 				BMMainMenuScreen menu = Screen<BMMainMenuScreen>();
 				BMSettingsScreen settings = Screen<BMSettingsScreen>();
 				settings.mainMenuScreen = menu.gameObject;
+				settings.musicIcons = Sprites("music_on", "music_off");
+				settings.soundIcons = Sprites("sound_on", "sound_off");
 				settings.creditsScreen = Screen<BMCreditsScreen>();
 				settings.creditsScreen.gameObject.SetActive(false);
 				settings.gameObject.SetActive(false);
@@ -97,6 +99,7 @@ namespace Example
 				exit.onBackScreen = menu;
 				exit.gameObject.SetActive(false);
 				menu.onBackScreen = exit;
+				Label<BMLangText>(menu.transform, "settings_label").stringID = "TID_SETTINGS";
 			};
 			table["br_menu_bar"] = () => Screen<BMMenuBar>();
 			table["br_level_select"] = () =>
@@ -115,6 +118,7 @@ namespace Example
 				screen.stars = Objects(screen.transform, "star", 3);
 				screen.starsEmpty = Objects(screen.transform, "star_empty", 3);
 				screen.goalPointer = Objects(screen.transform, "goal_pointer", 3);
+				Label<BMUIText>(screen.transform, "play_label").GetComponent<Text>().text = "TID_PLAY";
 			};
 			table["br_loading"] = () => Screen<BMLoadingScreen>();
 			table["br_yesno"] = () => Screen<BMYesNoScreen>();
@@ -159,6 +163,26 @@ namespace Example
 				sources[i].clip.name = clips[i];
 			}
 			return sources;
+		}
+
+		static Sprite[] Sprites(params string[] names)
+		{
+			Sprite[] sprites = new Sprite[names.Length];
+			for (int i = 0; i < names.Length; i++)
+			{
+				sprites[i] = new Sprite();
+				sprites[i].name = names[i];
+			}
+			return sprites;
+		}
+
+		// A text label of the screen, with its translating component T.
+		static T Label<T>(Transform parent, string name) where T : Component
+		{
+			GameObject label = new GameObject(name);
+			label.transform.SetParent(parent);
+			label.AddComponent<Text>();
+			return label.AddComponent<T>();
 		}
 
 		static GameObject[] Objects(Transform parent, string name, int count)

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class BreakfastStartTests : EngineTest
+public class BreakfastStartTests : BreakfastTest
 {
 	[Fact]
 	public void PickingBreakfastLoadsItsDataAndShowsTheMainMenu()
@@ -18,6 +18,36 @@ public class BreakfastStartTests : EngineTest
 		Assert.Equal(new[] { "br_init", "br_main_menu", "br_menu_bar" }, UnityHost.LoadedScenes.Skip(1).Take(3).ToArray());
 		Assert.Contains("Play", Player.Texts());
 		Assert.Contains("Food upgrades", Player.Texts());
+		Assert.Contains("Settings", Player.Texts());
+		Assert.Equal("" + (int)UserCareer.Instance.Money, Object.FindObjectOfType<BMMenuBar>().moneyText.text);
+		Assert.Equal(BMUserCareer.GetEquipmentProgress(), Object.FindObjectOfType<BMMainMenuScreen>().kitchenUpgradeProgress.fillAmount);
+		Assert.Equal(45, BMUserCareer.levelInfo.Count(l => l.orderList.Count > 0));
 		Assert.Empty(UnityHost.Errors);
+	}
+
+	[Fact]
+	public void WhatOneRunSavesTheNextRunLoadsAndTheFirstRunStartsFresh()
+	{
+		StartBreakfast();
+		BMUserCareer.levelInfo[1].available = true;
+		BMUserCareer.levelInfo[0].userStars = 2;
+		BMUserCareer.music = false;
+		UserCareer.Instance.AddMoney(300f);
+		BMUserCareer.Save();
+
+		UnityHost.Reset(DataPath);
+		BMUserCareer.Reset();
+		BMUserCareer.Load();
+		Assert.True(BMUserCareer.levelInfo[1].available);
+		Assert.Equal(2, BMUserCareer.levelInfo[0].userStars);
+		Assert.False(BMUserCareer.music);
+		Assert.Equal(300f, UserCareer.Instance.Money);
+
+		UnityHost.Reset(DataPath + "-fresh");
+		BMUserCareer.Load();
+		Assert.False(BMUserCareer.levelInfo[1].available);
+		Assert.True(BMUserCareer.levelInfo[0].available);
+		Assert.Equal(0f, UserCareer.Instance.Money);
+		Assert.Equal(0, PlayerPrefs.GetInt("BR_FirstInit", 1));
 	}
 }
