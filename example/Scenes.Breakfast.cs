@@ -97,6 +97,7 @@ namespace Example
 				menu.settingsScreen = settings;
 				BMExitScreen exit = Screen<BMExitScreen>();
 				exit.onBackScreen = menu;
+				exit.gameObject.AddComponent<Animator>();
 				exit.gameObject.SetActive(false);
 				menu.onBackScreen = exit;
 				Label<BMLangText>(menu.transform, "settings_label").stringID = "TID_SETTINGS";
