@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using GalleNo;
 using GalleNo.BreakfastManager;
 using UnityEngine;
@@ -131,6 +132,199 @@ namespace Example
 				screen.mainObject = screen.gameObject;
 			};
 			table["br_congratulations"] = () => Screen<BMCongratulationsScreen>();
+			table["br_gameplay"] = BreakfastGameplay;
+		}
+
+		// The smallest kitchen that plays the levels: two customer places, juice, bread and butter,
+		// a plate, the trash, the toaster with toast and cheese, the frying pan with pancakes, cookies.
+		static void BreakfastGameplay()
+		{
+			new GameObject("Main Camera").AddComponent<Camera>().transform.position = new Vector3(0f, 0f, -10f);
+			GameObject[] dishes = Resources.LoadAll<GameObject>(BreakfastDishesPath);
+			Func<string, GameObject> dish = name => Array.Find(dishes, d => d.name == name);
+
+			BMMenuCard menuCard = new GameObject("MenuCard").AddComponent<BMMenuCard>();
+			menuCard.dishes = dishes;
+			BMHoldObject hold = new GameObject("HoldObject").AddComponent<BMHoldObject>();
+			hold.scale = 1f;
+			hold.layerID = 300;
+
+			GameObject customer = UnityHost.CreatePrefab("customer");
+			customer.AddComponent<BoxCollider2D>();
+			BMCustomer customerComponent = customer.AddComponent<BMCustomer>();
+			customerComponent.placeStore = customer.AddComponent<BMPlaceStore>();
+			customerComponent.placeStore.type = BMStoreType.Customer;
+			customerComponent.placeStore.destPlaceStore = new GameObject[0];
+			customerComponent.bodySprite = Child<SpriteRenderer>(customer.transform, "body");
+			customerComponent.headSprite = Child<SpriteRenderer>(customer.transform, "head");
+			customerComponent.faceSprite = Child<SpriteRenderer>(customer.transform, "face");
+			customerComponent.eyes = Child<SpriteRenderer>(customer.transform, "eyes").gameObject;
+			customerComponent.eyes.AddComponent<Animator>();
+			customerComponent.eyesClsed = Child<SpriteRenderer>(customer.transform, "eyes_closed").gameObject;
+			customerComponent.eyesClsed.AddComponent<Animator>();
+			customerComponent.faces = Sprites("face_happy", "face_waiting", "face_angry");
+			customerComponent.animationsName = new[] { "eyes_idle", "eyes_look" };
+			customerComponent.moveSpeed = 20f;
+			customerComponent.customerType = 1;
+
+			BMCustomerManager customers = new GameObject("CustomerManager").AddComponent<BMCustomerManager>();
+			customers.menuCard = menuCard;
+			customers.differentCustomers = false;
+			customers.customers = new[] { customer };
+			customers.waitPosition = new[] { new Vector2(-2f, 2f), new Vector2(2f, 2f) };
+			customers.startPosition = new[] { new Vector2(-8f, 2f), new Vector2(8f, 2f) };
+			customers.endPosition = new[] { new Vector2(-8f, 2f), new Vector2(8f, 2f) };
+			customers.moneyPlace = new[] { Station<BMPlaceStore>("money_1", -2f, 0f, BMStoreType.Money, null), Station<BMPlaceStore>("money_2", 2f, 0f, BMStoreType.Money, null) };
+			customers.moneyPrefab = new[] { Food("money"), Food("money_tip") };
+			customers.orderBackground = UnityHost.CreatePrefab("order");
+			customers.orderBackground.AddComponent<BMOrderList>().orderBakground = customers.orderBackground.AddComponent<SpriteRenderer>();
+			customers.customerTimerPrefab = UnityHost.CreatePrefab("customer_timer");
+			customers.customerTimerPrefab.AddComponent<BMCustomerTimer>().timeProgress = customers.customerTimerPrefab.AddComponent<Image>();
+			customers.gameplayCanvas = new GameObject("GameplayCanvas");
+			customers.maleVoiceAngry = AudioSources(customers.transform, new[] { "male_angry" });
+			customers.maleVoiceHappy = AudioSources(customers.transform, new[] { "male_happy" });
+			customers.femaleVoiceAngry = AudioSources(customers.transform, new[] { "female_angry" });
+			customers.femaleVoiceHappy = AudioSources(customers.transform, new[] { "female_happy" });
+
+			DrinkDevice juice = Station<DrinkDevice>("juice", -6f, -4f, BMStoreType.Ingredient, dish("juice_glass"));
+			juice.visible = true;
+			juice.menuCard = menuCard;
+			juice.AnimationObject = (GameObject)Placeholder(typeof(GameObject), "pouring", juice.transform);
+			DrinkDeviceUpgradeManager drinks = new GameObject("DrinkDevices").AddComponent<DrinkDeviceUpgradeManager>();
+			drinks.Equipment = BMEquipmentParam.EquipmentId.DrinkJuice;
+			drinks.Devices = new[] { juice.gameObject };
+
+			BMPlaceStore bread = Station<BMPlaceStore>("bread", -4f, -4f, BMStoreType.Ingredient, dish("bread"));
+			BMPlaceStore butter = Station<BMPlaceStore>("butter", -2f, -4f, BMStoreType.Ingredient, dish("butter"));
+			BMPlaceStore plate = Station<BMPlaceStore>("plate", 0f, -4f, BMStoreType.Plate, null);
+			plate.menuCard = menuCard;
+			plate.IgnoredObjectsWithState = new[] { dish("raw_toast"), dish("burnt_toast"), dish("raw_pancake"), dish("burnt_pancake") };
+			TrashDevice trash = Station<TrashDevice>("trash", 6f, -4f, BMStoreType.Trash, null);
+			trash.AnimationRenderer = trash.gameObject.AddComponent<SpriteRenderer>();
+			trash.SpritesOpenState = new Sprite[0];
+			trash.SpritesClosedState = new Sprite[0];
+
+			BMPlaceStore toast = Station<BMPlaceStore>("toast", -4f, -6f, BMStoreType.Ingredient, dish("raw_toast"));
+			BMPlaceStore cheese = Station<BMPlaceStore>("cheese", -2f, -6f, BMStoreType.Ingredient, dish("cheese"));
+			GameObject toasters = new GameObject("toasters");
+			ToasterDevice toaster = Station<ToasterDevice>("toaster", 0f, -6f, BMStoreType.Plate, null);
+			toaster.transform.SetParent(toasters.transform);
+			toaster.menuCard = menuCard;
+			toaster.onlyRequired = true;
+			toaster.requiredType = new[] { dish("raw_toast") };
+			toaster.requiredState = new[] { 0 };
+			toaster.otherDevices = new ToasterDevice[0];
+			ToasterDeviceUpgradeManager toasterDevices = new GameObject("ToasterDevices").AddComponent<ToasterDeviceUpgradeManager>();
+			toasterDevices.Toasters = new[] { toasters };
+
+			BMPlaceStore pancake = Station<BMPlaceStore>("pancake", 2f, -6f, BMStoreType.Ingredient, dish("raw_pancake"));
+			FryingPanDevice pan = Station<FryingPanDevice>("frying_pan", 4f, -6f, BMStoreType.Plate, null);
+			Fill(pan);
+			pan.DoorObject.AddComponent<SpriteRenderer>();
+			pan.menuCard = menuCard;
+			pan.onlyRequired = true;
+			pan.requiredType = new[] { dish("raw_pancake"), dish("raw_egg"), dish("raw_sausage") };
+			pan.requiredState = new[] { 0 };
+			pan.BurntFriedEgg = dish("burnt_egg");
+			pan.BurntFriedPancake = dish("burnt_pancake");
+			pan.BurntFriedSausage = dish("burnt_sausage");
+			FryingPanDeviceUpgradeManager pans = new GameObject("FryingPans").AddComponent<FryingPanDeviceUpgradeManager>();
+			pans.Devices = new[] { pan.gameObject };
+
+			CandyUpgradeManager candies = new GameObject("Candies").AddComponent<CandyUpgradeManager>();
+			candies.candyList = new GameObject[BMUserCareer.candyMaxNum];
+			for (int i = 0; i < candies.candyList.Length; i++)
+			{
+				Candy candy = Station<Candy>("cookie_" + (i + 1), -6f + i * 0.5f, -8f, BMStoreType.Ingredient, dish("gift_cookie"));
+				candy.infinite = false;
+				candy.counter = 1;
+				candies.candyList[i] = candy.gameObject;
+			}
+
+			BMKitchenUpgradeManager kitchen = new GameObject("KitchenUpgrades").AddComponent<BMKitchenUpgradeManager>();
+			kitchen.DevicePlate1 = Upgradable(plate);
+			kitchen.BreadSandwich = Upgradable(bread);
+			kitchen.AddonButter = Upgradable(butter);
+			kitchen.BreadToast = Upgradable(toast);
+			kitchen.AddonCheese = Upgradable(cheese);
+			kitchen.FriedPancake = Upgradable(pancake);
+
+			BMGameplayManager gameplay = new GameObject("GameplayManager").AddComponent<BMGameplayManager>();
+			gameplay.customerManager = customers;
+			gameplay.fireworks = new GameObject("fireworks");
+			Placeholder(typeof(GameObject), "firework", gameplay.fireworks.transform);
+
+			BMPauseScreen pause = Screen<BMPauseScreen>();
+			pause.stars = Objects(pause.transform, "star", 3);
+			pause.starsEmpty = Objects(pause.transform, "star_empty", 3);
+			pause.goalPointer = Objects(pause.transform, "goal_pointer", 3);
+			pause.gameObject.SetActive(false);
+			BMHudScreen hud = Screen<BMHudScreen>();
+			hud.pauseScreen = pause;
+			hud.CustomerManager = customers;
+			hud.stars = Objects(hud.transform, "star", 3);
+			hud.starsEmpty = Objects(hud.transform, "star_empty", 3);
+			foreach (GameObject star in hud.stars.Concat(hud.starsEmpty))
+			{
+				star.AddComponent<RectTransform>();
+			}
+
+			BMTutorial tutorial = Screen<BMTutorial>();
+			tutorial.customerManager = customers;
+			tutorial.takeCake_Cake = bread;
+			tutorial.takeCake_Plate = plate;
+			tutorial.createPizza_Ketchup = butter;
+			tutorial.createPizza_Plate = plate;
+			tutorial.bakePizza_Plate = plate;
+			tutorial.bakePizza_Oven = plate;
+			tutorial.givePizza_Oven = plate;
+			tutorial.takeMoney_Money = customers.moneyPlace[1];
+			tutorial.giveJuice_Juice = juice;
+			tutorial.place_Toaster = new BMPlaceStore[] { toaster };
+			tutorial.place_Toast = toast;
+			tutorial.place_Plate = plate;
+			tutorial.place_Cheese = cheese;
+			tutorial.place_FryingPan = pan;
+			tutorial.place_Pancake = pancake;
+		}
+
+		// A food prefab holding only its look (money, and dishes the code builds).
+		static GameObject Food(string name)
+		{
+			GameObject prefab = UnityHost.CreatePrefab(name);
+			prefab.AddComponent<SpriteRenderer>();
+			BMFoodContainer food = prefab.AddComponent<BMFoodContainer>();
+			food.ingredients = new BMIngredient[0];
+			return prefab;
+		}
+
+		// A kitchen station at (x, y) that takes the pointer.
+		static T Station<T>(string name, float x, float y, BMStoreType type, GameObject ingredient) where T : BMPlaceStore
+		{
+			GameObject station = new GameObject(name);
+			station.transform.position = new Vector3(x, y, 0f);
+			station.AddComponent<BoxCollider2D>();
+			station.AddComponent<SpriteRenderer>();
+			T store = station.AddComponent<T>();
+			store.type = type;
+			store.ingredient = ingredient;
+			store.requiredType = new GameObject[0];
+			store.requiredState = new int[0];
+			store.destPlaceStore = new GameObject[0];
+			return store;
+		}
+
+		static GameObject Upgradable(BMPlaceStore station)
+		{
+			station.gameObject.AddComponent<BMKitchenUpgrade>().upgradeLevels = new GameObject[0];
+			return station.gameObject;
+		}
+
+		static T Child<T>(Transform parent, string name) where T : Component
+		{
+			GameObject child = new GameObject(name);
+			child.transform.SetParent(parent);
+			return child.AddComponent<T>();
 		}
 
 		// Registers the dish prefabs where BMFoodPrefabs loads them.

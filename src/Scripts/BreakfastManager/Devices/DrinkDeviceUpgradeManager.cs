@@ -23,8 +23,8 @@ namespace GalleNo.BreakfastManager
                 {
                     int lvl = Mathf.Min(Mathf.Max(mlvl, 0), Devices.Length - 1);
                     GameObject device = Devices[lvl];
-                    SetPrepareSpeed(device.GetComponentsInChildren<DrinkDevice>(), mlvl);
                     device.SetActive(true);
+                    SetPrepareSpeed(device.GetComponentsInChildren<DrinkDevice>(), mlvl);
                 }
             }
         }

@@ -86,8 +86,7 @@ namespace GalleNo.BreakfastManager
 					BMSoundManager.StopSound("countdown");
 				}
 			}
-			if(levelTime >= maxTime) {
-			} else if(customersComplete >= customers || levelTime >= maxTime) {
+			if(customersComplete >= customers || levelTime >= maxTime) {
 				endLevel = true;
 				exitDelay += Time.deltaTime;
 
