@@ -28,6 +28,7 @@ namespace GalleNo.SushiManager
 
         public static void ActiveDecorationTab()
         {
+            UpgradeMenu.runDecorationTabWindow = true;
         }
     }
 }

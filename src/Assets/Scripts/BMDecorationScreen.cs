@@ -98,6 +98,7 @@ public class BMDecorationScreen : UIScreen
 		currentInteriorUpgrade = BMApplicationData.Lerp(currentInteriorUpgrade, 
 			BMUserCareer.GetInteriorProgress(), 
 			Time.deltaTime * 0.2f);
+		interiorUpgradeProgress.fillAmount = currentInteriorUpgrade;
 	}
 	
 	private void UpdateInfo()

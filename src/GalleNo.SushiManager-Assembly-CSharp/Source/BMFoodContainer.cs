@@ -111,6 +111,7 @@ namespace GalleNo.SushiManager
 						{
 							tempContainersCheck[j] = true;
 							isEqual = true;					
+							break;
 						}
 					}
 					
@@ -148,6 +149,7 @@ namespace GalleNo.SushiManager
 					{
 						containersCheck[j] = true;
 						isEqual = true;					
+						break;
 					}
 				}
 				

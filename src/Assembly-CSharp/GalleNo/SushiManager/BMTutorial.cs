@@ -480,7 +480,7 @@ namespace GalleNo.SushiManager
 		{
 			for (int i=0; i<available.Length; i++)
 			{
-				available[i] = PlayerPrefs.GetInt("BM_TutorialAvailable_"+(i+1), 1) == 1 ? true : false;
+				available[i] = PlayerPrefs.GetInt("SM_TutorialAvailable_"+(i+1), 1) == 1 ? true : false;
 			}
 		}
 		
@@ -489,7 +489,7 @@ namespace GalleNo.SushiManager
 		{
 			for (int i=0; i<available.Length; i++)
 			{
-				PlayerPrefs.SetInt("BM_TutorialAvailable_"+(i+1), available[i] ? 1 : 0);
+				PlayerPrefs.SetInt("SM_TutorialAvailable_"+(i+1), available[i] ? 1 : 0);
 			}
 		}
     }

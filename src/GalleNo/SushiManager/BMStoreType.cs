@@ -1,0 +1,11 @@
+namespace GalleNo.SushiManager
+{
+	public enum BMStoreType
+	{
+		Ingredient,
+		Plate,
+		Trash,
+		Customer,
+		Money
+	}
+}
