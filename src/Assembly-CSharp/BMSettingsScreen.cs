@@ -33,6 +33,7 @@ namespace GalleNo.SushiManager
 					BMUserCareer.Reset();
 					BMUserCareer.ResetNewUnlockList();
 					BMUserCareer.UpdateDishesLock();
+					BMUserCareer.Save();
                     CheckSound();
 					
 				}
