@@ -90,6 +90,15 @@ namespace Example
 			};
 			table["sm_congratulations"] = () => Screen<BMCongratulationsScreen>();
 			table["sm_console"] = () => Screen<BMConsoleScreen>();
+			table["sm_food_upgrade"] = () =>
+			{
+				UpgradeMenu menu = Screen<UpgradeMenu>();
+				GameObject food = (GameObject)Placeholder(typeof(GameObject), "FoodTab", menu.transform);
+				GameObject decoration = (GameObject)Placeholder(typeof(GameObject), "DecorationTab", menu.transform);
+				decoration.SetActive(false);
+				menu.foodTabBtn.onClick.AddListener(() => { food.SetActive(true); decoration.SetActive(false); });
+				menu.decorationTabBtn.onClick.AddListener(() => { food.SetActive(false); decoration.SetActive(true); });
+			};
 			table["sm_encyklopedia"] = () =>
 			{
 				UnityHost.AddResource("EncyklopediaDescription", SushiDescription());

@@ -49,7 +49,8 @@ namespace UnityEngine.UI
 
 		public Sprite sprite;
 		public Sprite overrideSprite;
-		public float fillAmount = 1f;
+		float amount = 1f;
+		public float fillAmount { get { return amount; } set { amount = value < 0f ? 0f : (value > 1f ? 1f : value); } }
 		public Type type;
 		public bool preserveAspect;
 

@@ -1,0 +1,28 @@
+using Example;
+using GalleNo.SushiManager;
+using UnityEngine;
+using UnityEngine.UI;
+
+// Starts the program and picks Sushi Manager, up to its main menu. The career is read afresh from
+// this test's PlayerPrefs, as the init scene does on a program's first start.
+public abstract class SushiTest : EngineTest
+{
+	protected static void StartSushi()
+	{
+		StartProgram();
+		Player.Find("Sushi Manager").GetComponent<Button>().onClick.Invoke();
+		UnityHost.Step();
+		BMUserCareer.Reset();
+		BMUserCareer.Load();
+		UnityHost.RunUntil(() => ActiveScene == "sm_main_menu", 10f);
+		UnityHost.Run(1f);
+	}
+
+	protected static void Console(string code)
+	{
+		foreach (char digit in code)
+		{
+			Player.Tap("AddValue", digit.ToString());
+		}
+	}
+}
