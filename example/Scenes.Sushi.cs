@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using GalleNo;
 using GalleNo.SushiManager;
 using UnityEngine;
 using UnityEngine.Audio;
@@ -92,18 +93,74 @@ namespace Example
 			table["sm_console"] = () => Screen<BMConsoleScreen>();
 			table["sm_food_upgrade"] = () =>
 			{
+				BMEquipmentScreen equipment = Screen<BMEquipmentScreen>();
+				equipment.value1Bar = SushiPart<BMUpgradeBar>("value1Bar", equipment.transform);
+				equipment.value2Bar = SushiPart<BMUpgradeBar>("value2Bar", equipment.transform);
+				BuyCandyBtn candy = SushiPart<BuyCandyBtn>("BuyCandyBtn", equipment.candyBuyBtn.transform);
+				for (int i = 0; i < BMUserCareer.candyMaxNum; i++)
+				{
+					Placeholder(typeof(GameObject), "candy" + i, candy.fillBar);
+				}
+				BMEquipmentScroll equipmentScroll = SushiPart<BMEquipmentScroll>("EquipmentScroll", equipment.transform);
+				equipment.equipmentScroll = equipmentScroll;
+				equipmentScroll.items = new BMEquipmentItem[BMEquipmentParam.eMax];
+				for (int i = 0; i < equipmentScroll.items.Length; i++)
+				{
+					BMEquipmentItem item = SushiPart<BMEquipmentItem>("Equipment_" + i, equipmentScroll.transform);
+					item.gameObject.AddComponent<RectTransform>();
+					item.icon.gameObject.AddComponent<Image>();
+					item.equipmentParamID = i;
+					item.informationType = i == BMEquipmentParam.eCandies ? 1 : (i == BMEquipmentParam.eSushiRoller || i == BMEquipmentParam.eGreenTea || i == BMEquipmentParam.eWhiteTea ? 2 : 0);
+					item.upgradeLevelSprite = SushiSprites(3);
+					item.upgradeIcon = SushiSprites(4);
+					equipmentScroll.items[i] = item;
+				}
+
+				BMDecorationScreen decoration = Screen<BMDecorationScreen>();
+				decoration.waitingTimeBar = SushiPart<BMUpgradeBar>("waitingTimeBar", decoration.transform);
+				decoration.tipAmountBar = SushiPart<BMUpgradeBar>("tipAmountBar", decoration.transform);
+				decoration.bonsaiSprite = SushiSprites(4);
+				decoration.lampUpgradeSprite = SushiSprites(4);
+				decoration.boatUpgradeSprites = SushiSprites(4);
+				BMDecorationScroll decorationScroll = SushiPart<BMDecorationScroll>("DecorationScroll", decoration.transform);
+				decoration.decorationScroll = decorationScroll;
+				decorationScroll.items = new BMUpgradeItem[BMDecorationParam.eMax];
+				for (int i = 0; i < decorationScroll.items.Length; i++)
+				{
+					BMUpgradeItem item = SushiPart<BMUpgradeItem>("Decoration_" + i, decorationScroll.transform);
+					item.gameObject.AddComponent<RectTransform>();
+					item.decorationParamID = i;
+					item.informationType = i;
+					item.upgradeLevelSprite = SushiSprites(4);
+					item.upgradeIcon = SushiSprites(4);
+					item.icon = new RectTransform[4];
+					item.iconBG = new RectTransform[4];
+					item.availableIcon = new Image[4];
+					for (int j = 0; j < 4; j++)
+					{
+						item.icon[j] = (RectTransform)Placeholder(typeof(RectTransform), "icon" + j, item.transform);
+						item.icon[j].gameObject.AddComponent<Image>();
+						item.iconBG[j] = (RectTransform)Placeholder(typeof(RectTransform), "iconBG" + j, item.transform);
+						item.availableIcon[j] = (Image)Placeholder(typeof(Image), "available" + j, item.transform);
+					}
+					decorationScroll.items[i] = item;
+				}
+				equipmentScroll.decorationScroll = decorationScroll;
+				decorationScroll.equipmentScroll = equipmentScroll;
+				decorationScroll.infoBG_food = equipmentScroll.infoBG_food;
+				decorationScroll.infoBG_decoration = equipmentScroll.infoBG_decoration;
+
 				UpgradeMenu menu = Screen<UpgradeMenu>();
-				GameObject food = (GameObject)Placeholder(typeof(GameObject), "FoodTab", menu.transform);
-				GameObject decoration = (GameObject)Placeholder(typeof(GameObject), "DecorationTab", menu.transform);
-				decoration.SetActive(false);
-				menu.foodTabBtn.onClick.AddListener(() => { food.SetActive(true); decoration.SetActive(false); });
-				menu.decorationTabBtn.onClick.AddListener(() => { food.SetActive(false); decoration.SetActive(true); });
+				menu.foodTabBtn.onClick.AddListener(() => { decoration.gameObject.SetActive(false); equipment.gameObject.SetActive(true); UIScreen.CurrentScreen = equipment; });
+				menu.decorationTabBtn.onClick.AddListener(() => { equipment.gameObject.SetActive(false); decoration.gameObject.SetActive(true); UIScreen.CurrentScreen = decoration; });
 			};
 			table["sm_encyklopedia"] = () =>
 			{
 				UnityHost.AddResource("EncyklopediaDescription", SushiDescription());
 				Screen<EncyklopediaScreen>();
-				Fill(new GameObject("EncyklopediaContentBuilder").AddComponent<EncyklopediaContentBuilder>());
+				EncyklopediaContentBuilder builder = new GameObject("EncyklopediaContentBuilder").AddComponent<EncyklopediaContentBuilder>();
+				Fill(builder);
+				builder.content.AddComponent<RectTransform>();
 			};
 		}
 
@@ -175,12 +232,28 @@ namespace Example
 			return sources;
 		}
 
-		static void SushiSprites(Sprite[] sprites)
+		static Sprite[] SushiSprites(Sprite[] sprites)
 		{
 			for (int i = 0; i < sprites.Length; i++)
 			{
 				sprites[i] = new Sprite();
 			}
+			return sprites;
+		}
+
+		static Sprite[] SushiSprites(int count)
+		{
+			return SushiSprites(new Sprite[count]);
+		}
+
+		// A child holding T, its engine fields filled.
+		static T SushiPart<T>(string name, Transform parent) where T : Component
+		{
+			GameObject child = new GameObject(name);
+			child.transform.SetParent(parent);
+			T component = child.AddComponent<T>();
+			Fill(component);
+			return component;
 		}
 
 		static void SushiObjects(GameObject[] objects, Transform parent)
