@@ -100,7 +100,7 @@ namespace GalleNo.PizzaManager
 				int type = item.informationType;
 				upgradeType = type;
 				
-				if (type == PMBaseDecorationItem.TYPE_NORMAL)
+				if (type == PMUpgradeItem.TYPE_NORMAL)
 				{
 					icon1.gameObject.SetActive(true);
 					icon2.gameObject.SetActive(false);
@@ -144,7 +144,7 @@ namespace GalleNo.PizzaManager
 					icon1.sprite = item.GetUpgradeIcon();
 				}
 				else
-				if (type == PMBaseDecorationItem.TYPE_ICON)
+				if (type == PMUpgradeItem.TYPE_ICON)
 				{
 					icon1.gameObject.SetActive(true);
 					icon2.gameObject.SetActive(false);
@@ -186,7 +186,7 @@ namespace GalleNo.PizzaManager
 										
 				}
 				else
-				if (type == PMBaseDecorationItem.TYPE_SECOND_ICON)
+				if (type == PMUpgradeItem.TYPE_SECOND_ICON)
 				{
 					icon1.gameObject.SetActive(true);
 					icon2.gameObject.SetActive(true);
@@ -233,7 +233,7 @@ namespace GalleNo.PizzaManager
 					
 				}
 				else
-				if (type == PMBaseDecorationItem.TYPE_SECOND_ICON_2)
+				if (type == PMUpgradeItem.TYPE_SECOND_ICON_2)
 				{
 					icon1.gameObject.SetActive(true);
 					icon2.gameObject.SetActive(true);

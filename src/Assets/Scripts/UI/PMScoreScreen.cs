@@ -128,7 +128,7 @@ namespace GalleNo.PizzaManager
 			if ((int)gameplayMoney >= lInfo.starsScore[0])
 			{
 				titleText.text = PMLanguagePack.GetTranslatedString ("TID_LEVEL_COMPLETED").Replace ("%d", "" + (currentLevel + 1));
-				if (currentLevel < PMUserCareer.levelsCount - 1)
+				if (currentLevel < PMUserCareer.maxLevel - 1)
 				{
 					if (PMUserCareer.levelInfo[currentLevel+1].available == false)
 					{
@@ -208,7 +208,7 @@ namespace GalleNo.PizzaManager
 						
 						if (playButton != null && playButton.activeSelf == false)
 						{
-							if (currentLevel < PMUserCareer.levelsCount - 1)
+							if (currentLevel < PMUserCareer.maxLevel - 1)
 							{
 								if (PMUserCareer.levelInfo[currentLevel+1].available)
 								{
@@ -227,7 +227,7 @@ namespace GalleNo.PizzaManager
 							restartButton.SetActive(true);
 						}
 						
-						if (currentLevel < (PMUserCareer.levelsCount - 1))
+						if (currentLevel < (PMUserCareer.maxLevel - 1))
 						{
 							if (!popupVisible)
 							{
@@ -337,7 +337,7 @@ namespace GalleNo.PizzaManager
 		
 		private void NextLevel()
 		{
-			if (currentLevel + 1 < PMUserCareer.levelsCount)
+			if (currentLevel + 1 < PMUserCareer.maxLevel)
 			{
 				if (currentLevel + 1 == PMUserCareer.currentLevel)
 				{

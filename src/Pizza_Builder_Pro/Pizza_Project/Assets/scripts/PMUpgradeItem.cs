@@ -8,6 +8,7 @@ namespace GalleNo.PizzaManager
     public class PMUpgradeItem : MonoBehaviour
     {
         public const float activeSize = 115f, inactiveSize = 110f;
+        public const int TYPE_NORMAL = 0, TYPE_ICON = 1, TYPE_SECOND_ICON = 2, TYPE_SECOND_ICON_2 = 3;
         public int decorationParamID;
         public int informationType;
         public Text name;

@@ -1,0 +1,11 @@
+namespace GalleNo.PizzaManager
+{
+	public enum PMStoreType
+	{
+		Creator,
+		Plate,
+		Trash,
+		Customer,
+		Money
+	}
+}
