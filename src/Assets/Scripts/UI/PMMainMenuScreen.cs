@@ -160,6 +160,11 @@ namespace GalleNo.PizzaManager
                     id = 2;
                 }
 
+                if (id < 0)
+                {
+                    return -1;
+                }
+
                 if (pos.y < offset)
                 {
                     id = id + 0;
