@@ -20,6 +20,13 @@ public class PizzaStartTests : PizzaTest
 		Assert.Equal(4, PMUserCareer.levelInfo[0].orderList.Count);
 		Assert.True(PMUserCareer.levelInfo[0].starsScore[0] > 0);
 		Assert.Equal(PMUserCareer.maxLevel, System.Array.FindAll(PMUserCareer.levelInfo, l => l.orderList.Count > 0).Length);
+		foreach (PMLevelInfo level in PMUserCareer.levelInfo)
+		{
+			foreach (PMLevelInfo.COrder order in level.orderList)
+			{
+				Assert.All(System.Array.FindAll(order.order, id => id > 0), id => Assert.True(PMFoodPrefabs.GetFood().GetIngredientsNum(id) > 0));
+			}
+		}
 
 		PMMainMenuScreen menu = Find<PMMainMenuScreen>();
 		Assert.False(menu.newIngredient.activeSelf);
@@ -200,6 +207,30 @@ public class PizzaStartTests : PizzaTest
 		UnityHost.Run(0.5f);
 		Assert.True(UnityHost.QuitRequested);
 		Assert.Equal(40, PlayerPrefs.GetInt("Money"));
+	}
+
+	[Fact]
+	public void TheExitScreenGoesBackToItsScreenOnNoAndSavesAndQuitsOnYes()
+	{
+		StartPizza();
+		DispInitStandalone();
+		PMMainMenuScreen menu = Find<PMMainMenuScreen>();
+		PMExitScreen exit = Scenes.Screen<PMExitScreen>();
+		exit.onBackScreen = menu;
+		exit.gameObject.AddComponent<Animator>().Play("ExitScreen_In");
+		menu.DisableScreen();
+		UnityHost.Run(1.5f);
+		Assert.Equal("ExitScreen_Idle", exit.GetCurrentAnimationName());
+
+		exit.NoButton();
+		UnityHost.Run(1.5f);
+		Assert.False(exit.gameObject.activeSelf);
+		Assert.True(menu.IsEnable());
+
+		UserCareer.Instance.AddMoney(70);
+		exit.YesButton();
+		Assert.True(UnityHost.QuitRequested);
+		Assert.Equal(70, PlayerPrefs.GetInt("Money"));
 	}
 
 	[Fact]
