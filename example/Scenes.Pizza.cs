@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using GalleNo.PizzaManager;
 using UnityEngine;
 using UnityEngine.Audio;
@@ -13,7 +14,7 @@ namespace Example
 		// Orders in pm_level_orders name the ids; the pizzas are ordered baked, the juice as it is.
 		static readonly object[][] PizzaMenu =
 		{
-			new object[] { 1, 0, new[] { PMIngredient.eJuice } },
+			new object[] { 1, 3, new[] { PMIngredient.eJuice } },
 			new object[] { 0, 0, new[] { PMIngredient.eThinCake, PMIngredient.eSauce } },
 			Pizza(2, PMIngredient.eSauce),
 			Pizza(3, PMIngredient.eSauce, PMIngredient.eCheese),
@@ -30,7 +31,7 @@ namespace Example
 			Pizza(14, PMIngredient.eSauce, PMIngredient.eCheese, PMIngredient.eOlives),
 		};
 
-		// A pizza on the round crust; state 3 stands for "raw, baked and burnt".
+		// A pizza on the round crust; state 3 stands for "raw, baked (the ordered one) and burnt".
 		static object[] Pizza(int orderID, params PMIngredient[] toppings)
 		{
 			PMIngredient[] ingredients = new PMIngredient[toppings.Length + 1];
@@ -66,6 +67,11 @@ namespace Example
 			}
 			pizzaDishes = dishes.ToArray();
 			return pizzaDishes;
+		}
+
+		static GameObject PizzaDish(string name)
+		{
+			return Array.Find(PizzaDishes(), dish => dish.name == name);
 		}
 
 		static GameObject Food(string name, int orderID, bool canOrder, int state, params PMIngredient[] ingredients)
@@ -121,6 +127,92 @@ namespace Example
 		{
 			PMUpgradeBar bar = Child<PMUpgradeBar>(parent, name);
 			return bar;
+		}
+
+		// Fills the public arrays of art and placeholders that are null or hold nulls: sprites, objects, renderers, sounds.
+		static void FillArrays(Component component, int count)
+		{
+			foreach (FieldInfo field in component.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+			{
+				Type element = field.FieldType.GetElementType();
+				if (element == null || !(element == typeof(Sprite) || element == typeof(GameObject) || (typeof(Component).IsAssignableFrom(element) && IsEngineType(element))))
+				{
+					continue;
+				}
+				Array array = (Array)field.GetValue(component);
+				if (array != null && array.Length > 0 && array.GetValue(0) != null)
+				{
+					continue;
+				}
+				array = Array.CreateInstance(element, array != null && array.Length > 0 ? array.Length : count);
+				for (int i = 0; i < array.Length; i++)
+				{
+					UnityEngine.Object item = Placeholder(element, field.Name + i, component.transform);
+					if (item is GameObject)
+					{
+						((GameObject)item).AddComponent<RectTransform>();
+					}
+					array.SetValue(item, i);
+				}
+				field.SetValue(component, array);
+			}
+		}
+
+		static T PizzaScreen<T>(int count = 4) where T : Component
+		{
+			T screen = Screen<T>();
+			FillArrays(screen, count);
+			return screen;
+		}
+
+
+		static T PizzaStore<T>(string name, PMStoreType type, float x, float y, PMMenuCard menuCard) where T : PMPlaceStore
+		{
+			GameObject place = new GameObject(name);
+			place.transform.position = new Vector3(x, y, 0f);
+			place.AddComponent<SpriteRenderer>();
+			T store = place.AddComponent<T>();
+			store.type = type;
+			store.menuCard = menuCard;
+			store.requiredType = new GameObject[0];
+			store.requiredState = new int[0];
+			store.orders = new GameObject[0];
+			store.destPlaceStore = new GameObject[0];
+			store.searchInPlaceStore = new PMPlaceStore[0];
+			return store;
+		}
+
+		static GameObject PizzaCustomer(int id)
+		{
+			GameObject customer = UnityHost.CreatePrefab("customer" + id);
+			PMPlaceStore store = customer.AddComponent<PMPlaceStore>();
+			store.type = PMStoreType.Customer;
+			store.requiredType = new GameObject[0];
+			store.requiredState = new int[0];
+			store.orders = new GameObject[0];
+			store.destPlaceStore = new GameObject[0];
+			store.searchInPlaceStore = new PMPlaceStore[0];
+			PMCustomer person = customer.AddComponent<PMCustomer>();
+			person.placeStore = store;
+			person.moveSpeed = 10f;
+			person.customerType = 1 + id % 2;
+			person.animationsName = new[] { "eyes_idle", "eyes_look" };
+			person.eyes = Child<SpriteRenderer>(customer.transform, "eyes").gameObject;
+			person.eyes.AddComponent<Animator>();
+			person.eyesClsed = Child<SpriteRenderer>(customer.transform, "eyesClosed").gameObject;
+			person.eyesClsed.AddComponent<Animator>();
+			Fill(person);
+			person.bodySprite.sprite = new Sprite();
+			person.headSprite.sprite = new Sprite();
+			person.faces = Sprites(4);
+			return customer;
+		}
+
+		static GameObject PizzaPrefab<T>(string name) where T : Component
+		{
+			GameObject prefab = UnityHost.CreatePrefab(name);
+			Fill(prefab.AddComponent<T>());
+			return prefab;
 		}
 
 		static partial void AddPizza(Dictionary<string, Action> table)
@@ -207,6 +299,89 @@ namespace Example
 			};
 
 			table[PMScenesList.Congratulations] = () => Screen<PMCongratulationsScreen>();
+
+			table[PMScenesList.Gameplay] = () =>
+			{
+				new GameObject("Main Camera").AddComponent<Camera>().transform.position = new Vector3(0f, 0f, -10f);
+				PMMenuCard menuCard = Screen<PMMenuCard>();
+				menuCard.dishes = PizzaDishes();
+				Screen<PMHoldObject>().scale = 1f;
+
+				// the kitchen of level 1: crust, ketchup, a plate, two ovens (the second bought later), juice and the trash
+				PMPlaceStore cake = PizzaStore<PMPlaceStore>("Cake", PMStoreType.Creator, -6f, -3f, menuCard);
+				cake.ingredient = Food("crust", 0, false, 0, PMIngredient.eBase);
+				PMPlaceStore ketchup = PizzaStore<PMPlaceStore>("Ketchup", PMStoreType.Creator, -4f, -3f, menuCard);
+				ketchup.ingredient = Food("ketchup", 0, false, 0, PMIngredient.eSauce);
+				PMPlaceStore plate = PizzaStore<PMPlaceStore>("Plate", PMStoreType.Plate, -2f, -3f, menuCard);
+				plate.gameObject.AddComponent<PMKitchenUpgrade>().upgradeLevels = new GameObject[0];
+				PMOven[] ovens = new PMOven[2];
+				for (int i = 0; i < ovens.Length; i++)
+				{
+					PMOven oven = PizzaStore<PMOven>("Oven" + (i + 1), PMStoreType.Plate, 1f + 2f * i, -3f, menuCard);
+					oven.requiredType = new[] { PizzaDish("dish_2_0"), PizzaDish("dish_0_0") };
+					oven.requiredState = new[] { 0 };
+					oven.door = Child<SpriteRenderer>(oven.transform, "door").gameObject;
+					oven.burntRound = Food("burnt_round", 0, false, 2, PMIngredient.eBase);
+					oven.burntSquare = Food("burnt_square", 0, false, 2, PMIngredient.eThinCake);
+					Fill(oven);
+					ovens[i] = oven;
+				}
+				PMJuice juice = PizzaStore<PMJuice>("Juice", PMStoreType.Creator, 5f, -3f, menuCard);
+				juice.visible = true;
+				juice.ingredient = PizzaDish("dish_1_0");
+				juice.prepareSpeed = 0.5f;
+				juice.juice_anim = Placeholder(typeof(GameObject), "juice_anim", juice.transform) as GameObject;
+				PMTrash trash = PizzaStore<PMTrash>("Trash", PMStoreType.Trash, 7f, -3f, menuCard);
+				trash.trashAnimSpeed = 10f;
+				Fill(trash);
+				FillArrays(trash, 3);
+
+				PMCustomerManager customers = PizzaScreen<PMCustomerManager>();
+				customers.menuCard = menuCard;
+				customers.moneyPlace = new[] { PizzaStore<PMPlaceStore>("Money1", PMStoreType.Money, -2f, 5f, menuCard), PizzaStore<PMPlaceStore>("Money2", PMStoreType.Money, 2f, 5f, menuCard) };
+				customers.waitPosition = new[] { new Vector2(-2f, 3f), new Vector2(2f, 3f) };
+				customers.startPosition = new[] { new Vector2(-12f, 3f), new Vector2(12f, 3f) };
+				customers.endPosition = new[] { new Vector2(-12f, 3f), new Vector2(12f, 3f) };
+				customers.customers = new[] { PizzaCustomer(0), PizzaCustomer(1), PizzaCustomer(2) };
+				customers.moneyPrefab = new[] { Food("cash", 0, false, 0), Food("cash_tip", 0, false, 0) };
+				customers.orderBackground = PizzaPrefab<PMOrderList>("order");
+				customers.customerTimerPrefab = PizzaPrefab<PMCustomerTimer>("customer_timer");
+
+				PMTutorial tutorial = Screen<PMTutorial>();
+				tutorial.customerManager = customers;
+				tutorial.takeCake_Cake = cake;
+				tutorial.takeCake_Plate = plate;
+				tutorial.createPizza_Ketchup = ketchup;
+				tutorial.createPizza_Plate = plate;
+				tutorial.bakePizza_Plate = plate;
+				tutorial.bakePizza_Oven = ovens[0];
+				tutorial.givePizza_Oven = ovens[0];
+				tutorial.takeMoney_Money = customers.moneyPlace[1];
+				tutorial.giveJuice_Juice = juice;
+				tutorial.gameObject.AddComponent<PMTutorialInfo>();
+				Fill(tutorial.GetComponent<PMTutorialInfo>());
+
+				PMGameplayManager gameplay = Screen<PMGameplayManager>();
+				gameplay.customerManager = customers;
+				Children(gameplay.fireworks.transform, "firework", 3);
+
+				PMHudScreen hud = PizzaScreen<PMHudScreen>();
+				hud.CustomerManager = customers;
+				PMPauseScreen pause = PizzaScreen<PMPauseScreen>();
+				hud.pauseScreen = pause;
+				pause.DisableScreen();
+				pause.HideScreen();
+
+				PMKitchenUpgradeManager kitchen = Screen<PMKitchenUpgradeManager>();
+				kitchen.plate1_1 = plate.gameObject;
+				PMOvenUpgradeManager ovenLook = PizzaScreen<PMOvenUpgradeManager>();
+				ovenLook.ovenPlate = new[] { ovens[0].gameObject, ovens[1].gameObject };
+				PizzaScreen<PMJuiceUpgradeManager>().juice = new[] { juice.gameObject, juice.gameObject, juice.gameObject, juice.gameObject };
+				PizzaScreen<PMKitchenDecorationManager>();
+				PizzaScreen<PMInteriorUpgradeManager>();
+			};
+
+			table[PMScenesList.Score] = () => PizzaScreen<PMScoreScreen>(3);
 
 			table[PMScenesList.FoodUpgrade] = () =>
 			{
