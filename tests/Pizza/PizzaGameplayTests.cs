@@ -53,6 +53,121 @@ public class PizzaGameplayTests : PizzaTest
 		return new Vector3(seat == 0 ? -2f : 2f, 3f, 0f);
 	}
 
+	static void NoTutorials()
+	{
+		for (int i = 0; i < PMTutorial.available.Length; i++)
+		{
+			PMTutorial.available[i] = false;
+		}
+	}
+
+	static PMCustomer WaitingCustomer()
+	{
+		PMCustomer waiting = null;
+		UnityHost.RunUntil(() =>
+		{
+			foreach (PMCustomer customer in Object.FindObjectsOfType<PMCustomer>())
+			{
+				Vector3 position = customer.transform.position;
+				if (Mathf.Abs(position.y - 3f) < 0.01f && (Mathf.Abs(position.x + 2f) < 0.01f || Mathf.Abs(position.x - 2f) < 0.01f) && customer.GetComponent<BoxCollider2D>().enabled)
+				{
+					waiting = customer;
+					return true;
+				}
+			}
+			return false;
+		}, 30f);
+		return waiting;
+	}
+
+	static void BakeKetchupPizza()
+	{
+		Drag("Cake", "Plate");
+		Drag("Ketchup", "Plate");
+		Drag("Plate", "Oven1");
+		UnityHost.Run(5.2f);
+	}
+
+	static PMPlaceStore CashPlace()
+	{
+		foreach (PMPlaceStore place in Find<PMCustomerManager>().moneyPlace)
+		{
+			if (place.GetContainer() != null)
+			{
+				return place;
+			}
+		}
+		return null;
+	}
+
+	[Fact]
+	public void AServedDishPaysWithATipBurntAndTrashedFoodCostsAndTheTimeEndsTheLevel()
+	{
+		StartPizza();
+		NoTutorials();
+		PlayLevel(1);
+		PMCustomer customer = WaitingCustomer();
+		Assert.NotNull(customer);
+		Assert.Equal(2, customer.placeStore.orders[0].GetComponent<PMFoodContainer>().orderID);
+
+		BakeKetchupPizza();
+		float price = Food("Oven1").price;
+		Assert.Equal(5f, price);
+		Drag("Oven1", customer.transform.position);
+		UnityHost.Run(0.1f);
+		PMPlaceStore cash = CashPlace();
+		Assert.NotNull(cash);
+		float tip = PMGameplayManager.GetTip();
+		Assert.Equal(1f, tip);
+		Assert.Equal(price + tip, cash.GetMoney());
+		Tap(cash.name);
+		Assert.Equal(price + tip, PMGameplayManager.GetMoney());
+		Assert.Equal(3, PMGameplayManager.GetRemainderCustomers());
+
+		BakeKetchupPizza();
+		UnityHost.Run(8.5f);
+		Assert.Equal(2, Food("Oven1").state);
+		Assert.Equal(tip, PMGameplayManager.GetMoney());
+
+		UnityHost.PointerDown(Player.Find("Cake").transform.position);
+		UnityHost.Step();
+		UnityHost.PointerMove(Player.Find("Trash").transform.position);
+		UnityHost.Step();
+		PMGameplayManager.AddMoney(10f);
+		UnityHost.PointerUp();
+		UnityHost.Run(0.1f);
+		Assert.Equal(tip + 10f - 3f, PMGameplayManager.GetMoney());
+
+		Assert.True(UnityHost.RunUntil(() => ActiveScene == PMScenesList.Score, 130f));
+		Assert.Equal(0, PMGameplayManager.GetRemainderCustomers());
+		Assert.True(PMGameplayManager.GetLevelTime() < PMGameplayManager.GetLevelMaxTime());
+	}
+
+	[Fact]
+	public void ACustomerWhoReachesTheExitAfterTheTimeIsUpIsPaidAndCountedOnce()
+	{
+		StartPizza();
+		NoTutorials();
+		PlayLevel(1);
+		PMCustomer customer = WaitingCustomer();
+		BakeKetchupPizza();
+		Drag("Oven1", customer.transform.position);
+		UnityHost.Run(0.1f);
+		Tap(CashPlace().name);
+		float money = PMGameplayManager.GetMoney();
+		float tip = PMGameplayManager.GetTip();
+		customer.moveSpeed = 0f;
+
+		Assert.True(UnityHost.RunUntil(() => PMGameplayManager.GetTimeProgress() >= 1f, 130f));
+		UnityHost.Run(0.2f);
+		int remainder = PMGameplayManager.GetRemainderCustomers();
+		customer.moveSpeed = 10f;
+		Assert.True(UnityHost.RunUntil(() => ActiveScene == PMScenesList.Score, 10f));
+		Assert.Equal(money, PMGameplayManager.GetMoney());
+		Assert.Equal(tip, PMGameplayManager.GetTip());
+		Assert.Equal(remainder, PMGameplayManager.GetRemainderCustomers());
+	}
+
 	[Fact]
 	public void TheFirstLevelTeachesAPizzaAndAJuiceThenTheCustomersPayAndTheScoreLoads()
 	{

@@ -98,6 +98,7 @@ namespace GalleNo.PizzaManager
                     else if (Mathf.Approximately(tempPosition.x, endPosition.x) && Mathf.Approximately(tempPosition.y, endPosition.y + bodyHeight))
                     {
                         Destroy(gameObject);
+                        return;
                     }
 
                     isMoving = false;
