@@ -68,7 +68,7 @@ namespace GalleNo.SaladManager
 			}
 			else if (code == 105)
 			{
-				LevelManager.Instance.EnableLevel(LevelManager.Instance.MaxUnlockedLevel);
+				LevelManager.Instance.EnableLevel(LevelManager.Instance.MaxUnlockedLevel + 1);
 			}
 			else if (code == 106)
 			{

@@ -224,7 +224,7 @@ namespace GalleNo.SaladManager
 			PlayerPrefs.SetInt(keyPrefix + "_WasDiscoveredLevel", flags );
 		}
 
-		public virtual void ResetPreferences( string keyPrefix )
+		public override void ResetPreferences( string keyPrefix )
 		{
 			base.ResetPreferences( keyPrefix );
 			CreatorLastDiscoveredInGameplayLevel[0] = false;

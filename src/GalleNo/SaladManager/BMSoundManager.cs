@@ -1,0 +1,174 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Audio;
+
+namespace GalleNo.SaladManager
+{
+    public class BMSoundManager : MonoBehaviour
+    {
+        public AudioSource[] sounds;
+        public AudioSource[] music;
+
+        public AudioMixer mixer;
+
+        static BMSoundManager instance = null;
+
+        private BMSoundManager()
+        {
+        }
+
+        void Awake()
+        {
+            DontDestroyOnLoad(this);
+            instance = this;
+        }
+
+        void Start()
+        {
+            ActiveMusic(UserCareer.Instance.IsMusicEnabled);
+            ActiveSound(UserCareer.Instance.IsSoundEnabled);
+        }
+
+        public void SetActiveSound(bool active)
+        {
+            mixer.SetFloat("soundVolume", active ? 0 : -80);
+        }
+
+        public void SetActiveMusic(bool active)
+        {
+            mixer.SetFloat("musicVolume", active ? 0 : -80);
+        }
+
+        public AudioSource GetSoundSource(string name)
+        {
+            for (int i = 0; i < sounds.Length; i++)
+            {
+                if (sounds[i].clip.name.Equals(name))
+                {
+                    return sounds[i];
+                }
+            }
+            return null;
+        }
+
+        public AudioSource GetMusic(string name)
+        {
+            for (int i = 0; i < music.Length; i++)
+            {
+                if (music[i].clip.name.Equals(name))
+                {
+                    return music[i];
+                }
+            }
+            return null;
+        }
+
+        public static void PlaySound(string name)
+        {
+            if(instance == null)
+            {
+                return;
+            }
+
+            AudioSource sound = instance.GetSoundSource(name);
+            if (sound != null)
+            {
+                if (sound.isPlaying)
+                {
+                    sound.Stop();
+                }
+                sound.Play();
+            }
+        }
+
+        public static AudioSource GetSound(string name)
+        {
+            if (instance == null)
+            {
+                return null;
+            }
+
+            return instance.GetSoundSource(name);
+        }
+
+        public static void StopSound(string name)
+        {
+            if (instance == null)
+            {
+                return;
+            }
+            AudioSource sound = instance.GetSoundSource(name);
+            if (sound != null)
+            {
+                sound.Stop();
+            }
+        }
+
+        public static void PlayMusic(string name)
+        {
+            if (instance == null)
+            {
+                return;
+            }
+
+            AudioSource music = instance.GetMusic(name);
+            if (music != null)
+            {
+                if (!music.isPlaying)
+                {
+                    music.Play();
+                }
+            }
+        }
+
+        public static void StopMusic(string name)
+        {
+            if (instance == null)
+            {
+                return;
+            }
+
+            AudioSource music = instance.GetMusic(name);
+            if (music != null)
+            {
+                music.Stop();
+            }
+        }
+
+        public static void StopMusic()
+        {
+            if (instance == null)
+            {
+                return;
+            }
+
+            for (int i = 0; i < instance.music.Length; i++)
+            {
+                if (instance.music[i].isPlaying)
+                {
+                    instance.music[i].Stop();
+                }
+            }
+        }
+
+        public static void ActiveSound(bool active)
+        {
+            if (instance == null)
+            {
+                return;
+            }
+
+            instance.SetActiveSound(active);
+        }
+
+        public static void ActiveMusic(bool active)
+        {
+            if (instance == null)
+            {
+                return;
+            }
+
+            instance.SetActiveMusic(active);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace GalleNo.SaladManager
+{
+	public enum EquipmentItemGranularityType
+	{
+		Portion,
+		Price,
+		Speedup,
+	}
+}

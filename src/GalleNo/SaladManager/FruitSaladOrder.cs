@@ -1,0 +1,166 @@
+using UnityEngine;
+
+namespace GalleNo.SaladManager
+{
+    public class FruitSaladOrder : BaseOrder
+    {
+        public const int MaxIngredientsCount = 3;
+
+        private FruitSaladIngredientDescriptor[] m_Ingredients = new FruitSaladIngredientDescriptor[MaxIngredientsCount];
+
+        private int m_IngredientsCount = 0;
+
+        private SpriteRenderer[] m_Layers;
+
+        public FruitSaladOrder()
+            : base(OrderType.FruitSalad)
+        {
+        }
+
+        public static GameObject Create(GameObject prefab, int sortingOrder, FruitSaladOrderDescriptor descriptor, bool isPrototype)
+        {
+            GameObject order = CreateEmpty(prefab, sortingOrder);
+            var fruitSaladOrder = order.GetComponent<FruitSaladOrder>();
+            fruitSaladOrder.IsPrototype = isPrototype;
+            for (int i = 0; i < descriptor.Ingredients.Length; ++i)
+            {
+                fruitSaladOrder.AddIngredient(descriptor.Ingredients[i]);
+            }
+
+            return order;
+        }
+
+        public static GameObject CreateEmpty(GameObject prefab, int sortingOrder)
+        {
+            GameObject order = new GameObject();
+            var fruitSaladOrder = order.AddComponent<FruitSaladOrder>();
+
+            GameObject prefabInstance = GameObject.Instantiate(prefab);
+            prefabInstance.transform.parent = order.transform;
+            prefabInstance.transform.localPosition = Vector3.zero;
+            prefabInstance.transform.localScale = Vector3.one;
+            prefabInstance.transform.rotation = Quaternion.identity;
+
+            // The bowl first, then one layer for each fruit.
+            fruitSaladOrder.m_Layers = prefabInstance.GetComponentsInChildren<SpriteRenderer>();
+            for (int i = 0; i < fruitSaladOrder.m_Layers.Length; ++i)
+            {
+                fruitSaladOrder.m_Layers[i].sortingOrder = sortingOrder + i;
+                if (i > 0)
+                {
+                    fruitSaladOrder.m_Layers[i].gameObject.SetActive(false);
+                }
+            }
+            fruitSaladOrder.SortingOrder = sortingOrder;
+
+            return order;
+        }
+
+        public bool AddIngredient(FruitSaladIngredient ingredient)
+        {
+            var descriptor = FruitSaladIngredientManager.Instance.GetDescriptor(ingredient);
+            if (descriptor == null || m_IngredientsCount >= MaxIngredientsCount)
+            {
+                return false;
+            }
+
+            int index = m_IngredientsCount++;
+            m_Ingredients[index] = descriptor;
+            if (index + 1 < m_Layers.Length)
+            {
+                m_Layers[index + 1].sprite = descriptor.GetSpriteForLevel(index);
+                m_Layers[index + 1].gameObject.SetActive(true);
+            }
+
+            return true;
+        }
+
+        public override bool CanPlaceIngredient(GameObject gameObject)
+        {
+            var dropIngredient = gameObject.GetComponent<FruitSaladIngredientDropObject>();
+            if (dropIngredient == null || m_IngredientsCount >= MaxIngredientsCount)
+            {
+                return false;
+            }
+
+            for (int i = 0; i < m_IngredientsCount; ++i)
+            {
+                if (m_Ingredients[i].Ingredient == dropIngredient.Ingredient)
+                {
+                    return false;
+                }
+            }
+
+            return true;
+        }
+
+        public override bool CompareIngredients(BaseOrder order, bool preserveOrder)
+        {
+            if (order.OrderType != OrderType)
+            {
+                return false;
+            }
+
+            var candidate = (FruitSaladOrder)order;
+            if (candidate.m_IngredientsCount != m_IngredientsCount)
+            {
+                return false;
+            }
+
+            for (int i = 0; i < m_IngredientsCount; ++i)
+            {
+                if (preserveOrder ? m_Ingredients[i] != candidate.m_Ingredients[i] : System.Array.IndexOf(candidate.m_Ingredients, m_Ingredients[i]) < 0)
+                {
+                    return false;
+                }
+            }
+
+            return true;
+        }
+
+        public override bool IsAvailable()
+        {
+            for (int i = 0; i < m_IngredientsCount; ++i)
+            {
+                if (!m_Ingredients[i].IsAvailable)
+                {
+                    return false;
+                }
+            }
+
+            return m_IngredientsCount > 0;
+        }
+
+        protected override void SetSortingLayerImpl(string layerName)
+        {
+            for (int i = 0; i < m_Layers.Length; ++i)
+            {
+                m_Layers[i].sortingLayerName = layerName;
+            }
+        }
+
+        public override int ComputePrice()
+        {
+            int price = 0;
+            for (int i = 0; i < m_IngredientsCount; ++i)
+            {
+                price += (int)m_Ingredients[i].Price;
+            }
+
+            return price;
+        }
+
+        public bool IsOrderCompatible(FruitSaladOrderDescriptor descriptor)
+        {
+            for (int i = 0; i < m_IngredientsCount; ++i)
+            {
+                if (!descriptor.HasIngredient(m_Ingredients[i].Ingredient))
+                {
+                    return false;
+                }
+            }
+
+            return true;
+        }
+    }
+}

@@ -1,0 +1,84 @@
+using System.Collections.Generic;
+using System.Xml;
+
+namespace GalleNo.SaladManager
+{
+    public class FruitSaladOrderDescriptor : BaseOrderDescriptor
+    {
+        public FruitSaladOrderDescriptor()
+            : base(OrderType.FruitSalad)
+        {
+            Ingredients = new FruitSaladIngredient[FruitSaladOrder.MaxIngredientsCount];
+        }
+
+        public FruitSaladIngredient[] Ingredients { get; private set; }
+
+        public override void Deserialize(XmlElement element)
+        {
+            for (int i = 0; i < Ingredients.Length; ++i)
+            {
+                Ingredients[i] = element.GetEnumValueInt("Ingredient" + (i + 1), FruitSaladIngredient.None);
+            }
+        }
+
+        public override void GetOrderPrice(ref float cost, IngredientUpgradeLevel level)
+        {
+            for (int i = 0; i < Ingredients.Length; ++i)
+            {
+                var descriptor = FruitSaladIngredientManager.Instance.GetDescriptor(Ingredients[i]);
+                if (descriptor != null)
+                {
+                    cost += descriptor.GetPrice(level);
+                }
+            }
+        }
+
+        public override void GetOrderPrice(ref float cost)
+        {
+            for (int i = 0; i < Ingredients.Length; ++i)
+            {
+                var descriptor = FruitSaladIngredientManager.Instance.GetDescriptor(Ingredients[i]);
+                if (descriptor != null)
+                {
+                    cost += descriptor.Price;
+                }
+            }
+        }
+
+        public override int GetIngredientsCount()
+        {
+            int count = 0;
+            for (int i = 0; i < Ingredients.Length; ++i)
+            {
+                if (Ingredients[i] != FruitSaladIngredient.None)
+                {
+                    count++;
+                }
+            }
+            return count;
+        }
+
+        public override void FillOrderIngredients(ref HashSet<EquipmentItem> items)
+        {
+            for (int i = 0; i < Ingredients.Length; ++i)
+            {
+                items.Add(EquipmentHelpers.FromIngredient(Ingredients[i]));
+            }
+        }
+
+        public override bool IsOrderCompatible(BaseOrder order)
+        {
+            if (order.OrderType == OrderType.FruitSalad)
+            {
+                return (order as FruitSaladOrder).IsOrderCompatible(this);
+            }
+
+            return false;
+        }
+
+        public bool HasIngredient(FruitSaladIngredient ingredient)
+        {
+            return System.Array.IndexOf(Ingredients, ingredient) >= 0;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace GalleNo.SaladManager
+{
+	public enum FruitSaladToppingIngredient
+	{
+		None = 0,
+		Cream,
+		Chocolate,
+	}
+}

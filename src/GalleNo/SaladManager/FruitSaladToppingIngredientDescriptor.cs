@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace GalleNo.SaladManager
+{
+    public class FruitSaladToppingIngredientDescriptor : IngredientDescriptorBase
+    {
+        public FruitSaladToppingIngredient Ingredient;
+    }
+}

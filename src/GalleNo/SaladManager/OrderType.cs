@@ -1,0 +1,9 @@
+namespace GalleNo.SaladManager
+{
+	public enum OrderType
+	{
+		VegetableSalad,
+		FruitSalad,
+		Yoghurt,
+	}
+}

@@ -1,0 +1,10 @@
+namespace GalleNo.SaladManager
+{
+	public enum TutorialAction
+	{
+		Click,
+		DragAndDrop,
+		GiveCustomer,
+		Cooloff,
+	}
+}

@@ -1,0 +1,10 @@
+namespace GalleNo.SaladManager
+{
+	public enum YoghurtIngredient
+	{
+		None = 0,
+		Vanilla,
+		Strawberry,
+		Chocolate,
+	}
+}
