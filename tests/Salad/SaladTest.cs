@@ -1,0 +1,31 @@
+using Example;
+using GalleNo.SaladManager;
+using UnityEngine;
+using Xunit;
+
+// Starts the program and picks Salad Manager, as a player does, up to its main menu.
+public abstract class SaladTest : EngineTest
+{
+	protected static void StartSalad()
+	{
+		StartProgram();
+		Player.Find("Salad Manager").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		Assert.True(UnityHost.RunUntil(() => ActiveScene == BMScenesList.MainMenu, 10f));
+		UnityHost.Run(1f);
+	}
+
+	// A run after this one: the engine starts again from what was saved.
+	protected void Restart()
+	{
+		UnityHost.Reset(DataPath);
+		UnityHost.SceneBuilder = Scenes.Build;
+		GalleNo.UIScreen.CurrentScreen = null;
+		GalleNo.UIScreen.ParentScene = null;
+		StartSalad();
+	}
+
+	protected static T Find<T>() where T : Object
+	{
+		return Object.FindObjectOfType<T>();
+	}
+}
