@@ -85,6 +85,189 @@ namespace Example
 			};
 
 			table[BMScenesList.Congratulations] = () => Screen<BMCongratulationsScreen>();
+
+			// The smallest kitchen that plays the levels: four bowls, the vegetables, the fruit bowl and fruits,
+			// the yoghurt machine, the trash, three seats with their money places, and the HUD with its pause panel.
+			table[BMScenesList.Gameplay] = () =>
+			{
+				new GameObject("Main Camera").AddComponent<Camera>();
+				GameplayManager gameplay = Screen<GameplayManager>();
+				gameplay.MoneyTextFlyoutPrefab = SaladPrefab<MoneyTextFlyout>("MoneyTextFlyout");
+				gameplay.MoneyTextFlyoutPrefab.GetComponent<MoneyTextFlyout>().FlyoutTime = 1f;
+				new GameObject("DragAndDropManager").AddComponent<DragAndDropManager>();
+				Screen<TutorialSystem>().Stages = new TutorialStage[0];
+				DecorationUpgradeSite interior = Screen<DecorationUpgradeSite>();
+				interior.Walls = interior.Floor = interior.Ceiling = interior.Chairs = interior.Plants = interior.Lamps = new SpriteRenderer[0];
+				interior.WallSprites = interior.FloorSprites = interior.CeilingSprites = interior.ChairSprites = interior.PlantSprites = interior.LampSprites = new Sprite[0];
+
+				CustomerManager customers = Screen<CustomerManager>();
+				customers.SortingLayer = 100;
+				customers.VegetableSaladOrderPrefab = SaladPrefab<VegetableSaladOrderPrefabDescriptor>("VegetableSaladOrder");
+				customers.VegetableSaladOrderPrefab.GetComponent<VegetableSaladOrderPrefabDescriptor>().IngredientLayers = SaladSprites(customers.VegetableSaladOrderPrefab.transform, "layer", 5);
+				customers.FruitSaladOrderPrefab = SaladPrefab<SpriteRenderer>("FruitSaladOrder");
+				SaladSprites(customers.FruitSaladOrderPrefab.transform, "fruit", FruitSaladOrder.MaxIngredientsCount);
+				customers.YoghurtOrderPrefab = SaladPrefab<YoghurtOrderPrefabDescriptor>("YoghurtOrder");
+				customers.YoghurtOrderPrefab.GetComponent<YoghurtOrderPrefabDescriptor>().Ingredient.AddComponent<Animator>();
+				customers.OrderPlatePrefab = SaladPrefab<CustomerOrderPlate>("OrderPlate");
+				customers.TimerPrefab = SaladPrefab<CustomerOrderTimer>("OrderTimer");
+				customers.MoneyWithTipPrefab = SaladPrefab<SpriteRenderer>("MoneyWithTip");
+				customers.MoneyWithoutTipPrefab = SaladPrefab<SpriteRenderer>("MoneyWithoutTip");
+				GameObject customer = SaladPrefab<Customer>("Customer");
+				Customer customerComponent = customer.GetComponent<Customer>();
+				SaladClearSite(customerComponent);
+				customerComponent.MoveSpeed = 10f;
+				customerComponent.Faces = new[] { new Sprite(), new Sprite(), new Sprite() };
+				customerComponent.AnimationsName = new[] { "eyes_idle", "eyes_look" };
+				customerComponent.CustomerType = 1;
+				customerComponent.Eyes.AddComponent<Animator>();
+				customerComponent.EyesClosed.AddComponent<Animator>();
+				customers.CustomerPrefabs = new[] { customer };
+				customers.ClientPlaces = new GameObject[3];
+				customers.MoneyPlaces = new GameObject[3];
+				for (int i = 0; i < 3; i++)
+				{
+					customers.ClientPlaces[i] = SaladPlace("ClientPlace" + (i + 1), -4f + 4f * i, 4f);
+					customers.MoneyPlaces[i] = SaladSite<MoneyPlaceConstructionSite>("MoneyPlace" + (i + 1), -4f + 4f * i, 2.5f).gameObject;
+				}
+				customers.StartPlace = new[] { SaladPlace("StartPlace1", -12f, 4f), SaladPlace("StartPlace2", -12f, 4f) };
+				customers.EndPlace = new[] { SaladPlace("EndPlace1", 12f, 4f), SaladPlace("EndPlace2", 12f, 4f) };
+				customers.MaleVoiceHappy = customers.MaleVoiceAngry = customers.FemaleVoiceHappy = customers.FemaleVoiceAngry = SaladAudio(customers.transform, "voice");
+
+				for (int i = 0; i < 4; i++)
+				{
+					VegetableSaladOrderConstructionSite bowl = SaladSite<VegetableSaladOrderConstructionSite>("Bowl" + (i + 1), -6f + 2f * i, 0f);
+					bowl.Index = i;
+					bowl.PrefabDescriptor = customers.VegetableSaladOrderPrefab;
+					bowl.PutOnSound = new AudioSource[0];
+				}
+				foreach (VegetableSaladBaseIngredient ingredient in Enum.GetValues(typeof(VegetableSaladBaseIngredient)))
+				{
+					if (ingredient != VegetableSaladBaseIngredient.None)
+					{
+						SaladIngredientSite(SaladSite<VegetableSaladBaseIngredientConstructionSite>(ingredient.ToString(), -8f + 2f * (int)ingredient, -2f)).Ingredient = ingredient;
+					}
+				}
+				foreach (VegetableSaladIngredient ingredient in Enum.GetValues(typeof(VegetableSaladIngredient)))
+				{
+					if (ingredient != VegetableSaladIngredient.None)
+					{
+						SaladIngredientSite(SaladSite<VegetableSaladIngredientConstructionSite>(ingredient.ToString(), -8f + 2f * (int)ingredient, -4f)).Ingredient = ingredient;
+					}
+				}
+				FruitSaladOrderConstructionSite fruitBowl = SaladSite<FruitSaladOrderConstructionSite>("FruitBowl", 4f, 0f);
+				fruitBowl.PrefabDescriptor = customers.FruitSaladOrderPrefab;
+				foreach (FruitSaladIngredient ingredient in Enum.GetValues(typeof(FruitSaladIngredient)))
+				{
+					if (ingredient != FruitSaladIngredient.None)
+					{
+						SaladIngredientSite(SaladSite<FruitSaladIngredientConstructionSite>(ingredient.ToString(), 2f + 2f * (int)ingredient, -6f)).Ingredient = ingredient;
+					}
+				}
+				YoghurtOrderConstructionSite machine = SaladSite<YoghurtOrderConstructionSite>("YoghurtMachine", 8f, 0f);
+				machine.PrefabDescriptor = customers.YoghurtOrderPrefab;
+				machine.CreationTime = 2f;
+				machine.Upgrades = new[] { new Sprite(), new Sprite(), new Sprite(), new Sprite() };
+				machine.YoghurtStream.AddComponent<Animator>();
+				machine.YoghurtStream.AddComponent<SpriteRenderer>();
+				List<GameObject> buttons = new List<GameObject>();
+				foreach (YoghurtIngredient ingredient in Enum.GetValues(typeof(YoghurtIngredient)))
+				{
+					if (ingredient != YoghurtIngredient.None)
+					{
+						YoghurtMachineIngredientButton button = SaladSite<YoghurtMachineIngredientButton>("Yoghurt" + ingredient, 6f + 2f * (int)ingredient, 2f);
+						button.Ingredient = ingredient;
+						button.ConstructionSite = machine.gameObject;
+						buttons.Add(button.gameObject);
+					}
+				}
+				machine.Buttons = buttons.ToArray();
+				machine.IngredientIndicators = new GameObject[0];
+				SaladSite<TrashDestructionSite>("Trash", 10f, -2f);
+
+				BMHudScreen hud = Screen<BMHudScreen>();
+				SaladFill(hud.stars, "star", hud.transform);
+				SaladFill(hud.starsEmpty, "starEmpty", hud.transform);
+				BMPauseScreen pause = Screen<BMPauseScreen>();
+				SaladFill(pause.stars, "star", pause.transform);
+				SaladFill(pause.starsEmpty, "starEmpty", pause.transform);
+				SaladFill(pause.goalPointer, "goalPointer", pause.transform);
+				pause.gameObject.SetActive(false);
+				hud.pauseScreen = pause;
+			};
+
+			table[BMScenesList.Score] = () =>
+			{
+				BMScoreScreen screen = Screen<BMScoreScreen>();
+				screen.stars = new GameObject[3];
+				screen.starsEmpty = new GameObject[3];
+				SaladFill(screen.stars, "star", screen.transform);
+				SaladFill(screen.starsEmpty, "starEmpty", screen.transform);
+			};
+		}
+
+		static GameObject SaladPrefab<T>(string name) where T : Component
+		{
+			GameObject prefab = UnityHost.CreatePrefab(name);
+			Fill(prefab.AddComponent<T>());
+			foreach (Transform child in prefab.transform)
+			{
+				if (child.GetComponent<SpriteRenderer>() == null && child.GetComponent<Image>() == null && child.GetComponent<Text>() == null)
+				{
+					child.gameObject.AddComponent<SpriteRenderer>();
+				}
+			}
+			return prefab;
+		}
+
+		static GameObject[] SaladSprites(Transform parent, string name, int count)
+		{
+			GameObject[] sprites = new GameObject[count];
+			for (int i = 0; i < count; i++)
+			{
+				sprites[i] = new GameObject(name + (i + 1));
+				sprites[i].transform.SetParent(parent);
+				sprites[i].AddComponent<SpriteRenderer>();
+			}
+			return sprites;
+		}
+
+		static GameObject SaladPlace(string name, float x, float y)
+		{
+			GameObject place = new GameObject(name);
+			place.transform.position = new Vector3(x, y, 0f);
+			return place;
+		}
+
+		// A kitchen object at its place, with its sprite and collider.
+		static T SaladSite<T>(string name, float x, float y) where T : Component
+		{
+			GameObject site = SaladPlace(name, x, y);
+			site.AddComponent<SpriteRenderer>();
+			site.AddComponent<BoxCollider2D>();
+			T component = site.AddComponent<T>();
+			Fill(component);
+			SaladClearSite(component as ConstructionSite);
+			return component;
+		}
+
+		// What a construction site builds or moves is set by the code, not by the scene.
+		static void SaladClearSite(ConstructionSite site)
+		{
+			if (site != null)
+			{
+				UnityEngine.Object.DestroyImmediate(site.ConstructedObject);
+				site.ConstructedObject = null;
+				site.PlacementPivot = null;
+				site.GrowEffectTargetObject = null;
+			}
+		}
+
+		static T SaladIngredientSite<T>(T site) where T : IngredientConstructionSite
+		{
+			site.HideOnDrop = true;
+			site.RestoreOnDrop = true;
+			site.GetType().GetField("UpgradeSprites").SetValue(site, new[] { new Sprite(), new Sprite(), new Sprite(), new Sprite() });
+			return site;
 		}
 
 		// The ingredient descriptors of the three kinds, in the order of their enums.
@@ -174,6 +357,7 @@ namespace Example
 			for (int i = 0; i < objects.Length; i++)
 			{
 				objects[i] = (GameObject)Placeholder(typeof(GameObject), name + (i + 1), parent);
+				objects[i].AddComponent<RectTransform>();
 			}
 		}
 	}
