@@ -125,3 +125,37 @@ public class SaladMenuTests : SaladTest
 		Assert.Equal(0, LevelManager.Instance.MaxUnlockedLevel);
 	}
 }
+
+public class SaladLevelTests : SaladTest
+{
+	[Fact]
+	public void ALevelIsPickedShownLoadedAndPlayedWhileALockedOneCannotBe()
+	{
+		StartSalad();
+		Player.Tap("PlayButton");
+		UnityHost.Run(0.5f);
+		Assert.Equal(BMScenesList.LevelSelect, ActiveScene);
+		BMSelectLevelScreen select = Find<BMSelectLevelScreen>();
+		Assert.True(select.items[0].button.interactable);
+		Assert.False(select.items[1].button.interactable);
+		LevelManager.Instance.PlayLevel(1);
+		Assert.Equal(-1, LevelManager.Instance.CurrentLevelIndex);
+
+		select.items[0].Play();
+		UnityHost.Run(0.5f);
+		Assert.Equal(BMScenesList.LevelInfo, ActiveScene);
+		Assert.Contains("Level 1", Player.Texts());
+		Assert.Contains(LevelManager.Instance.CurrentLevel.StarScoreValue1.ToString(), Player.Texts());
+
+		Player.Tap("Play");
+		Assert.True(UnityHost.RunUntil(() => ActiveScene == BMScenesList.Gameplay, 5f));
+		UnityHost.Run(0.5f);
+		Assert.Contains("3", Player.Texts());
+		Assert.True(UnityHost.RunUntil(() => Find<Customer>() != null, 10f));
+		Assert.Equal(3, GameplayManager.Instance.GetCustomers());
+
+		Assert.True(UnityHost.RunUntil(() => ActiveScene == BMScenesList.Score, LevelManager.Instance.CurrentLevel.LevelTime + 10f));
+		UnityHost.Run(0.5f);
+		Assert.Contains("Level failed", Player.Texts());
+	}
+}
