@@ -195,6 +195,86 @@ namespace Example
 				hud.pauseScreen = pause;
 			};
 
+			// The kitchen shop: one row for each equipment item, the bowls first and the yoghurt machine last.
+			table[BMScenesList.FoodUpgrade] = () =>
+			{
+				Screen<TutorialSystem>().Stages = new TutorialStage[0];
+				BMEquipmentScreen screen = Screen<BMEquipmentScreen>();
+				screen.value1Bar = Screen<BMUpgradeBar>("value1Bar");
+				screen.value2Bar = Screen<BMUpgradeBar>("value2Bar");
+				screen.equipmentScroll = Screen<BMEquipmentScroll>();
+				screen.equipmentScroll.gameObject.AddComponent<RectTransform>();
+				EquipmentUpgradeManager equipment = EquipmentUpgradeManager.Instance;
+				List<EquipmentUpgradeDescriptor> items = new List<EquipmentUpgradeDescriptor> { equipment.Items[0] };
+				items.AddRange(equipment.VBI_Items);
+				items.AddRange(equipment.VI_Items);
+				items.AddRange(equipment.FI_Items);
+				items.AddRange(equipment.FIT_Items);
+				items.AddRange(equipment.YI_Items);
+				items.Add(equipment.Items[1]);
+				screen.equipmentScroll.items = new BMEquipmentItem[items.Count];
+				for (int i = 0; i < items.Count; i++)
+				{
+					BMEquipmentItem row = Screen<BMEquipmentItem>(items[i].Item.ToString());
+					row.transform.SetParent(screen.equipmentScroll.transform);
+					row.gameObject.AddComponent<RectTransform>();
+					row.icon.gameObject.AddComponent<Image>();
+					row.Item = items[i].Item;
+					bool creator = (items[i].Item & EquipmentItem.BIT_TypeMask) == 0;
+					row.GranularityType = !creator ? EquipmentItemGranularityType.Price : (items[i].Item == EquipmentItem.CREATOR_VegetableSalads ? EquipmentItemGranularityType.Portion : EquipmentItemGranularityType.Speedup);
+					row.upgradeLevelSprite = SaladBlankSprites(creator ? 4 : 3);
+					row.upgradeIcon = SaladBlankSprites(creator ? 5 : 4);
+					GameObject newIngredient = new GameObject("newIngredient");
+					newIngredient.transform.SetParent(row.transform);
+					GameObject newText = new GameObject("new_1_txt");
+					newText.transform.SetParent(newIngredient.transform);
+					newText.AddComponent<Text>();
+					screen.equipmentScroll.items[i] = row;
+				}
+			};
+
+			// The interior shop: the chairs, plants and lamps go up level by level, the walls change
+			// between variants, the counter and the tables are bought one by one.
+			table[BMScenesList.Decoration] = () =>
+			{
+				Screen<TutorialSystem>().Stages = new TutorialStage[0];
+				BMDecorationScreen screen = Screen<BMDecorationScreen>();
+				screen.waitingTimeBar = Screen<BMUpgradeBar>("waitingTimeBar");
+				screen.tipAmountBar = Screen<BMUpgradeBar>("tipAmountBar");
+				screen.tableSprite = SaladBlankSprites(4);
+				screen.counterSprite = SaladBlankSprites(4);
+				screen.decorationScroll = Screen<BMDecorationScroll>();
+				screen.decorationScroll.gameObject.AddComponent<RectTransform>();
+				DecorationItem[] decorations = { DecorationItem.Chair, DecorationItem.Plant, DecorationItem.Lamp, DecorationItem.Wall, DecorationItem.KitchenCounter, DecorationItem.KitchenTable };
+				int[] informationTypes = { 0, 0, 0, 1, 2, 3 };
+				screen.decorationScroll.items = new BMUpgradeItem[decorations.Length];
+				for (int i = 0; i < decorations.Length; i++)
+				{
+					BMUpgradeItem row = Screen<BMUpgradeItem>(decorations[i].ToString());
+					row.transform.SetParent(screen.decorationScroll.transform);
+					row.gameObject.AddComponent<RectTransform>();
+					row.decorationParamID = decorations[i];
+					row.informationType = informationTypes[i];
+					row.upgradeLevelSprite = SaladBlankSprites(4);
+					row.upgradeIcon = SaladBlankSprites(4);
+					int icons = informationTypes[i] == 0 ? 1 : 4;
+					row.icon = new RectTransform[icons];
+					row.iconBG = new RectTransform[icons];
+					row.availableIcon = new Image[icons == 1 ? 0 : icons];
+					for (int j = 0; j < icons; j++)
+					{
+						row.icon[j] = (RectTransform)Placeholder(typeof(RectTransform), "icon" + j, row.transform);
+						row.icon[j].gameObject.AddComponent<Image>();
+						row.iconBG[j] = (RectTransform)Placeholder(typeof(RectTransform), "iconBG" + j, row.transform);
+						if (icons > 1)
+						{
+							row.availableIcon[j] = (Image)Placeholder(typeof(Image), "available" + j, row.transform);
+						}
+					}
+					screen.decorationScroll.items[i] = row;
+				}
+			};
+
 			table[BMScenesList.Score] = () =>
 			{
 				BMScoreScreen screen = Screen<BMScoreScreen>();
@@ -217,6 +297,16 @@ namespace Example
 				}
 			}
 			return prefab;
+		}
+
+		static Sprite[] SaladBlankSprites(int count)
+		{
+			Sprite[] sprites = new Sprite[count];
+			for (int i = 0; i < count; i++)
+			{
+				sprites[i] = new Sprite();
+			}
+			return sprites;
 		}
 
 		static GameObject[] SaladSprites(Transform parent, string name, int count)
