@@ -137,6 +137,7 @@ namespace Example
 				{
 					VegetableSaladOrderConstructionSite bowl = SaladSite<VegetableSaladOrderConstructionSite>("Bowl" + (i + 1), -6f + 2f * i, 0f);
 					bowl.Index = i;
+					bowl.RestoreOnDrop = true;
 					bowl.PrefabDescriptor = customers.VegetableSaladOrderPrefab;
 					bowl.PutOnSound = new AudioSource[0];
 				}
@@ -156,6 +157,7 @@ namespace Example
 				}
 				FruitSaladOrderConstructionSite fruitBowl = SaladSite<FruitSaladOrderConstructionSite>("FruitBowl", 4f, 0f);
 				fruitBowl.PrefabDescriptor = customers.FruitSaladOrderPrefab;
+				fruitBowl.RestoreOnDrop = true;
 				foreach (FruitSaladIngredient ingredient in Enum.GetValues(typeof(FruitSaladIngredient)))
 				{
 					if (ingredient != FruitSaladIngredient.None)
@@ -166,6 +168,7 @@ namespace Example
 				YoghurtOrderConstructionSite machine = SaladSite<YoghurtOrderConstructionSite>("YoghurtMachine", 8f, 0f);
 				machine.PrefabDescriptor = customers.YoghurtOrderPrefab;
 				machine.CreationTime = 2f;
+				machine.RestoreOnDrop = true;
 				machine.Upgrades = new[] { new Sprite(), new Sprite(), new Sprite(), new Sprite() };
 				machine.YoghurtStream.AddComponent<Animator>();
 				machine.YoghurtStream.AddComponent<SpriteRenderer>();

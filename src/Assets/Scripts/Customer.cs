@@ -50,6 +50,7 @@ namespace GalleNo.SaladManager
         Vector3 m_CurrentDestination;
         Vector3 m_MoveDirection;
         bool m_IsMoving;
+        bool m_IsLeaving;
         float m_MoneyForOrders;
         int m_OrdersCount;
         int m_OrdersReceived;
@@ -192,6 +193,11 @@ namespace GalleNo.SaladManager
 
         public void MoveAway()
         {
+            if (m_IsLeaving)
+            {
+                return;
+            }
+            m_IsLeaving = true;
             EnableCollider(false);
 
             // Destroy the order plate.

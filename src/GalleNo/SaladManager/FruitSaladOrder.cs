@@ -109,7 +109,8 @@ namespace GalleNo.SaladManager
 
             for (int i = 0; i < m_IngredientsCount; ++i)
             {
-                if (preserveOrder ? m_Ingredients[i] != candidate.m_Ingredients[i] : System.Array.IndexOf(candidate.m_Ingredients, m_Ingredients[i]) < 0)
+                // The fruits of a salad may go in in any order.
+                if (System.Array.IndexOf(candidate.m_Ingredients, m_Ingredients[i]) < 0)
                 {
                     return false;
                 }

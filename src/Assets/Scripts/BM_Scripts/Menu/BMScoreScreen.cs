@@ -277,7 +277,7 @@ namespace GalleNo.SaladManager
 								popupVisible = true;
 							}
 						}
-                        else if (!UserCareer.Instance.IsGameFinished)
+                        else if (starCounter > 0 && !UserCareer.Instance.IsGameFinished)
                         {
                             UserCareer.Instance.IsGameFinished = true;
 							AddMoney();
