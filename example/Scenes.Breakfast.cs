@@ -320,13 +320,6 @@ namespace Example
 			return station.gameObject;
 		}
 
-		static T Child<T>(Transform parent, string name) where T : Component
-		{
-			GameObject child = new GameObject(name);
-			child.transform.SetParent(parent);
-			return child.AddComponent<T>();
-		}
-
 		// Registers the dish prefabs where BMFoodPrefabs loads them.
 		static void BreakfastDishPrefabs()
 		{

@@ -466,14 +466,5 @@ namespace Example
 			return children;
 		}
 
-		static Sprite[] Sprites(int count)
-		{
-			Sprite[] sprites = new Sprite[count];
-			for (int i = 0; i < count; i++)
-			{
-				sprites[i] = new Sprite();
-			}
-			return sprites;
-		}
 	}
 }

@@ -87,35 +87,6 @@ namespace Example
 			return food;
 		}
 
-		static Sprite[] Sprites(int count)
-		{
-			Sprite[] sprites = new Sprite[count];
-			for (int i = 0; i < count; i++)
-			{
-				sprites[i] = new Sprite();
-			}
-			return sprites;
-		}
-
-		static GameObject[] Children(Transform parent, string name, int count)
-		{
-			GameObject[] children = new GameObject[count];
-			for (int i = 0; i < count; i++)
-			{
-				children[i] = (GameObject)Placeholder(typeof(GameObject), name + i, parent);
-			}
-			return children;
-		}
-
-		static T Child<T>(Transform parent, string name) where T : Component
-		{
-			GameObject child = new GameObject(name);
-			child.transform.SetParent(parent);
-			T component = child.AddComponent<T>();
-			Fill(component);
-			return component;
-		}
-
 		static AudioSource PizzaSound(Transform parent, string clipName)
 		{
 			AudioSource source = Child<AudioSource>(parent, clipName);
@@ -164,7 +135,6 @@ namespace Example
 			FillArrays(screen, count);
 			return screen;
 		}
-
 
 		static T PizzaStore<T>(string name, PMStoreType type, float x, float y, PMMenuCard menuCard) where T : PMPlaceStore
 		{

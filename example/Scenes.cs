@@ -93,6 +93,36 @@ namespace Example
 			return null;
 		}
 
+		// A child of the given parent holding T, its public engine fields filled with placeholders.
+		public static T Child<T>(Transform parent, string name) where T : Component
+		{
+			GameObject child = new GameObject(name);
+			child.transform.SetParent(parent);
+			T component = child.AddComponent<T>();
+			Fill(component);
+			return component;
+		}
+
+		public static Sprite[] Sprites(int count)
+		{
+			Sprite[] sprites = new Sprite[count];
+			for (int i = 0; i < count; i++)
+			{
+				sprites[i] = new Sprite();
+			}
+			return sprites;
+		}
+
+		public static GameObject[] Children(Transform parent, string name, int count)
+		{
+			GameObject[] children = new GameObject[count];
+			for (int i = 0; i < count; i++)
+			{
+				children[i] = (GameObject)Placeholder(typeof(GameObject), name + i, parent);
+			}
+			return children;
+		}
+
 		static bool IsEngineType(Type type)
 		{
 			return type.Assembly == typeof(GameObject).Assembly;
