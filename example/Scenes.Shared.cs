@@ -22,12 +22,29 @@ namespace Example
 			BMG_MoreGames.QuamelixAdress = ServeMoreGames();
 		}
 
-		// The more games window, inactive as the scene holds it until its button opens it.
-		public static GameObject MoreGamesWindow(Transform parent = null)
+		// The more games button of a menu, with its window; the scene that holds them calls this.
+		public static BMG_OpenMoreGames MoreGames()
+		{
+			GameObject window = MoreGamesWindow();
+			window.AddComponent<DisableMenuBar>();
+			GameObject button = new GameObject("MoreGamesButton");
+			button.SetActive(false);
+			button.AddComponent<Button>();
+			BMG_OpenMoreGames open = button.AddComponent<BMG_OpenMoreGames>();
+			open.MoreGamesWindow = window;
+			open.MoreGamesManager = GameObject.Find("MoreGamesManager").GetComponent<BMG_MoreGames>();
+			open.Loader = window.transform.Find("Loader").gameObject;
+			button.SetActive(true);
+			return open;
+		}
+
+		// The more games window, inactive until its button opens it, and beside it the manager that
+		// reads the games list as the scene loads and builds the window's list and carousel.
+		public static GameObject MoreGamesWindow()
 		{
 			GameObject window = new GameObject("MoreGamesWindow");
-			window.transform.SetParent(parent);
 			window.SetActive(false);
+			window.AddComponent<GalleNo.BreakfastManager.BMG_MoreGamesWindow>();
 
 			BMG_Sounds sounds = Child("Sounds", window.transform).AddComponent<BMG_Sounds>();
 			Fill(sounds);
@@ -66,7 +83,8 @@ namespace Example
 			SetField(dots, "activeSprite", new Sprite { name = "DotActive" });
 			SetField(dots, "defaultSprite", new Sprite { name = "Dot" });
 
-			GameObject moreGamesObject = Child("MoreGames", window.transform);
+			GameObject moreGamesObject = new GameObject("MoreGamesManager");
+			moreGamesObject.SetActive(false);
 			moreGamesObject.AddComponent<BMG_WebManager>();
 			BMG_MoreGames moreGames = moreGamesObject.AddComponent<BMG_MoreGames>();
 			moreGames.AlwaysUseCachedIcons = true;
@@ -75,7 +93,7 @@ namespace Example
 			moreGames.gamePrefabPortrait = GamePrefab("GamePortrait");
 			moreGames.gamesContainer = Child("Games", window.transform).transform;
 
-			BMG_CreateGames createGames = Child("CreateGames", window.transform).AddComponent<BMG_CreateGames>();
+			BMG_CreateGames createGames = moreGamesObject.AddComponent<BMG_CreateGames>();
 			createGames.MoreGamesManager = moreGames;
 			SetField(createGames, "carousel", carousel);
 			SetField(createGames, "hoverArea", dots);
@@ -85,6 +103,7 @@ namespace Example
 			loader.moreGames = moreGames;
 			loader.disconnectContainer.SetActive(false);
 			Label("Disconnected", loader.disconnectContainer.transform, "TID_MOREGAMES_DISCONNECTED");
+			moreGamesObject.SetActive(true);
 			return window;
 		}
 

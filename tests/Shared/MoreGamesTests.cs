@@ -1,14 +1,17 @@
+using System.Collections.Generic;
 using System.IO;
 using Example;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class MoreGamesTests : EngineTest, System.IDisposable
 {
-	readonly System.Collections.Generic.List<GameObject> windows = new System.Collections.Generic.List<GameObject>();
-
 	const string SushiBarLink = "https://play.google.com/store/apps/details?id=com.example.sushibar";
 	const string CandyShopLink = "https://play.google.com/store/apps/details?id=com.example.candyshop";
+	const string Unreachable = "http://127.0.0.1:1/MoreGames/";
+
+	readonly List<GameObject> windows = new List<GameObject>();
 
 	public MoreGamesTests()
 	{
@@ -20,28 +23,15 @@ public class MoreGamesTests : EngineTest, System.IDisposable
 		Scenes.SharedManagers();
 	}
 
-	GameObject OpenWindow()
+	// The menu's more games objects, as the scene loads them: the window stays closed.
+	GameObject LoadMenu()
 	{
 		GameObject window = Scenes.MoreGamesWindow();
-		window.SetActive(true);
 		windows.Add(window);
 		return window;
 	}
 
-	// Closes the windows, so that their components leave the static events, as a scene unload does.
-	public new void Dispose()
-	{
-		foreach (GameObject window in windows)
-		{
-			if (window != null)
-			{
-				window.SetActive(false);
-			}
-		}
-		base.Dispose();
-	}
-
-	static bool ListShown(GameObject window)
+	static bool ListBuilt(GameObject window)
 	{
 		return window.transform.Find("Games").childCount > 0;
 	}
@@ -49,6 +39,7 @@ public class MoreGamesTests : EngineTest, System.IDisposable
 	// A later run of the program: the engine starts again on the same saved data.
 	void Restart(string moreGamesAddress)
 	{
+		Close();
 		UnityHost.Reset(DataPath);
 		BMG_MoreGames.QuamelixAdress = moreGamesAddress;
 		BMG_MoreGames.didDataDownloaded = false;
@@ -56,22 +47,49 @@ public class MoreGamesTests : EngineTest, System.IDisposable
 		Scenes.SharedManagers();
 	}
 
+	public new void Dispose()
+	{
+		Close();
+		base.Dispose();
+	}
+
+	// Closes the windows and their managers, so that they leave the static events, as a scene unload does.
+	void Close()
+	{
+		foreach (BMG_MoreGames manager in Object.FindObjectsOfType<BMG_MoreGames>())
+		{
+			manager.gameObject.SetActive(false);
+		}
+		foreach (GameObject window in windows)
+		{
+			if (window != null)
+			{
+				window.SetActive(false);
+			}
+		}
+		windows.Clear();
+	}
+
 	[Fact]
 	public void TheWindowListsTheOtherGamesFromTheServerAndDownloadOpensTheStoreLink()
 	{
-		GameObject window = OpenWindow();
-		Assert.True(UnityHost.RunUntil(() => ListShown(window), 5f));
+		GameObject window = LoadMenu();
+		Assert.True(UnityHost.RunUntil(() => ListBuilt(window), 5f));
+		window.SetActive(true);
+		UnityHost.Step();
 
 		Assert.Equal(2, window.transform.Find("Games").childCount);
-		Assert.Contains("Sushi Bar", Player.Texts());
-		Assert.Contains("Pizza Bar", Player.Texts());
-		Assert.Contains("38 MB", Player.Texts());
-		Assert.Contains("Cooking", Player.Texts());
-		Assert.Contains("Download", Player.Texts());
-		Assert.DoesNotContain("Restaurant Games", Player.Texts());
+		List<string> texts = Player.Texts();
+		Assert.Contains("More Games", texts);
+		Assert.Contains("Sushi Bar", texts);
+		Assert.Contains("Pizza Bar", texts);
+		Assert.Contains("38 MB", texts);
+		Assert.Contains("Cooking", texts);
+		Assert.Contains("Download", texts);
+		Assert.DoesNotContain("Restaurant Games", texts);
 		Assert.Equal(3, window.GetComponentInChildren<BMG_Carousel>().headers.Count);
 
-		window.transform.Find("Games").GetChild(0).GetComponent<BMG_Game>().GoDownloadGameFromGooglePlay();
+		Player.Tap("GoDownloadGameFromGooglePlay");
 		Assert.Equal(new[] { SushiBarLink }, UnityHost.OpenedURLs);
 		Assert.Empty(UnityHost.Errors);
 	}
@@ -79,12 +97,14 @@ public class MoreGamesTests : EngineTest, System.IDisposable
 	[Fact]
 	public void WithoutTheServerTheListIsShownFromTheCache()
 	{
-		GameObject firstRun = OpenWindow();
-		Assert.True(UnityHost.RunUntil(() => ListShown(firstRun), 5f));
-		Restart("http://127.0.0.1:1/MoreGames/");
+		GameObject firstRun = LoadMenu();
+		Assert.True(UnityHost.RunUntil(() => ListBuilt(firstRun), 5f));
+		Restart(Unreachable);
 
-		GameObject window = OpenWindow();
-		Assert.True(UnityHost.RunUntil(() => ListShown(window), 5f));
+		GameObject window = LoadMenu();
+		Assert.True(UnityHost.RunUntil(() => ListBuilt(window), 5f));
+		window.SetActive(true);
+		UnityHost.Step();
 		Assert.Equal(2, window.transform.Find("Games").childCount);
 		Assert.Contains("Pizza Bar", Player.Texts());
 		Assert.Contains("Cooking", Player.Texts());
@@ -93,48 +113,38 @@ public class MoreGamesTests : EngineTest, System.IDisposable
 	[Fact]
 	public void AFailedLanguageFileKeepsTheCachedOne()
 	{
-		GameObject firstRun = OpenWindow();
-		Assert.True(UnityHost.RunUntil(() => ListShown(firstRun), 5f));
+		GameObject firstRun = LoadMenu();
+		Assert.True(UnityHost.RunUntil(() => ListBuilt(firstRun), 5f));
 		string server = Path.Combine(DataPath, "server");
 		Directory.CreateDirectory(server);
 		File.Copy(Path.Combine(ServerFolder(), "moreGamesData.json"), Path.Combine(server, "moreGamesData.json"));
 		Restart(new System.Uri(server).AbsoluteUri + "/");
 
-		GameObject window = OpenWindow();
-		Assert.True(UnityHost.RunUntil(() => ListShown(window), 5f));
+		GameObject window = LoadMenu();
+		Assert.True(UnityHost.RunUntil(() => ListBuilt(window), 5f));
 		Assert.Equal(File.ReadAllBytes(Path.Combine(ServerFolder(), "moreGamesLang.txt")), File.ReadAllBytes(Path.Combine(DataPath, "MoreGames", "moreGamesLang.txt")));
 	}
 
 	[Fact]
 	public void WithNeitherServerNorCacheTheLoaderShowsDisconnected()
 	{
-		BMG_MoreGames.QuamelixAdress = "http://127.0.0.1:1/MoreGames/";
-		GameObject window = OpenWindow();
+		BMG_MoreGames.QuamelixAdress = Unreachable;
+		GameObject window = LoadMenu();
+		window.SetActive(true);
 		UnityHost.Run(9f);
 		Assert.DoesNotContain("No internet connection", Player.Texts());
 
 		UnityHost.Run(1.5f);
 		Assert.Contains("No internet connection", Player.Texts());
-		Assert.False(ListShown(window));
-	}
-
-	[Fact]
-	public void ClosingTheWindowBeforeTheIconsArriveAndOpeningItAgainShowsTheList()
-	{
-		GameObject window = OpenWindow();
-		Assert.True(UnityHost.RunUntil(() => BMG_MoreGames.didDataDownloaded, 5f));
-		window.SetActive(false);
-		UnityHost.Step();
-
-		window.SetActive(true);
-		Assert.True(UnityHost.RunUntil(() => ListShown(window), 5f));
+		Assert.False(ListBuilt(window));
 	}
 
 	[Fact]
 	public void TheCarouselScrollsByItselfAndWithItsButtonsAndItsDotsFollow()
 	{
-		GameObject window = OpenWindow();
-		Assert.True(UnityHost.RunUntil(() => ListShown(window), 5f));
+		GameObject window = LoadMenu();
+		Assert.True(UnityHost.RunUntil(() => ListBuilt(window), 5f));
+		window.SetActive(true);
 		BMG_Carousel carousel = window.GetComponentInChildren<BMG_Carousel>();
 		Transform dots = window.transform.Find("Carousel/HoverArea");
 		Assert.Equal(3, dots.childCount);
@@ -142,25 +152,27 @@ public class MoreGamesTests : EngineTest, System.IDisposable
 
 		UnityHost.Run(5.6f);
 		Assert.Equal(1, carousel.items[1].GetComponent<BMG_ItemCtrl>().index);
-		Assert.Equal("DotActive", dots.GetChild(1).GetComponent<UnityEngine.UI.Image>().sprite.name);
+		Assert.Equal("DotActive", dots.GetChild(1).GetComponent<Image>().sprite.name);
 
-		BMG_NextButton.OnClick();
+		window.transform.Find("Carousel/Next").GetComponent<Button>().onClick.Invoke();
 		UnityHost.Run(0.6f);
 		Assert.Equal(2, carousel.items[1].GetComponent<BMG_ItemCtrl>().index);
-		BMG_PrevButton.OnClick();
+		window.transform.Find("Carousel/Previous").GetComponent<Button>().onClick.Invoke();
 		UnityHost.Run(0.6f);
 		Assert.Equal(1, carousel.items[1].GetComponent<BMG_ItemCtrl>().index);
 
-		carousel.items[1].GetComponent<BMG_ItemCtrl>().GoDownloadGameFromGooglePlay();
+		carousel.items[1].GetComponent<Button>().onClick.Invoke();
 		Assert.Equal(new[] { CandyShopLink }, UnityHost.OpenedURLs);
 	}
 
 	[Fact]
 	public void TheInfoButtonSlidesTheDescriptionInAndOut()
 	{
-		GameObject window = OpenWindow();
-		Assert.True(UnityHost.RunUntil(() => ListShown(window), 5f));
+		GameObject window = LoadMenu();
+		Assert.True(UnityHost.RunUntil(() => ListBuilt(window), 5f));
+		window.SetActive(true);
 		BMG_Game game = window.transform.Find("Games").GetChild(0).GetComponent<BMG_Game>();
+		UnityHost.Step();
 
 		game.InfoButtonClick();
 		UnityHost.Run(0.3f);

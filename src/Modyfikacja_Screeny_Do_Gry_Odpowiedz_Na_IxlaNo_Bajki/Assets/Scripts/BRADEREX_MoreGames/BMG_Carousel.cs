@@ -99,7 +99,6 @@ public class BMG_Carousel : MonoBehaviour
             SetHeaderDataToItemCtrl();
             SetPositions();
             SetHeadersSprites();
-            InvokeAutoScroll();
 
             ActivateHoverArea(true);
         }

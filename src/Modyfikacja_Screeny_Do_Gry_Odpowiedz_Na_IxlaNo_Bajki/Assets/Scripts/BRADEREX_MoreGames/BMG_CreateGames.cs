@@ -15,7 +15,7 @@ public class BMG_CreateGames : MonoBehaviour
     List<string> AlreadyCreated = new List<string>();
     bool skip = true;
 
-    void OnEnable()
+    void Start()
     {
         BMG_Events.onLoadIconComplete += Process;
     }
