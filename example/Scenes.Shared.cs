@@ -171,6 +171,30 @@ namespace Example
 			return adsButton;
 		}
 
+		// The no-ads purchase button and the in-app store it finds.
+		public static DisableAds NoAdsButton()
+		{
+			new GameObject("IApiManager").AddComponent<IApiManager>();
+			GameObject button = new GameObject("NoAdsButton");
+			button.AddComponent<Button>();
+			return button.AddComponent<DisableAds>();
+		}
+
+		// The achievements button, shown by ShowAchievements while the player is signed in.
+		public static AchiButton AchievementsButton()
+		{
+			GameObject button = new GameObject("AchievementsButton");
+			button.SetActive(false);
+			button.AddComponent<Button>();
+			AchiButton achievements = button.AddComponent<AchiButton>();
+			GameObject show = new GameObject("ShowAchievements");
+			show.SetActive(false);
+			SetField(show.AddComponent<ShowAchievements>(), "achiButton", button);
+			button.SetActive(true);
+			show.SetActive(true);
+			return achievements;
+		}
+
 		// The ads manager of a scene whose code calls AdsManager.Instance (the score screen's
 		// forced ad, the ads button); the forced ad comes every gamesAdLimit score screens.
 		public static AdsManager AdsManager(int gamesAdLimit = 3)

@@ -83,6 +83,15 @@ namespace UnityEngine
 		// Clears all engine state; PlayerPrefs are read again from the file under the given folder.
 		public static void Reset(string persistentDataPath = null)
 		{
+			// What the last run left is gone: it compares equal to null, as destroyed objects do.
+			foreach (GameObject gameObject in objects)
+			{
+				foreach (Component component in gameObject.components)
+				{
+					component.destroyed = true;
+				}
+				gameObject.destroyed = true;
+			}
 			objects.Clear();
 			awaitingAwake.Clear();
 			scenes.Clear();

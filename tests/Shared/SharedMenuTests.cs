@@ -1,0 +1,123 @@
+using System.IO;
+using Example;
+using GalleNo;
+using GalleNo.BreakfastManager;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The shared objects of Breakfast's menus: the more games button and window, the ads, the no-ads
+// purchase and the achievements button.
+public class SharedMenuTests : BreakfastTest
+{
+	public SharedMenuTests()
+	{
+		BMG_MoreGames.QuamelixAdress = Scenes.ServeMoreGames();
+		BMG_MoreGames.didDataDownloaded = false;
+		BMG_MoreGames.didDataLoads = false;
+		BMMenuBar.isMoreGamesWindowActive = false;
+		StartBreakfast();
+		// The more games texts in the player's language (English), as the more games manager loads them.
+		BMLanguagePack.Create(new MemoryStream(Resources.Load<TextAsset>("moreGamesTexts").bytes), 0, BMG_MoreGames.moreGamesDictionaryOfflineName);
+		Scenes.SharedManagers();
+	}
+
+	[Fact]
+	public void EscapeGoesBackAgainAfterAVisitToTheMoreGamesWindow()
+	{
+		BMG_OpenMoreGames open = Scenes.MoreGames();
+		Assert.True(UnityHost.RunUntil(() => !open.Loader.activeSelf, 5f));
+
+		open.GetComponent<Button>().onClick.Invoke();
+		UnityHost.Step();
+		Assert.Contains("Sushi Bar", Player.Texts());
+		Assert.Null(Object.FindObjectOfType<BMMenuBar>());
+
+		open.MoreGamesWindow.GetComponent<BMG_MoreGamesWindow>().Close();
+		UnityHost.Step();
+		Assert.NotNull(Object.FindObjectOfType<BMMenuBar>());
+		UnityHost.PressKey(KeyCode.Escape);
+		UnityHost.Run(0.5f);
+		Assert.Equal("SelectBar", ActiveScene);
+		Assert.Empty(UnityHost.Errors);
+	}
+
+	[Fact]
+	public void WatchingAnAdGivesCoinsThatAreSavedAndThenWaitsHalfAnHour()
+	{
+		float money = UserCareer.Instance.Money;
+		AdsButton button = Scenes.AdsButton();
+		UnityHost.Step();
+		Assert.Equal("Watch an ad", button.watchAdAndTimerLabel.text);
+		Assert.Equal("+100 coins", button.amountLabel.text);
+		Assert.True(button.GetComponent<Button>().interactable);
+
+		button.MoneyForAdvert();
+		UnityHost.Run(1.5f);
+		Assert.Equal(money + 100, UserCareer.Instance.Money);
+		Assert.Equal((int)money + 100, PlayerPrefs.GetInt("Money"));
+		Assert.False(button.GetComponent<Button>().interactable);
+		Assert.Equal("29:59", button.watchAdAndTimerLabel.text);
+
+		button.MoneyForAdvert();
+		UnityHost.Run(1f);
+		Assert.Equal(money + 100, UserCareer.Instance.Money);
+
+		Load("br_main_menu");
+		button = Scenes.AdsButton();
+		UnityHost.Run(1.5f);
+		Assert.False(button.GetComponent<Button>().interactable);
+		Assert.StartsWith("29:5", button.watchAdAndTimerLabel.text);
+	}
+
+	[Fact]
+	public void TheForcedAdComesEveryFewScoreScreensUntilNoAdsIsBought()
+	{
+		AdsManager ads = Scenes.AdsManager(3);
+		int[] counters = new int[4];
+		for (int i = 0; i < counters.Length; i++)
+		{
+			ads.AdCounterAndPlayer();
+			UnityHost.Run(4.5f);
+			counters[i] = PlayerPrefs.GetInt("inGameAdCounter");
+		}
+		Assert.Equal(new[] { 1, 2, 0, 1 }, counters);
+
+		PlayerPrefs.SetInt("noads", 1);
+		ads.AdCounterAndPlayer();
+		ads.AdCounterAndPlayer();
+		UnityHost.Run(4.5f);
+		Assert.Equal(0, PlayerPrefs.GetInt("inGameAdCounter"));
+	}
+
+	[Fact]
+	public void TheNoAdsButtonStaysWhileTheStoreAnswersUnpaidAndHidesOnceBought()
+	{
+		DisableAds button = Scenes.NoAdsButton();
+		UnityHost.Step();
+		button.DisabelAds();
+		UnityHost.Run(1f);
+		Assert.True(button.gameObject.activeSelf);
+		Assert.Equal(0, PlayerPrefs.GetInt("noads"));
+
+		IApiManager.noAdsBought = true;
+		Load("br_main_menu");
+		button = Scenes.NoAdsButton();
+		UnityHost.Step();
+		Assert.False(button.gameObject.activeSelf);
+		Assert.Equal(1, PlayerPrefs.GetInt("noads"));
+	}
+
+	[Fact]
+	public void SignInFailsSoTheAchievementsButtonHidesAndReportsGoNowhereWithoutError()
+	{
+		AchiButton button = Scenes.AchievementsButton();
+		UnityHost.Step();
+		Assert.False(button.gameObject.activeSelf);
+
+		button.ShowAchi();
+		UserCareer.Instance.AddMoney(500);
+		UnityHost.Run(1f);
+		Assert.Empty(UnityHost.Errors);
+	}
+}
