@@ -1,5 +1,6 @@
 using System.Linq;
 using Example;
+using GalleNo;
 using GalleNo.SaladManager;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -36,6 +37,7 @@ public class SaladGameplayTests : SaladTest
 		LevelManager.Instance.PlayLevel(index);
 		SceneManager.LoadScene(BMScenesList.Loading);
 		Assert.True(UnityHost.RunUntil(() => ActiveScene == BMScenesList.Gameplay, 5f));
+		UnityHost.Step();
 	}
 
 	static Customer NextSeatedCustomer()
@@ -52,13 +54,11 @@ public class SaladGameplayTests : SaladTest
 		return place;
 	}
 
-	[Fact]
-	public void ALevelIsPlayedServingSaladsAndYoghurtCollectingMoneyAndTipsUpToTheScore()
+	// Serves level 1's three customers (a vegetable salad or a yoghurt each), collecting the money,
+	// and once dumps a salad into the trash; returns the money made.
+	static float PlayLevelOne(bool checkEachStep)
 	{
-		StartSalad();
-		PlayLevel(0);
 		GameplayManager gameplay = GameplayManager.Instance;
-
 		int served = 0;
 		float expected = 0f;
 		while (served < 3)
@@ -82,8 +82,11 @@ public class SaladGameplayTests : SaladTest
 			}
 			Assert.Equal(1, customer.GetReceivedOrdersCount());
 			MoneyPlaceConstructionSite money = MoneyOnTable();
-			Assert.Equal(5, money.MoneyValue - money.TipValue);
-			Assert.True(money.TipValue > 0);
+			if (checkEachStep)
+			{
+				Assert.Equal(5, money.MoneyValue - money.TipValue);
+				Assert.True(money.TipValue > 0);
+			}
 			expected += money.MoneyValue;
 			Click(money.transform.position);
 			Assert.Equal(expected, gameplay.Money);
@@ -94,14 +97,73 @@ public class SaladGameplayTests : SaladTest
 				Drag(At("Bowl1"), At("Trash"));
 				expected -= 2f;
 				Assert.Equal(expected, gameplay.Money);
-				UnityHost.Run(1f);
-				Assert.Contains(expected.ToString(), Player.Texts());
+				if (checkEachStep)
+				{
+					UnityHost.Run(1f);
+					Assert.Contains(expected.ToString(), Player.Texts());
+				}
 			}
 		}
+		return expected;
+	}
 
+	[Fact]
+	public void ALevelIsPlayedServingSaladsAndYoghurtCollectingMoneyAndTipsUpToTheScore()
+	{
+		StartSalad();
+		PlayLevel(0);
+		PlayLevelOne(true);
 		Assert.True(UnityHost.RunUntil(() => ActiveScene == BMScenesList.Score, 10f));
-		UnityHost.Run(0.5f);
+	}
+
+	[Fact]
+	public void TheScoreShowsTheStarsKeepsTheBestOpensTheNextLevelAndPaysTheWallet()
+	{
+		StartSalad();
+		PlayLevel(0);
+		float money = PlayLevelOne(false);
+		Assert.True(UnityHost.RunUntil(() => ActiveScene == BMScenesList.Score, 10f));
+		UnityHost.Run(8f);
+
+		LevelDescriptor level = LevelManager.Instance.GetLevelDescriptor(0);
+		BMScoreScreen score = Find<BMScoreScreen>();
 		Assert.Contains("Level 1 completed", Player.Texts());
+		for (int i = 0; i < 3; i++)
+		{
+			Assert.Equal(money >= level.GetScoreForStar(i), score.stars[i].activeSelf);
+		}
+		Assert.True(score.stars[0].activeSelf);
+		Assert.Contains("Cucumber", Player.Texts());
+		Assert.Equal(1, LevelManager.Instance.MaxUnlockedLevel);
+		Assert.Equal(1, PlayerPrefs.GetInt("SL_MaxUnlockedLevel"));
+		Assert.Equal(level.PlayerBestScore + level.PlayerBestTip, money);
+		Assert.Equal(level.PlayerBestScore, PlayerPrefs.GetFloat("SL_Level_0_PlayerBestScore"));
+		Assert.Equal(money, UserCareer.Instance.Money);
+		Assert.Empty(UnityHost.Errors);
+		Assert.True(score.playButton.activeSelf);
+
+		Player.Tap("Play");
+		UnityHost.Run(0.5f);
+		Assert.Equal(BMScenesList.LevelInfo, ActiveScene);
+		Assert.Contains("Level 2", Player.Texts());
+	}
+
+	[Fact]
+	public void TheLastLevelLeadsToCongratulationsOnlyWithAStar()
+	{
+		StartSalad();
+		PlayLevel(44);
+		GameplayManager.Instance.LevelTime = GameplayManager.Instance.MaxLevelTime;
+		Assert.True(UnityHost.RunUntil(() => ActiveScene == BMScenesList.Score, 10f));
+		UnityHost.Run(5f);
+		Assert.Equal(BMScenesList.Score, ActiveScene);
+		Assert.False(UserCareer.Instance.IsGameFinished);
+
+		PlayLevel(44);
+		GameplayManager.Instance.Money = LevelManager.Instance.CurrentLevel.StarScoreValue1;
+		GameplayManager.Instance.LevelTime = GameplayManager.Instance.MaxLevelTime;
+		Assert.True(UnityHost.RunUntil(() => ActiveScene == BMScenesList.Congratulations, 15f));
+		Assert.True(UserCareer.Instance.IsGameFinished);
 	}
 
 	[Fact]
