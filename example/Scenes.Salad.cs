@@ -203,6 +203,7 @@ namespace Example
 			{
 				Screen<TutorialSystem>().Stages = new TutorialStage[0];
 				BMEquipmentScreen screen = Screen<BMEquipmentScreen>();
+				screen.upgradeButton.onClick.AddListener(screen.Upgrade);
 				screen.value1Bar = Screen<BMUpgradeBar>("value1Bar");
 				screen.value2Bar = Screen<BMUpgradeBar>("value2Bar");
 				screen.equipmentScroll = Screen<BMEquipmentScroll>();
@@ -242,6 +243,7 @@ namespace Example
 			{
 				Screen<TutorialSystem>().Stages = new TutorialStage[0];
 				BMDecorationScreen screen = Screen<BMDecorationScreen>();
+				screen.upgradeButton.onClick.AddListener(screen.Upgrade);
 				screen.waitingTimeBar = Screen<BMUpgradeBar>("waitingTimeBar");
 				screen.tipAmountBar = Screen<BMUpgradeBar>("tipAmountBar");
 				screen.tableSprite = SaladBlankSprites(4);

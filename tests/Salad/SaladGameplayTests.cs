@@ -184,3 +184,51 @@ public class SaladGameplayTests : SaladTest
 		Assert.Equal(6, MoneyOnTable().MoneyValue - MoneyOnTable().TipValue);
 	}
 }
+
+public class SaladPauseTests : SaladTest
+{
+	[Fact]
+	public void PauseStopsTheClockResumesAndRestartsOrGoesHomeThroughYesNo()
+	{
+		StartSalad();
+		LevelManager.Instance.PlayLevel(0);
+		SceneManager.LoadScene(BMScenesList.Loading);
+		Assert.True(UnityHost.RunUntil(() => ActiveScene == BMScenesList.Gameplay, 5f));
+		UnityHost.Run(3f);
+
+		Player.Tap("Pause");
+		UnityHost.Run(0.5f);
+		float time = GameplayManager.Instance.LevelTime;
+		UnityHost.Run(2f);
+		Assert.Equal(time, GameplayManager.Instance.LevelTime);
+		Assert.Contains("Level 1", Player.Texts());
+		Player.Tap("Resume");
+		UnityHost.Run(1f);
+		Assert.True(GameplayManager.Instance.LevelTime > time);
+
+		Player.Tap("Pause");
+		UnityHost.Run(0.5f);
+		Player.Tap("Restart");
+		UnityHost.Run(0.5f);
+		Assert.Contains("Do you want to restart the level?", Player.Texts());
+		Player.Tap("YesButton");
+		Assert.True(UnityHost.RunUntil(() => ActiveScene == BMScenesList.Loading, 2f));
+		Assert.True(UnityHost.RunUntil(() => ActiveScene == BMScenesList.Gameplay, 5f));
+		UnityHost.Run(0.5f);
+		Assert.True(GameplayManager.Instance.LevelTime < 1f);
+
+		Player.Tap("Pause");
+		UnityHost.Run(0.5f);
+		Player.Tap("Home");
+		UnityHost.Run(0.5f);
+		Assert.Contains("Do you want to quit the level?", Player.Texts());
+		Player.Tap("NoButton");
+		UnityHost.Run(0.5f);
+		Assert.Equal(BMScenesList.Gameplay, ActiveScene);
+		Player.Tap("Home");
+		UnityHost.Run(0.5f);
+		Player.Tap("YesButton");
+		UnityHost.Run(0.5f);
+		Assert.Equal(BMScenesList.MainMenu, ActiveScene);
+	}
+}
