@@ -95,7 +95,7 @@ namespace Example
 				gameplay.MoneyTextFlyoutPrefab = SaladPrefab<MoneyTextFlyout>("MoneyTextFlyout");
 				gameplay.MoneyTextFlyoutPrefab.GetComponent<MoneyTextFlyout>().FlyoutTime = 1f;
 				new GameObject("DragAndDropManager").AddComponent<DragAndDropManager>();
-				Screen<TutorialSystem>().Stages = new TutorialStage[0];
+				TutorialSystem tutorials = Screen<TutorialSystem>();
 				DecorationUpgradeSite interior = Screen<DecorationUpgradeSite>();
 				interior.Walls = interior.Floor = interior.Ceiling = interior.Chairs = interior.Plants = interior.Lamps = new SpriteRenderer[0];
 				interior.WallSprites = interior.FloorSprites = interior.CeilingSprites = interior.ChairSprites = interior.PlantSprites = interior.LampSprites = new Sprite[0];
@@ -188,6 +188,41 @@ namespace Example
 				SaladSite<TrashDestructionSite>("Trash", 10f, -2f);
 
 				BMHudScreen hud = Screen<BMHudScreen>();
+				Button callButton = (Button)Placeholder(typeof(Button), "CallCustomerButton", hud.transform);
+				TutorialButtonClick callClick = callButton.gameObject.AddComponent<TutorialButtonClick>();
+				callButton.onClick.AddListener(hud.CallNextCustomer);
+				callButton.onClick.AddListener(callClick.DoClick);
+
+				// The tutorials: each stage waits for one action on its objects.
+				GameObject bowl1 = GameObject.Find("Bowl1");
+				GameObject machineObject = machine.gameObject;
+				GameObject moneyPlace = customers.MoneyPlaces[2];
+				TutorialStage[] firstStages = new[]
+				{
+					SaladStage("tutorial_1_stage_0", TutorialAction.DragAndDrop, GameObject.Find("Lettuce"), bowl1,
+						SaladStage("tutorial_1_stage_1", TutorialAction.DragAndDrop, GameObject.Find("Tomato"), bowl1,
+							SaladStage("tutorial_1_stage_2", TutorialAction.GiveCustomer, bowl1, null,
+								SaladStage("tutorial_1_stage_3", TutorialAction.Click, moneyPlace, null, null)))),
+					SaladStage("tutorial_2_stage_0", TutorialAction.DragAndDrop, GameObject.Find("Kiwi"), fruitBowl.gameObject,
+						SaladStage("tutorial_2_stage_1", TutorialAction.DragAndDrop, GameObject.Find("Strawberries"), fruitBowl.gameObject,
+							SaladStage("tutorial_2_stage_2", TutorialAction.GiveCustomer, fruitBowl.gameObject, null,
+								SaladStage("tutorial_2_stage_3", TutorialAction.Click, moneyPlace, null, null)))),
+					SaladStage("tutorial_3_stage_1", TutorialAction.Click, GameObject.Find("YoghurtVanilla"), null,
+						SaladStage("tutorial_3_stage_2", TutorialAction.Cooloff, machineObject, null,
+							SaladStage("tutorial_3_stage_3", TutorialAction.GiveCustomer, machineObject, null,
+								SaladStage("tutorial_3_stage_4", TutorialAction.Click, moneyPlace, null, null)))),
+					SaladStage("tutorial_4_stage_0", TutorialAction.DragAndDrop, null, GameObject.Find("Trash"), null),
+					SaladStage("tutorial_5_stage_0", TutorialAction.Click, callButton.gameObject, null, null),
+				};
+				List<TutorialStage> stages = new List<TutorialStage>();
+				foreach (TutorialStage first in firstStages)
+				{
+					for (TutorialStage stage = first; stage != null; stage = stage.Next)
+					{
+						stages.Add(stage);
+					}
+				}
+				tutorials.Stages = stages.ToArray();
 				SaladFill(hud.stars, "star", hud.transform);
 				SaladFill(hud.starsEmpty, "starEmpty", hud.transform);
 				BMPauseScreen pause = Screen<BMPauseScreen>();
@@ -302,6 +337,22 @@ namespace Example
 				}
 			}
 			return prefab;
+		}
+
+		// A tutorial stage with its popup, whose button skips the tutorials.
+		static TutorialStage SaladStage(string id, TutorialAction action, GameObject source, GameObject destination, TutorialStage next)
+		{
+			TutorialStage stage = new GameObject(id).AddComponent<TutorialStage>();
+			stage.ID = id;
+			stage.Action = action;
+			stage.Source = source;
+			stage.Destination = destination;
+			stage.Next = next;
+			stage.Popup = new GameObject(id + "_popup");
+			stage.Popup.transform.SetParent(stage.transform);
+			stage.Popup.AddComponent<Text>().text = id;
+			stage.Popup.AddComponent<TutorialButtonClick>();
+			return stage;
 		}
 
 		static Sprite[] SaladBlankSprites(int count)

@@ -33,9 +33,11 @@ public class SaladGameplayTests : SaladTest
 
 	static void PlayLevel(int index)
 	{
+		TutorialsDone();
 		LevelManager.Instance.EnableLevel(index);
 		LevelManager.Instance.PlayLevel(index);
 		SceneManager.LoadScene(BMScenesList.Loading);
+		Assert.True(UnityHost.RunUntil(() => ActiveScene == BMScenesList.Loading, 1f));
 		Assert.True(UnityHost.RunUntil(() => ActiveScene == BMScenesList.Gameplay, 5f));
 		UnityHost.Step();
 	}
@@ -170,7 +172,6 @@ public class SaladGameplayTests : SaladTest
 	public void FruitSaladsAreMadeFromTheFruitsAndServed()
 	{
 		StartSalad();
-		PlayerPrefs.SetInt("SL_Tutorial_tutorial_2_stage_0_WasExecuted", 1);
 		PlayLevel(9);
 
 		Customer customer = NextSeatedCustomer();
@@ -191,6 +192,7 @@ public class SaladPauseTests : SaladTest
 	public void PauseStopsTheClockResumesAndRestartsOrGoesHomeThroughYesNo()
 	{
 		StartSalad();
+		TutorialsDone();
 		LevelManager.Instance.PlayLevel(0);
 		SceneManager.LoadScene(BMScenesList.Loading);
 		Assert.True(UnityHost.RunUntil(() => ActiveScene == BMScenesList.Gameplay, 5f));
@@ -230,5 +232,118 @@ public class SaladPauseTests : SaladTest
 		Player.Tap("YesButton");
 		UnityHost.Run(0.5f);
 		Assert.Equal(BMScenesList.MainMenu, ActiveScene);
+	}
+}
+
+public class SaladTutorialTests : SaladTest
+{
+	static Vector3 At(string name)
+	{
+		return Player.Find(name).transform.position;
+	}
+
+	static void Drag(Vector3 from, Vector3 to)
+	{
+		UnityHost.PointerDown(from);
+		UnityHost.Step();
+		UnityHost.PointerMove(to);
+		UnityHost.Step();
+		UnityHost.PointerUp();
+		UnityHost.Step();
+	}
+
+	static void Click(Vector3 at)
+	{
+		UnityHost.PointerDown(at);
+		UnityHost.Step();
+		UnityHost.PointerUp();
+		UnityHost.Step();
+	}
+
+	static void Play(int index)
+	{
+		LevelManager.Instance.EnableLevel(index);
+		LevelManager.Instance.PlayLevel(index);
+		SceneManager.LoadScene(BMScenesList.Loading);
+		Assert.True(UnityHost.RunUntil(() => ActiveScene == BMScenesList.Loading, 1f));
+		Assert.True(UnityHost.RunUntil(() => ActiveScene == BMScenesList.Gameplay, 5f));
+		UnityHost.Run(0.5f);
+	}
+
+	static Vector3 SeatedCustomer()
+	{
+		Customer customer = null;
+		Assert.True(UnityHost.RunUntil(() => (customer = Object.FindObjectsOfType<Customer>().FirstOrDefault(c => c.GetComponent<BoxCollider2D>().enabled)) != null, 10f));
+		return customer.transform.position;
+	}
+
+	[Fact]
+	public void TheFirstLevelsTutorialsLeadStepByStepPauseTheClockAndRunOnce()
+	{
+		StartSalad();
+		Play(0);
+		TutorialSystem tutorials = TutorialSystem.Instance;
+		Assert.True(tutorials.IsTutorialActive);
+		Assert.Contains("tutorial_1_stage_0", Player.Texts());
+
+		Drag(At("Tomato"), At("Bowl1"));
+		Assert.Contains("tutorial_1_stage_0", Player.Texts());
+		Drag(At("Lettuce"), At("Bowl1"));
+		Assert.Contains("tutorial_1_stage_1", Player.Texts());
+		Assert.DoesNotContain("tutorial_1_stage_0", Player.Texts());
+		Drag(At("Tomato"), At("Bowl1"));
+		Vector3 seat = SeatedCustomer();
+		Assert.Equal(0f, GameplayManager.Instance.LevelTime);
+		Drag(At("Bowl1"), seat);
+		UnityHost.Run(0.5f);
+		Assert.Contains("tutorial_1_stage_3", Player.Texts());
+		Click(At("MoneyPlace3"));
+		Assert.True(GameplayManager.Instance.Money > 0f);
+
+		UnityHost.Run(0.5f);
+		Assert.Contains("tutorial_3_stage_1", Player.Texts());
+		Click(At("YoghurtVanilla"));
+		UnityHost.Run(2.5f);
+		Assert.Contains("tutorial_3_stage_3", Player.Texts());
+		seat = SeatedCustomer();
+		Drag(At("YoghurtMachine"), seat);
+		UnityHost.Run(0.5f);
+		Click(At("MoneyPlace3"));
+
+		UnityHost.Run(0.5f);
+		Assert.Contains("tutorial_5_stage_0", Player.Texts());
+		Assert.True(TutorialsList.CallCustomerButtonTutorial.IsExecuting);
+		Player.Find("CallCustomerButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		UnityHost.Run(0.5f);
+		Assert.False(tutorials.IsTutorialActive);
+		Assert.False(TutorialsList.CallCustomerButtonTutorial.IsExecuting);
+		UnityHost.Run(1f);
+		Assert.True(GameplayManager.Instance.LevelTime > 0f);
+
+		Play(0);
+		Assert.False(TutorialSystem.Instance.IsTutorialActive);
+	}
+
+	[Fact]
+	public void SkippingEndsTheTutorialsAndTheyDoNotComeBack()
+	{
+		StartSalad();
+		Play(0);
+		Assert.True(TutorialSystem.Instance.IsTutorialActive);
+		Player.Find("tutorial_1_stage_0_popup").GetComponent<TutorialButtonClick>().DoSkip();
+		Assert.False(TutorialSystem.Instance.IsTutorialActive);
+		Assert.False(TutorialsList.CallCustomerButtonTutorial.IsExecuting);
+		Assert.True(TutorialsList.CreateYoghurt.WasExecuted);
+		UnityHost.Run(1f);
+		Assert.True(GameplayManager.Instance.LevelTime > 0f);
+
+		Play(9);
+		Assert.Contains("tutorial_2_stage_0", Player.Texts());
+		Player.Find("tutorial_2_stage_0_popup").GetComponent<TutorialButtonClick>().DoSkip();
+		Assert.False(TutorialSystem.Instance.IsTutorialActive);
+
+		Play(9);
+		Play(0);
+		Assert.False(TutorialSystem.Instance.IsTutorialActive);
 	}
 }

@@ -132,6 +132,7 @@ public class SaladLevelTests : SaladTest
 	public void ALevelIsPickedShownLoadedAndPlayedWhileALockedOneCannotBe()
 	{
 		StartSalad();
+		TutorialsDone();
 		Player.Tap("PlayButton");
 		UnityHost.Run(0.5f);
 		Assert.Equal(BMScenesList.LevelSelect, ActiveScene);

@@ -24,6 +24,13 @@ public abstract class SaladTest : EngineTest
 		StartSalad();
 	}
 
+	// Marks the gameplay tutorials as done, as a player who has seen them.
+	protected static void TutorialsDone()
+	{
+		PlayerPrefs.SetInt("SL_Tutorial_tutorial_1_stage_0_WasExecuted", 1);
+		PlayerPrefs.SetInt("SL_Tutorial_tutorial_2_stage_0_WasExecuted", 1);
+	}
+
 	protected static T Find<T>() where T : Object
 	{
 		return Object.FindObjectOfType<T>();

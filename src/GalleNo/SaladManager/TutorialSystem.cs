@@ -85,7 +85,7 @@ namespace GalleNo.SaladManager
 
         public bool CanDrag(GameObject source)
         {
-            return m_CurrentStage == null || (m_CurrentStage.Action != TutorialAction.Click && m_CurrentStage.Source == source);
+            return m_CurrentStage == null || (m_CurrentStage.Action != TutorialAction.Click && (m_CurrentStage.Source == null || m_CurrentStage.Source == source));
         }
 
         public bool CanDrop(GameObject target)
