@@ -105,7 +105,7 @@ namespace Example
 				customers.VegetableSaladOrderPrefab = SaladPrefab<VegetableSaladOrderPrefabDescriptor>("VegetableSaladOrder");
 				customers.VegetableSaladOrderPrefab.GetComponent<VegetableSaladOrderPrefabDescriptor>().IngredientLayers = SaladSprites(customers.VegetableSaladOrderPrefab.transform, "layer", 5);
 				customers.FruitSaladOrderPrefab = SaladPrefab<SpriteRenderer>("FruitSaladOrder");
-				SaladSprites(customers.FruitSaladOrderPrefab.transform, "fruit", FruitSaladOrder.MaxIngredientsCount);
+				SaladSprites(customers.FruitSaladOrderPrefab.transform, "fruit", FruitSaladOrder.MaxIngredientsCount + 1);
 				customers.YoghurtOrderPrefab = SaladPrefab<YoghurtOrderPrefabDescriptor>("YoghurtOrder");
 				customers.YoghurtOrderPrefab.GetComponent<YoghurtOrderPrefabDescriptor>().Ingredient.AddComponent<Animator>();
 				customers.OrderPlatePrefab = SaladPrefab<CustomerOrderPlate>("OrderPlate");
@@ -163,6 +163,13 @@ namespace Example
 					if (ingredient != FruitSaladIngredient.None)
 					{
 						SaladIngredientSite(SaladSite<FruitSaladIngredientConstructionSite>(ingredient.ToString(), 2f + 2f * (int)ingredient, -6f)).Ingredient = ingredient;
+					}
+				}
+				foreach (FruitSaladToppingIngredient topping in Enum.GetValues(typeof(FruitSaladToppingIngredient)))
+				{
+					if (topping != FruitSaladToppingIngredient.None)
+					{
+						SaladIngredientSite(SaladSite<FruitSaladToppingIngredientConstructionSite>(topping + "Topping", 10f + 2f * (int)topping, -6f)).Ingredient = topping;
 					}
 				}
 				YoghurtOrderConstructionSite machine = SaladSite<YoghurtOrderConstructionSite>("YoghurtMachine", 8f, 0f);

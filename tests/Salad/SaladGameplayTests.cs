@@ -169,7 +169,7 @@ public class SaladGameplayTests : SaladTest
 	}
 
 	[Fact]
-	public void FruitSaladsAreMadeFromTheFruitsAndServed()
+	public void FruitSaladsAreMadeFromTheFruitsAndATopping()
 	{
 		StartSalad();
 		PlayLevel(9);
@@ -183,6 +183,19 @@ public class SaladGameplayTests : SaladTest
 		Drag(At("FruitBowl"), customer.transform.position);
 		Assert.Equal(1, customer.GetReceivedOrdersCount());
 		Assert.Equal(6, MoneyOnTable().MoneyValue - MoneyOnTable().TipValue);
+
+		PlayLevel(21);
+		customer = NextSeatedCustomer();
+		Drag(At("CreamTopping"), At("FruitBowl"));
+		Drag(At("Strawberries"), At("FruitBowl"));
+		Drag(At("Kiwi"), At("FruitBowl"));
+		Drag(At("FruitBowl"), customer.transform.position);
+		Assert.Equal(0, customer.GetReceivedOrdersCount());
+		Drag(At("CreamTopping"), At("FruitBowl"));
+		Drag(At("ChocolateTopping"), At("FruitBowl"));
+		Drag(At("FruitBowl"), customer.transform.position);
+		Assert.Equal(1, customer.GetReceivedOrdersCount());
+		Assert.Equal(8, MoneyOnTable().MoneyValue - MoneyOnTable().TipValue);
 	}
 }
 

@@ -10,6 +10,8 @@ namespace GalleNo.SaladManager
 
         private int m_IngredientsCount = 0;
 
+        private FruitSaladToppingIngredientDescriptor m_Topping;
+
         private SpriteRenderer[] m_Layers;
 
         public FruitSaladOrder()
@@ -26,6 +28,7 @@ namespace GalleNo.SaladManager
             {
                 fruitSaladOrder.AddIngredient(descriptor.Ingredients[i]);
             }
+            fruitSaladOrder.AddTopping(descriptor.Topping);
 
             return order;
         }
@@ -41,7 +44,7 @@ namespace GalleNo.SaladManager
             prefabInstance.transform.localScale = Vector3.one;
             prefabInstance.transform.rotation = Quaternion.identity;
 
-            // The bowl first, then one layer for each fruit.
+            // The bowl first, then one layer for each fruit, then the topping.
             fruitSaladOrder.m_Layers = prefabInstance.GetComponentsInChildren<SpriteRenderer>();
             for (int i = 0; i < fruitSaladOrder.m_Layers.Length; ++i)
             {
@@ -66,7 +69,7 @@ namespace GalleNo.SaladManager
 
             int index = m_IngredientsCount++;
             m_Ingredients[index] = descriptor;
-            if (index + 1 < m_Layers.Length)
+            if (index + 2 < m_Layers.Length)
             {
                 m_Layers[index + 1].sprite = descriptor.GetSpriteForLevel(index);
                 m_Layers[index + 1].gameObject.SetActive(true);
@@ -75,8 +78,30 @@ namespace GalleNo.SaladManager
             return true;
         }
 
+        public bool AddTopping(FruitSaladToppingIngredient topping)
+        {
+            var descriptor = FruitSaladIngredientManager.Instance.GetDescriptor(topping);
+            if (descriptor == null || m_Topping != null)
+            {
+                return false;
+            }
+
+            m_Topping = descriptor;
+            var layer = m_Layers[m_Layers.Length - 1];
+            layer.sprite = descriptor.DefaultSprite;
+            layer.gameObject.SetActive(true);
+
+            return true;
+        }
+
         public override bool CanPlaceIngredient(GameObject gameObject)
         {
+            var dropTopping = gameObject.GetComponent<FruitSaladToppingIngredientDropObject>();
+            if (dropTopping != null)
+            {
+                return m_Topping == null && m_IngredientsCount > 0;
+            }
+
             var dropIngredient = gameObject.GetComponent<FruitSaladIngredientDropObject>();
             if (dropIngredient == null || m_IngredientsCount >= MaxIngredientsCount)
             {
@@ -102,7 +127,7 @@ namespace GalleNo.SaladManager
             }
 
             var candidate = (FruitSaladOrder)order;
-            if (candidate.m_IngredientsCount != m_IngredientsCount)
+            if (candidate.m_IngredientsCount != m_IngredientsCount || candidate.m_Topping != m_Topping)
             {
                 return false;
             }
@@ -129,7 +154,7 @@ namespace GalleNo.SaladManager
                 }
             }
 
-            return m_IngredientsCount > 0;
+            return m_IngredientsCount > 0 && (m_Topping == null || m_Topping.IsAvailable);
         }
 
         protected override void SetSortingLayerImpl(string layerName)
@@ -147,12 +172,21 @@ namespace GalleNo.SaladManager
             {
                 price += (int)m_Ingredients[i].Price;
             }
+            if (m_Topping != null)
+            {
+                price += (int)m_Topping.Price;
+            }
 
             return price;
         }
 
         public bool IsOrderCompatible(FruitSaladOrderDescriptor descriptor)
         {
+            if (m_Topping != null && m_Topping.Ingredient != descriptor.Topping)
+            {
+                return false;
+            }
+
             for (int i = 0; i < m_IngredientsCount; ++i)
             {
                 if (!descriptor.HasIngredient(m_Ingredients[i].Ingredient))

@@ -38,6 +38,13 @@ namespace GalleNo.SaladManager
                 return false;
             }
 
+            var dropTopping = dropObject.GetComponent<FruitSaladToppingIngredientDropObject>();
+            if (dropTopping != null && m_Order.AddTopping(dropTopping.Ingredient))
+            {
+                CustomerManager.Instance.ApplyIncompatibleOrderTutorial(this, m_Order);
+                return true;
+            }
+
             var dropIngredient = dropObject.GetComponent<FruitSaladIngredientDropObject>();
             if (dropIngredient != null && m_Order.AddIngredient(dropIngredient.Ingredient))
             {

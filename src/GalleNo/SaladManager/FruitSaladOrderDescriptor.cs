@@ -13,12 +13,15 @@ namespace GalleNo.SaladManager
 
         public FruitSaladIngredient[] Ingredients { get; private set; }
 
+        public FruitSaladToppingIngredient Topping { get; set; }
+
         public override void Deserialize(XmlElement element)
         {
             for (int i = 0; i < Ingredients.Length; ++i)
             {
                 Ingredients[i] = element.GetEnumValueInt("Ingredient" + (i + 1), FruitSaladIngredient.None);
             }
+            Topping = element.GetEnumValueInt("Topping", FruitSaladToppingIngredient.None);
         }
 
         public override void GetOrderPrice(ref float cost, IngredientUpgradeLevel level)
@@ -30,6 +33,12 @@ namespace GalleNo.SaladManager
                 {
                     cost += descriptor.GetPrice(level);
                 }
+            }
+
+            var topping = FruitSaladIngredientManager.Instance.GetDescriptor(Topping);
+            if (topping != null)
+            {
+                cost += topping.GetPrice(level);
             }
         }
 
@@ -43,6 +52,12 @@ namespace GalleNo.SaladManager
                     cost += descriptor.Price;
                 }
             }
+
+            var topping = FruitSaladIngredientManager.Instance.GetDescriptor(Topping);
+            if (topping != null)
+            {
+                cost += topping.Price;
+            }
         }
 
         public override int GetIngredientsCount()
@@ -55,6 +70,10 @@ namespace GalleNo.SaladManager
                     count++;
                 }
             }
+            if (Topping != FruitSaladToppingIngredient.None)
+            {
+                count++;
+            }
             return count;
         }
 
@@ -64,6 +83,7 @@ namespace GalleNo.SaladManager
             {
                 items.Add(EquipmentHelpers.FromIngredient(Ingredients[i]));
             }
+            items.Add(EquipmentHelpers.FromIngredient(Topping));
         }
 
         public override bool IsOrderCompatible(BaseOrder order)
