@@ -169,6 +169,31 @@ public class SaladGameplayTests : SaladTest
 	}
 
 	[Fact]
+	public void ACustomerServedLateGivesNoTipAndEachCustomerLeavesOnceWhenTimeIsUp()
+	{
+		StartSalad();
+		PlayLevel(0);
+		Customer customer = NextSeatedCustomer();
+		UnityHost.Run(UserCareer.Instance.GetWaitingTime() * 0.8f);
+		Drag(At("Lettuce"), At("Bowl1"));
+		Drag(At("Tomato"), At("Bowl1"));
+		Click(At("YoghurtVanilla"));
+		UnityHost.Run(2.5f);
+		Drag(At(customer.GetOrder(0).OrderType == OrderType.Yoghurt ? "YoghurtMachine" : "Bowl1"), customer.transform.position);
+		MoneyPlaceConstructionSite money = MoneyOnTable();
+		Assert.Equal(5, money.MoneyValue);
+		Assert.Equal(0, money.TipValue);
+
+		GameplayManager gameplay = GameplayManager.Instance;
+		int called = CustomerManager.Instance.CustomersCalled;
+		gameplay.LevelTime = gameplay.MaxLevelTime;
+		UnityHost.Run(3f);
+		Assert.Empty(Object.FindObjectsOfType<Customer>());
+		Assert.Equal(called, gameplay.CustomersComplete);
+		Assert.Equal(1, Object.FindObjectsOfType<MoneyPlaceConstructionSite>().Count(p => !p.IsEmpty));
+	}
+
+	[Fact]
 	public void FruitSaladsAreMadeFromTheFruitsAndATopping()
 	{
 		StartSalad();
