@@ -141,6 +141,7 @@ public class SaladGameplayTests : SaladTest
 		Assert.Equal(level.PlayerBestScore + level.PlayerBestTip, money);
 		Assert.Equal(level.PlayerBestScore, PlayerPrefs.GetFloat("SL_Level_0_PlayerBestScore"));
 		Assert.Equal(money, UserCareer.Instance.Money);
+		Assert.Equal((int)money, PlayerPrefs.GetInt("Money"));
 		Assert.Empty(UnityHost.Errors);
 		Assert.True(score.playButton.activeSelf);
 

@@ -340,6 +340,7 @@ namespace GalleNo.SaladManager
             if (!isMoneyAdd)
             {
 				UserCareer.Instance.AddMoney(gameplayMoney);
+				UserCareer.Instance.Save();
                 isMoneyAdd = true;
 			}
         }
