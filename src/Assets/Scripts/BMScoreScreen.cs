@@ -267,6 +267,7 @@ namespace GalleNo.BurgerManager
 		{
 			if (!isMoneyAdd) {
 				UserCareer.Instance.AddMoney (gameplayMoney);
+				UserCareer.Instance.Save ();
 				
 				isMoneyAdd = true;
 			}

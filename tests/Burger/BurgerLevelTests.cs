@@ -1,0 +1,167 @@
+using System.Linq;
+using Example;
+using GalleNo;
+using GalleNo.BurgerManager;
+using UnityEngine;
+using Xunit;
+
+public class BurgerLevelTests : BurgerPlayTest
+{
+	[Fact]
+	public void PlayingTheFirstLevelServesEachCustomerCollectsTheCashAndEndsOnTheScore()
+	{
+		StartFromChooser();
+		SkipTutorials();
+		Find<BMMainMenuScreen>().PlayButton();
+		Wait();
+		Find<BMSelectLevelScreen>().items[0].button.onClick.Invoke();
+		Wait();
+		Find<BMLevelInfoScreen>().Play();
+		Assert.True(UnityHost.RunUntil(() => ActiveScene == BMScenesList.Gameplay, 5f));
+		Wait();
+		BMHudScreen hud = Find<BMHudScreen>();
+		Assert.Equal("4", hud.customerText.text);
+
+		for (int i = 0; i < 4; i++)
+		{
+			BMCustomer customer = NextCustomer();
+			BMPlaceStore cash = CashOf(customer);
+			Serve(customer);
+			Assert.True(UnityHost.RunUntil(() => cash.GetContainer() != null, 5f));
+			TapAt(cash.transform.position);
+		}
+		Wait();
+		Assert.Equal("0", hud.customerText.text);
+		float money = BMGameplayManager.GetMoney();
+		Assert.True(money >= 22f);
+		Assert.Equal("" + (int)money, hud.moneyText.text);
+
+		Assert.True(UnityHost.RunUntil(() => ActiveScene == BMScenesList.Score, 10f));
+		Wait();
+		BMScoreScreen score = Find<BMScoreScreen>();
+		Assert.Equal("" + (int)(money - BMGameplayManager.GetTip()), score.moneyText.text);
+		Assert.Equal("" + (int)BMGameplayManager.GetTip(), score.tipText.text);
+	}
+
+	[Fact]
+	public void AQuickServiceAddsATipAndALateOneDoesNot()
+	{
+		StartFromChooser();
+		SkipTutorials();
+		PlayLevel(1);
+
+		BMCustomer first = NextCustomer();
+		BMPlaceStore firstCash = CashOf(first);
+		Serve(first);
+		Assert.True(UnityHost.RunUntil(() => firstCash.GetContainer() != null, 5f));
+		float tip = BMGameplayManager.GetTip();
+		Assert.True(tip > 0f);
+		Assert.Equal(6f + tip, firstCash.GetMoney());
+		TapAt(firstCash.transform.position);
+		Assert.Equal(6f + tip, BMGameplayManager.GetMoney());
+
+		BMCustomer second = NextCustomer();
+		BMPlaceStore secondCash = CashOf(second);
+		Wait(31f);
+		Serve(second);
+		Assert.True(UnityHost.RunUntil(() => secondCash.GetContainer() != null, 5f));
+		Assert.Equal(2f, secondCash.GetMoney());
+		Assert.Equal(tip, BMGameplayManager.GetTip());
+	}
+
+	[Fact]
+	public void BurntAndTrashedFoodCostTheirPrice()
+	{
+		StartFromChooser();
+		SkipTutorials();
+		PlayLevel(1);
+		BMGameplayManager.AddMoney(20f);
+
+		Drag("Beef", "FryingPan1");
+		Assert.True(UnityHost.RunUntil(() => BMGameplayManager.GetMoney() < 20f, 20f));
+		Assert.Equal(16f, BMGameplayManager.GetMoney());
+		Assert.Equal(2, Held("FryingPan1").GetComponent<BMFoodContainer>().state);
+
+		Drag("FryingPan1", "Trash");
+		Assert.Null(Held("FryingPan1"));
+		Assert.Equal(16f, BMGameplayManager.GetMoney());
+		Drag("Roll", "Trash");
+		Assert.Equal(14f, BMGameplayManager.GetMoney());
+
+		Drag("Beef", "BurgerPlate1");
+		Assert.Null(Held("BurgerPlate1"));
+		Drag("Roll", "BurgerPlate1");
+		Drag("Beef", "BurgerPlate1");
+		Assert.Equal(BMIngredient.Roll, Held("BurgerPlate1").GetComponent<BMFoodContainer>().ingredients.Single());
+	}
+
+	[Fact]
+	public void TheLevelEndsWhenItsTimeIsUp()
+	{
+		StartFromChooser();
+		SkipTutorials();
+		BMUserCareer.levelInfo[0].time = 20f;
+		PlayLevel(1);
+
+		Wait(19f);
+		Assert.False(BMGameplayManager.endLevel);
+		Wait(2f);
+		Assert.True(BMGameplayManager.endLevel);
+		Assert.Null(WaitingCustomer());
+		Assert.True(UnityHost.RunUntil(() => ActiveScene == BMScenesList.Score, 10f));
+		Wait();
+		Assert.Equal("Level failed", Find<BMScoreScreen>().titleText.text);
+	}
+
+	[Fact]
+	public void PauseStopsTheLevelResumesAndRestartsOrGoesHomeThroughYesNo()
+	{
+		StartFromChooser();
+		SkipTutorials();
+		PlayLevel(1);
+		BMHudScreen hud = Find<BMHudScreen>();
+		BMPauseScreen pause = (BMPauseScreen)hud.pauseScreen;
+
+		UnityHost.PressKey(KeyCode.Escape);
+		Wait();
+		Assert.True(BMGameplayManager.pause);
+		Assert.True(pause.gameObject.activeSelf);
+		Assert.Equal("Level 1", pause.titleText.text);
+		float time = BMGameplayManager.GetLevelTime();
+		Wait(2f);
+		Assert.Equal(time, BMGameplayManager.GetLevelTime());
+
+		pause.Resume();
+		Wait();
+		Assert.False(BMGameplayManager.pause);
+		Assert.False(pause.gameObject.activeSelf);
+		Assert.True(BMGameplayManager.GetLevelTime() > time);
+
+		UnityHost.ApplicationPause(true);
+		Wait();
+		Assert.True(BMGameplayManager.pause);
+		pause.Restart();
+		Wait();
+		Find<BMYesNoScreen>().NoButton();
+		Wait();
+		Assert.Equal(BMScenesList.Gameplay, ActiveScene);
+		Assert.True(BMGameplayManager.pause);
+		pause.Restart();
+		Wait();
+		Find<BMYesNoScreen>().YesButton();
+		Wait();
+		Assert.False(BMGameplayManager.pause);
+		Assert.True(UnityHost.RunUntil(() => ActiveScene == BMScenesList.Gameplay, 5f));
+
+		Wait();
+		Find<BMHudScreen>().Pause();
+		Wait();
+		((BMPauseScreen)Find<BMHudScreen>().pauseScreen).Home();
+		Wait();
+		Assert.Equal("Do you want to quit this level?", Find<BMYesNoScreen>().windowText.text);
+		Find<BMYesNoScreen>().YesButton();
+		Wait();
+		Assert.Equal(BMScenesList.MainMenu, ActiveScene);
+		Assert.False(BMGameplayManager.pause);
+	}
+}
