@@ -33,7 +33,7 @@ public class BurgerLevelTests : BurgerPlayTest
 		Wait();
 		Assert.Equal("0", hud.customerText.text);
 		float money = BMGameplayManager.GetMoney();
-		Assert.True(money >= 22f);
+		Assert.True(money >= 110f);
 		Assert.Equal("" + (int)money, hud.moneyText.text);
 
 		Assert.True(UnityHost.RunUntil(() => ActiveScene == BMScenesList.Score, 10f));
@@ -56,16 +56,16 @@ public class BurgerLevelTests : BurgerPlayTest
 		Assert.True(UnityHost.RunUntil(() => firstCash.GetContainer() != null, 5f));
 		float tip = BMGameplayManager.GetTip();
 		Assert.True(tip > 0f);
-		Assert.Equal(6f + tip, firstCash.GetMoney());
+		Assert.Equal(30f + tip, firstCash.GetMoney());
 		TapAt(firstCash.transform.position);
-		Assert.Equal(6f + tip, BMGameplayManager.GetMoney());
+		Assert.Equal(30f + tip, BMGameplayManager.GetMoney());
 
 		BMCustomer second = NextCustomer();
 		BMPlaceStore secondCash = CashOf(second);
 		Wait(31f);
 		Serve(second);
 		Assert.True(UnityHost.RunUntil(() => secondCash.GetContainer() != null, 5f));
-		Assert.Equal(2f, secondCash.GetMoney());
+		Assert.Equal(10f, secondCash.GetMoney());
 		Assert.Equal(tip, BMGameplayManager.GetTip());
 	}
 
@@ -75,18 +75,18 @@ public class BurgerLevelTests : BurgerPlayTest
 		StartFromChooser();
 		SkipTutorials();
 		PlayLevel(1);
-		BMGameplayManager.AddMoney(20f);
+		BMGameplayManager.AddMoney(50f);
 
 		Drag("Beef", "FryingPan1");
-		Assert.True(UnityHost.RunUntil(() => BMGameplayManager.GetMoney() < 20f, 20f));
-		Assert.Equal(16f, BMGameplayManager.GetMoney());
+		Assert.True(UnityHost.RunUntil(() => BMGameplayManager.GetMoney() < 50f, 20f));
+		Assert.Equal(30f, BMGameplayManager.GetMoney());
 		Assert.Equal(2, Held("FryingPan1").GetComponent<BMFoodContainer>().state);
 
 		Drag("FryingPan1", "Trash");
 		Assert.Null(Held("FryingPan1"));
-		Assert.Equal(16f, BMGameplayManager.GetMoney());
+		Assert.Equal(30f, BMGameplayManager.GetMoney());
 		Drag("Roll", "Trash");
-		Assert.Equal(14f, BMGameplayManager.GetMoney());
+		Assert.Equal(20f, BMGameplayManager.GetMoney());
 
 		Drag("Beef", "BurgerPlate1");
 		Assert.Null(Held("BurgerPlate1"));
