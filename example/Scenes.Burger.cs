@@ -194,7 +194,8 @@ namespace Example
 		}
 
 		// The smallest kitchen that plays the first levels: rolls, beef, two frying pans with their heaters,
-		// two burger plates, juice, the deep fryer station, the trash, two customer places with their money.
+		// two burger plates, juice, cola, the ice-cream machines, the deep fryer station, the trash, two
+		// customer places with their money. Each device shows as its equipment's level says.
 		static void BurgerGameplay()
 		{
 			new GameObject("Camera").AddComponent<Camera>();
@@ -247,6 +248,38 @@ namespace Example
 			juice.visible = true;
 			juice.prepareSpeed = 0.5f;
 
+			BMColaUpgradeManager colaUpgrades = new GameObject("ColaMachines").AddComponent<BMColaUpgradeManager>();
+			colaUpgrades.juice = new GameObject[3];
+			for (int i = 0; i < colaUpgrades.juice.Length; i++)
+			{
+				BMCola cola = Place<BMCola>("Cola", -3, 3, BMStoreType.Creator, menuCard);
+				cola.ingredient = Dish("ColaGlass", 0, 0, BMIngredient.Cola);
+				cola.visible = true;
+				cola.prepareSpeed = 0.5f + 0.25f * i;
+				colaUpgrades.juice[i] = cola.gameObject;
+			}
+
+			BMIceCreamMachineUpgrade iceCream = new GameObject("IceCreamMachines").AddComponent<BMIceCreamMachineUpgrade>();
+			iceCream.UpgradeLevels = new GameObject[4];
+			for (int i = 0; i < iceCream.UpgradeLevels.Length; i++)
+			{
+				iceCream.UpgradeLevels[i] = new GameObject("IceCreamLevel" + (i + 1));
+				BMIceCreamMachine vanilla = Place<BMIceCreamMachine>("IceCreamVanilla", -3, 0, BMStoreType.Creator, menuCard);
+				vanilla.ingredient = Dish("VanillaCone", 0, 0, BMIngredient.IceCreamVanilla);
+				vanilla.meltVanilla = Dish("MeltedVanilla", 0, 2, BMIngredient.IceCreamVanilla);
+				BMIceCreamMachine chocolate = Place<BMIceCreamMachine>("IceCreamChocolate", -3, -3, BMStoreType.Creator, menuCard);
+				chocolate.ingredient = Dish("ChocolateCone", 0, 0, BMIngredient.IceCreamChocolate);
+				chocolate.meltChocolate = Dish("MeltedChocolate", 0, 2, BMIngredient.IceCreamChocolate);
+				foreach (BMIceCreamMachine machine in new[] { vanilla, chocolate })
+				{
+					machine.visible = true;
+					machine.door.AddComponent<SpriteRenderer>();
+					machine.meltVanilla = vanilla.meltVanilla;
+					machine.meltChocolate = chocolate.meltChocolate;
+					machine.transform.SetParent(iceCream.UpgradeLevels[i].transform);
+				}
+			}
+
 			BMTrash trash = Place<BMTrash>("Trash", 6, 3, BMStoreType.Trash, menuCard);
 			trash.openFrames = Sprites(2);
 			trash.closeFrames = Sprites(2);
@@ -283,6 +316,7 @@ namespace Example
 			kitchen.burgerPlate_3 = null;
 			kitchen.burgerPlate_4 = null;
 			kitchen.deepFryer = fryerStation;
+			kitchen.iceCreamMachine = iceCream.gameObject;
 
 			BMCustomerManager customers = Screen<BMCustomerManager>("CustomerManager");
 			customers.menuCard = menuCard;

@@ -96,6 +96,37 @@ public class BurgerLevelTests : BurgerPlayTest
 	}
 
 	[Fact]
+	public void TheDevicesCookAndThenBurnOnTheirTimers()
+	{
+		StartFromChooser();
+		SkipTutorials();
+		foreach (BMLevelInfo info in BMUserCareer.levelInfo)
+		{
+			info.available = true;
+		}
+		BMUserCareer.CheckUnlockEquipment();
+		PlayLevel(20);
+		BMGameplayManager.AddMoney(100f);
+
+		Drag("RawFries", "ReadyFries");
+		Drag("RawFries", "DeepFryer");
+		Assert.True(UnityHost.RunUntil(() => Held("Cola").GetComponent<BMFoodContainer>().state == 1, 3f));
+		Assert.Equal(4, Held("Cola").GetComponent<BMFoodContainer>().orderID);
+
+		Wait(5.5f);
+		Assert.Equal(10, Held("IceCreamVanilla").GetComponent<BMFoodContainer>().orderID);
+		Assert.Equal(13, Held("IceCreamChocolate").GetComponent<BMFoodContainer>().orderID);
+		Assert.Equal(3, Held("DeepFryer").GetComponent<BMFoodContainer>().orderID);
+		Assert.Equal(100f, BMGameplayManager.GetMoney());
+
+		Wait(10f);
+		Assert.Equal(55f, BMGameplayManager.GetMoney());
+		Assert.Equal("MeltedVanilla", Held("IceCreamVanilla").GetComponent<BMFoodContainer>().name);
+		Assert.Equal("MeltedChocolate", Held("IceCreamChocolate").GetComponent<BMFoodContainer>().name);
+		Assert.Equal(BMIngredient.BurntDeepFryierFries, Held("DeepFryer").GetComponent<BMFoodContainer>().ingredients[0]);
+	}
+
+	[Fact]
 	public void TheLevelEndsWhenItsTimeIsUp()
 	{
 		StartFromChooser();
