@@ -127,7 +127,7 @@ namespace GalleNo.BreakfastManager
             if (SoundBurnt != null)
                 SoundBurnt.Stop();
             EnableAutoPut(true);
-            if (BMUserCareer.equipment[(int)BMEquipmentParam.EquipmentId.FryingPan_device].GetCurrentLevel() >= 3)
+            if (BMUserCareer.equipment[(int)BMEquipmentParam.EquipmentId.DeviceFryingPan].GetCurrentLevel() >= 3)
             {
                 if (HelperDestPlaces != null)
                 {
@@ -138,7 +138,7 @@ namespace GalleNo.BreakfastManager
 
         private void EnableAutoPut(bool value)
         {
-            if (BMUserCareer.equipment[(int)BMEquipmentParam.EquipmentId.FryingPan_device].GetCurrentLevel() >= 3)
+            if (BMUserCareer.equipment[(int)BMEquipmentParam.EquipmentId.DeviceFryingPan].GetCurrentLevel() >= 3)
             {
                 autoPutOnDestPlace = value;
             }
@@ -232,7 +232,7 @@ namespace GalleNo.BreakfastManager
             if (GetContainer() == null)
             {
                 EnableAutoPut(true);
-                if (BMUserCareer.equipment[(int)BMEquipmentParam.EquipmentId.FryingPan_device].GetCurrentLevel() >= 3)
+                if (BMUserCareer.equipment[(int)BMEquipmentParam.EquipmentId.DeviceFryingPan].GetCurrentLevel() >= 3)
                 {
                     if (HelperDestPlaces != null)
                     {
