@@ -105,9 +105,11 @@ public class BurgerLevelTests : BurgerPlayTest
 			info.available = true;
 		}
 		BMUserCareer.CheckUnlockEquipment();
+		BMUserCareer.equipment[BMEquipmentParam.eFryingPanNum].Unlock(3);
 		PlayLevel(20);
 		BMGameplayManager.AddMoney(100f);
 
+		Drag("Beef", "FryingPan1");
 		Drag("RawFries", "ReadyFries");
 		Drag("RawFries", "DeepFryer");
 		Assert.True(UnityHost.RunUntil(() => Held("Cola").GetComponent<BMFoodContainer>().state == 1, 3f));
@@ -117,10 +119,13 @@ public class BurgerLevelTests : BurgerPlayTest
 		Assert.Equal(10, Held("IceCreamVanilla").GetComponent<BMFoodContainer>().orderID);
 		Assert.Equal(13, Held("IceCreamChocolate").GetComponent<BMFoodContainer>().orderID);
 		Assert.Equal(3, Held("DeepFryer").GetComponent<BMFoodContainer>().orderID);
+		Assert.Null(Held("FryingPan1"));
+		Assert.Equal(1, Held("Heater1").GetComponent<BMFoodContainer>().state);
 		Assert.Equal(100f, BMGameplayManager.GetMoney());
 
 		Wait(10f);
 		Assert.Equal(55f, BMGameplayManager.GetMoney());
+		Assert.Equal(1, Held("Heater1").GetComponent<BMFoodContainer>().state);
 		Assert.Equal("MeltedVanilla", Held("IceCreamVanilla").GetComponent<BMFoodContainer>().name);
 		Assert.Equal("MeltedChocolate", Held("IceCreamChocolate").GetComponent<BMFoodContainer>().name);
 		Assert.Equal(BMIngredient.BurntDeepFryierFries, Held("DeepFryer").GetComponent<BMFoodContainer>().ingredients[0]);
