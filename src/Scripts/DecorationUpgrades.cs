@@ -234,6 +234,7 @@ namespace GalleNo.SaladManager
                 DecorationUpgradeData level = m_UpgradeLevels[i];
                 level.Reset();   
 			}
+			Level = DecorationUpgradeLevel.Level1;
 		}
 
 		public int Count()

@@ -120,7 +120,9 @@ public class SaladMenuTests : SaladTest
 		Player.Tap("Console");
 		UnityHost.Run(0.5f);
 		console = Find<BMConsoleScreen>();
+		DecorationUpgradeManager.Instance.GetDescriptor(DecorationItem.Chair).UnlockLevel(DecorationUpgradeLevel.Level2);
 		code(999);
+		Assert.Equal(DecorationUpgradeLevel.Level1, DecorationUpgradeManager.Instance.GetDescriptor(DecorationItem.Chair).Level);
 		Assert.Equal(0f, UserCareer.Instance.Money);
 		Assert.Equal(0, LevelManager.Instance.MaxUnlockedLevel);
 	}

@@ -100,5 +100,13 @@ public class SaladShopTests : SaladTest
 		BMDecorationScreen.updateInfo = true;
 		UnityHost.Run(0.2f);
 		Assert.False(shop.upgradeButton.interactable);
+
+		shop.decorationScroll.items[5].SelectIcon(0);
+		BMDecorationScreen.updateInfo = true;
+		UnityHost.Run(0.2f);
+		Assert.Contains("Use", Player.Texts());
+		Press(shop.upgradeButton);
+		Assert.Equal(DecorationUpgradeLevel.Level1, DecorationUpgradeManager.Instance.GetDescriptor(DecorationItem.KitchenTable).Level);
+		Assert.Equal(50f, UserCareer.Instance.Money);
 	}
 }

@@ -378,6 +378,7 @@ namespace GalleNo.SaladManager
 				else
 				{
 					upgradeButtonText.text = BMLanguagePack.GetTranslatedString("TID_USE");
+					upgradeButton.interactable = true;
 				}
 			}
 			else
