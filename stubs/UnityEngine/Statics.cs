@@ -216,7 +216,9 @@ namespace UnityEngine
 				stored[pair.Key] = entry;
 			}
 			Directory.CreateDirectory(Application.persistentDataPath);
-			File.WriteAllText(FilePath, stored.ToJsonString());
+			string written = FilePath + ".new";
+			File.WriteAllText(written, stored.ToJsonString());
+			File.Move(written, FilePath, true);
 		}
 
 		static void Set(string key, object value)
