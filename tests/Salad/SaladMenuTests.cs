@@ -120,7 +120,9 @@ public class SaladMenuTests : SaladTest
 		Player.Tap("Console");
 		UnityHost.Run(0.5f);
 		console = Find<BMConsoleScreen>();
+		DecorationUpgradeManager.Instance.GetDescriptor(DecorationItem.Chair).UnlockLevel(DecorationUpgradeLevel.Level2);
 		code(999);
+		Assert.Equal(DecorationUpgradeLevel.Level1, DecorationUpgradeManager.Instance.GetDescriptor(DecorationItem.Chair).Level);
 		Assert.Equal(0f, UserCareer.Instance.Money);
 		Assert.Equal(0, LevelManager.Instance.MaxUnlockedLevel);
 	}
@@ -132,6 +134,7 @@ public class SaladLevelTests : SaladTest
 	public void ALevelIsPickedShownLoadedAndPlayedWhileALockedOneCannotBe()
 	{
 		StartSalad();
+		TutorialsDone();
 		Player.Tap("PlayButton");
 		UnityHost.Run(0.5f);
 		Assert.Equal(BMScenesList.LevelSelect, ActiveScene);
