@@ -10,8 +10,8 @@ using UnityEngine.UI;
 
 namespace Example
 {
-	// The shared objects (global namespace) live in the games' scenes: the scenes that hold them
-	// call these helpers. The more games server is the folder stubs/MoreGamesServer, served here
+	// The shared objects (global namespace) live in Breakfast's scenes: AddShared adds them to the
+	// scenes that hold them, after the game's own objects. The more games server is the folder stubs/MoreGamesServer, served here
 	// on 127.0.0.1; BMG_MoreGames.QuamelixAdress points at it.
 	public static partial class Scenes
 	{
@@ -20,6 +20,32 @@ namespace Example
 		static partial void AddShared(Dictionary<string, Action> table)
 		{
 			BMG_MoreGames.QuamelixAdress = ServeMoreGames();
+			AddTo(table, "br_init", SharedManagers);
+			AddTo(table, "br_menu_bar", () =>
+			{
+				MoreGames();
+				AdsButton();
+			});
+			AddTo(table, "br_main_menu", () =>
+			{
+				NoAdsButton();
+				AchievementsButton();
+			});
+			AddTo(table, "br_score", () => AdsManager());
+		}
+
+		// Adds the shared objects to a game's scene, after the game's own.
+		static void AddTo(Dictionary<string, Action> table, string sceneName, Action addShared)
+		{
+			Action build;
+			if (table.TryGetValue(sceneName, out build))
+			{
+				table[sceneName] = () =>
+				{
+					build();
+					addShared();
+				};
+			}
 		}
 
 		// The more games button of a menu, with its window; the scene that holds them calls this.

@@ -83,14 +83,14 @@ namespace UnityEngine
 		// Clears all engine state; PlayerPrefs are read again from the file under the given folder.
 		public static void Reset(string persistentDataPath = null)
 		{
-			// What the last run left is gone: it compares equal to null, as destroyed objects do.
-			foreach (GameObject gameObject in objects)
+			// What the last run left is destroyed, as when the player quits: OnDisable and OnDestroy
+			// run (so static events are left), and it compares equal to null.
+			foreach (GameObject gameObject in objects.ToArray())
 			{
-				foreach (Component component in gameObject.components)
+				if (!gameObject.destroyed && (object)gameObject.transformComponent.parentTransform == null)
 				{
-					component.destroyed = true;
+					DestroyNow(gameObject);
 				}
-				gameObject.destroyed = true;
 			}
 			objects.Clear();
 			awaitingAwake.Clear();

@@ -5,13 +5,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class MoreGamesTests : EngineTest, System.IDisposable
+public class MoreGamesTests : EngineTest
 {
 	const string SushiBarLink = "https://play.google.com/store/apps/details?id=com.example.sushibar";
 	const string CandyShopLink = "https://play.google.com/store/apps/details?id=com.example.candyshop";
 	const string Unreachable = "http://127.0.0.1:1/MoreGames/";
-
-	readonly List<GameObject> windows = new List<GameObject>();
 
 	public MoreGamesTests()
 	{
@@ -23,14 +21,6 @@ public class MoreGamesTests : EngineTest, System.IDisposable
 		Scenes.SharedManagers();
 	}
 
-	// The menu's more games objects, as the scene loads them: the window stays closed.
-	GameObject LoadMenu()
-	{
-		GameObject window = Scenes.MoreGamesWindow();
-		windows.Add(window);
-		return window;
-	}
-
 	static bool ListBuilt(GameObject window)
 	{
 		return window.transform.Find("Games").childCount > 0;
@@ -39,7 +29,6 @@ public class MoreGamesTests : EngineTest, System.IDisposable
 	// A later run of the program: the engine starts again on the same saved data.
 	void Restart(string moreGamesAddress)
 	{
-		Close();
 		UnityHost.Reset(DataPath);
 		BMG_MoreGames.QuamelixAdress = moreGamesAddress;
 		BMG_MoreGames.didDataDownloaded = false;
@@ -47,33 +36,10 @@ public class MoreGamesTests : EngineTest, System.IDisposable
 		Scenes.SharedManagers();
 	}
 
-	public new void Dispose()
-	{
-		Close();
-		base.Dispose();
-	}
-
-	// Closes the windows and their managers, so that they leave the static events, as a scene unload does.
-	void Close()
-	{
-		foreach (BMG_MoreGames manager in Object.FindObjectsOfType<BMG_MoreGames>())
-		{
-			manager.gameObject.SetActive(false);
-		}
-		foreach (GameObject window in windows)
-		{
-			if (window != null)
-			{
-				window.SetActive(false);
-			}
-		}
-		windows.Clear();
-	}
-
 	[Fact]
 	public void TheWindowListsTheOtherGamesFromTheServerAndDownloadOpensTheStoreLink()
 	{
-		GameObject window = LoadMenu();
+		GameObject window = Scenes.MoreGamesWindow();
 		Assert.True(UnityHost.RunUntil(() => ListBuilt(window), 5f));
 		window.SetActive(true);
 		UnityHost.Step();
@@ -97,11 +63,11 @@ public class MoreGamesTests : EngineTest, System.IDisposable
 	[Fact]
 	public void WithoutTheServerTheListIsShownFromTheCache()
 	{
-		GameObject firstRun = LoadMenu();
+		GameObject firstRun = Scenes.MoreGamesWindow();
 		Assert.True(UnityHost.RunUntil(() => ListBuilt(firstRun), 5f));
 		Restart(Unreachable);
 
-		GameObject window = LoadMenu();
+		GameObject window = Scenes.MoreGamesWindow();
 		Assert.True(UnityHost.RunUntil(() => ListBuilt(window), 5f));
 		window.SetActive(true);
 		UnityHost.Step();
@@ -113,14 +79,14 @@ public class MoreGamesTests : EngineTest, System.IDisposable
 	[Fact]
 	public void AFailedLanguageFileKeepsTheCachedOne()
 	{
-		GameObject firstRun = LoadMenu();
+		GameObject firstRun = Scenes.MoreGamesWindow();
 		Assert.True(UnityHost.RunUntil(() => ListBuilt(firstRun), 5f));
 		string server = Path.Combine(DataPath, "server");
 		Directory.CreateDirectory(server);
 		File.Copy(Path.Combine(ServerFolder(), "moreGamesData.json"), Path.Combine(server, "moreGamesData.json"));
 		Restart(new System.Uri(server).AbsoluteUri + "/");
 
-		GameObject window = LoadMenu();
+		GameObject window = Scenes.MoreGamesWindow();
 		Assert.True(UnityHost.RunUntil(() => ListBuilt(window), 5f));
 		Assert.Equal(File.ReadAllBytes(Path.Combine(ServerFolder(), "moreGamesLang.txt")), File.ReadAllBytes(Path.Combine(DataPath, "MoreGames", "moreGamesLang.txt")));
 	}
@@ -129,7 +95,7 @@ public class MoreGamesTests : EngineTest, System.IDisposable
 	public void WithNeitherServerNorCacheTheLoaderShowsDisconnected()
 	{
 		BMG_MoreGames.QuamelixAdress = Unreachable;
-		GameObject window = LoadMenu();
+		GameObject window = Scenes.MoreGamesWindow();
 		window.SetActive(true);
 		UnityHost.Run(9f);
 		Assert.DoesNotContain("No internet connection", Player.Texts());
@@ -142,7 +108,7 @@ public class MoreGamesTests : EngineTest, System.IDisposable
 	[Fact]
 	public void TheCarouselScrollsByItselfAndWithItsButtonsAndItsDotsFollow()
 	{
-		GameObject window = LoadMenu();
+		GameObject window = Scenes.MoreGamesWindow();
 		Assert.True(UnityHost.RunUntil(() => ListBuilt(window), 5f));
 		window.SetActive(true);
 		BMG_Carousel carousel = window.GetComponentInChildren<BMG_Carousel>();
@@ -168,7 +134,7 @@ public class MoreGamesTests : EngineTest, System.IDisposable
 	[Fact]
 	public void TheInfoButtonSlidesTheDescriptionInAndOut()
 	{
-		GameObject window = LoadMenu();
+		GameObject window = Scenes.MoreGamesWindow();
 		Assert.True(UnityHost.RunUntil(() => ListBuilt(window), 5f));
 		window.SetActive(true);
 		BMG_Game game = window.transform.Find("Games").GetChild(0).GetComponent<BMG_Game>();

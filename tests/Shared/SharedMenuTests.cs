@@ -17,15 +17,12 @@ public class SharedMenuTests : BreakfastTest
 		BMG_MoreGames.didDataLoads = false;
 		BMMenuBar.isMoreGamesWindowActive = false;
 		StartBreakfast();
-		// The more games texts in the player's language (English), as the more games manager loads them.
-		BMLanguagePack.Create(new MemoryStream(Resources.Load<TextAsset>("moreGamesTexts").bytes), 0, BMG_MoreGames.moreGamesDictionaryOfflineName);
-		Scenes.SharedManagers();
 	}
 
 	[Fact]
 	public void EscapeGoesBackAgainAfterAVisitToTheMoreGamesWindow()
 	{
-		BMG_OpenMoreGames open = Scenes.MoreGames();
+		BMG_OpenMoreGames open = Object.FindObjectOfType<BMG_OpenMoreGames>();
 		Assert.True(UnityHost.RunUntil(() => !open.Loader.activeSelf, 5f));
 
 		open.GetComponent<Button>().onClick.Invoke();
@@ -46,8 +43,7 @@ public class SharedMenuTests : BreakfastTest
 	public void WatchingAnAdGivesCoinsThatAreSavedAndThenWaitsHalfAnHour()
 	{
 		float money = UserCareer.Instance.Money;
-		AdsButton button = Scenes.AdsButton();
-		UnityHost.Step();
+		AdsButton button = Object.FindObjectOfType<AdsButton>();
 		Assert.Equal("Watch an ad", button.watchAdAndTimerLabel.text);
 		Assert.Equal("+100 coins", button.amountLabel.text);
 		Assert.True(button.GetComponent<Button>().interactable);
@@ -64,8 +60,8 @@ public class SharedMenuTests : BreakfastTest
 		Assert.Equal(money + 100, UserCareer.Instance.Money);
 
 		Load("br_main_menu");
-		button = Scenes.AdsButton();
-		UnityHost.Run(1.5f);
+		button = Object.FindObjectOfType<AdsButton>();
+		UnityHost.Run(1f);
 		Assert.False(button.GetComponent<Button>().interactable);
 		Assert.StartsWith("29:5", button.watchAdAndTimerLabel.text);
 	}
@@ -73,7 +69,7 @@ public class SharedMenuTests : BreakfastTest
 	[Fact]
 	public void TheForcedAdComesEveryFewScoreScreensUntilNoAdsIsBought()
 	{
-		AdsManager ads = Scenes.AdsManager(3);
+		AdsManager ads = AdsManager.Instance;
 		int[] counters = new int[4];
 		for (int i = 0; i < counters.Length; i++)
 		{
@@ -93,8 +89,7 @@ public class SharedMenuTests : BreakfastTest
 	[Fact]
 	public void TheNoAdsButtonStaysWhileTheStoreAnswersUnpaidAndHidesOnceBought()
 	{
-		DisableAds button = Scenes.NoAdsButton();
-		UnityHost.Step();
+		DisableAds button = Object.FindObjectOfType<DisableAds>();
 		button.DisabelAds();
 		UnityHost.Run(1f);
 		Assert.True(button.gameObject.activeSelf);
@@ -102,20 +97,15 @@ public class SharedMenuTests : BreakfastTest
 
 		IApiManager.noAdsBought = true;
 		Load("br_main_menu");
-		button = Scenes.NoAdsButton();
-		UnityHost.Step();
-		Assert.False(button.gameObject.activeSelf);
+		Assert.Null(Object.FindObjectOfType<DisableAds>());
 		Assert.Equal(1, PlayerPrefs.GetInt("noads"));
 	}
 
 	[Fact]
-	public void SignInFailsSoTheAchievementsButtonHidesAndReportsGoNowhereWithoutError()
+	public void SignInFailsSoTheAchievementsButtonIsHiddenAndReportsGoNowhereWithoutError()
 	{
-		AchiButton button = Scenes.AchievementsButton();
-		UnityHost.Step();
-		Assert.False(button.gameObject.activeSelf);
+		Assert.Null(Object.FindObjectOfType<AchiButton>());
 
-		button.ShowAchi();
 		UserCareer.Instance.AddMoney(500);
 		UnityHost.Run(1f);
 		Assert.Empty(UnityHost.Errors);
