@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using GalleNo;
 using GalleNo.BreakfastManager;
 using UnityEngine;
@@ -78,7 +79,8 @@ namespace Example
 				sound.music = AudioSources(sound.transform, BreakfastMusic);
 				sound.mixer = new AudioMixer();
 				Screen<BMApplicationData>();
-				Screen<AdsManager>();
+				AdsManager ads = sound.gameObject.AddComponent<AdsManager>();
+				typeof(AdsManager).GetField("gamesAdLimit", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ads, 3);
 				BMLogoQuamelix logo = Screen<BMLogoQuamelix>();
 				logo.gameObject.AddComponent<Animator>().Play("logoQuamelix_Out");
 				BMSplashScreen splash = Screen<BMSplashScreen>();
@@ -133,6 +135,12 @@ namespace Example
 			};
 			table["br_congratulations"] = () => Screen<BMCongratulationsScreen>();
 			table["br_gameplay"] = BreakfastGameplay;
+			table["br_score"] = () =>
+			{
+				BMScoreScreen screen = Screen<BMScoreScreen>();
+				screen.stars = Objects(screen.transform, "star", 3);
+				screen.starsEmpty = Objects(screen.transform, "star_empty", 3);
+			};
 		}
 
 		// The smallest kitchen that plays the levels: two customer places, juice, bread and butter,

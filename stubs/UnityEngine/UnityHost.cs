@@ -83,6 +83,15 @@ namespace UnityEngine
 		// Clears all engine state; PlayerPrefs are read again from the file under the given folder.
 		public static void Reset(string persistentDataPath = null)
 		{
+			// The objects of the run before are gone, as when a program starts anew.
+			foreach (GameObject gameObject in objects)
+			{
+				gameObject.destroyed = true;
+				foreach (Component component in gameObject.components)
+				{
+					component.destroyed = true;
+				}
+			}
 			objects.Clear();
 			awaitingAwake.Clear();
 			scenes.Clear();

@@ -47,7 +47,9 @@ public class BreakfastGameplayTests : BreakfastTest
 	static void PlayLevel(int level)
 	{
 		BMUserCareer.currentLevel = level;
-		Load("br_gameplay");
+		Load("br_loading");
+		Assert.True(UnityHost.RunUntil(() => ActiveScene == "br_gameplay", 5f));
+		UnityHost.Run(0.5f);
 	}
 
 	[Fact]
@@ -89,5 +91,46 @@ public class BreakfastGameplayTests : BreakfastTest
 
 		Assert.True(UnityHost.RunUntil(() => ActiveScene == "br_score", 20f));
 		Assert.Equal(0, BMGameplayManager.GetRemainderCustomers());
+	}
+
+	[Fact]
+	public void PauseResumesAndRestartAndHomeAskFirst()
+	{
+		StartBreakfast();
+		PlayLevel(2);
+		Player.Execute("key escape");
+		Assert.True(BMGameplayManager.pause);
+		Assert.Contains("Level 2", Player.Texts());
+		Player.Execute("tap Resume");
+		Assert.False(BMGameplayManager.pause);
+
+		Player.Execute("key escape");
+		Player.Execute("tap Restart");
+		Assert.Contains("Are you sure you want to restart the level?", Player.Texts());
+		Player.Execute("tap NoButton");
+		Assert.Equal("br_gameplay", ActiveScene);
+		Player.Execute("tap Restart");
+		Player.Execute("tap YesButton");
+		Assert.Equal("br_loading", ActiveScene);
+		Assert.False(BMGameplayManager.pause);
+
+		PlayLevel(2);
+		Player.Execute("key escape");
+		Player.Execute("tap Home");
+		Assert.Contains("Are you sure you want to quit the level?", Player.Texts());
+		Player.Execute("tap YesButton");
+		Assert.Equal("br_main_menu", ActiveScene);
+	}
+
+	[Fact]
+	public void WhenTheTimeIsUpCustomersLeaveAndTheLevelEnds()
+	{
+		StartBreakfast();
+		PlayLevel(2);
+		Assert.True(UnityHost.RunUntil(() => BMTutorial.tutorialID == BMTutorial.tutorialCustomerTime, 60f));
+		Assert.True(BMGameplayManager.pause);
+		Player.Execute("tap TapToContinue");
+		Assert.True(UnityHost.RunUntil(() => ActiveScene == "br_score", BMUserCareer.levelInfo[1].time + 15f));
+		Assert.True(BMGameplayManager.GetLevelTime() >= BMGameplayManager.GetLevelMaxTime());
 	}
 }

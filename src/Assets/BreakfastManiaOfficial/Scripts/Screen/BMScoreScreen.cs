@@ -269,6 +269,7 @@ namespace GalleNo.BreakfastManager
             if (!isMoneyAdd)
             {
                 UserCareer.Instance.AddMoney(gameplayMoney);
+                UserCareer.Instance.Save();
                 isMoneyAdd = true;
             }
         }
