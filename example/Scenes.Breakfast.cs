@@ -135,6 +135,8 @@ namespace Example
 			};
 			table["br_congratulations"] = () => Screen<BMCongratulationsScreen>();
 			table["br_gameplay"] = BreakfastGameplay;
+			table["br_food_upgrade"] = BreakfastFoodShop;
+			table["br_decoration"] = BreakfastInteriorShop;
 			table["br_score"] = () =>
 			{
 				BMScoreScreen screen = Screen<BMScoreScreen>();
@@ -294,6 +296,116 @@ namespace Example
 			tutorial.place_Cheese = cheese;
 			tutorial.place_FryingPan = pan;
 			tutorial.place_Pancake = pancake;
+		}
+
+		// The food shop's cards: equipment, what its bar shows (the candy card shows none of them), upgrade levels.
+		static readonly object[][] BreakfastShopItems =
+		{
+			new object[] { BMEquipmentParam.EquipmentId.DrinkJuice, 0, 4 },
+			new object[] { BMEquipmentParam.EquipmentId.DrinkYoghurt, 0, 4 },
+			new object[] { BMEquipmentParam.EquipmentId.DrinkCoffee, 0, 4 },
+			new object[] { BMEquipmentParam.EquipmentId.DrinkTea, 0, 4 },
+			new object[] { BMEquipmentParam.EquipmentId.BreadSandwich, 0, 3 },
+			new object[] { BMEquipmentParam.EquipmentId.AddonButter, 0, 3 },
+			new object[] { BMEquipmentParam.EquipmentId.AddonJam, 0, 3 },
+			new object[] { BMEquipmentParam.EquipmentId.AddonCottageCheese, 0, 3 },
+			new object[] { BMEquipmentParam.EquipmentId.BreadToast, 0, 3 },
+			new object[] { BMEquipmentParam.EquipmentId.AddonCheese, 0, 3 },
+			new object[] { BMEquipmentParam.EquipmentId.AddonTomato, 0, 3 },
+			new object[] { BMEquipmentParam.EquipmentId.AddonHam, 0, 3 },
+			new object[] { BMEquipmentParam.EquipmentId.AddonLettuce, 0, 3 },
+			new object[] { BMEquipmentParam.EquipmentId.AddonFruits, 0, 3 },
+			new object[] { BMEquipmentParam.EquipmentId.AddonPowderedSugar, 0, 3 },
+			new object[] { BMEquipmentParam.EquipmentId.FriedPancake, 0, 3 },
+			new object[] { BMEquipmentParam.EquipmentId.FriedEgg, 0, 3 },
+			new object[] { BMEquipmentParam.EquipmentId.FriedSausage, 0, 3 },
+			new object[] { BMEquipmentParam.EquipmentId.DevicePlate, 1, 4 },
+			new object[] { BMEquipmentParam.EquipmentId.DeviceToaster, 2, 4 },
+			new object[] { BMEquipmentParam.EquipmentId.DeviceFryingPan, 1, 4 },
+			new object[] { BMEquipmentParam.EquipmentId.GiftCookie, 3, 1 },
+		};
+
+		static void BreakfastFoodShop()
+		{
+			BMEquipmentScreen screen = Screen<BMEquipmentScreen>();
+			screen.value1Bar = Screen<BMUpgradeBar>("value1_bar");
+			screen.value2Bar = Screen<BMUpgradeBar>("value2_bar");
+			screen.equipmentScroll = Screen<BMEquipmentScroll>();
+			screen.equipmentScroll.gameObject.AddComponent<RectTransform>();
+			screen.equipmentScroll.items = new BMEquipmentItem[BreakfastShopItems.Length];
+			for (int i = 0; i < BreakfastShopItems.Length; i++)
+			{
+				GameObject card = new GameObject("item_" + BreakfastShopItems[i][0]);
+				card.transform.SetParent(screen.equipmentScroll.transform);
+				card.AddComponent<RectTransform>();
+				GameObject newIngredient = new GameObject("newIngredient");
+				newIngredient.transform.SetParent(card.transform);
+				Child<Text>(newIngredient.transform, "new_1_txt");
+				BMEquipmentItem item = card.AddComponent<BMEquipmentItem>();
+				item.equipmentParamID = (BMEquipmentParam.EquipmentId)BreakfastShopItems[i][0];
+				item.informationType = (GalleNo.BreakfastManager.Share.EquipmentProgressKind)(int)BreakfastShopItems[i][1];
+				int levels = (int)BreakfastShopItems[i][2];
+				item.upgradeLevelSprite = new Sprite[levels];
+				item.upgradeIcon = Sprites(Enumerable.Range(0, levels + 1).Select(l => item.equipmentParamID + "_" + l).ToArray());
+				Fill(item);
+				item.icon.gameObject.AddComponent<Image>();
+				screen.equipmentScroll.items[i] = item;
+			}
+			BuyCandyBtn candy = screen.candyBuyBtn.AddComponent<BuyCandyBtn>();
+			Fill(candy);
+			Objects(candy.fillBar, "candy", BMUserCareer.candyMaxNum);
+			BMTutorialEquipment tutorial = Screen<BMTutorialEquipment>();
+			tutorial.upgradeButton = screen.upgradeButton;
+			tutorial.selectOvenID = Array.FindIndex(BreakfastShopItems, item => (BMEquipmentParam.EquipmentId)item[0] == BMEquipmentParam.EquipmentId.DeviceFryingPan);
+		}
+
+		// The interior shop's cards: decoration, kind (0 sequential, 2 counter, 3 tables).
+		static readonly int[][] BreakfastInteriorItems =
+		{
+			new[] { BMDecorationParam.eWall, 0 },
+			new[] { BMDecorationParam.ePlant, 0 },
+			new[] { BMDecorationParam.eChair, 0 },
+			new[] { BMDecorationParam.eLamp, 0 },
+			new[] { BMDecorationParam.eKitchenCounter, 2 },
+			new[] { BMDecorationParam.eKitchenTables, 3 },
+		};
+
+		static void BreakfastInteriorShop()
+		{
+			BMDecorationScreen screen = Screen<BMDecorationScreen>();
+			screen.waitingTimeBar = Screen<BMUpgradeBar>("waiting_time_bar");
+			screen.tipAmountBar = Screen<BMUpgradeBar>("tip_amount_bar");
+			screen.counterSprite = Sprites("counter_1", "counter_2", "counter_3", "counter_4");
+			screen.tableSprite = Sprites("tables_1", "tables_2", "tables_3", "tables_4");
+			screen.decorationScroll = Screen<BMDecorationScroll>();
+			screen.decorationScroll.gameObject.AddComponent<RectTransform>();
+			screen.decorationScroll.items = new BMUpgradeItem[BreakfastInteriorItems.Length];
+			for (int i = 0; i < BreakfastInteriorItems.Length; i++)
+			{
+				GameObject card = new GameObject("item_" + BMDecorationParam.nameXML[BreakfastInteriorItems[i][0]]);
+				card.transform.SetParent(screen.decorationScroll.transform);
+				card.AddComponent<RectTransform>();
+				BMUpgradeItem item = card.AddComponent<BMUpgradeItem>();
+				Fill(item);
+				item.decorationParamID = BreakfastInteriorItems[i][0];
+				item.informationType = BreakfastInteriorItems[i][1];
+				item.upgradeLevelSprite = new Sprite[4];
+				item.upgradeIcon = Sprites("level_1", "level_2", "level_3", "level_4");
+				item.icon = new RectTransform[4];
+				item.iconBG = new RectTransform[4];
+				item.availableIcon = new Image[item.informationType == 0 ? 0 : 4];
+				for (int j = 0; j < 4; j++)
+				{
+					item.icon[j] = Child<Image>(card.transform, "icon_" + (j + 1)).GetComponent<RectTransform>();
+					item.iconBG[j] = Child<Image>(card.transform, "icon_bg_" + (j + 1)).GetComponent<RectTransform>();
+					if (j < item.availableIcon.Length)
+					{
+						item.availableIcon[j] = Child<Image>(card.transform, "available_" + (j + 1));
+					}
+				}
+				screen.decorationScroll.items[i] = item;
+			}
+			Screen<BMTutorialDecoration>();
 		}
 
 		// A food prefab holding only its look (money, and dishes the code builds).

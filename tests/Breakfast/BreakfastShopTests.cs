@@ -1,0 +1,83 @@
+using Example;
+using GalleNo;
+using GalleNo.BreakfastManager;
+using UnityEngine;
+using Xunit;
+
+public class BreakfastShopTests : BreakfastTest
+{
+	[Fact]
+	public void TheFoodShopSellsTheNextLevelOfAnItemAndCookiesAndRefusesWithoutMoney()
+	{
+		StartBreakfast();
+		UserCareer.Instance.AddMoney(200f);
+		Load("br_food_upgrade");
+		BMEquipmentScreen shop = Object.FindObjectOfType<BMEquipmentScreen>();
+		Assert.Contains("Juice", Player.Texts());
+		Assert.Equal("Price", shop.value1Text.text);
+		Assert.Equal("150", shop.upgradeButtonText.text);
+		Assert.True(shop.upgradeButton.interactable);
+
+		Player.Execute("tap Upgrade");
+		Assert.Equal(1, BMUserCareer.equipment[(int)BMEquipmentParam.EquipmentId.DrinkJuice].GetCurrentLevel());
+		Assert.Equal(5f, BMIngredients.GetCurrentPrice(BMIngredient.JuiceGlass));
+		Assert.Equal(50f, UserCareer.Instance.Money);
+		Assert.Equal("400", shop.upgradeButtonText.text);
+		Assert.False(shop.upgradeButton.interactable);
+
+		UserCareer.Instance.AddMoney(1000f);
+		shop.equipmentScroll.Active(shop.equipmentScroll.items.Length - 1);
+		UnityHost.Run(0.5f);
+		Assert.True(shop.candyBuyBtn.activeSelf);
+		for (int i = 0; i < 8; i++)
+		{
+			Player.Execute("tap BuyCandy");
+		}
+		Assert.Equal(8, BMUserCareer.candyCurrNum);
+		Assert.Equal(1050f - 8 * 50f, UserCareer.Instance.Money);
+		Assert.False(shop.candyBuyBtn.GetComponent<UnityEngine.UI.Button>().interactable);
+		Assert.Empty(UnityHost.Errors);
+	}
+
+	[Fact]
+	public void TheInteriorShopSellsDecorationsInTurnAndVariantsThatChangePatienceAndTip()
+	{
+		StartBreakfast();
+		UserCareer.Instance.AddMoney(300f);
+		float waiting = BMUserCareer.GetWaitingTime();
+		Load("br_decoration");
+		BMDecorationScreen shop = Object.FindObjectOfType<BMDecorationScreen>();
+		Assert.Contains("Walls", Player.Texts());
+		Assert.Equal("250", shop.upgradeButtonText.text);
+		Assert.Equal("+5", shop.waitingTimeValueText.text);
+		Player.Execute("tap Upgrade");
+		Assert.Equal(1, BMUserCareer.decorationUpgrade[BMDecorationParam.eWall].GetCurrentLevel());
+		Assert.Equal(50f, UserCareer.Instance.Money);
+		BMUserCareer.UpdateWaitingTime();
+		BMUserCareer.UpdateTipAmount();
+		Assert.Equal(waiting + 5f, BMUserCareer.GetWaitingTime());
+		Assert.Equal(1f, BMUserCareer.GetTipAmount());
+		Assert.False(shop.upgradeButton.interactable);
+
+		BMUpgradeItem counter = shop.decorationScroll.items[4];
+		shop.decorationScroll.Active(4);
+		counter.SelectIcon(1);
+		BMDecorationScreen.updateInfo = true;
+		UserCareer.Instance.AddMoney(200f);
+		UnityHost.Run(0.5f);
+		Player.Execute("tap Upgrade");
+		BMDecorationParam param = BMUserCareer.decorationUpgrade[BMDecorationParam.eKitchenCounter];
+		Assert.True(param.IsAvailable(1));
+		Assert.Equal(1, param.GetCurrentLevel());
+		Assert.Equal(0f, UserCareer.Instance.Money);
+
+		counter.SelectIcon(0);
+		BMDecorationScreen.updateInfo = true;
+		UnityHost.Run(0.5f);
+		Assert.Equal("Use", shop.upgradeButtonText.text);
+		Player.Execute("tap Upgrade");
+		Assert.Equal(0, param.GetCurrentLevel());
+		Assert.Equal(0f, UserCareer.Instance.Money);
+		Assert.Empty(UnityHost.Errors);
+	}
+}
