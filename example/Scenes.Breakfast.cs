@@ -75,8 +75,8 @@ namespace Example
 				BreakfastDishPrefabs();
 				Screen<BMFoodPrefabs>().dishesPath = BreakfastDishesPath;
 				BMSoundManager sound = Screen<BMSoundManager>();
-				sound.sounds = AudioSources(sound.transform, BreakfastSounds);
-				sound.music = AudioSources(sound.transform, BreakfastMusic);
+				sound.sounds = BreakfastAudioSources(sound.transform, BreakfastSounds);
+				sound.music = BreakfastAudioSources(sound.transform, BreakfastMusic);
 				sound.mixer = new AudioMixer();
 				Screen<BMApplicationData>();
 				AdsManager ads = sound.gameObject.AddComponent<AdsManager>();
@@ -92,8 +92,8 @@ namespace Example
 				BMMainMenuScreen menu = Screen<BMMainMenuScreen>();
 				BMSettingsScreen settings = Screen<BMSettingsScreen>();
 				settings.mainMenuScreen = menu.gameObject;
-				settings.musicIcons = Sprites("music_on", "music_off");
-				settings.soundIcons = Sprites("sound_on", "sound_off");
+				settings.musicIcons = BreakfastSprites("music_on", "music_off");
+				settings.soundIcons = BreakfastSprites("sound_on", "sound_off");
 				settings.creditsScreen = Screen<BMCreditsScreen>();
 				settings.creditsScreen.gameObject.SetActive(false);
 				settings.gameObject.SetActive(false);
@@ -103,7 +103,7 @@ namespace Example
 				exit.gameObject.AddComponent<Animator>();
 				exit.gameObject.SetActive(false);
 				menu.onBackScreen = exit;
-				Label<BMLangText>(menu.transform, "settings_label").stringID = "TID_SETTINGS";
+				BreakfastLabel<BMLangText>(menu.transform, "settings_label").stringID = "TID_SETTINGS";
 			};
 			table["br_menu_bar"] = () => Screen<BMMenuBar>();
 			table["br_level_select"] = () =>
@@ -119,10 +119,10 @@ namespace Example
 			table["br_level_info"] = () =>
 			{
 				BMLevelInfoScreen screen = Screen<BMLevelInfoScreen>();
-				screen.stars = Objects(screen.transform, "star", 3);
-				screen.starsEmpty = Objects(screen.transform, "star_empty", 3);
-				screen.goalPointer = Objects(screen.transform, "goal_pointer", 3);
-				Label<BMUIText>(screen.transform, "play_label").GetComponent<Text>().text = "TID_PLAY";
+				screen.stars = BreakfastObjects(screen.transform, "star", 3);
+				screen.starsEmpty = BreakfastObjects(screen.transform, "star_empty", 3);
+				screen.goalPointer = BreakfastObjects(screen.transform, "goal_pointer", 3);
+				BreakfastLabel<BMUIText>(screen.transform, "play_label").GetComponent<Text>().text = "TID_PLAY";
 			};
 			table["br_loading"] = () => Screen<BMLoadingScreen>();
 			table["br_yesno"] = () => Screen<BMYesNoScreen>();
@@ -140,8 +140,8 @@ namespace Example
 			table["br_score"] = () =>
 			{
 				BMScoreScreen screen = Screen<BMScoreScreen>();
-				screen.stars = Objects(screen.transform, "star", 3);
-				screen.starsEmpty = Objects(screen.transform, "star_empty", 3);
+				screen.stars = BreakfastObjects(screen.transform, "star", 3);
+				screen.starsEmpty = BreakfastObjects(screen.transform, "star_empty", 3);
 			};
 		}
 
@@ -172,7 +172,7 @@ namespace Example
 			customerComponent.eyes.AddComponent<Animator>();
 			customerComponent.eyesClsed = Child<SpriteRenderer>(customer.transform, "eyes_closed").gameObject;
 			customerComponent.eyesClsed.AddComponent<Animator>();
-			customerComponent.faces = Sprites("face_happy", "face_waiting", "face_angry");
+			customerComponent.faces = BreakfastSprites("face_happy", "face_waiting", "face_angry");
 			customerComponent.animationsName = new[] { "eyes_idle", "eyes_look" };
 			customerComponent.moveSpeed = 20f;
 			customerComponent.customerType = 1;
@@ -184,19 +184,19 @@ namespace Example
 			customers.waitPosition = new[] { new Vector2(-2f, 2f), new Vector2(2f, 2f) };
 			customers.startPosition = new[] { new Vector2(-8f, 2f), new Vector2(8f, 2f) };
 			customers.endPosition = new[] { new Vector2(-8f, 2f), new Vector2(8f, 2f) };
-			customers.moneyPlace = new[] { Station<BMPlaceStore>("money_1", -2f, 0f, BMStoreType.Money, null), Station<BMPlaceStore>("money_2", 2f, 0f, BMStoreType.Money, null) };
-			customers.moneyPrefab = new[] { Food("money"), Food("money_tip") };
+			customers.moneyPlace = new[] { BreakfastStation<BMPlaceStore>("money_1", -2f, 0f, BMStoreType.Money, null), BreakfastStation<BMPlaceStore>("money_2", 2f, 0f, BMStoreType.Money, null) };
+			customers.moneyPrefab = new[] { BreakfastFood("money"), BreakfastFood("money_tip") };
 			customers.orderBackground = UnityHost.CreatePrefab("order");
 			customers.orderBackground.AddComponent<BMOrderList>().orderBakground = customers.orderBackground.AddComponent<SpriteRenderer>();
 			customers.customerTimerPrefab = UnityHost.CreatePrefab("customer_timer");
 			customers.customerTimerPrefab.AddComponent<BMCustomerTimer>().timeProgress = customers.customerTimerPrefab.AddComponent<Image>();
 			customers.gameplayCanvas = new GameObject("GameplayCanvas");
-			customers.maleVoiceAngry = AudioSources(customers.transform, new[] { "male_angry" });
-			customers.maleVoiceHappy = AudioSources(customers.transform, new[] { "male_happy" });
-			customers.femaleVoiceAngry = AudioSources(customers.transform, new[] { "female_angry" });
-			customers.femaleVoiceHappy = AudioSources(customers.transform, new[] { "female_happy" });
+			customers.maleVoiceAngry = BreakfastAudioSources(customers.transform, new[] { "male_angry" });
+			customers.maleVoiceHappy = BreakfastAudioSources(customers.transform, new[] { "male_happy" });
+			customers.femaleVoiceAngry = BreakfastAudioSources(customers.transform, new[] { "female_angry" });
+			customers.femaleVoiceHappy = BreakfastAudioSources(customers.transform, new[] { "female_happy" });
 
-			DrinkDevice juice = Station<DrinkDevice>("juice", -6f, -4f, BMStoreType.Ingredient, dish("juice_glass"));
+			DrinkDevice juice = BreakfastStation<DrinkDevice>("juice", -6f, -4f, BMStoreType.Ingredient, dish("juice_glass"));
 			juice.visible = true;
 			juice.menuCard = menuCard;
 			juice.AnimationObject = (GameObject)Placeholder(typeof(GameObject), "pouring", juice.transform);
@@ -204,20 +204,20 @@ namespace Example
 			drinks.Equipment = BMEquipmentParam.EquipmentId.DrinkJuice;
 			drinks.Devices = new[] { juice.gameObject };
 
-			BMPlaceStore bread = Station<BMPlaceStore>("bread", -4f, -4f, BMStoreType.Ingredient, dish("bread"));
-			BMPlaceStore butter = Station<BMPlaceStore>("butter", -2f, -4f, BMStoreType.Ingredient, dish("butter"));
-			BMPlaceStore plate = Station<BMPlaceStore>("plate", 0f, -4f, BMStoreType.Plate, null);
+			BMPlaceStore bread = BreakfastStation<BMPlaceStore>("bread", -4f, -4f, BMStoreType.Ingredient, dish("bread"));
+			BMPlaceStore butter = BreakfastStation<BMPlaceStore>("butter", -2f, -4f, BMStoreType.Ingredient, dish("butter"));
+			BMPlaceStore plate = BreakfastStation<BMPlaceStore>("plate", 0f, -4f, BMStoreType.Plate, null);
 			plate.menuCard = menuCard;
 			plate.IgnoredObjectsWithState = new[] { dish("raw_toast"), dish("burnt_toast"), dish("raw_pancake"), dish("burnt_pancake") };
-			TrashDevice trash = Station<TrashDevice>("trash", 6f, -4f, BMStoreType.Trash, null);
+			TrashDevice trash = BreakfastStation<TrashDevice>("trash", 6f, -4f, BMStoreType.Trash, null);
 			trash.AnimationRenderer = trash.gameObject.AddComponent<SpriteRenderer>();
 			trash.SpritesOpenState = new Sprite[0];
 			trash.SpritesClosedState = new Sprite[0];
 
-			BMPlaceStore toast = Station<BMPlaceStore>("toast", -4f, -6f, BMStoreType.Ingredient, dish("raw_toast"));
-			BMPlaceStore cheese = Station<BMPlaceStore>("cheese", -2f, -6f, BMStoreType.Ingredient, dish("cheese"));
+			BMPlaceStore toast = BreakfastStation<BMPlaceStore>("toast", -4f, -6f, BMStoreType.Ingredient, dish("raw_toast"));
+			BMPlaceStore cheese = BreakfastStation<BMPlaceStore>("cheese", -2f, -6f, BMStoreType.Ingredient, dish("cheese"));
 			GameObject toasters = new GameObject("toasters");
-			ToasterDevice toaster = Station<ToasterDevice>("toaster", 0f, -6f, BMStoreType.Plate, null);
+			ToasterDevice toaster = BreakfastStation<ToasterDevice>("toaster", 0f, -6f, BMStoreType.Plate, null);
 			toaster.transform.SetParent(toasters.transform);
 			toaster.menuCard = menuCard;
 			toaster.onlyRequired = true;
@@ -227,8 +227,8 @@ namespace Example
 			ToasterDeviceUpgradeManager toasterDevices = new GameObject("ToasterDevices").AddComponent<ToasterDeviceUpgradeManager>();
 			toasterDevices.Toasters = new[] { toasters };
 
-			BMPlaceStore pancake = Station<BMPlaceStore>("pancake", 2f, -6f, BMStoreType.Ingredient, dish("raw_pancake"));
-			FryingPanDevice pan = Station<FryingPanDevice>("frying_pan", 4f, -6f, BMStoreType.Plate, null);
+			BMPlaceStore pancake = BreakfastStation<BMPlaceStore>("pancake", 2f, -6f, BMStoreType.Ingredient, dish("raw_pancake"));
+			FryingPanDevice pan = BreakfastStation<FryingPanDevice>("frying_pan", 4f, -6f, BMStoreType.Plate, null);
 			Fill(pan);
 			pan.DoorObject.AddComponent<SpriteRenderer>();
 			pan.menuCard = menuCard;
@@ -245,19 +245,19 @@ namespace Example
 			candies.candyList = new GameObject[BMUserCareer.candyMaxNum];
 			for (int i = 0; i < candies.candyList.Length; i++)
 			{
-				Candy candy = Station<Candy>("cookie_" + (i + 1), -6f + i * 0.5f, -8f, BMStoreType.Ingredient, dish("gift_cookie"));
+				Candy candy = BreakfastStation<Candy>("cookie_" + (i + 1), -6f + i * 0.5f, -8f, BMStoreType.Ingredient, dish("gift_cookie"));
 				candy.infinite = false;
 				candy.counter = 1;
 				candies.candyList[i] = candy.gameObject;
 			}
 
 			BMKitchenUpgradeManager kitchen = new GameObject("KitchenUpgrades").AddComponent<BMKitchenUpgradeManager>();
-			kitchen.DevicePlate1 = Upgradable(plate);
-			kitchen.BreadSandwich = Upgradable(bread);
-			kitchen.AddonButter = Upgradable(butter);
-			kitchen.BreadToast = Upgradable(toast);
-			kitchen.AddonCheese = Upgradable(cheese);
-			kitchen.FriedPancake = Upgradable(pancake);
+			kitchen.DevicePlate1 = BreakfastUpgradable(plate);
+			kitchen.BreadSandwich = BreakfastUpgradable(bread);
+			kitchen.AddonButter = BreakfastUpgradable(butter);
+			kitchen.BreadToast = BreakfastUpgradable(toast);
+			kitchen.AddonCheese = BreakfastUpgradable(cheese);
+			kitchen.FriedPancake = BreakfastUpgradable(pancake);
 
 			BMGameplayManager gameplay = new GameObject("GameplayManager").AddComponent<BMGameplayManager>();
 			gameplay.customerManager = customers;
@@ -265,15 +265,15 @@ namespace Example
 			Placeholder(typeof(GameObject), "firework", gameplay.fireworks.transform);
 
 			BMPauseScreen pause = Screen<BMPauseScreen>();
-			pause.stars = Objects(pause.transform, "star", 3);
-			pause.starsEmpty = Objects(pause.transform, "star_empty", 3);
-			pause.goalPointer = Objects(pause.transform, "goal_pointer", 3);
+			pause.stars = BreakfastObjects(pause.transform, "star", 3);
+			pause.starsEmpty = BreakfastObjects(pause.transform, "star_empty", 3);
+			pause.goalPointer = BreakfastObjects(pause.transform, "goal_pointer", 3);
 			pause.gameObject.SetActive(false);
 			BMHudScreen hud = Screen<BMHudScreen>();
 			hud.pauseScreen = pause;
 			hud.CustomerManager = customers;
-			hud.stars = Objects(hud.transform, "star", 3);
-			hud.starsEmpty = Objects(hud.transform, "star_empty", 3);
+			hud.stars = BreakfastObjects(hud.transform, "star", 3);
+			hud.starsEmpty = BreakfastObjects(hud.transform, "star_empty", 3);
 			foreach (GameObject star in hud.stars.Concat(hud.starsEmpty))
 			{
 				star.AddComponent<RectTransform>();
@@ -346,14 +346,14 @@ namespace Example
 				item.informationType = (GalleNo.BreakfastManager.Share.EquipmentProgressKind)(int)BreakfastShopItems[i][1];
 				int levels = (int)BreakfastShopItems[i][2];
 				item.upgradeLevelSprite = new Sprite[levels];
-				item.upgradeIcon = Sprites(Enumerable.Range(0, levels + 1).Select(l => item.equipmentParamID + "_" + l).ToArray());
+				item.upgradeIcon = BreakfastSprites(Enumerable.Range(0, levels + 1).Select(l => item.equipmentParamID + "_" + l).ToArray());
 				Fill(item);
 				item.icon.gameObject.AddComponent<Image>();
 				screen.equipmentScroll.items[i] = item;
 			}
 			BuyCandyBtn candy = screen.candyBuyBtn.AddComponent<BuyCandyBtn>();
 			Fill(candy);
-			Objects(candy.fillBar, "candy", BMUserCareer.candyMaxNum);
+			BreakfastObjects(candy.fillBar, "candy", BMUserCareer.candyMaxNum);
 			BMTutorialEquipment tutorial = Screen<BMTutorialEquipment>();
 			tutorial.upgradeButton = screen.upgradeButton;
 			tutorial.selectOvenID = Array.FindIndex(BreakfastShopItems, item => (BMEquipmentParam.EquipmentId)item[0] == BMEquipmentParam.EquipmentId.DeviceFryingPan);
@@ -375,8 +375,8 @@ namespace Example
 			BMDecorationScreen screen = Screen<BMDecorationScreen>();
 			screen.waitingTimeBar = Screen<BMUpgradeBar>("waiting_time_bar");
 			screen.tipAmountBar = Screen<BMUpgradeBar>("tip_amount_bar");
-			screen.counterSprite = Sprites("counter_1", "counter_2", "counter_3", "counter_4");
-			screen.tableSprite = Sprites("tables_1", "tables_2", "tables_3", "tables_4");
+			screen.counterSprite = BreakfastSprites("counter_1", "counter_2", "counter_3", "counter_4");
+			screen.tableSprite = BreakfastSprites("tables_1", "tables_2", "tables_3", "tables_4");
 			screen.decorationScroll = Screen<BMDecorationScroll>();
 			screen.decorationScroll.gameObject.AddComponent<RectTransform>();
 			screen.decorationScroll.items = new BMUpgradeItem[BreakfastInteriorItems.Length];
@@ -390,7 +390,7 @@ namespace Example
 				item.decorationParamID = BreakfastInteriorItems[i][0];
 				item.informationType = BreakfastInteriorItems[i][1];
 				item.upgradeLevelSprite = new Sprite[4];
-				item.upgradeIcon = Sprites("level_1", "level_2", "level_3", "level_4");
+				item.upgradeIcon = BreakfastSprites("level_1", "level_2", "level_3", "level_4");
 				item.icon = new RectTransform[4];
 				item.iconBG = new RectTransform[4];
 				item.availableIcon = new Image[item.informationType == 0 ? 0 : 4];
@@ -409,7 +409,7 @@ namespace Example
 		}
 
 		// A food prefab holding only its look (money, and dishes the code builds).
-		static GameObject Food(string name)
+		static GameObject BreakfastFood(string name)
 		{
 			GameObject prefab = UnityHost.CreatePrefab(name);
 			prefab.AddComponent<SpriteRenderer>();
@@ -419,7 +419,7 @@ namespace Example
 		}
 
 		// A kitchen station at (x, y) that takes the pointer.
-		static T Station<T>(string name, float x, float y, BMStoreType type, GameObject ingredient) where T : BMPlaceStore
+		static T BreakfastStation<T>(string name, float x, float y, BMStoreType type, GameObject ingredient) where T : BMPlaceStore
 		{
 			GameObject station = new GameObject(name);
 			station.transform.position = new Vector3(x, y, 0f);
@@ -434,7 +434,7 @@ namespace Example
 			return store;
 		}
 
-		static GameObject Upgradable(BMPlaceStore station)
+		static GameObject BreakfastUpgradable(BMPlaceStore station)
 		{
 			station.gameObject.AddComponent<BMKitchenUpgrade>().upgradeLevels = new GameObject[0];
 			return station.gameObject;
@@ -461,7 +461,7 @@ namespace Example
 			}
 		}
 
-		static AudioSource[] AudioSources(Transform parent, string[] clips)
+		static AudioSource[] BreakfastAudioSources(Transform parent, string[] clips)
 		{
 			AudioSource[] sources = new AudioSource[clips.Length];
 			for (int i = 0; i < clips.Length; i++)
@@ -473,7 +473,7 @@ namespace Example
 			return sources;
 		}
 
-		static Sprite[] Sprites(params string[] names)
+		static Sprite[] BreakfastSprites(params string[] names)
 		{
 			Sprite[] sprites = new Sprite[names.Length];
 			for (int i = 0; i < names.Length; i++)
@@ -485,7 +485,7 @@ namespace Example
 		}
 
 		// A text label of the screen, with its translating component T.
-		static T Label<T>(Transform parent, string name) where T : Component
+		static T BreakfastLabel<T>(Transform parent, string name) where T : Component
 		{
 			GameObject label = new GameObject(name);
 			label.transform.SetParent(parent);
@@ -493,7 +493,7 @@ namespace Example
 			return label.AddComponent<T>();
 		}
 
-		static GameObject[] Objects(Transform parent, string name, int count)
+		static GameObject[] BreakfastObjects(Transform parent, string name, int count)
 		{
 			GameObject[] objects = new GameObject[count];
 			for (int i = 0; i < count; i++)

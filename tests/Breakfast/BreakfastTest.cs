@@ -13,6 +13,11 @@ public abstract class BreakfastTest : EngineTest
 		UnityHost.RunUntil(() => ActiveScene == "br_main_menu", 10f);
 		UnityHost.Run(0.5f);
 		BMUserCareer.Reset();
+		BMUserCareer.ResetNewUnlockList();
+		BMTutorialEquipment.tutorialEquipment_FryingPanBuy = false;
+		BMTutorialDecoration.tutorialChairBuy = false;
+		BMEquipmentScroll.startActiveItem = 0;
+		BMDecorationScroll.startActiveItem = 0;
 		BMMenuBar.CanBack(true);
 		BMYesNoScreen.Reset();
 		BMGameplayManager.pause = false;
