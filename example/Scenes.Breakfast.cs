@@ -209,6 +209,8 @@ namespace Example
 			BMPlaceStore plate = BreakfastStation<BMPlaceStore>("plate", 0f, -4f, BMStoreType.Plate, null);
 			plate.menuCard = menuCard;
 			plate.IgnoredObjectsWithState = new[] { dish("raw_toast"), dish("burnt_toast"), dish("raw_pancake"), dish("burnt_pancake") };
+			bread.hasDoubleTapSupport = true;
+			bread.destPlaceStore = new[] { plate.gameObject };
 			TrashDevice trash = BreakfastStation<TrashDevice>("trash", 6f, -4f, BMStoreType.Trash, null);
 			trash.AnimationRenderer = trash.gameObject.AddComponent<SpriteRenderer>();
 			trash.SpritesOpenState = new Sprite[0];

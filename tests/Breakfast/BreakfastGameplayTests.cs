@@ -60,26 +60,27 @@ public class BreakfastGameplayTests : BreakfastTest
 		Player.Execute("tap TapToSkip");
 
 		BMCustomer first = NextCustomer();
-		Assert.Equal(new[] { 1 }, first.placeStore.orders.Select(o => o.GetComponent<BMFoodContainer>().orderID).ToArray());
-		Assert.True(UnityHost.RunUntil(() => Player.Find("juice").GetComponent<DrinkDevice>().GetContainer().GetComponent<BMFoodContainer>().state == 1, 10f));
-		Drag("juice", first.transform.position);
+		Assert.Equal(new[] { 5 }, first.placeStore.orders.Select(o => o.GetComponent<BMFoodContainer>().orderID).ToArray());
+		Drag("bread", "plate");
+		Drag("butter", "plate");
+		Assert.Equal(5, Player.Find("plate").GetComponent<BMPlaceStore>().GetContainer().GetComponent<BMFoodContainer>().orderID);
+		Drag("plate", first.transform.position);
 		BMPlaceStore money = null;
 		Assert.True(UnityHost.RunUntil(() => (money = new[] { "money_1", "money_2" }.Select(m => Player.Find(m).GetComponent<BMPlaceStore>()).FirstOrDefault(m => m.GetContainer() != null)) != null, 2f));
-		Assert.True(money.GetMoney() > 4f);
-		Assert.Equal(money.GetMoney() - 4f, BMGameplayManager.GetTip());
+		Assert.True(money.GetMoney() > 6f);
+		Assert.Equal(money.GetMoney() - 6f, BMGameplayManager.GetTip());
 		Tap(money.transform.position);
 		Assert.Equal(money.GetMoney(), BMGameplayManager.GetMoney());
 		UnityHost.Run(1f);
 		Assert.Equal("" + (int)BMGameplayManager.GetMoney(), Object.FindObjectOfType<BMHudScreen>().moneyText.text);
-
-		BMCustomer second = NextCustomer();
-		Drag("bread", "plate");
-		Drag("butter", "plate");
-		Assert.Equal(5, Player.Find("plate").GetComponent<BMPlaceStore>().GetContainer().GetComponent<BMFoodContainer>().orderID);
 		float before = BMGameplayManager.GetMoney();
 		Drag("bread", "trash");
 		Assert.Equal(before - 3f, BMGameplayManager.GetMoney());
-		Drag("plate", second.transform.position);
+
+		BMCustomer second = NextCustomer();
+		Assert.True(UnityHost.RunUntil(() => Player.Find("juice").GetComponent<DrinkDevice>().GetContainer().GetComponent<BMFoodContainer>().state == 1, 10f));
+		Drag("juice", second.transform.position);
+		Assert.Equal(1, second.placeStore.GetDoneOrders());
 
 		BMCustomer third = NextCustomer();
 		Drag("bread", "plate");
