@@ -134,4 +134,34 @@ public class BreakfastGameplayTests : BreakfastTest
 		Assert.True(UnityHost.RunUntil(() => ActiveScene == "br_score", BMUserCareer.levelInfo[1].time + 15f));
 		Assert.True(BMGameplayManager.GetLevelTime() >= BMGameplayManager.GetLevelMaxTime());
 	}
+
+	[Fact]
+	public void ADoubleTapPutsBreadOnThePlateALateServiceGivesNoTipAndACookieAddsPatience()
+	{
+		StartBreakfast();
+		BMUserCareer.candyCurrNum = 1;
+		PlayLevel(1);
+		Player.Execute("tap TapToSkip");
+		BMPlaceStore plate = Player.Find("plate").GetComponent<BMPlaceStore>();
+		Tap(Player.Find("bread").transform.position);
+		Assert.Null(plate.GetContainer());
+		Tap(Player.Find("bread").transform.position);
+		Assert.Equal(BMIngredient.SandwichBottomSide, plate.GetContainer().GetComponent<BMFoodContainer>().ingredients.Single());
+
+		BMCustomer first = NextCustomer();
+		UnityHost.Run(20f);
+		BMCustomerTimer timer = Object.FindObjectsOfType<BMCustomerTimer>().First(t => Mathf.Approximately(t.transform.position.x, first.transform.position.x));
+		float patience = timer.timeProgress.fillAmount;
+		Drag("cookie_1", first.transform.position);
+		UnityHost.Step();
+		Assert.Equal(patience + 0.25f, timer.timeProgress.fillAmount, 2);
+		UnityHost.Step();
+		Assert.Equal(0, BMUserCareer.candyCurrNum);
+
+		UnityHost.Run(21f);
+		Drag("butter", "plate");
+		Drag("plate", first.transform.position);
+		Assert.True(UnityHost.RunUntil(() => BMGameplayManager.GetRemainderCustomers() == 2, 2f));
+		Assert.Equal(0f, BMGameplayManager.GetTip());
+	}
 }
