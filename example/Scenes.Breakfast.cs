@@ -364,9 +364,9 @@ namespace Example
 		// The interior shop's cards: decoration, kind (0 sequential, 2 counter, 3 tables).
 		static readonly int[][] BreakfastInteriorItems =
 		{
+			new[] { BMDecorationParam.eChair, 0 },
 			new[] { BMDecorationParam.eWall, 0 },
 			new[] { BMDecorationParam.ePlant, 0 },
-			new[] { BMDecorationParam.eChair, 0 },
 			new[] { BMDecorationParam.eLamp, 0 },
 			new[] { BMDecorationParam.eKitchenCounter, 2 },
 			new[] { BMDecorationParam.eKitchenTables, 3 },

@@ -47,15 +47,15 @@ public class BreakfastShopTests : BreakfastTest
 		float waiting = BMUserCareer.GetWaitingTime();
 		Load("br_decoration");
 		BMDecorationScreen shop = Object.FindObjectOfType<BMDecorationScreen>();
-		Assert.Contains("Walls", Player.Texts());
+		Assert.Contains("Chairs", Player.Texts());
 		Assert.Equal("250", shop.upgradeButtonText.text);
-		Assert.Equal("+5", shop.waitingTimeValueText.text);
+		Assert.Equal("+4", shop.waitingTimeValueText.text);
 		Player.Execute("tap Upgrade");
-		Assert.Equal(1, BMUserCareer.decorationUpgrade[BMDecorationParam.eWall].GetCurrentLevel());
+		Assert.Equal(1, BMUserCareer.decorationUpgrade[BMDecorationParam.eChair].GetCurrentLevel());
 		Assert.Equal(50f, UserCareer.Instance.Money);
 		BMUserCareer.UpdateWaitingTime();
 		BMUserCareer.UpdateTipAmount();
-		Assert.Equal(waiting + 5f, BMUserCareer.GetWaitingTime());
+		Assert.Equal(waiting + 4f, BMUserCareer.GetWaitingTime());
 		Assert.Equal(1f, BMUserCareer.GetTipAmount());
 		Assert.False(shop.upgradeButton.interactable);
 
@@ -79,5 +79,52 @@ public class BreakfastShopTests : BreakfastTest
 		Assert.Equal(0, param.GetCurrentLevel());
 		Assert.Equal(0f, UserCareer.Instance.Money);
 		Assert.Empty(UnityHost.Errors);
+	}
+
+	static void Code(int a, int b, int c)
+	{
+		Player.Execute("tap AddValue " + a);
+		Player.Execute("tap AddValue " + b);
+		Player.Execute("tap AddValue " + c);
+	}
+
+	[Fact]
+	public void GoToShopLeadsTheFryingPanAndChairPurchasesToTheirCongratulations()
+	{
+		StartBreakfast();
+		Load("br_console");
+		Code(1, 0, 4);
+		Code(1, 0, 2);
+		Code(2, 0, 0);
+		Player.Execute("tap GoToShop");
+		Assert.Equal("br_food_upgrade", ActiveScene);
+		BMEquipmentScreen shop = Object.FindObjectOfType<BMEquipmentScreen>();
+		BMTutorialEquipment tutorial = Object.FindObjectOfType<BMTutorialEquipment>();
+		Assert.True(tutorial.ovenSelectCard.activeSelf);
+		Assert.Contains("Select this item.", Player.Texts());
+		Assert.False(shop.upgradeButton.interactable);
+		shop.equipmentScroll.Active(1);
+		Assert.NotEqual(1, shop.equipmentScroll.GetCurrentItem());
+
+		shop.equipmentScroll.Active(tutorial.selectOvenID);
+		UnityHost.Run(0.5f);
+		Assert.True(tutorial.ovenUpgrade.activeSelf);
+		Assert.True(shop.upgradeButton.interactable);
+		Player.Execute("tap Upgrade");
+		Assert.Equal(1, BMUserCareer.equipment[(int)BMEquipmentParam.EquipmentId.DeviceFryingPan].GetCurrentLevel());
+		Assert.True(tutorial.congratulationScreen.activeSelf);
+		Assert.Contains("You bought a new frying pan!", Player.Texts());
+		Player.Execute("tap HideCongratulation");
+		Assert.Equal("br_level_info", ActiveScene);
+
+		Load("br_console");
+		Code(2, 0, 3);
+		Player.Execute("tap GoToShop");
+		Assert.Equal("br_decoration", ActiveScene);
+		Player.Execute("tap Upgrade");
+		Assert.Equal(1, BMUserCareer.decorationUpgrade[BMDecorationParam.eChair].GetCurrentLevel());
+		Assert.Contains("You bought a decoration!", Player.Texts());
+		Player.Execute("tap HideCongratulation");
+		Assert.Equal("br_level_info", ActiveScene);
 	}
 }

@@ -111,11 +111,11 @@ namespace GalleNo.BreakfastManager
 					upgradeButton.interactable = false;
 				}
 			}
-			if (tutorialEquipment_BurgerPlateBuy)
+			if (upgrade && tutorialEquipment_BurgerPlateBuy)
 			{
 				ShowCongratulation("TID_TUTORIAL_SHOP_END_2");
 			}
-			else if (tutorialEquipment_BeefBuy)
+			else if (upgrade && tutorialEquipment_BeefBuy)
 			{
 				ShowCongratulation("TID_TUTORIAL_SHOP_END_3");
 			}
