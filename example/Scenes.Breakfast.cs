@@ -255,6 +255,9 @@ namespace Example
 
 			BMKitchenUpgradeManager kitchen = new GameObject("KitchenUpgrades").AddComponent<BMKitchenUpgradeManager>();
 			kitchen.DevicePlate1 = BreakfastUpgradable(plate);
+			kitchen.DevicePlate2 = BreakfastUpgradable(BreakfastPlate("plate_2", 0f, -2f, plate));
+			kitchen.DevicePlate3 = BreakfastUpgradable(BreakfastPlate("plate_3", 1.5f, -2f, plate));
+			kitchen.DevicePlate4 = BreakfastUpgradable(BreakfastPlate("plate_4", 3f, -2f, plate));
 			kitchen.BreadSandwich = BreakfastUpgradable(bread);
 			kitchen.AddonButter = BreakfastUpgradable(butter);
 			kitchen.BreadToast = BreakfastUpgradable(toast);
@@ -434,6 +437,14 @@ namespace Example
 			store.requiredState = new int[0];
 			store.destPlaceStore = new GameObject[0];
 			return store;
+		}
+
+		static BMPlaceStore BreakfastPlate(string name, float x, float y, BMPlaceStore like)
+		{
+			BMPlaceStore plate = BreakfastStation<BMPlaceStore>(name, x, y, BMStoreType.Plate, null);
+			plate.menuCard = like.menuCard;
+			plate.IgnoredObjectsWithState = like.IgnoredObjectsWithState;
+			return plate;
 		}
 
 		static GameObject BreakfastUpgradable(BMPlaceStore station)

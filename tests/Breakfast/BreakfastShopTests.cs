@@ -127,4 +127,30 @@ public class BreakfastShopTests : BreakfastTest
 		Player.Execute("tap HideCongratulation");
 		Assert.Equal("br_level_info", ActiveScene);
 	}
+
+	[Fact]
+	public void BoughtPlatesAndToasterSpeedShowInTheKitchen()
+	{
+		StartBreakfast();
+		Load("br_console");
+		Code(1, 0, 4);
+		Code(1, 0, 2);
+		Load("br_food_upgrade");
+		BMEquipmentScreen shop = Object.FindObjectOfType<BMEquipmentScreen>();
+		foreach (BMEquipmentParam.EquipmentId id in new[] { BMEquipmentParam.EquipmentId.DevicePlate, BMEquipmentParam.EquipmentId.DeviceToaster })
+		{
+			shop.equipmentScroll.Active(System.Array.FindIndex(shop.equipmentScroll.items, item => item.equipmentParamID == id));
+			UnityHost.Run(0.5f);
+			Player.Execute("tap Upgrade");
+		}
+		Assert.Equal("Speed", shop.value1Text.text);
+
+		BMUserCareer.currentLevel = 5;
+		Load("br_loading");
+		Assert.True(UnityHost.RunUntil(() => ActiveScene == "br_gameplay", 5f));
+		UnityHost.Run(0.5f);
+		Assert.NotNull(GameObject.Find("plate_2"));
+		Assert.Null(GameObject.Find("plate_3"));
+		Assert.Equal(1f / BMUserCareer.Toaster_PrepareTime2, Player.Find("toaster").GetComponent<ToasterDevice>().prepareSpeed);
+	}
 }
