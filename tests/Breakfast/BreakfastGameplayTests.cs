@@ -56,6 +56,7 @@ public class BreakfastGameplayTests : BreakfastTest
 	public void CustomersAreServedPayAndTipAndTheLevelEndsOnTheScoreScreen()
 	{
 		StartBreakfast();
+		PlayerPrefs.DeleteKey("doneOrders");
 		PlayLevel(1);
 		Player.Execute("tap TapToSkip");
 
@@ -92,6 +93,7 @@ public class BreakfastGameplayTests : BreakfastTest
 
 		Assert.True(UnityHost.RunUntil(() => ActiveScene == "br_score", 20f));
 		Assert.Equal(0, BMGameplayManager.GetRemainderCustomers());
+		Assert.Equal(4f, BMUserCareer.GetDoneOrders());
 	}
 
 	[Fact]

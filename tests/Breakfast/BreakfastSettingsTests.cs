@@ -51,6 +51,9 @@ public class BreakfastSettingsTests : BreakfastTest
 		StartBreakfast();
 		DispInit.IsAmalgamation = false;
 		Load("br_main_menu");
+		Player.Execute("tap Settings");
+		Player.Execute("key escape");
+		Assert.Equal("br_main_menu", ActiveScene);
 		Player.Execute("key escape");
 		Assert.Contains("Are you sure you want to exit?", Player.Texts());
 		Player.Execute("tap NoButton");

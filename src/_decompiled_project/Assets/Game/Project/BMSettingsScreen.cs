@@ -125,7 +125,7 @@ namespace GalleNo.BreakfastManager
 				DisableScreen();
 				HideScreen();
 				UIScreen.CurrentScreen = parentScreen;
-				UIScreen.ParentScene = DispLevels.SelectBar;
+				UIScreen.ParentScene = DispInit.IsAmalgamation ? DispLevels.SelectBar : string.Empty;
 			}
 		}
 	}

@@ -152,7 +152,7 @@ namespace GalleNo.BreakfastManager{
 			if ( doneOrders < placeStore.GetDoneOrders() ){
 				doneOrders++;
 
-				BMUserCareer.AddToDoneOrders( doneOrders );
+				BMUserCareer.AddToDoneOrders( 1 );
 
 				if ( BMUserCareer.GetDoneOrders() >= 10 ) GPGManager.CallAchivement( "ACHIEVEMENT_ID_PLACEHOLDER" );
 
