@@ -59,6 +59,8 @@ public class BreakfastGameplayTests : BreakfastTest
 		PlayerPrefs.DeleteKey("doneOrders");
 		PlayLevel(1);
 		Player.Execute("tap TapToSkip");
+		Assert.Null(GameObject.Find("toast"));
+		Assert.Null(GameObject.Find("frying_pan"));
 
 		BMCustomer first = NextCustomer();
 		Assert.Equal(new[] { 5 }, first.placeStore.orders.Select(o => o.GetComponent<BMFoodContainer>().orderID).ToArray());
