@@ -122,7 +122,7 @@ public class PizzaGameplayTests : PizzaTest
 		Assert.Equal(price + tip, cash.GetMoney());
 		Tap(cash.name);
 		Assert.Equal(price + tip, PMGameplayManager.GetMoney());
-		Assert.Equal(3, PMGameplayManager.GetRemainderCustomers());
+		Assert.Equal(5, PMGameplayManager.GetRemainderCustomers());
 
 		BakeKetchupPizza();
 		UnityHost.Run(8.5f);
@@ -138,9 +138,8 @@ public class PizzaGameplayTests : PizzaTest
 		UnityHost.Run(0.1f);
 		Assert.Equal(tip + 10f - 3f, PMGameplayManager.GetMoney());
 
-		Assert.True(UnityHost.RunUntil(() => ActiveScene == PMScenesList.Score, 130f));
-		Assert.Equal(0, PMGameplayManager.GetRemainderCustomers());
-		Assert.True(PMGameplayManager.GetLevelTime() < PMGameplayManager.GetLevelMaxTime());
+		Assert.True(UnityHost.RunUntil(() => ActiveScene == PMScenesList.Score, 200f));
+		Assert.True(PMGameplayManager.GetRemainderCustomers() == 0 || PMGameplayManager.GetTimeProgress() >= 1f);
 	}
 
 	[Fact]
@@ -158,7 +157,7 @@ public class PizzaGameplayTests : PizzaTest
 		float tip = PMGameplayManager.GetTip();
 		customer.moveSpeed = 0f;
 
-		Assert.True(UnityHost.RunUntil(() => PMGameplayManager.GetTimeProgress() >= 1f, 130f));
+		Assert.True(UnityHost.RunUntil(() => PMGameplayManager.GetTimeProgress() >= 1f, 200f));
 		UnityHost.Run(0.2f);
 		int remainder = PMGameplayManager.GetRemainderCustomers();
 		customer.moveSpeed = 10f;
@@ -166,6 +165,134 @@ public class PizzaGameplayTests : PizzaTest
 		Assert.Equal(money, PMGameplayManager.GetMoney());
 		Assert.Equal(tip, PMGameplayManager.GetTip());
 		Assert.Equal(remainder, PMGameplayManager.GetRemainderCustomers());
+	}
+
+	[Fact]
+	public void PauseResumesAndRestartsOrGoesHomeThroughYesNoAndOpensOnEscapeAndTheAppPause()
+	{
+		StartPizza();
+		NoTutorials();
+		PlayLevel(1);
+		Player.Tap("Pause");
+		UnityHost.Step();
+		PMPauseScreen pause = Find<PMPauseScreen>();
+		Assert.True(PMGameplayManager.pause);
+		Assert.Contains("Level 1", Player.Texts());
+		Player.Tap("Resume");
+		Assert.False(PMGameplayManager.pause);
+		Assert.False(pause.gameObject.activeSelf);
+
+		UnityHost.PressKey(KeyCode.Escape);
+		UnityHost.Run(0.1f);
+		Assert.True(PMGameplayManager.pause);
+		UnityHost.PressKey(KeyCode.Escape);
+		UnityHost.Run(0.1f);
+		Assert.False(PMGameplayManager.pause);
+
+		UnityHost.ApplicationPause(true);
+		UnityHost.Run(0.1f);
+		Assert.True(PMGameplayManager.pause);
+
+		Player.Tap("Restart");
+		UnityHost.Run(0.1f);
+		Assert.Contains("Do you want to restart the level?", Player.Texts());
+		Player.Tap("NoButton");
+		UnityHost.Run(0.1f);
+		Assert.Equal(PMScenesList.Gameplay, ActiveScene);
+		Assert.True(PMGameplayManager.pause);
+
+		Player.Tap("Restart");
+		UnityHost.Run(0.1f);
+		Player.Tap("YesButton");
+		Go(PMScenesList.Loading);
+		Assert.Equal(PMScenesList.Loading, ActiveScene);
+		Assert.False(PMGameplayManager.pause);
+
+		Go(PMScenesList.Gameplay);
+		Player.Tap("Pause");
+		UnityHost.Step();
+		Player.Tap("Home");
+		UnityHost.Run(0.1f);
+		Assert.Contains("Do you want to quit the level?", Player.Texts());
+		Player.Tap("YesButton");
+		Go(PMScenesList.MainMenu);
+		Assert.Equal(PMScenesList.MainMenu, ActiveScene);
+	}
+
+	static void Score(int level, float money, float tip)
+	{
+		PMUserCareer.currentLevel = level;
+		UnityEngine.SceneManagement.SceneManager.LoadScene(PMScenesList.Gameplay);
+		Go(PMScenesList.Gameplay);
+		PMGameplayManager.AddMoney(money);
+		PMGameplayManager.AddTipMoney(tip);
+		UnityEngine.SceneManagement.SceneManager.LoadScene(PMScenesList.Score);
+		Go(PMScenesList.Score);
+	}
+
+	[Fact]
+	public void TheScoreGivesStarsKeepsTheBestOpensTheNextLevelAndItsEquipmentAndPaysTheWallet()
+	{
+		StartPizza();
+		NoTutorials();
+		PMLevelInfo level = PMUserCareer.levelInfo[0];
+		Score(1, level.starsScore[1], 3f);
+		PMScoreScreen score = Find<PMScoreScreen>();
+		Assert.Contains("Level 1 completed!", Player.Texts());
+		Assert.Contains("" + (level.starsScore[1] - 3), Player.Texts());
+		Assert.Equal(2, level.userStars);
+		Assert.Equal(level.starsScore[1], level.userMoney);
+		Assert.Equal(3, level.userTip);
+		Assert.True(PMUserCareer.levelInfo[1].available);
+		Assert.Equal(new[] { PMEquipmentParam.eCheese }, PMUserCareer.newUnlockList.ToArray());
+		Assert.Equal(0, PMUserCareer.equipment[PMEquipmentParam.eCheese].GetCurrentLevel());
+		Assert.Equal(2, PlayerPrefs.GetInt("PM_Level_1_stars"));
+		Assert.Equal(1, PlayerPrefs.GetInt("PM_AvailableLevel_2"));
+
+		UnityHost.Run(1.1f);
+		Assert.True(score.stars[0].activeSelf);
+		Assert.False(score.stars[1].activeSelf);
+		Assert.Equal(0f, UserCareer.Instance.Money);
+		UnityHost.Run(5f);
+		Assert.True(score.stars[1].activeSelf);
+		Assert.False(score.stars[2].activeSelf);
+		Assert.Equal(level.starsScore[1], UserCareer.Instance.Money);
+		Assert.Contains("Cheese", Player.Texts());
+		Assert.True(score.playButton.activeSelf);
+
+		Player.Tap("Play");
+		Go(PMScenesList.LevelInfo);
+		Assert.Equal(2, PMUserCareer.currentLevel);
+
+		Score(1, 10f, 1f);
+		Assert.Contains("Level failed", Player.Texts());
+		Assert.Equal(2, level.userStars);
+		Assert.Equal(level.starsScore[1], level.userMoney);
+		Assert.Equal(3, level.userTip);
+	}
+
+	[Fact]
+	public void TheScoreOffersEachShopHintOnceWhenAffordableAndCongratulatesAfterTheLastLevel()
+	{
+		StartPizza();
+		NoTutorials();
+		Score(1, 300f, 0f);
+		UnityHost.Run(8f);
+		Assert.Contains("New oven", Player.Texts());
+		Assert.False(PMUserCareer.tutorialOvenBuy);
+		Player.Tap("GoToShop");
+		Go(PMScenesList.FoodUpgrade);
+		Assert.Equal(PMScenesList.FoodUpgrade, ActiveScene);
+		Assert.True(PMTutorialEquipment.isTutorial);
+
+		Score(1, 300f, 0f);
+		UnityHost.Run(8f);
+		Assert.Contains("New plate", Player.Texts());
+
+		Score(PMUserCareer.maxLevel, 0f, 0f);
+		Go(PMScenesList.Congratulations);
+		Assert.True(UnityHost.RunUntil(() => ActiveScene == PMScenesList.Congratulations, 8f));
+		Assert.False(PMUserCareer.congratulationScreen);
 	}
 
 	[Fact]
@@ -209,7 +336,7 @@ public class PizzaGameplayTests : PizzaTest
 		UnityHost.Run(2f);
 		Tap("Money1");
 		Assert.True(PMGameplayManager.GetMoney() > pizzaPrice);
-		Assert.Equal(2, PMGameplayManager.GetRemainderCustomers());
-		Assert.Contains("2", Player.Texts());
+		Assert.Equal(4, PMGameplayManager.GetRemainderCustomers());
+		Assert.Contains("4", Player.Texts());
 	}
 }

@@ -17,7 +17,7 @@ public class PizzaStartTests : PizzaTest
 		Assert.Contains("Kitchen", Player.Texts());
 		Assert.Contains("Decoration", Player.Texts());
 		Assert.Equal("0", Find<PMMenuBar>().moneyText.text);
-		Assert.Equal(4, PMUserCareer.levelInfo[0].orderList.Count);
+		Assert.Equal(6, PMUserCareer.levelInfo[0].orderList.Count);
 		Assert.True(PMUserCareer.levelInfo[0].starsScore[0] > 0);
 		Assert.Equal(PMUserCareer.maxLevel, System.Array.FindAll(PMUserCareer.levelInfo, l => l.orderList.Count > 0).Length);
 		foreach (PMLevelInfo level in PMUserCareer.levelInfo)
@@ -133,7 +133,7 @@ public class PizzaStartTests : PizzaTest
 		select.items[0].button.onClick.Invoke();
 		Go(PMScenesList.LevelInfo);
 		Assert.Contains("Level 1", Player.Texts());
-		Assert.Contains("2:00", Player.Texts());
+		Assert.Contains("2:36", Player.Texts());
 		Assert.Contains("" + PMUserCareer.levelInfo[0].starsScore[0], Player.Texts());
 
 		Player.Tap("Play");

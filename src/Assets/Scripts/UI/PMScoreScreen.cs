@@ -115,7 +115,7 @@ namespace GalleNo.PizzaManager
 				lInfo.userMoney = (int)gameplayMoney;
 			}
 			
-			if ((int)gameplayTip > lInfo.tipValue)
+			if ((int)gameplayTip > lInfo.userTip)
 			{
 				lInfo.userTip = (int)gameplayTip;
 			}
