@@ -296,6 +296,34 @@ public class PizzaGameplayTests : PizzaTest
 	}
 
 	[Fact]
+	public void TheBurnAndCustomerTimePopupsPauseOnceUntilTapToContinue()
+	{
+		StartPizza();
+		NoTutorials();
+		PMTutorial.available[PMTutorial.tutorialBurnPizza] = true;
+		PMTutorial.available[PMTutorial.tutorialCustomerTime] = true;
+		PlayLevel(1);
+		PMTutorial tutorial = Find<PMTutorial>();
+		PMCustomer customer = WaitingCustomer();
+
+		BakeKetchupPizza();
+		UnityHost.Run(8.5f);
+		Assert.True(tutorial.burnPizza.activeSelf);
+		Assert.True(PMGameplayManager.pause);
+		Assert.Contains("Take the pizza out of the oven in time or it burns!", Player.Texts());
+		Player.Tap("TapToContinue");
+		Assert.False(PMGameplayManager.pause);
+		Assert.False(PMTutorial.available[PMTutorial.tutorialBurnPizza]);
+		Assert.Equal(0, PlayerPrefs.GetInt("PM_TutorialAvailable_5"));
+
+		Assert.True(UnityHost.RunUntil(() => tutorial.customerTime.activeSelf, 60f));
+		Assert.True(PMGameplayManager.pause);
+		Player.Tap("TapToContinue");
+		Assert.False(PMGameplayManager.pause);
+		Assert.False(PMTutorial.available[PMTutorial.tutorialCustomerTime]);
+	}
+
+	[Fact]
 	public void TheFirstLevelTeachesAPizzaAndAJuiceThenTheCustomersPayAndTheScoreLoads()
 	{
 		StartPizza();
