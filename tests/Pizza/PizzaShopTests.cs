@@ -8,10 +8,6 @@ public class PizzaShopTests : PizzaTest
 {
 	static void Shop(string button, string scene)
 	{
-		PMTutorialEquipment.tutorialOvenBuy = false;
-		PMTutorialEquipment.tutorialPlateBuy = false;
-		PMTutorialEquipment.tutorialKetchupBuy = false;
-		PMTutorialDecoration.tutorialChairBuy = false;
 		PMEquipmentScroll.startActiveItem = 0;
 		PMDecorationScroll.startActiveItem = 0;
 		Player.Tap(button);

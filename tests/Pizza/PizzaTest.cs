@@ -16,6 +16,10 @@ public abstract class PizzaTest : EngineTest
 		PMUserCareer.Load();
 		PMYesNoScreen.Reset();
 		PMMenuBar.CanBack(true);
+		PMTutorialEquipment.tutorialOvenBuy = false;
+		PMTutorialEquipment.tutorialPlateBuy = false;
+		PMTutorialEquipment.tutorialKetchupBuy = false;
+		PMTutorialDecoration.tutorialChairBuy = false;
 		UnityHost.RunUntil(() => ActiveScene == PMScenesList.MainMenu, 10f);
 		UnityHost.Run(0.1f);
 	}
