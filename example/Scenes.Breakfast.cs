@@ -1,0 +1,386 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GalleNo;
+using GalleNo.BreakfastManager;
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.UI;
+
+namespace Example
+{
+	public static partial class Scenes
+	{
+		// Breakfast's dish prefabs (BMFoodPrefabs.dishesPath): orderID, state, ingredients.
+		// Order 0 is an ingredient or a step that no customer orders; the level orders name the others.
+		public const string BreakfastDishesPath = "br_dishes";
+
+		static readonly object[][] BreakfastDishes =
+		{
+			new object[] { "juice", 1, 1, BMIngredient.JuiceGlass },
+			new object[] { "yoghurt", 2, 1, BMIngredient.MilkGlass },
+			new object[] { "coffee", 3, 1, BMIngredient.CoffeeCup },
+			new object[] { "tea", 4, 1, BMIngredient.TeaCup },
+			new object[] { "butter_sandwich", 5, 0, BMIngredient.SandwichBottomSide, BMIngredient.ButterBread },
+			new object[] { "jam_sandwich", 6, 0, BMIngredient.SandwichBottomSide, BMIngredient.JamBread },
+			new object[] { "cottage_cheese_sandwich", 7, 0, BMIngredient.SandwichBottomSide, BMIngredient.CottageCheeseBread },
+			new object[] { "tomato_sandwich", 8, 0, BMIngredient.SandwichBottomSide, BMIngredient.TomatoBread },
+			new object[] { "ham_sandwich", 9, 0, BMIngredient.SandwichBottomSide, BMIngredient.HamBread },
+			new object[] { "lettuce_sandwich", 10, 0, BMIngredient.SandwichBottomSide, BMIngredient.LettuceBread },
+			new object[] { "fruit_sandwich", 11, 0, BMIngredient.SandwichBottomSide, BMIngredient.FruitBread },
+			new object[] { "sugar_sandwich", 12, 0, BMIngredient.SandwichBottomSide, BMIngredient.PowderedSugarBread },
+			new object[] { "toast", 13, 1, BMIngredient.ToastBottomSide },
+			new object[] { "cheese_toast", 14, 0, BMIngredient.ToastBottomSide, BMIngredient.CheeseBread },
+			new object[] { "ham_toast", 15, 0, BMIngredient.ToastBottomSide, BMIngredient.HamBread },
+			new object[] { "tomato_toast", 16, 0, BMIngredient.ToastBottomSide, BMIngredient.TomatoBread },
+			new object[] { "fried_egg", 17, 1, BMIngredient.FriedEgg },
+			new object[] { "pancake", 18, 1, BMIngredient.Pancake },
+			new object[] { "sausage", 19, 1, BMIngredient.FriedSausage },
+			new object[] { "sugar_pancake", 20, 0, BMIngredient.Pancake, BMIngredient.PowderedSugarBread },
+			new object[] { "fruit_pancake", 21, 0, BMIngredient.Pancake, BMIngredient.FruitBread },
+			new object[] { "egg_toast", 22, 0, BMIngredient.ToastBottomSide, BMIngredient.FriedEgg },
+			new object[] { "juice_glass", 0, 0, BMIngredient.JuiceGlass },
+			new object[] { "yoghurt_glass", 0, 0, BMIngredient.MilkGlass },
+			new object[] { "coffee_cup", 0, 0, BMIngredient.CoffeeCup },
+			new object[] { "tea_cup", 0, 0, BMIngredient.TeaCup },
+			new object[] { "bread", 0, 0, BMIngredient.SandwichBottomSide },
+			new object[] { "raw_toast", 0, 0, BMIngredient.ToastBottomSide },
+			new object[] { "burnt_toast", 0, 2, BMIngredient.ToastBottomSide },
+			new object[] { "raw_egg", 0, 0, BMIngredient.FriedEgg },
+			new object[] { "burnt_egg", 0, 2, BMIngredient.FriedEgg },
+			new object[] { "raw_pancake", 0, 0, BMIngredient.Pancake },
+			new object[] { "burnt_pancake", 0, 2, BMIngredient.Pancake },
+			new object[] { "raw_sausage", 0, 0, BMIngredient.FriedSausage },
+			new object[] { "burnt_sausage", 0, 2, BMIngredient.FriedSausage },
+			new object[] { "butter", 0, 0, BMIngredient.ButterBread },
+			new object[] { "powdered_sugar", 0, 0, BMIngredient.PowderedSugarBread },
+			new object[] { "jam", 0, 0, BMIngredient.JamBread },
+			new object[] { "cottage_cheese", 0, 0, BMIngredient.CottageCheeseBread },
+			new object[] { "fruits", 0, 0, BMIngredient.FruitBread },
+			new object[] { "tomato", 0, 0, BMIngredient.TomatoBread },
+			new object[] { "ham", 0, 0, BMIngredient.HamBread },
+			new object[] { "cheese", 0, 0, BMIngredient.CheeseBread },
+			new object[] { "lettuce", 0, 0, BMIngredient.LettuceBread },
+			new object[] { "gift_cookie", 0, 0, BMIngredient.GiftCookie },
+		};
+
+		static readonly string[] BreakfastSounds = { "menu1", "menu2", "screen_open", "coins", "countdown", "clock_alarm" };
+		static readonly string[] BreakfastMusic = { "music_01", "gameplay_01" };
+
+		static partial void AddBreakfast(Dictionary<string, Action> table)
+		{
+			table["br_init"] = () =>
+			{
+				BreakfastDishPrefabs();
+				Screen<BMFoodPrefabs>().dishesPath = BreakfastDishesPath;
+				BMSoundManager sound = Screen<BMSoundManager>();
+				sound.sounds = AudioSources(sound.transform, BreakfastSounds);
+				sound.music = AudioSources(sound.transform, BreakfastMusic);
+				sound.mixer = new AudioMixer();
+				Screen<BMApplicationData>();
+				Screen<AdsManager>();
+				BMLogoQuamelix logo = Screen<BMLogoQuamelix>();
+				logo.gameObject.AddComponent<Animator>().Play("logoQuamelix_Out");
+				BMSplashScreen splash = Screen<BMSplashScreen>();
+				splash.gameObject.SetActive(false);
+				logo.nextScreen = splash;
+			};
+			table["br_main_menu"] = () =>
+			{
+				BMMainMenuScreen menu = Screen<BMMainMenuScreen>();
+				BMSettingsScreen settings = Screen<BMSettingsScreen>();
+				settings.mainMenuScreen = menu.gameObject;
+				settings.musicIcons = Sprites("music_on", "music_off");
+				settings.soundIcons = Sprites("sound_on", "sound_off");
+				settings.creditsScreen = Screen<BMCreditsScreen>();
+				settings.creditsScreen.gameObject.SetActive(false);
+				settings.gameObject.SetActive(false);
+				menu.settingsScreen = settings;
+				BMExitScreen exit = Screen<BMExitScreen>();
+				exit.onBackScreen = menu;
+				exit.gameObject.AddComponent<Animator>();
+				exit.gameObject.SetActive(false);
+				menu.onBackScreen = exit;
+				Label<BMLangText>(menu.transform, "settings_label").stringID = "TID_SETTINGS";
+			};
+			table["br_menu_bar"] = () => Screen<BMMenuBar>();
+			table["br_level_select"] = () =>
+			{
+				BMSelectLevelScreen screen = Screen<BMSelectLevelScreen>();
+				screen.items = new BMSelectLevelItem[BMUserCareer.maxLevel];
+				for (int i = 0; i < screen.items.Length; i++)
+				{
+					screen.items[i] = Screen<BMSelectLevelItem>("level_" + (i + 1));
+					screen.items[i].transform.SetParent(screen.transform);
+				}
+			};
+			table["br_level_info"] = () =>
+			{
+				BMLevelInfoScreen screen = Screen<BMLevelInfoScreen>();
+				screen.stars = Objects(screen.transform, "star", 3);
+				screen.starsEmpty = Objects(screen.transform, "star_empty", 3);
+				screen.goalPointer = Objects(screen.transform, "goal_pointer", 3);
+				Label<BMUIText>(screen.transform, "play_label").GetComponent<Text>().text = "TID_PLAY";
+			};
+			table["br_loading"] = () => Screen<BMLoadingScreen>();
+			table["br_yesno"] = () => Screen<BMYesNoScreen>();
+			table["br_console"] = () => Screen<BMConsoleScreen>();
+			table["br_info_popup"] = () =>
+			{
+				BMInfoScreen screen = Screen<BMInfoScreen>();
+				screen.spriteIcons = new Sprite[6];
+				screen.mainObject = screen.gameObject;
+			};
+			table["br_congratulations"] = () => Screen<BMCongratulationsScreen>();
+			table["br_gameplay"] = BreakfastGameplay;
+		}
+
+		// The smallest kitchen that plays the levels: two customer places, juice, bread and butter,
+		// a plate, the trash, the toaster with toast and cheese, the frying pan with pancakes, cookies.
+		static void BreakfastGameplay()
+		{
+			new GameObject("Main Camera").AddComponent<Camera>().transform.position = new Vector3(0f, 0f, -10f);
+			GameObject[] dishes = Resources.LoadAll<GameObject>(BreakfastDishesPath);
+			Func<string, GameObject> dish = name => Array.Find(dishes, d => d.name == name);
+
+			BMMenuCard menuCard = new GameObject("MenuCard").AddComponent<BMMenuCard>();
+			menuCard.dishes = dishes;
+			BMHoldObject hold = new GameObject("HoldObject").AddComponent<BMHoldObject>();
+			hold.scale = 1f;
+			hold.layerID = 300;
+
+			GameObject customer = UnityHost.CreatePrefab("customer");
+			customer.AddComponent<BoxCollider2D>();
+			BMCustomer customerComponent = customer.AddComponent<BMCustomer>();
+			customerComponent.placeStore = customer.AddComponent<BMPlaceStore>();
+			customerComponent.placeStore.type = BMStoreType.Customer;
+			customerComponent.placeStore.destPlaceStore = new GameObject[0];
+			customerComponent.bodySprite = Child<SpriteRenderer>(customer.transform, "body");
+			customerComponent.headSprite = Child<SpriteRenderer>(customer.transform, "head");
+			customerComponent.faceSprite = Child<SpriteRenderer>(customer.transform, "face");
+			customerComponent.eyes = Child<SpriteRenderer>(customer.transform, "eyes").gameObject;
+			customerComponent.eyes.AddComponent<Animator>();
+			customerComponent.eyesClsed = Child<SpriteRenderer>(customer.transform, "eyes_closed").gameObject;
+			customerComponent.eyesClsed.AddComponent<Animator>();
+			customerComponent.faces = Sprites("face_happy", "face_waiting", "face_angry");
+			customerComponent.animationsName = new[] { "eyes_idle", "eyes_look" };
+			customerComponent.moveSpeed = 20f;
+			customerComponent.customerType = 1;
+
+			BMCustomerManager customers = new GameObject("CustomerManager").AddComponent<BMCustomerManager>();
+			customers.menuCard = menuCard;
+			customers.differentCustomers = false;
+			customers.customers = new[] { customer };
+			customers.waitPosition = new[] { new Vector2(-2f, 2f), new Vector2(2f, 2f) };
+			customers.startPosition = new[] { new Vector2(-8f, 2f), new Vector2(8f, 2f) };
+			customers.endPosition = new[] { new Vector2(-8f, 2f), new Vector2(8f, 2f) };
+			customers.moneyPlace = new[] { Station<BMPlaceStore>("money_1", -2f, 0f, BMStoreType.Money, null), Station<BMPlaceStore>("money_2", 2f, 0f, BMStoreType.Money, null) };
+			customers.moneyPrefab = new[] { Food("money"), Food("money_tip") };
+			customers.orderBackground = UnityHost.CreatePrefab("order");
+			customers.orderBackground.AddComponent<BMOrderList>().orderBakground = customers.orderBackground.AddComponent<SpriteRenderer>();
+			customers.customerTimerPrefab = UnityHost.CreatePrefab("customer_timer");
+			customers.customerTimerPrefab.AddComponent<BMCustomerTimer>().timeProgress = customers.customerTimerPrefab.AddComponent<Image>();
+			customers.gameplayCanvas = new GameObject("GameplayCanvas");
+			customers.maleVoiceAngry = AudioSources(customers.transform, new[] { "male_angry" });
+			customers.maleVoiceHappy = AudioSources(customers.transform, new[] { "male_happy" });
+			customers.femaleVoiceAngry = AudioSources(customers.transform, new[] { "female_angry" });
+			customers.femaleVoiceHappy = AudioSources(customers.transform, new[] { "female_happy" });
+
+			DrinkDevice juice = Station<DrinkDevice>("juice", -6f, -4f, BMStoreType.Ingredient, dish("juice_glass"));
+			juice.visible = true;
+			juice.menuCard = menuCard;
+			juice.AnimationObject = (GameObject)Placeholder(typeof(GameObject), "pouring", juice.transform);
+			DrinkDeviceUpgradeManager drinks = new GameObject("DrinkDevices").AddComponent<DrinkDeviceUpgradeManager>();
+			drinks.Equipment = BMEquipmentParam.EquipmentId.DrinkJuice;
+			drinks.Devices = new[] { juice.gameObject };
+
+			BMPlaceStore bread = Station<BMPlaceStore>("bread", -4f, -4f, BMStoreType.Ingredient, dish("bread"));
+			BMPlaceStore butter = Station<BMPlaceStore>("butter", -2f, -4f, BMStoreType.Ingredient, dish("butter"));
+			BMPlaceStore plate = Station<BMPlaceStore>("plate", 0f, -4f, BMStoreType.Plate, null);
+			plate.menuCard = menuCard;
+			plate.IgnoredObjectsWithState = new[] { dish("raw_toast"), dish("burnt_toast"), dish("raw_pancake"), dish("burnt_pancake") };
+			TrashDevice trash = Station<TrashDevice>("trash", 6f, -4f, BMStoreType.Trash, null);
+			trash.AnimationRenderer = trash.gameObject.AddComponent<SpriteRenderer>();
+			trash.SpritesOpenState = new Sprite[0];
+			trash.SpritesClosedState = new Sprite[0];
+
+			BMPlaceStore toast = Station<BMPlaceStore>("toast", -4f, -6f, BMStoreType.Ingredient, dish("raw_toast"));
+			BMPlaceStore cheese = Station<BMPlaceStore>("cheese", -2f, -6f, BMStoreType.Ingredient, dish("cheese"));
+			GameObject toasters = new GameObject("toasters");
+			ToasterDevice toaster = Station<ToasterDevice>("toaster", 0f, -6f, BMStoreType.Plate, null);
+			toaster.transform.SetParent(toasters.transform);
+			toaster.menuCard = menuCard;
+			toaster.onlyRequired = true;
+			toaster.requiredType = new[] { dish("raw_toast") };
+			toaster.requiredState = new[] { 0 };
+			toaster.otherDevices = new ToasterDevice[0];
+			ToasterDeviceUpgradeManager toasterDevices = new GameObject("ToasterDevices").AddComponent<ToasterDeviceUpgradeManager>();
+			toasterDevices.Toasters = new[] { toasters };
+
+			BMPlaceStore pancake = Station<BMPlaceStore>("pancake", 2f, -6f, BMStoreType.Ingredient, dish("raw_pancake"));
+			FryingPanDevice pan = Station<FryingPanDevice>("frying_pan", 4f, -6f, BMStoreType.Plate, null);
+			Fill(pan);
+			pan.DoorObject.AddComponent<SpriteRenderer>();
+			pan.menuCard = menuCard;
+			pan.onlyRequired = true;
+			pan.requiredType = new[] { dish("raw_pancake"), dish("raw_egg"), dish("raw_sausage") };
+			pan.requiredState = new[] { 0 };
+			pan.BurntFriedEgg = dish("burnt_egg");
+			pan.BurntFriedPancake = dish("burnt_pancake");
+			pan.BurntFriedSausage = dish("burnt_sausage");
+			FryingPanDeviceUpgradeManager pans = new GameObject("FryingPans").AddComponent<FryingPanDeviceUpgradeManager>();
+			pans.Devices = new[] { pan.gameObject };
+
+			CandyUpgradeManager candies = new GameObject("Candies").AddComponent<CandyUpgradeManager>();
+			candies.candyList = new GameObject[BMUserCareer.candyMaxNum];
+			for (int i = 0; i < candies.candyList.Length; i++)
+			{
+				Candy candy = Station<Candy>("cookie_" + (i + 1), -6f + i * 0.5f, -8f, BMStoreType.Ingredient, dish("gift_cookie"));
+				candy.infinite = false;
+				candy.counter = 1;
+				candies.candyList[i] = candy.gameObject;
+			}
+
+			BMKitchenUpgradeManager kitchen = new GameObject("KitchenUpgrades").AddComponent<BMKitchenUpgradeManager>();
+			kitchen.DevicePlate1 = Upgradable(plate);
+			kitchen.BreadSandwich = Upgradable(bread);
+			kitchen.AddonButter = Upgradable(butter);
+			kitchen.BreadToast = Upgradable(toast);
+			kitchen.AddonCheese = Upgradable(cheese);
+			kitchen.FriedPancake = Upgradable(pancake);
+
+			BMGameplayManager gameplay = new GameObject("GameplayManager").AddComponent<BMGameplayManager>();
+			gameplay.customerManager = customers;
+			gameplay.fireworks = new GameObject("fireworks");
+			Placeholder(typeof(GameObject), "firework", gameplay.fireworks.transform);
+
+			BMPauseScreen pause = Screen<BMPauseScreen>();
+			pause.stars = Objects(pause.transform, "star", 3);
+			pause.starsEmpty = Objects(pause.transform, "star_empty", 3);
+			pause.goalPointer = Objects(pause.transform, "goal_pointer", 3);
+			pause.gameObject.SetActive(false);
+			BMHudScreen hud = Screen<BMHudScreen>();
+			hud.pauseScreen = pause;
+			hud.CustomerManager = customers;
+			hud.stars = Objects(hud.transform, "star", 3);
+			hud.starsEmpty = Objects(hud.transform, "star_empty", 3);
+			foreach (GameObject star in hud.stars.Concat(hud.starsEmpty))
+			{
+				star.AddComponent<RectTransform>();
+			}
+
+			BMTutorial tutorial = Screen<BMTutorial>();
+			tutorial.customerManager = customers;
+			tutorial.takeCake_Cake = bread;
+			tutorial.takeCake_Plate = plate;
+			tutorial.createPizza_Ketchup = butter;
+			tutorial.createPizza_Plate = plate;
+			tutorial.bakePizza_Plate = plate;
+			tutorial.bakePizza_Oven = plate;
+			tutorial.givePizza_Oven = plate;
+			tutorial.takeMoney_Money = customers.moneyPlace[1];
+			tutorial.giveJuice_Juice = juice;
+			tutorial.place_Toaster = new BMPlaceStore[] { toaster };
+			tutorial.place_Toast = toast;
+			tutorial.place_Plate = plate;
+			tutorial.place_Cheese = cheese;
+			tutorial.place_FryingPan = pan;
+			tutorial.place_Pancake = pancake;
+		}
+
+		// A food prefab holding only its look (money, and dishes the code builds).
+		static GameObject Food(string name)
+		{
+			GameObject prefab = UnityHost.CreatePrefab(name);
+			prefab.AddComponent<SpriteRenderer>();
+			BMFoodContainer food = prefab.AddComponent<BMFoodContainer>();
+			food.ingredients = new BMIngredient[0];
+			return prefab;
+		}
+
+		// A kitchen station at (x, y) that takes the pointer.
+		static T Station<T>(string name, float x, float y, BMStoreType type, GameObject ingredient) where T : BMPlaceStore
+		{
+			GameObject station = new GameObject(name);
+			station.transform.position = new Vector3(x, y, 0f);
+			station.AddComponent<BoxCollider2D>();
+			station.AddComponent<SpriteRenderer>();
+			T store = station.AddComponent<T>();
+			store.type = type;
+			store.ingredient = ingredient;
+			store.requiredType = new GameObject[0];
+			store.requiredState = new int[0];
+			store.destPlaceStore = new GameObject[0];
+			return store;
+		}
+
+		static GameObject Upgradable(BMPlaceStore station)
+		{
+			station.gameObject.AddComponent<BMKitchenUpgrade>().upgradeLevels = new GameObject[0];
+			return station.gameObject;
+		}
+
+		// Registers the dish prefabs where BMFoodPrefabs loads them.
+		static void BreakfastDishPrefabs()
+		{
+			foreach (object[] dish in BreakfastDishes)
+			{
+				GameObject prefab = UnityHost.CreatePrefab((string)dish[0]);
+				prefab.AddComponent<SpriteRenderer>();
+				BMFoodContainer food = prefab.AddComponent<BMFoodContainer>();
+				food.name = (string)dish[0];
+				food.orderID = (int)dish[1];
+				food.canOrder = food.orderID > 0;
+				food.state = (int)dish[2];
+				food.ingredients = new BMIngredient[dish.Length - 3];
+				for (int i = 3; i < dish.Length; i++)
+				{
+					food.ingredients[i - 3] = (BMIngredient)dish[i];
+				}
+				UnityHost.AddResource(BreakfastDishesPath + "/" + dish[0], prefab);
+			}
+		}
+
+		static AudioSource[] AudioSources(Transform parent, string[] clips)
+		{
+			AudioSource[] sources = new AudioSource[clips.Length];
+			for (int i = 0; i < clips.Length; i++)
+			{
+				sources[i] = (AudioSource)Placeholder(typeof(AudioSource), clips[i], parent);
+				sources[i].clip = new AudioClip();
+				sources[i].clip.name = clips[i];
+			}
+			return sources;
+		}
+
+		static Sprite[] Sprites(params string[] names)
+		{
+			Sprite[] sprites = new Sprite[names.Length];
+			for (int i = 0; i < names.Length; i++)
+			{
+				sprites[i] = new Sprite();
+				sprites[i].name = names[i];
+			}
+			return sprites;
+		}
+
+		// A text label of the screen, with its translating component T.
+		static T Label<T>(Transform parent, string name) where T : Component
+		{
+			GameObject label = new GameObject(name);
+			label.transform.SetParent(parent);
+			label.AddComponent<Text>();
+			return label.AddComponent<T>();
+		}
+
+		static GameObject[] Objects(Transform parent, string name, int count)
+		{
+			GameObject[] objects = new GameObject[count];
+			for (int i = 0; i < count; i++)
+			{
+				objects[i] = (GameObject)Placeholder(typeof(GameObject), name + "_" + (i + 1), parent);
+			}
+			return objects;
+		}
+	}
+}
