@@ -328,8 +328,15 @@ namespace Example
 				tutorial.givePizza_Oven = ovens[0];
 				tutorial.takeMoney_Money = customers.moneyPlace[1];
 				tutorial.giveJuice_Juice = juice;
-				tutorial.gameObject.AddComponent<PMTutorialInfo>();
-				Fill(tutorial.GetComponent<PMTutorialInfo>());
+				Fill(tutorial);
+				PMTutorialInfo info = tutorial.gameObject.AddComponent<PMTutorialInfo>();
+				GameObject[] popups = { tutorial.welcome, tutorial.takeCake, tutorial.createPizza, tutorial.bakePizza, tutorial.loadingWheel, tutorial.burnPizza,
+					tutorial.givePizza, tutorial.giveJuice, tutorial.takeMoney, tutorial.customerTime, tutorial.completed };
+				string[] texts = { "welcomeText", "takeCake", "createPizza", "bakePizza", "waitOven", "burnPizza", "givePizza", "giveJuice", "takeMoney", "customerTime", "tutorialCompleted" };
+				for (int i = 0; i < popups.Length; i++)
+				{
+					typeof(PMTutorialInfo).GetField(texts[i]).SetValue(info, Child<Text>(popups[i].transform, texts[i]));
+				}
 
 				PMGameplayManager gameplay = Screen<PMGameplayManager>();
 				gameplay.customerManager = customers;
@@ -384,6 +391,9 @@ namespace Example
 					scroll.items[i] = item;
 				}
 				PMTutorialEquipment tutorial = Child<PMTutorialEquipment>(screen.transform, "PMTutorialEquipment");
+				tutorial.ovenSelectCardText.transform.SetParent(tutorial.ovenSelectCard.transform);
+				tutorial.ovenUpgradeText.transform.SetParent(tutorial.ovenUpgrade.transform);
+				tutorial.congratulationBuyText.transform.SetParent(tutorial.congratulationScreen.transform);
 				tutorial.upgradeButton = screen.upgradeButton;
 				tutorial.selectOvenID = 2;
 			};
@@ -430,7 +440,8 @@ namespace Example
 					item.upgradeIcon = Sprites(4);
 					scroll.items[i] = item;
 				}
-				Child<PMTutorialDecoration>(screen.transform, "PMTutorialDecoration");
+				PMTutorialDecoration decorationTutorial = Child<PMTutorialDecoration>(screen.transform, "PMTutorialDecoration");
+				decorationTutorial.congratulationBuyText.transform.SetParent(decorationTutorial.congratulationScreen.transform);
 			};
 		}
 	}
