@@ -143,6 +143,21 @@ public class PizzaGameplayTests : PizzaTest
 	}
 
 	[Fact]
+	public void ACustomerServedWithLessThanAQuarterOfTheirPatienceLeftTipsNothing()
+	{
+		StartPizza();
+		NoTutorials();
+		PlayLevel(1);
+		PMCustomer customer = WaitingCustomer();
+		UnityHost.Run(26f);
+		BakeKetchupPizza();
+		Drag("Oven1", customer.transform.position);
+		UnityHost.Run(0.1f);
+		Assert.Equal(5f, CashPlace().GetMoney());
+		Assert.Equal(0f, PMGameplayManager.GetTip());
+	}
+
+	[Fact]
 	public void ACustomerWhoReachesTheExitAfterTheTimeIsUpIsPaidAndCountedOnce()
 	{
 		StartPizza();
