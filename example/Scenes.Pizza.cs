@@ -94,12 +94,6 @@ namespace Example
 			return source;
 		}
 
-		static PMUpgradeBar PizzaBar(Transform parent, string name)
-		{
-			PMUpgradeBar bar = Child<PMUpgradeBar>(parent, name);
-			return bar;
-		}
-
 		// Fills the public arrays of art and placeholders that are null or hold nulls: sprites, objects, renderers, sounds.
 		static void FillArrays(Component component, int count)
 		{
@@ -363,8 +357,8 @@ namespace Example
 			table[PMScenesList.FoodUpgrade] = () =>
 			{
 				PMEquipmentScreen screen = Screen<PMEquipmentScreen>();
-				screen.value1Bar = PizzaBar(screen.transform, "value1Bar");
-				screen.value2Bar = PizzaBar(screen.transform, "value2Bar");
+				screen.value1Bar = Child<PMUpgradeBar>(screen.transform, "value1Bar");
+				screen.value2Bar = Child<PMUpgradeBar>(screen.transform, "value2Bar");
 				PMEquipmentScroll scroll = Child<PMEquipmentScroll>(screen.transform, "PMEquipmentScroll");
 				scroll.gameObject.AddComponent<RectTransform>();
 				screen.equipmentScroll = scroll;
@@ -401,8 +395,8 @@ namespace Example
 			table[PMScenesList.Decoration] = () =>
 			{
 				PMDecorationScreen screen = Screen<PMDecorationScreen>();
-				screen.waitingTimeBar = PizzaBar(screen.transform, "waitingTimeBar");
-				screen.tipAmountBar = PizzaBar(screen.transform, "tipAmountBar");
+				screen.waitingTimeBar = Child<PMUpgradeBar>(screen.transform, "waitingTimeBar");
+				screen.tipAmountBar = Child<PMUpgradeBar>(screen.transform, "tipAmountBar");
 				screen.tableSprite = Sprites(4);
 				screen.counterSprite = Sprites(4);
 				PMDecorationScroll scroll = Child<PMDecorationScroll>(screen.transform, "PMDecorationScroll");
