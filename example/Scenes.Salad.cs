@@ -95,7 +95,7 @@ namespace Example
 				gameplay.MoneyTextFlyoutPrefab = SaladPrefab<MoneyTextFlyout>("MoneyTextFlyout");
 				gameplay.MoneyTextFlyoutPrefab.GetComponent<MoneyTextFlyout>().FlyoutTime = 1f;
 				new GameObject("DragAndDropManager").AddComponent<DragAndDropManager>();
-				Screen<TutorialSystem>().Stages = new TutorialStage[0];
+				TutorialSystem tutorials = Screen<TutorialSystem>();
 				DecorationUpgradeSite interior = Screen<DecorationUpgradeSite>();
 				interior.Walls = interior.Floor = interior.Ceiling = interior.Chairs = interior.Plants = interior.Lamps = new SpriteRenderer[0];
 				interior.WallSprites = interior.FloorSprites = interior.CeilingSprites = interior.ChairSprites = interior.PlantSprites = interior.LampSprites = new Sprite[0];
@@ -105,7 +105,7 @@ namespace Example
 				customers.VegetableSaladOrderPrefab = SaladPrefab<VegetableSaladOrderPrefabDescriptor>("VegetableSaladOrder");
 				customers.VegetableSaladOrderPrefab.GetComponent<VegetableSaladOrderPrefabDescriptor>().IngredientLayers = SaladSprites(customers.VegetableSaladOrderPrefab.transform, "layer", 5);
 				customers.FruitSaladOrderPrefab = SaladPrefab<SpriteRenderer>("FruitSaladOrder");
-				SaladSprites(customers.FruitSaladOrderPrefab.transform, "fruit", FruitSaladOrder.MaxIngredientsCount);
+				SaladSprites(customers.FruitSaladOrderPrefab.transform, "fruit", FruitSaladOrder.MaxIngredientsCount + 1);
 				customers.YoghurtOrderPrefab = SaladPrefab<YoghurtOrderPrefabDescriptor>("YoghurtOrder");
 				customers.YoghurtOrderPrefab.GetComponent<YoghurtOrderPrefabDescriptor>().Ingredient.AddComponent<Animator>();
 				customers.OrderPlatePrefab = SaladPrefab<CustomerOrderPlate>("OrderPlate");
@@ -165,6 +165,13 @@ namespace Example
 						SaladIngredientSite(SaladSite<FruitSaladIngredientConstructionSite>(ingredient.ToString(), 2f + 2f * (int)ingredient, -6f)).Ingredient = ingredient;
 					}
 				}
+				foreach (FruitSaladToppingIngredient topping in Enum.GetValues(typeof(FruitSaladToppingIngredient)))
+				{
+					if (topping != FruitSaladToppingIngredient.None)
+					{
+						SaladIngredientSite(SaladSite<FruitSaladToppingIngredientConstructionSite>(topping + "Topping", 10f + 2f * (int)topping, -6f)).Ingredient = topping;
+					}
+				}
 				YoghurtOrderConstructionSite machine = SaladSite<YoghurtOrderConstructionSite>("YoghurtMachine", 8f, 0f);
 				machine.PrefabDescriptor = customers.YoghurtOrderPrefab;
 				machine.CreationTime = 2f;
@@ -188,6 +195,41 @@ namespace Example
 				SaladSite<TrashDestructionSite>("Trash", 10f, -2f);
 
 				BMHudScreen hud = Screen<BMHudScreen>();
+				Button callButton = (Button)Placeholder(typeof(Button), "CallCustomerButton", hud.transform);
+				TutorialButtonClick callClick = callButton.gameObject.AddComponent<TutorialButtonClick>();
+				callButton.onClick.AddListener(hud.CallNextCustomer);
+				callButton.onClick.AddListener(callClick.DoClick);
+
+				// The tutorials: each stage waits for one action on its objects.
+				GameObject bowl1 = GameObject.Find("Bowl1");
+				GameObject machineObject = machine.gameObject;
+				GameObject moneyPlace = customers.MoneyPlaces[2];
+				TutorialStage[] firstStages = new[]
+				{
+					SaladStage("tutorial_1_stage_0", TutorialAction.DragAndDrop, GameObject.Find("Lettuce"), bowl1,
+						SaladStage("tutorial_1_stage_1", TutorialAction.DragAndDrop, GameObject.Find("Tomato"), bowl1,
+							SaladStage("tutorial_1_stage_2", TutorialAction.GiveCustomer, bowl1, null,
+								SaladStage("tutorial_1_stage_3", TutorialAction.Click, moneyPlace, null, null)))),
+					SaladStage("tutorial_2_stage_0", TutorialAction.DragAndDrop, GameObject.Find("Kiwi"), fruitBowl.gameObject,
+						SaladStage("tutorial_2_stage_1", TutorialAction.DragAndDrop, GameObject.Find("Strawberries"), fruitBowl.gameObject,
+							SaladStage("tutorial_2_stage_2", TutorialAction.GiveCustomer, fruitBowl.gameObject, null,
+								SaladStage("tutorial_2_stage_3", TutorialAction.Click, moneyPlace, null, null)))),
+					SaladStage("tutorial_3_stage_1", TutorialAction.Click, GameObject.Find("YoghurtVanilla"), null,
+						SaladStage("tutorial_3_stage_2", TutorialAction.Cooloff, machineObject, null,
+							SaladStage("tutorial_3_stage_3", TutorialAction.GiveCustomer, machineObject, null,
+								SaladStage("tutorial_3_stage_4", TutorialAction.Click, moneyPlace, null, null)))),
+					SaladStage("tutorial_4_stage_0", TutorialAction.DragAndDrop, null, GameObject.Find("Trash"), null),
+					SaladStage("tutorial_5_stage_0", TutorialAction.Click, callButton.gameObject, null, null),
+				};
+				List<TutorialStage> stages = new List<TutorialStage>();
+				foreach (TutorialStage first in firstStages)
+				{
+					for (TutorialStage stage = first; stage != null; stage = stage.Next)
+					{
+						stages.Add(stage);
+					}
+				}
+				tutorials.Stages = stages.ToArray();
 				SaladFill(hud.stars, "star", hud.transform);
 				SaladFill(hud.starsEmpty, "starEmpty", hud.transform);
 				BMPauseScreen pause = Screen<BMPauseScreen>();
@@ -203,6 +245,7 @@ namespace Example
 			{
 				Screen<TutorialSystem>().Stages = new TutorialStage[0];
 				BMEquipmentScreen screen = Screen<BMEquipmentScreen>();
+				screen.upgradeButton.onClick.AddListener(screen.Upgrade);
 				screen.value1Bar = Screen<BMUpgradeBar>("value1Bar");
 				screen.value2Bar = Screen<BMUpgradeBar>("value2Bar");
 				screen.equipmentScroll = Screen<BMEquipmentScroll>();
@@ -242,6 +285,7 @@ namespace Example
 			{
 				Screen<TutorialSystem>().Stages = new TutorialStage[0];
 				BMDecorationScreen screen = Screen<BMDecorationScreen>();
+				screen.upgradeButton.onClick.AddListener(screen.Upgrade);
 				screen.waitingTimeBar = Screen<BMUpgradeBar>("waitingTimeBar");
 				screen.tipAmountBar = Screen<BMUpgradeBar>("tipAmountBar");
 				screen.tableSprite = SaladBlankSprites(4);
@@ -300,6 +344,22 @@ namespace Example
 				}
 			}
 			return prefab;
+		}
+
+		// A tutorial stage with its popup, whose button skips the tutorials.
+		static TutorialStage SaladStage(string id, TutorialAction action, GameObject source, GameObject destination, TutorialStage next)
+		{
+			TutorialStage stage = new GameObject(id).AddComponent<TutorialStage>();
+			stage.ID = id;
+			stage.Action = action;
+			stage.Source = source;
+			stage.Destination = destination;
+			stage.Next = next;
+			stage.Popup = new GameObject(id + "_popup");
+			stage.Popup.transform.SetParent(stage.transform);
+			stage.Popup.AddComponent<Text>().text = id;
+			stage.Popup.AddComponent<TutorialButtonClick>();
+			return stage;
 		}
 
 		static Sprite[] SaladBlankSprites(int count)
