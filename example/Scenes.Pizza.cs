@@ -94,12 +94,6 @@ namespace Example
 			return source;
 		}
 
-		static PMUpgradeBar PizzaBar(Transform parent, string name)
-		{
-			PMUpgradeBar bar = Child<PMUpgradeBar>(parent, name);
-			return bar;
-		}
-
 		// Fills the public arrays of art and placeholders that are null or hold nulls: sprites, objects, renderers, sounds.
 		static void FillArrays(Component component, int count)
 		{
@@ -328,8 +322,15 @@ namespace Example
 				tutorial.givePizza_Oven = ovens[0];
 				tutorial.takeMoney_Money = customers.moneyPlace[1];
 				tutorial.giveJuice_Juice = juice;
-				tutorial.gameObject.AddComponent<PMTutorialInfo>();
-				Fill(tutorial.GetComponent<PMTutorialInfo>());
+				Fill(tutorial);
+				PMTutorialInfo info = tutorial.gameObject.AddComponent<PMTutorialInfo>();
+				GameObject[] popups = { tutorial.welcome, tutorial.takeCake, tutorial.createPizza, tutorial.bakePizza, tutorial.loadingWheel, tutorial.burnPizza,
+					tutorial.givePizza, tutorial.giveJuice, tutorial.takeMoney, tutorial.customerTime, tutorial.completed };
+				string[] texts = { "welcomeText", "takeCake", "createPizza", "bakePizza", "waitOven", "burnPizza", "givePizza", "giveJuice", "takeMoney", "customerTime", "tutorialCompleted" };
+				for (int i = 0; i < popups.Length; i++)
+				{
+					typeof(PMTutorialInfo).GetField(texts[i]).SetValue(info, Child<Text>(popups[i].transform, texts[i]));
+				}
 
 				PMGameplayManager gameplay = Screen<PMGameplayManager>();
 				gameplay.customerManager = customers;
@@ -356,8 +357,8 @@ namespace Example
 			table[PMScenesList.FoodUpgrade] = () =>
 			{
 				PMEquipmentScreen screen = Screen<PMEquipmentScreen>();
-				screen.value1Bar = PizzaBar(screen.transform, "value1Bar");
-				screen.value2Bar = PizzaBar(screen.transform, "value2Bar");
+				screen.value1Bar = Child<PMUpgradeBar>(screen.transform, "value1Bar");
+				screen.value2Bar = Child<PMUpgradeBar>(screen.transform, "value2Bar");
 				PMEquipmentScroll scroll = Child<PMEquipmentScroll>(screen.transform, "PMEquipmentScroll");
 				scroll.gameObject.AddComponent<RectTransform>();
 				screen.equipmentScroll = scroll;
@@ -384,6 +385,9 @@ namespace Example
 					scroll.items[i] = item;
 				}
 				PMTutorialEquipment tutorial = Child<PMTutorialEquipment>(screen.transform, "PMTutorialEquipment");
+				tutorial.ovenSelectCardText.transform.SetParent(tutorial.ovenSelectCard.transform);
+				tutorial.ovenUpgradeText.transform.SetParent(tutorial.ovenUpgrade.transform);
+				tutorial.congratulationBuyText.transform.SetParent(tutorial.congratulationScreen.transform);
 				tutorial.upgradeButton = screen.upgradeButton;
 				tutorial.selectOvenID = 2;
 			};
@@ -391,8 +395,8 @@ namespace Example
 			table[PMScenesList.Decoration] = () =>
 			{
 				PMDecorationScreen screen = Screen<PMDecorationScreen>();
-				screen.waitingTimeBar = PizzaBar(screen.transform, "waitingTimeBar");
-				screen.tipAmountBar = PizzaBar(screen.transform, "tipAmountBar");
+				screen.waitingTimeBar = Child<PMUpgradeBar>(screen.transform, "waitingTimeBar");
+				screen.tipAmountBar = Child<PMUpgradeBar>(screen.transform, "tipAmountBar");
 				screen.tableSprite = Sprites(4);
 				screen.counterSprite = Sprites(4);
 				PMDecorationScroll scroll = Child<PMDecorationScroll>(screen.transform, "PMDecorationScroll");
@@ -430,7 +434,8 @@ namespace Example
 					item.upgradeIcon = Sprites(4);
 					scroll.items[i] = item;
 				}
-				Child<PMTutorialDecoration>(screen.transform, "PMTutorialDecoration");
+				PMTutorialDecoration decorationTutorial = Child<PMTutorialDecoration>(screen.transform, "PMTutorialDecoration");
+				decorationTutorial.congratulationBuyText.transform.SetParent(decorationTutorial.congratulationScreen.transform);
 			};
 		}
 	}

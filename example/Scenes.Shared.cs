@@ -31,7 +31,6 @@ namespace Example
 				NoAdsButton();
 				AchievementsButton();
 			});
-			AddTo(table, "br_score", () => AdsManager());
 		}
 
 		// Adds the shared objects to a game's scene, after the game's own.
@@ -181,10 +180,9 @@ namespace Example
 			return text;
 		}
 
-		// The watch-an-ad-for-coins button with its two rolling labels, and the ads manager it calls.
-		public static AdsButton AdsButton(int gamesAdLimit = 3)
+		// The watch-an-ad-for-coins button with its two rolling labels.
+		public static AdsButton AdsButton()
 		{
-			AdsManager(gamesAdLimit);
 			GameObject button = new GameObject("AdsButton");
 			button.SetActive(false);
 			button.AddComponent<Image>();
@@ -219,15 +217,6 @@ namespace Example
 			button.SetActive(true);
 			show.SetActive(true);
 			return achievements;
-		}
-
-		// The ads manager of a scene whose code calls AdsManager.Instance (the score screen's
-		// forced ad, the ads button); the forced ad comes every gamesAdLimit score screens.
-		public static AdsManager AdsManager(int gamesAdLimit = 3)
-		{
-			AdsManager ads = new GameObject("AdsManager").AddComponent<AdsManager>();
-			SetField(ads, "gamesAdLimit", gamesAdLimit);
-			return ads;
 		}
 
 		// The init scene's shared singletons: analytics and Play Games (both DontDestroyOnLoad).
