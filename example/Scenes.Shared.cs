@@ -11,8 +11,8 @@ using UnityEngine.UI;
 namespace Example
 {
 	// The shared objects (global namespace) live in Breakfast's scenes: AddShared adds them to the
-	// scenes that hold them, after the game's own objects. The more games server is the folder stubs/MoreGamesServer, served here
-	// on 127.0.0.1; BMG_MoreGames.QuamelixAdress points at it.
+	// scenes that hold them, after the game's own objects. The more games server is the folder
+	// stubs/MoreGamesServer, served here on 127.0.0.1; BMG_MoreGames.QuamelixAdress points at it.
 	public static partial class Scenes
 	{
 		static string moreGamesServer;
@@ -47,8 +47,8 @@ namespace Example
 			}
 		}
 
-		// The more games button of a menu, with its window; the scene that holds them calls this.
-		public static BMG_OpenMoreGames MoreGames()
+		// The more games button of the menu bar, with its window.
+		static BMG_OpenMoreGames MoreGames()
 		{
 			GameObject window = MoreGamesWindow();
 			window.AddComponent<DisableMenuBar>();
@@ -57,8 +57,8 @@ namespace Example
 			button.AddComponent<Button>();
 			BMG_OpenMoreGames open = button.AddComponent<BMG_OpenMoreGames>();
 			open.MoreGamesWindow = window;
-			open.MoreGamesManager = GameObject.Find("MoreGamesManager").GetComponent<BMG_MoreGames>();
 			open.Loader = window.transform.Find("Loader").gameObject;
+			open.MoreGamesManager = open.Loader.GetComponent<BMG_Loader>().moreGames;
 			button.SetActive(true);
 			return open;
 		}
@@ -181,7 +181,7 @@ namespace Example
 		}
 
 		// The watch-an-ad-for-coins button with its two rolling labels.
-		public static AdsButton AdsButton()
+		static AdsButton AdsButton()
 		{
 			GameObject button = new GameObject("AdsButton");
 			button.SetActive(false);
@@ -196,7 +196,7 @@ namespace Example
 		}
 
 		// The no-ads purchase button and the in-app store it finds.
-		public static DisableAds NoAdsButton()
+		static DisableAds NoAdsButton()
 		{
 			new GameObject("IApiManager").AddComponent<IApiManager>();
 			GameObject button = new GameObject("NoAdsButton");
@@ -205,7 +205,7 @@ namespace Example
 		}
 
 		// The achievements button, shown by ShowAchievements while the player is signed in.
-		public static AchiButton AchievementsButton()
+		static AchiButton AchievementsButton()
 		{
 			GameObject button = new GameObject("AchievementsButton");
 			button.SetActive(false);
