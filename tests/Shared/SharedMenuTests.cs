@@ -47,6 +47,9 @@ public class SharedMenuTests : BreakfastTest
 		Assert.Equal("Watch an ad", button.watchAdAndTimerLabel.text);
 		Assert.Equal("+100 coins", button.amountLabel.text);
 		Assert.True(button.GetComponent<Button>().interactable);
+		UnityHost.Run(5.6f);
+		Assert.Equal(-5f, button.amountLabel.transform.localPosition.y, 3);
+		Assert.Equal(200f, button.watchAdAndTimerLabel.transform.localPosition.y, 3);
 
 		button.MoneyForAdvert();
 		UnityHost.Run(1.5f);
