@@ -48,7 +48,6 @@ namespace DG.Tweening
 		internal bool isRelative;
 		internal TweenCallback onStart;
 		internal TweenCallback onComplete;
-		internal Sequence sequenceParent;
 		internal bool active = true;
 		internal bool startupDone;
 		internal bool isComplete;
@@ -193,7 +192,6 @@ namespace DG.Tweening
 		internal void Insert(float atPosition, Tween tween)
 		{
 			TweenManager.Remove(tween);
-			tween.sequenceParent = this;
 			tweens.Add(tween);
 			startTimes.Add(atPosition);
 			lastInsertTime = atPosition;
