@@ -75,8 +75,8 @@ namespace Example
 				BreakfastDishPrefabs();
 				Screen<BMFoodPrefabs>().dishesPath = BreakfastDishesPath;
 				BMSoundManager sound = Screen<BMSoundManager>();
-				sound.sounds = BreakfastAudioSources(sound.transform, BreakfastSounds);
-				sound.music = BreakfastAudioSources(sound.transform, BreakfastMusic);
+				sound.sounds = AudioSources(sound.transform, BreakfastSounds);
+				sound.music = AudioSources(sound.transform, BreakfastMusic);
 				sound.mixer = new AudioMixer();
 				Screen<BMApplicationData>();
 				AdsManager ads = sound.gameObject.AddComponent<AdsManager>();
@@ -191,10 +191,10 @@ namespace Example
 			customers.customerTimerPrefab = UnityHost.CreatePrefab("customer_timer");
 			customers.customerTimerPrefab.AddComponent<BMCustomerTimer>().timeProgress = customers.customerTimerPrefab.AddComponent<Image>();
 			customers.gameplayCanvas = new GameObject("GameplayCanvas");
-			customers.maleVoiceAngry = BreakfastAudioSources(customers.transform, new[] { "male_angry" });
-			customers.maleVoiceHappy = BreakfastAudioSources(customers.transform, new[] { "male_happy" });
-			customers.femaleVoiceAngry = BreakfastAudioSources(customers.transform, new[] { "female_angry" });
-			customers.femaleVoiceHappy = BreakfastAudioSources(customers.transform, new[] { "female_happy" });
+			customers.maleVoiceAngry = AudioSources(customers.transform, new[] { "male_angry" });
+			customers.maleVoiceHappy = AudioSources(customers.transform, new[] { "male_happy" });
+			customers.femaleVoiceAngry = AudioSources(customers.transform, new[] { "female_angry" });
+			customers.femaleVoiceHappy = AudioSources(customers.transform, new[] { "female_happy" });
 
 			DrinkDevice juice = BreakfastStation<DrinkDevice>("juice", -6f, -4f, BMStoreType.Ingredient, dish("juice_glass"));
 			juice.visible = true;
@@ -472,18 +472,6 @@ namespace Example
 				}
 				UnityHost.AddResource(BreakfastDishesPath + "/" + dish[0], prefab);
 			}
-		}
-
-		static AudioSource[] BreakfastAudioSources(Transform parent, string[] clips)
-		{
-			AudioSource[] sources = new AudioSource[clips.Length];
-			for (int i = 0; i < clips.Length; i++)
-			{
-				sources[i] = (AudioSource)Placeholder(typeof(AudioSource), clips[i], parent);
-				sources[i].clip = new AudioClip();
-				sources[i].clip.name = clips[i];
-			}
-			return sources;
 		}
 
 		static Sprite[] BreakfastSprites(params string[] names)

@@ -19,8 +19,8 @@ namespace Example
 				food.dishes = BurgerDishes();
 
 				BMSoundManager sound = Screen<BMSoundManager>("SoundManager");
-				sound.sounds = Sources(sound, "menu1", "menu2", "screen_open", "coins", "countdown", "clock_alarm");
-				sound.music = Sources(sound, "music_01", "gameplay_01");
+				sound.sounds = AudioSources(sound.transform, "menu1", "menu2", "screen_open", "coins", "countdown", "clock_alarm");
+				sound.music = AudioSources(sound.transform, "music_01", "gameplay_01");
 				sound.mixer = new AudioMixer();
 
 				new GameObject("ApplicationData").AddComponent<BMApplicationData>();
@@ -331,10 +331,10 @@ namespace Example
 			customers.orderBackground.AddComponent<BMOrderList>().orderBakground = customers.orderBackground.AddComponent<SpriteRenderer>();
 			customers.customerTimerPrefab = UnityHost.CreatePrefab("CustomerTimer");
 			customers.customerTimerPrefab.AddComponent<BMCustomerTimer>().timeProgress = customers.customerTimerPrefab.AddComponent<Image>();
-			customers.maleVoiceAngry = Sources(customers, "male_angry");
-			customers.maleVoiceHappy = Sources(customers, "male_happy");
-			customers.femaleVoiceAngry = Sources(customers, "female_angry");
-			customers.femaleVoiceHappy = Sources(customers, "female_happy");
+			customers.maleVoiceAngry = AudioSources(customers.transform, "male_angry");
+			customers.maleVoiceHappy = AudioSources(customers.transform, "male_happy");
+			customers.femaleVoiceAngry = AudioSources(customers.transform, "female_angry");
+			customers.femaleVoiceHappy = AudioSources(customers.transform, "female_happy");
 
 			BMGameplayManager gameplay = Screen<BMGameplayManager>("GameplayManager");
 			gameplay.customerManager = customers;
@@ -479,17 +479,6 @@ namespace Example
 			return dish;
 		}
 
-		static AudioSource[] Sources(Component owner, params string[] clips)
-		{
-			AudioSource[] sources = new AudioSource[clips.Length];
-			for (int i = 0; i < clips.Length; i++)
-			{
-				sources[i] = (AudioSource)Placeholder(typeof(AudioSource), clips[i], owner.transform);
-				sources[i].clip = AudioClip.Create(clips[i], 0, 1, 44100, false);
-			}
-			return sources;
-		}
-
 		static GameObject[] Children(Component owner, string name, int count)
 		{
 			GameObject[] children = new GameObject[count];
@@ -499,6 +488,5 @@ namespace Example
 			}
 			return children;
 		}
-
 	}
 }

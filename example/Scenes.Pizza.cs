@@ -87,13 +87,6 @@ namespace Example
 			return food;
 		}
 
-		static AudioSource PizzaSound(Transform parent, string clipName)
-		{
-			AudioSource source = Child<AudioSource>(parent, clipName);
-			source.clip = AudioClip.Create(clipName, 0, 1, 44100, false);
-			return source;
-		}
-
 		// Fills the public arrays of art and placeholders that are null or hold nulls: sprites, objects, renderers, sounds.
 		static void FillArrays(Component component, int count)
 		{
@@ -186,13 +179,8 @@ namespace Example
 				Screen<PMFoodPrefabs>().dishes = PizzaDishes();
 
 				PMSoundManager sound = Screen<PMSoundManager>();
-				List<AudioSource> sounds = new List<AudioSource>();
-				foreach (string name in new[] { "menu1", "menu2", "screen_open", "coins", "countdown", "clock_alarm" })
-				{
-					sounds.Add(PizzaSound(sound.transform, name));
-				}
-				sound.sounds = sounds.ToArray();
-				sound.music = new[] { PizzaSound(sound.transform, "music_01"), PizzaSound(sound.transform, "gameplay_01") };
+				sound.sounds = AudioSources(sound.transform, "menu1", "menu2", "screen_open", "coins", "countdown", "clock_alarm");
+				sound.music = AudioSources(sound.transform, "music_01", "gameplay_01");
 				sound.mixer = new AudioMixer();
 
 				Screen<PMApplicationData>();

@@ -24,8 +24,8 @@ namespace Example
 
 				BMSoundManager sound = new GameObject("BMSoundManager").AddComponent<BMSoundManager>();
 				sound.mixer = new AudioMixer();
-				sound.sounds = SaladAudio(sound.transform, "menu1", "menu2", "screen_open", "coins", "countdown", "clock_alarm");
-				sound.music = SaladAudio(sound.transform, "music_01", "gameplay_01");
+				sound.sounds = AudioSources(sound.transform, "menu1", "menu2", "screen_open", "coins", "countdown", "clock_alarm");
+				sound.music = AudioSources(sound.transform, "music_01", "gameplay_01");
 
 				BMSplashScreen splash = Screen<BMSplashScreen>();
 				splash.gameObject.SetActive(false);
@@ -131,7 +131,7 @@ namespace Example
 				}
 				customers.StartPlace = new[] { SaladPlace("StartPlace1", -12f, 4f), SaladPlace("StartPlace2", -12f, 4f) };
 				customers.EndPlace = new[] { SaladPlace("EndPlace1", 12f, 4f), SaladPlace("EndPlace2", 12f, 4f) };
-				customers.MaleVoiceHappy = customers.MaleVoiceAngry = customers.FemaleVoiceHappy = customers.FemaleVoiceAngry = SaladAudio(customers.transform, "voice");
+				customers.MaleVoiceHappy = customers.MaleVoiceAngry = customers.FemaleVoiceHappy = customers.FemaleVoiceAngry = AudioSources(customers.transform, "voice");
 
 				for (int i = 0; i < 4; i++)
 				{
@@ -268,8 +268,8 @@ namespace Example
 					row.Item = items[i].Item;
 					bool creator = (items[i].Item & EquipmentItem.BIT_TypeMask) == 0;
 					row.GranularityType = !creator ? EquipmentItemGranularityType.Price : (items[i].Item == EquipmentItem.CREATOR_VegetableSalads ? EquipmentItemGranularityType.Portion : EquipmentItemGranularityType.Speedup);
-					row.upgradeLevelSprite = SaladBlankSprites(creator ? 4 : 3);
-					row.upgradeIcon = SaladBlankSprites(creator ? 5 : 4);
+					row.upgradeLevelSprite = Sprites(creator ? 4 : 3);
+					row.upgradeIcon = Sprites(creator ? 5 : 4);
 					GameObject newIngredient = new GameObject("newIngredient");
 					newIngredient.transform.SetParent(row.transform);
 					GameObject newText = new GameObject("new_1_txt");
@@ -288,8 +288,8 @@ namespace Example
 				screen.upgradeButton.onClick.AddListener(screen.Upgrade);
 				screen.waitingTimeBar = Screen<BMUpgradeBar>("waitingTimeBar");
 				screen.tipAmountBar = Screen<BMUpgradeBar>("tipAmountBar");
-				screen.tableSprite = SaladBlankSprites(4);
-				screen.counterSprite = SaladBlankSprites(4);
+				screen.tableSprite = Sprites(4);
+				screen.counterSprite = Sprites(4);
 				screen.decorationScroll = Screen<BMDecorationScroll>();
 				screen.decorationScroll.gameObject.AddComponent<RectTransform>();
 				DecorationItem[] decorations = { DecorationItem.Chair, DecorationItem.Plant, DecorationItem.Lamp, DecorationItem.Wall, DecorationItem.KitchenCounter, DecorationItem.KitchenTable };
@@ -302,8 +302,8 @@ namespace Example
 					row.gameObject.AddComponent<RectTransform>();
 					row.decorationParamID = decorations[i];
 					row.informationType = informationTypes[i];
-					row.upgradeLevelSprite = SaladBlankSprites(4);
-					row.upgradeIcon = SaladBlankSprites(4);
+					row.upgradeLevelSprite = Sprites(4);
+					row.upgradeIcon = Sprites(4);
 					int icons = informationTypes[i] == 0 ? 1 : 4;
 					row.icon = new RectTransform[icons];
 					row.iconBG = new RectTransform[icons];
@@ -360,16 +360,6 @@ namespace Example
 			stage.Popup.AddComponent<Text>().text = id;
 			stage.Popup.AddComponent<TutorialButtonClick>();
 			return stage;
-		}
-
-		static Sprite[] SaladBlankSprites(int count)
-		{
-			Sprite[] sprites = new Sprite[count];
-			for (int i = 0; i < count; i++)
-			{
-				sprites[i] = new Sprite();
-			}
-			return sprites;
 		}
 
 		static GameObject[] SaladSprites(Transform parent, string name, int count)
@@ -490,19 +480,6 @@ namespace Example
 			descriptor.EQ_NotifyAsDiscovered = true;
 			descriptor.DefaultSprite = new Sprite();
 			return descriptor;
-		}
-
-		static AudioSource[] SaladAudio(Transform parent, params string[] names)
-		{
-			AudioSource[] sources = new AudioSource[names.Length];
-			for (int i = 0; i < names.Length; i++)
-			{
-				GameObject child = new GameObject(names[i]);
-				child.transform.SetParent(parent);
-				sources[i] = child.AddComponent<AudioSource>();
-				sources[i].clip = AudioClip.Create(names[i], 44100, 1, 44100, false);
-			}
-			return sources;
 		}
 
 		static void SaladFill(GameObject[] objects, string name, Transform parent)

@@ -113,6 +113,18 @@ namespace Example
 			return sprites;
 		}
 
+		// Sound sources on children of the parent, each playing a blank clip of its name.
+		public static AudioSource[] AudioSources(Transform parent, params string[] clips)
+		{
+			AudioSource[] sources = new AudioSource[clips.Length];
+			for (int i = 0; i < clips.Length; i++)
+			{
+				sources[i] = (AudioSource)Placeholder(typeof(AudioSource), clips[i], parent);
+				sources[i].clip = AudioClip.Create(clips[i], 0, 1, 44100, false);
+			}
+			return sources;
+		}
+
 		public static GameObject[] Children(Transform parent, string name, int count)
 		{
 			GameObject[] children = new GameObject[count];
