@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using GalleNo;
 using GalleNo.SushiManager;
 using UnityEngine;
@@ -154,6 +155,7 @@ namespace Example
 				menu.foodTabBtn.onClick.AddListener(() => { decoration.gameObject.SetActive(false); equipment.gameObject.SetActive(true); UIScreen.CurrentScreen = equipment; });
 				menu.decorationTabBtn.onClick.AddListener(() => { equipment.gameObject.SetActive(false); decoration.gameObject.SetActive(true); UIScreen.CurrentScreen = decoration; });
 			};
+			table["sm_gameplay"] = () => SushiKitchen();
 			table["sm_encyklopedia"] = () =>
 			{
 				UnityHost.AddResource("EncyklopediaDescription", SushiDescription());
@@ -162,6 +164,244 @@ namespace Example
 				Fill(builder);
 				builder.content.AddComponent<RectTransform>();
 			};
+		}
+
+		// The smallest kitchen that plays level 1: two seats with their cash places, a conveyor of three
+		// tiles, the roller with four ingredient slots, rice and salmon, green tea, the candies, the trash.
+		static void SushiKitchen()
+		{
+			GameObject[] food = SushiFood();
+			BMMenuCard menuCard = new GameObject("BMMenuCard").AddComponent<BMMenuCard>();
+			menuCard.dishes = food;
+			new GameObject("Main Camera").AddComponent<Camera>();
+			Transform kitchen = new GameObject("Kitchen").transform;
+			BMHoldObject hold = kitchen.gameObject.AddComponent<BMHoldObject>();
+			hold.scale = 1f;
+
+			BMCustomerManager customers = SushiPart<BMCustomerManager>("BMCustomerManager", kitchen);
+			customers.menuCard = menuCard;
+			customers.differentCustomers = false;
+			customers.waitPosition = new[] { new Vector2(-3f, 3f), new Vector2(0f, 3f) };
+			customers.startPosition = new[] { new Vector2(-10f, 3f), new Vector2(-10f, 3f) };
+			customers.endPosition = new[] { new Vector2(10f, 3f) };
+			customers.moneyPlace = new BMPlaceStore[2];
+			Transform cash = new GameObject("Cash").transform;
+			cash.SetParent(kitchen);
+			for (int i = 0; i < customers.moneyPlace.Length; i++)
+			{
+				customers.moneyPlace[i] = SushiPlace("Money_" + i, cash, BMStoreType.Money, new Vector3(-3f + 3f * i, 1.5f, 0f), menuCard);
+			}
+			customers.customers = new[] { SushiCustomer(menuCard) };
+			customers.moneyPrefab = new[] { SushiContainer("Cash", 0, false, new BMIngredient[0]), SushiContainer("CashAndTip", 0, false, new BMIngredient[0]) };
+			GameObject orderBackground = UnityHost.CreatePrefab("OrderBackground");
+			Fill(orderBackground.AddComponent<BMOrderList>());
+			customers.orderBackground = orderBackground;
+			GameObject timer = UnityHost.CreatePrefab("CustomerTimer");
+			Fill(timer.AddComponent<BMCustomerTimer>());
+			customers.customerTimerPrefab = timer;
+			customers.maleVoiceAngry = SushiSounds(customers.transform, "male_angry");
+			customers.maleVoiceHappy = SushiSounds(customers.transform, "male_happy");
+			customers.femaleVoiceAngry = SushiSounds(customers.transform, "female_angry");
+			customers.femaleVoiceHappy = SushiSounds(customers.transform, "female_happy");
+
+			BMGameplayManager manager = kitchen.gameObject.AddComponent<BMGameplayManager>();
+			manager.customerManager = customers;
+
+			MovingTable table = SushiPart<MovingTable>("MovingTable", kitchen);
+			table.fullIndicator.AddComponent<Animator>();
+			UnityHost.AnimationLengths["TileMove"] = 4f;
+			MovingTableTile[] tiles = new MovingTableTile[3];
+			for (int i = 0; i < tiles.Length; i++)
+			{
+				tiles[i] = SushiPart<MovingTableTile>("Tile_" + i, table.tableTiles.transform);
+				tiles[i].transform.position = new Vector3(-4f + 1.5f * i, 0f, 0f);
+				tiles[i].gameObject.AddComponent<SpriteRenderer>();
+				tiles[i].gameObject.AddComponent<Animator>().Play("TileMove", 0, i / (float)tiles.Length);
+				tiles[i].customerManager = customers;
+				tiles[i].sprites1 = SushiSprites(1);
+				tiles[i].sprites2 = SushiSprites(1);
+				tiles[i].sprites3 = SushiSprites(1);
+				BMPlaceStore place = SushiPlace("Place", tiles[i].transform, BMStoreType.Plate, tiles[i].transform.position, menuCard, typeof(MovingtableTilePlace));
+			}
+
+			SushiRoller roller = SushiPart<SushiRoller>("SushiRoller", kitchen);
+			roller.transform.position = new Vector3(3f, -3f, 0f);
+			roller.gameObject.AddComponent<BoxCollider2D>();
+			roller.gameObject.AddComponent<Animator>();
+			roller.gameObject.AddComponent<RollingSushiUpgradeManager>();
+			roller.menuCard = menuCard;
+			roller.movingTable = table;
+			roller.failedDish = SushiContainer("FailedDish", 0, false, new[] { BMIngredient.Rice });
+			roller.ingredientSlots = new List<BMPlaceStore>();
+			for (int i = 0; i < 4; i++)
+			{
+				roller.ingredientSlots.Add(SushiPlace("Slot_" + i, roller.transform, BMStoreType.Plate, new Vector3(1.5f + i, -1.5f, 0f), menuCard));
+			}
+			GameObject[] slots = roller.ingredientSlots.ConvertAll(x => x.gameObject).ToArray();
+			BMPlaceStore rice = SushiSource("Rice", kitchen, new Vector3(-4f, -4f, 0f), food, BMIngredient.Rice, menuCard, slots);
+			BMPlaceStore salmon = SushiSource("Salmon", kitchen, new Vector3(-2.5f, -4f, 0f), food, BMIngredient.Salmon, menuCard, slots);
+
+			Tea tea = (Tea)SushiPlace("GreenTea", kitchen, BMStoreType.Ingredient, new Vector3(0f, -4f, 0f), menuCard, typeof(Tea));
+			Fill(tea);
+			tea.gameObject.AddComponent<GreenTeaUpgradeManager>();
+			tea.visible = true;
+			tea.active = false;
+			tea.prepareSpeed = 1f;
+			tea.ingredient = SushiContainer("GreenTeaCup", 0, false, new[] { BMIngredient.GreenTea });
+
+			CandyUpgradeManager candyManager = new GameObject("Candies").AddComponent<CandyUpgradeManager>();
+			candyManager.transform.SetParent(kitchen);
+			candyManager.candyList = new GameObject[BMUserCareer.candyMaxNum];
+			GameObject candyPrefab = SushiContainer("Candy", 0, false, new[] { BMIngredient.Candies });
+			Candy firstCandy = null;
+			for (int i = 0; i < candyManager.candyList.Length; i++)
+			{
+				Candy candy = (Candy)SushiPlace("Candy_" + i, candyManager.transform, BMStoreType.Ingredient, new Vector3(8f, 4f - i, 0f), menuCard, typeof(Candy));
+				candy.visible = true;
+				candy.infinite = false;
+				candy.counter = 1;
+				candy.ingredient = candyPrefab;
+				candyManager.candyList[i] = candy.gameObject;
+				firstCandy = firstCandy ?? candy;
+			}
+
+			BMTrash trash = (BMTrash)SushiPlace("Trash", kitchen, BMStoreType.Trash, new Vector3(-6f, -4f, 0f), menuCard, typeof(BMTrash));
+			Fill(trash);
+			trash.openFrames = SushiSprites(1);
+			trash.closeFrames = SushiSprites(1);
+
+			BMHudScreen hud = Screen<BMHudScreen>();
+			hud.CustomerManager = customers;
+			hud.progressTime.gameObject.AddComponent<RectTransform>();
+			SushiObjects(hud.stars, hud.transform);
+			SushiObjects(hud.starsEmpty, hud.transform);
+			foreach (GameObject star in hud.stars.Concat(hud.starsEmpty))
+			{
+				star.AddComponent<RectTransform>();
+			}
+			BMPauseScreen pause = Screen<BMPauseScreen>();
+			SushiObjects(pause.stars, pause.transform);
+			SushiObjects(pause.starsEmpty, pause.transform);
+			SushiObjects(pause.goalPointer, pause.transform);
+			pause.gameObject.SetActive(false);
+			hud.pauseScreen = pause;
+
+			BMTutorial tutorial = SushiPart<BMTutorial>("BMTutorial", kitchen);
+			tutorial.customerManager = customers;
+			tutorial.takeCake_Cake = rice;
+			tutorial.takeCake_Plate = roller.ingredientSlots[0];
+			tutorial.createPizza_Ketchup = salmon;
+			tutorial.createPizza_Plate = roller.ingredientSlots[1];
+			tutorial.bakePizza_Plate = table;
+			tutorial.bakePizza_Oven = cash.gameObject;
+			tutorial.givePizza_Oven = roller.ingredientSlots[0];
+			tutorial.takeMoney_Money = customers.moneyPlace[1];
+			tutorial.giveJuice_Juice = tea;
+			tutorial.giveCandy_source = firstCandy;
+			BMTutorialInfo info = SushiPart<BMTutorialInfo>("BMTutorialInfo", kitchen);
+			info.continueTexts = new Text[0];
+			info.skipTexts = new Text[0];
+
+			SushiClipEvents clips = kitchen.gameObject.AddComponent<SushiClipEvents>();
+			clips.roller = roller;
+			clips.tiles = tiles;
+			clips.seats = customers.moneyPlace.Length;
+			UnityHost.AddResource("MoneyChangeEffect", SushiMoneyEffect());
+		}
+
+		// A station of the kitchen: a BMPlaceStore (or the given subclass) with its collider.
+		static BMPlaceStore SushiPlace(string name, Transform parent, BMStoreType type, Vector3 position, BMMenuCard menuCard, Type kind = null)
+		{
+			GameObject place = new GameObject(name);
+			place.transform.SetParent(parent);
+			place.transform.position = position;
+			place.AddComponent<SpriteRenderer>();
+			place.AddComponent<BoxCollider2D>();
+			BMPlaceStore store = (BMPlaceStore)place.AddComponent(kind ?? typeof(BMPlaceStore));
+			store.type = type;
+			store.menuCard = menuCard;
+			store.destPlaceStore = new GameObject[0];
+			store.AlternativePlates = new BMPlaceStore[0];
+			store.requiredType = new GameObject[0];
+			store.requiredState = new int[0];
+			return store;
+		}
+
+		// An ingredient source: a tap puts its ingredient on the roller's first free slot.
+		static BMPlaceStore SushiSource(string name, Transform parent, Vector3 position, GameObject[] food, BMIngredient ingredient, BMMenuCard menuCard, GameObject[] slots)
+		{
+			BMPlaceStore source = SushiPlace(name, parent, BMStoreType.Ingredient, position, menuCard);
+			source.ingredient = Array.Find(food, x => x.name == ingredient.ToString());
+			source.destPlaceStore = slots;
+			return source;
+		}
+
+		static GameObject SushiCustomer(BMMenuCard menuCard)
+		{
+			GameObject prefab = UnityHost.CreatePrefab("Customer");
+			prefab.AddComponent<BoxCollider2D>();
+			BMPlaceStore store = prefab.AddComponent<BMPlaceStore>();
+			store.type = BMStoreType.Customer;
+			store.menuCard = menuCard;
+			store.destPlaceStore = new GameObject[0];
+			BMCustomer customer = prefab.AddComponent<BMCustomer>();
+			Fill(customer);
+			customer.placeStore = store;
+			customer.moveSpeed = 20f;
+			customer.customerType = 1;
+			customer.faces = SushiSprites(3);
+			customer.animationsName = new[] { "eyes_idle", "eyes_look" };
+			customer.eyes.AddComponent<SpriteRenderer>();
+			customer.eyes.AddComponent<Animator>().Play("eyes_idle");
+			customer.eyesClsed.AddComponent<SpriteRenderer>();
+			customer.eyesClsed.AddComponent<Animator>();
+			return prefab;
+		}
+
+		static GameObject SushiMoneyEffect()
+		{
+			GameObject prefab = UnityHost.CreatePrefab("MoneyChangeEffect");
+			Fill(prefab.AddComponent<MoneyChangeEffect>());
+			return prefab;
+		}
+
+		// The events that the clips of the roller and the conveyor tiles carry, sent as the clips would:
+		// the roll hides the slots' ingredients and makes the dish when it ends; a tile's lap passes each
+		// seat in turn, and hands its dish on there.
+		public class SushiClipEvents : MonoBehaviour
+		{
+			public SushiRoller roller;
+			public MovingTableTile[] tiles;
+			public int seats;
+
+			void Update()
+			{
+				Animator rollAnimator = roller.GetComponent<Animator>();
+				AnimatorStateInfo roll = rollAnimator.GetCurrentAnimatorStateInfo(0);
+				if (roll.IsName("SushiRoll") && roll.normalizedTime >= 1f)
+				{
+					rollAnimator.Play("Idle", 0, 0f);
+					for (int i = 0; i < roller.ingredientSlots.Count; i++)
+					{
+						roller.OnAnimIngredientHide(i);
+					}
+					roller.OnAnimDonePreparing();
+				}
+				foreach (MovingTableTile tile in tiles)
+				{
+					Animator animator = tile.GetComponent<Animator>();
+					AnimatorStateInfo lap = animator.GetCurrentAnimatorStateInfo(0);
+					if (!animator.enabled || lap.normalizedTime < 1f)
+					{
+						continue;
+					}
+					animator.Play("TileMove", 0, lap.normalizedTime - 1f);
+					for (int seat = 0; seat < seats; seat++)
+					{
+						tile.PassContainerToCustomer(seat);
+					}
+				}
+			}
 		}
 
 		// The dish and ingredient prefabs, made once a run and shared by the init scene's BMFoodPrefabs
@@ -175,7 +415,12 @@ namespace Example
 			List<GameObject> food = new List<GameObject>();
 			foreach (object[] dish in SushiMenu)
 			{
-				food.Add(SushiContainer("Dish_" + dish[0], (int)dish[0], (bool)dish[1], (BMIngredient[])dish[2]));
+				GameObject prefab = SushiContainer("Dish_" + dish[0], (int)dish[0], (bool)dish[1], (BMIngredient[])dish[2]);
+				if (((BMIngredient[])dish[2])[0] != BMIngredient.Rice)
+				{
+					prefab.GetComponent<BMFoodContainer>().state = 1;
+				}
+				food.Add(prefab);
 			}
 			for (BMIngredient ingredient = BMIngredient.Rice; ingredient < BMIngredient.Count; ingredient++)
 			{

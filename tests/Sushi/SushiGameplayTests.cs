@@ -1,0 +1,125 @@
+using System.Linq;
+using Example;
+using GalleNo;
+using GalleNo.SushiManager;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class SushiGameplayTests : SushiTest
+{
+	static void PlayLevel(int level)
+	{
+		BMUserCareer.currentLevel = level;
+		UnityEngine.SceneManagement.SceneManager.LoadScene(BMScenesList.Loading);
+		Assert.True(UnityHost.RunUntil(() => ActiveScene == "sm_gameplay", 5f));
+		UnityHost.Run(0.5f);
+	}
+
+	static void Tap(string name)
+	{
+		UnityHost.PointerDown(Player.Find(name).transform.position);
+		UnityHost.Step();
+		UnityHost.PointerUp();
+		UnityHost.Step();
+	}
+
+	static void Carry(string from, Vector3 to)
+	{
+		UnityHost.PointerDown(Player.Find(from).transform.position);
+		UnityHost.Step();
+		UnityHost.PointerMove(to);
+		UnityHost.Step();
+		UnityHost.Step();
+		UnityHost.PointerUp();
+		UnityHost.Step();
+	}
+
+	static BMCustomer WaitingFor(int orderID)
+	{
+		BMCustomer found = null;
+		UnityHost.RunUntil(() => (found = Object.FindObjectOfType<BMCustomerManager>().customersList.FirstOrDefault(x => x != null && !x.isMoving && x.placeStore.orders.Any(o => o != null && o.GetComponent<BMFoodContainer>().orderID == orderID))) != null, 30f);
+		return found;
+	}
+
+	static void RollSalmonNigiri()
+	{
+		Tap("Rice");
+		Tap("Salmon");
+		Tap("SushiRoller");
+	}
+
+	static void TakeCash()
+	{
+		foreach (BMPlaceStore cash in Object.FindObjectOfType<BMCustomerManager>().moneyPlace.Where(x => x.GetContainer() != null))
+		{
+			UnityHost.PointerDown(cash.transform.position);
+			UnityHost.Step();
+			UnityHost.PointerUp();
+			UnityHost.Step();
+		}
+	}
+
+	[Fact]
+	public void ALevelIsPlayedFromTheFirstCustomerToTheScore()
+	{
+		StartSushi();
+		PlayLevel(1);
+		Player.Execute("tap TapToSkip");
+		Assert.False(BMTutorial.isTutorial);
+		Assert.Equal("4", Object.FindObjectOfType<BMHudScreen>().customerText.text);
+		float nigiri = Object.FindObjectOfType<BMMenuCard>().GetDish(1).GetComponent<BMFoodContainer>().price;
+		float tea = Object.FindObjectOfType<BMMenuCard>().GetDish(2).GetComponent<BMFoodContainer>().price;
+		Assert.Equal(6f, nigiri);
+
+		// a roll: rice and salmon on the mat, a tap rolls it onto the conveyor, which takes it to the seat
+		BMCustomer first = WaitingFor(1);
+		RollSalmonNigiri();
+		Assert.True(UnityHost.RunUntil(() => Object.FindObjectsOfType<MovingtableTilePlace>().Any(x => x.GetContainer() != null), 5f));
+		Assert.True(UnityHost.RunUntil(() => first == null || first.isMoving, 15f));
+		UnityHost.Run(0.5f);
+		Assert.Equal(0f, BMGameplayManager.GetMoney());
+		TakeCash();
+		UnityHost.Run(0.5f);
+		Assert.True(BMGameplayManager.GetMoney() > nigiri, "a quick customer tips");
+		Assert.Equal(BMGameplayManager.GetMoney() - nigiri, BMGameplayManager.GetTip());
+
+		// tea: a tap pours it, then it is carried to the customer
+		BMCustomer second = WaitingFor(2);
+		Tap("GreenTea");
+		Assert.True(UnityHost.RunUntil(() => Object.FindObjectOfType<Tea>().GetContainer().GetComponent<BMFoodContainer>().state == 1, 5f));
+		int served = second.placeStore.GetDoneOrders();
+		Carry("GreenTea", second.transform.position);
+		Assert.Equal(served + 1, second.placeStore.GetDoneOrders());
+
+		// the rest of the level: every order served, the cash collected; the level ends and the score loads
+		for (int i = 0; i < 60 && ActiveScene == "sm_gameplay" && !BMGameplayManager.endLevel; i++)
+		{
+			if (BMTutorial.isTutorial)
+			{
+				Player.Tap("TapToSkip");
+			}
+			TakeCash();
+			BMCustomer[] waiting = Object.FindObjectOfType<BMCustomerManager>().customersList.Where(x => x != null && !x.isMoving).ToArray();
+			bool conveyorBusy = Object.FindObjectsOfType<MovingtableTilePlace>().Any(x => x.GetContainer() != null);
+			if (!conveyorBusy && waiting.Any(x => x.placeStore.orders.Any(o => o != null && o.GetComponent<BMFoodContainer>().orderID == 1)))
+			{
+				RollSalmonNigiri();
+			}
+			BMCustomer thirsty = waiting.FirstOrDefault(x => x.placeStore.orders.Any(o => o != null && o.GetComponent<BMFoodContainer>().orderID == 2));
+			if (thirsty != null)
+			{
+				Tap("GreenTea");
+				UnityHost.RunUntil(() => Object.FindObjectOfType<Tea>().GetContainer().GetComponent<BMFoodContainer>().state == 1, 5f);
+				Carry("GreenTea", thirsty.transform.position);
+			}
+			UnityHost.Run(1f);
+		}
+		Assert.True(BMGameplayManager.endLevel);
+		Assert.Equal(0, BMGameplayManager.GetRemainderCustomers());
+		Assert.Equal("0", Object.FindObjectOfType<BMHudScreen>().customerText.text);
+		Assert.True(BMGameplayManager.GetMoney() >= 3 * nigiri + 2 * tea);
+		Assert.Empty(UnityHost.Errors);
+		Assert.True(UnityHost.RunUntil(() => ActiveScene == "sm_score", 200f));
+	}
+}
