@@ -156,6 +156,15 @@ namespace Example
 				menu.decorationTabBtn.onClick.AddListener(() => { equipment.gameObject.SetActive(false); decoration.gameObject.SetActive(true); UIScreen.CurrentScreen = decoration; });
 			};
 			table["sm_gameplay"] = () => SushiKitchen();
+			table["sm_score"] = () =>
+			{
+				BMScoreScreen score = Screen<BMScoreScreen>();
+				SushiSprites(score.ingredientsSprites);
+				score.stars = new GameObject[3];
+				score.starsEmpty = new GameObject[3];
+				SushiObjects(score.stars, score.transform);
+				SushiObjects(score.starsEmpty, score.transform);
+			};
 			table["sm_encyklopedia"] = () =>
 			{
 				UnityHost.AddResource("EncyklopediaDescription", SushiDescription());

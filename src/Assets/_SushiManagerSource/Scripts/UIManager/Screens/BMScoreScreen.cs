@@ -130,8 +130,8 @@ namespace GalleNo.SushiManager
 			{
 				levelInfo.userMoney = (int)(gameplayMoney - gameplayTip);
 				levelInfo.userTip = (int)gameplayTip;
-				levelInfo.userStars = starCounter;
 			}
+			levelInfo.userStars = Mathf.Max(levelInfo.userStars, starCounter);
 
 			//  Определить какая звезда была получена
 			if(gameplayMoney >= levelInfo.starsScore[0])
@@ -335,6 +335,7 @@ namespace GalleNo.SushiManager
 			{
 				UserCareer.Instance.AddMoney(gameplayMoney);
 				isMoneyAdd = true;
+				BMUserCareer.Save();
 			}
 		}
 
