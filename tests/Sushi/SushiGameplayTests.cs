@@ -122,4 +122,46 @@ public class SushiGameplayTests : SushiTest
 		Assert.Empty(UnityHost.Errors);
 		Assert.True(UnityHost.RunUntil(() => ActiveScene == "sm_score", 200f));
 	}
+
+	[Fact]
+	public void PauseStopsTheConveyorResumeRestartsItAndRestartAndHomeAskFirst()
+	{
+		StartSushi();
+		PlayLevel(2);
+		Animator tile = Object.FindObjectOfType<MovingTableTile>().GetComponent<Animator>();
+
+		Player.Execute("tap Pause");
+		Assert.True(BMGameplayManager.pause);
+		Assert.IsType<BMPauseScreen>(UIScreen.CurrentScreen);
+		Assert.Contains("Level 2", Player.Texts());
+		float time = tile.GetCurrentAnimatorStateInfo(0).normalizedTime;
+		float levelTime = BMGameplayManager.GetLevelTime();
+		UnityHost.Run(1f);
+		Assert.Equal(time, tile.GetCurrentAnimatorStateInfo(0).normalizedTime);
+		Assert.Equal(levelTime, BMGameplayManager.GetLevelTime());
+
+		Player.Execute("tap Resume");
+		Assert.False(BMGameplayManager.pause);
+		Assert.NotEqual(time, tile.GetCurrentAnimatorStateInfo(0).normalizedTime);
+		Assert.True(BMGameplayManager.GetLevelTime() > levelTime);
+
+		Player.Execute("tap Pause");
+		Player.Execute("tap Restart");
+		Assert.Contains("Do you want to restart?", Player.Texts());
+		Player.Execute("tap NoButton");
+		Assert.Equal("sm_gameplay", ActiveScene);
+		Player.Execute("tap Restart");
+		Player.Execute("tap YesButton");
+		Assert.Equal("sm_loading", ActiveScene);
+		Assert.True(UnityHost.RunUntil(() => ActiveScene == "sm_gameplay", 5f));
+		UnityHost.Run(0.5f);
+		Assert.False(BMGameplayManager.pause);
+
+		Player.Execute("tap Pause");
+		Player.Execute("tap Home");
+		Assert.Contains("Do you want to go home?", Player.Texts());
+		Player.Execute("tap YesButton");
+		Assert.Equal("sm_main_menu", ActiveScene);
+		Assert.Empty(UnityHost.Errors);
+	}
 }
