@@ -164,4 +164,48 @@ public class SushiGameplayTests : SushiTest
 		Assert.Equal("sm_main_menu", ActiveScene);
 		Assert.Empty(UnityHost.Errors);
 	}
+
+	[Fact]
+	public void TrashCostsThePriceCandyBuysPatienceAndCustomersLeaveUnserved()
+	{
+		StartSushi();
+		Player.Execute("tap Console");
+		Console("101");
+		Player.Execute("key escape");
+		Player.Execute("tap KitchenButton");
+		Object.FindObjectOfType<BMEquipmentScroll>().Active(BMEquipmentParam.eCandies);
+		UnityHost.Run(0.5f);
+		Object.FindObjectOfType<BuyCandyBtn>().BuyCandy();
+		Object.FindObjectOfType<BMEquipmentScroll>().Active(BMEquipmentParam.eGreenTea);
+		UnityHost.Run(0.5f);
+		Object.FindObjectOfType<BMEquipmentScreen>().Upgrade();
+		PlayLevel(2);
+		Assert.Equal(1f / BMUserCareer.teaPrepareTime2, Object.FindObjectOfType<Tea>().prepareSpeed);
+		GameObject[] candies = Object.FindObjectOfType<CandyUpgradeManager>().candyList;
+		Assert.Equal(1, candies.Count(x => x.activeSelf));
+
+		BMGameplayManager.AddMoney(10f);
+		Tap("Salmon");
+		Carry("Slot_0", Player.Find("Trash").transform.position);
+		Assert.Null(Player.Find("Slot_0").GetComponent<BMPlaceStore>().GetContainer());
+		Assert.Equal(6f, BMGameplayManager.GetMoney());
+
+		BMCustomer customer = WaitingFor(1);
+		UnityHost.Run(5f);
+		float patience = customer.waitingTime;
+		Carry("Candy_0", customer.transform.position);
+		Assert.True(customer.waitingTime > patience + 4f);
+		UnityHost.Run(0.5f);
+		Assert.Equal(0, BMUserCareer.candyCurrNum);
+
+		Assert.True(UnityHost.RunUntil(() => BMTutorial.isTutorial, 30f));
+		Assert.Equal(BMTutorial.tutorialCustomerTime, BMTutorial.tutorialID);
+		Player.Execute("tap TapToSkip");
+		Assert.True(UnityHost.RunUntil(() => ActiveScene == "sm_score", 120f));
+		Assert.Equal(0, BMGameplayManager.GetRemainderCustomers());
+		Assert.Equal(6f, BMGameplayManager.GetMoney());
+		UnityHost.Run(0.5f);
+		Assert.Contains("Level failed", Player.Texts());
+		Assert.Empty(UnityHost.Errors);
+	}
 }
