@@ -181,7 +181,7 @@ namespace Example
 		{
 			GameObject[] food = SushiFood();
 			BMMenuCard menuCard = new GameObject("BMMenuCard").AddComponent<BMMenuCard>();
-			menuCard.dishes = food;
+			menuCard.dishes = food.Take(SushiMenu.Length).ToArray();
 			new GameObject("Main Camera").AddComponent<Camera>();
 			Transform kitchen = new GameObject("Kitchen").transform;
 			BMHoldObject hold = kitchen.gameObject.AddComponent<BMHoldObject>();

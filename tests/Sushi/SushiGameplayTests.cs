@@ -208,4 +208,86 @@ public class SushiGameplayTests : SushiTest
 		Assert.Contains("Level failed", Player.Texts());
 		Assert.Empty(UnityHost.Errors);
 	}
+
+	[Fact]
+	public void TheFirstLevelTeachesRollServeCashAndTeaStepByStep()
+	{
+		StartSushi();
+		PlayLevel(1);
+		UnityHost.Run(1.5f);
+		Assert.Equal(BMTutorial.tutorialWelcome, BMTutorial.tutorialID);
+		Assert.True(BMGameplayManager.pause);
+		Assert.Contains("Welcome to your sushi bar!\n", Player.Texts());
+
+		Player.Execute("tap TapToContinue");
+		Assert.Equal(BMTutorial.tutorialTakeCake, BMTutorial.tutorialID);
+		Tap("Salmon");
+		Assert.Null(Player.Find("Slot_0").GetComponent<BMPlaceStore>().GetContainer());
+		Tap("Rice");
+		Assert.Equal(BMTutorial.tutorialCreatePizza, BMTutorial.tutorialID);
+		Tap("Salmon");
+		Assert.Equal(BMTutorial.tutorialBakePizza, BMTutorial.tutorialID);
+		Tap("SushiRoller");
+		Assert.True(UnityHost.RunUntil(() => BMTutorial.tutorialID == BMTutorial.tutorialGivePizza, 5f));
+		Assert.True(UnityHost.RunUntil(() => BMTutorial.tutorialID == BMTutorial.tutorialTakeMoney, 10f));
+		Assert.Equal(0f, BMGameplayManager.GetLevelTime());
+
+		BMPlaceStore cash = Object.FindObjectOfType<BMCustomerManager>().moneyPlace[1];
+		UnityHost.PointerDown(cash.transform.position);
+		UnityHost.Step();
+		UnityHost.PointerUp();
+		UnityHost.Step();
+		Assert.Equal(BMTutorial.tutorialPourTea, BMTutorial.tutorialID);
+		Assert.True(BMGameplayManager.GetMoney() > 0f);
+
+		Tap("GreenTea");
+		Assert.True(UnityHost.RunUntil(() => BMTutorial.tutorialID == BMTutorial.tutorialGiveJuice, 5f));
+		Carry("GreenTea", Object.FindObjectOfType<BMCustomerManager>().customersList[0].transform.position);
+		Assert.Equal(BMTutorial.tutorialCompleted, BMTutorial.tutorialID);
+		Player.Execute("tap TapToContinue");
+		Assert.False(BMTutorial.isTutorial);
+		Assert.False(BMTutorial.available[BMTutorial.tutorialWelcome]);
+		Assert.Equal(0, PlayerPrefs.GetInt("SM_TutorialAvailable_1", 1));
+		Assert.False(PlayerPrefs.HasKey("BM_TutorialAvailable_1"));
+		Assert.Empty(UnityHost.Errors);
+	}
+
+	[Fact]
+	public void AWrongRollACustomerOutOfPatienceAndLongPlayShowTheirPopups()
+	{
+		StartSushi();
+		Player.Execute("tap Console");
+		Console("101");
+		Player.Execute("key escape");
+		Player.Execute("tap KitchenButton");
+		Object.FindObjectOfType<BMEquipmentScroll>().Active(BMEquipmentParam.eCandies);
+		UnityHost.Run(0.5f);
+		Object.FindObjectOfType<BuyCandyBtn>().BuyCandy();
+		PlayLevel(2);
+
+		Tap("Salmon");
+		Tap("SushiRoller");
+		Assert.True(UnityHost.RunUntil(() => BMTutorial.isTutorial, 5f));
+		Assert.Equal(BMTutorial.tutorialBurnPizza, BMTutorial.tutorialID);
+		Assert.True(BMGameplayManager.pause);
+		Assert.Contains("These ingredients make no dish. Check the order!\n", Player.Texts());
+		Player.Execute("tap TapToContinue");
+		Assert.False(BMTutorial.available[BMTutorial.tutorialBurnPizza]);
+
+		Assert.True(UnityHost.RunUntil(() => BMTutorial.isTutorial, 60f));
+		Assert.Equal(BMTutorial.tutorialCustomerTime, BMTutorial.tutorialID);
+		Player.Execute("tap TapToContinue");
+		Assert.Equal(BMTutorial.tutorialGiveCookie, BMTutorial.tutorialID);
+		Carry("Candy_0", BMTutorial.destination.transform.position);
+		Assert.False(BMTutorial.isTutorial);
+		Assert.False(BMTutorial.available[BMTutorial.tutorialCustomerTime]);
+
+		BMUserCareer.totalGameplayTime = BMUserCareer.upgradeNagScreenTimeout - 1f;
+		UnityHost.Run(1.5f);
+		Assert.Equal(BMTutorial.tutorialUpgradeNagScreen, BMTutorial.tutorialID);
+		Assert.Contains("Upgrade your kitchen in the shop!\n", Player.Texts());
+		Player.Execute("tap TapToSkip");
+		Assert.False(BMTutorial.isTutorial);
+		Assert.Empty(UnityHost.Errors);
+	}
 }
