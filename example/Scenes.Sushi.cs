@@ -151,6 +151,11 @@ namespace Example
 				decorationScroll.infoBG_food = equipmentScroll.infoBG_food;
 				decorationScroll.infoBG_decoration = equipmentScroll.infoBG_decoration;
 
+				BMTutorialEquipment equipmentTutorial = SushiPart<BMTutorialEquipment>("BMTutorialEquipment", equipment.transform);
+				equipmentTutorial.upgradeButton = equipment.upgradeButton;
+				equipmentTutorial.selectOvenID = BMEquipmentParam.eSushiRoller;
+				SushiPart<BMTutorialDecoration>("BMTutorialDecoration", decoration.transform);
+
 				UpgradeMenu menu = Screen<UpgradeMenu>();
 				menu.foodTabBtn.onClick.AddListener(() => { decoration.gameObject.SetActive(false); equipment.gameObject.SetActive(true); UIScreen.CurrentScreen = equipment; });
 				menu.decorationTabBtn.onClick.AddListener(() => { equipment.gameObject.SetActive(false); decoration.gameObject.SetActive(true); UIScreen.CurrentScreen = decoration; });

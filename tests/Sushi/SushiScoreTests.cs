@@ -95,4 +95,58 @@ public class SushiScoreTests : SushiTest
 		Assert.Equal("sm_food_upgrade", ActiveScene);
 		Assert.True(BMTutorialEquipment.tutorialEquipment_FryingPanBuy);
 	}
+
+	[Fact]
+	public void TheShopTutorialLeadsToTheRollerUpgradeAndCongratulates()
+	{
+		StartSushi();
+		Score(1, 300, 0);
+		Assert.True(UnityHost.RunUntil(() => UnityHost.LoadedScenes.Contains("sm_info_popup"), 10f));
+		UnityHost.Run(0.5f);
+		Player.Execute("tap GoToShop");
+		BMTutorialEquipment tutorial = Object.FindObjectOfType<BMTutorialEquipment>();
+		Assert.True(BMTutorialEquipment.isTutorial);
+		Assert.Contains("Select this item", Player.Texts());
+
+		Object.FindObjectOfType<BMEquipmentScroll>().Active(BMEquipmentParam.eRice);
+		UnityHost.Run(0.5f);
+		Assert.Equal(BMEquipmentParam.eSushiRoller, Object.FindObjectOfType<BMEquipmentScroll>().GetCurrentItem());
+		Object.FindObjectOfType<BMEquipmentScroll>().Active(BMEquipmentParam.eSushiRoller);
+		UnityHost.Run(0.5f);
+		Assert.True(tutorial.upgradeButton.interactable);
+		Assert.True(tutorial.ovenUpgrade.activeSelf);
+
+		Object.FindObjectOfType<BMEquipmentScreen>().Upgrade();
+		UnityHost.Run(0.5f);
+		Assert.Equal(1, BMUserCareer.equipment[BMEquipmentParam.eSushiRoller].GetCurrentLevel());
+		Assert.Equal(100f, UserCareer.Instance.Money);
+		Assert.True(tutorial.congratulationScreen.activeSelf);
+		Assert.Contains("The roller is faster now!", Player.Texts());
+		tutorial.HideCongratulation();
+		UnityHost.Run(0.5f);
+		Assert.Equal("sm_level_info", ActiveScene);
+	}
+
+	[Fact]
+	public void TheDecorationTutorialOpensTheBonsaiAndCongratulatesItsPurchase()
+	{
+		StartSushi();
+		Player.Execute("tap Console");
+		Console("101");
+		Console("203");
+		UnityHost.Run(0.5f);
+		Player.Execute("tap GoToShop");
+		Assert.True(BMTutorialDecoration.tutorialChairBuy);
+		BMDecorationScreen shop = Object.FindObjectOfType<BMDecorationScreen>();
+		Assert.Equal("Bonsai tree", shop.titleText.text);
+
+		BMDecorationScroll scroll = Object.FindObjectOfType<BMDecorationScroll>();
+		scroll.items[BMDecorationParam.eBonsaiTree].SelectIcon(1);
+		scroll.Active(BMDecorationParam.eBonsaiTree);
+		UnityHost.Run(0.5f);
+		shop.Upgrade();
+		UnityHost.Run(0.5f);
+		Assert.Equal(1, BMUserCareer.decorationUpgrade[BMDecorationParam.eBonsaiTree].GetCurrentLevel());
+		Assert.Contains("Customers will wait longer now!", Player.Texts());
+	}
 }
