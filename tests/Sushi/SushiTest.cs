@@ -4,11 +4,18 @@ using UnityEngine;
 using UnityEngine.UI;
 
 // Starts the program and picks Sushi Manager, up to its main menu. The career is read afresh from
-// this test's PlayerPrefs, as the init scene does on a program's first start.
+// this test's PlayerPrefs, as the init scene does on a program's first start, and the static flags
+// that an earlier test may have left set are as a new program has them.
 public abstract class SushiTest : EngineTest
 {
 	protected static void StartSushi()
 	{
+		BMTutorialEquipment.tutorialEquipment_FryingPanBuy = false;
+		BMTutorialEquipment.tutorialEquipment_BurgerPlateBuy = false;
+		BMTutorialEquipment.tutorialEquipment_BeefBuy = false;
+		BMTutorialDecoration.tutorialChairBuy = false;
+		BMMenuBar.CanBack(true);
+		BMGameplayManager.pause = false;
 		StartProgram();
 		Player.Find("Sushi Manager").GetComponent<Button>().onClick.Invoke();
 		UnityHost.Step();
