@@ -12,29 +12,28 @@ namespace Example
 	// Sushi Manager's scenes (sm_*).
 	public static partial class Scenes
 	{
-		// The food of the menu: order id, whether customers order it, its ingredients. The single ones
-		// are the ingredients themselves (the encyclopedia and the kitchen's sources use them).
-		static readonly object[][] SushiMenu =
+		// The dishes that customers order, by order id (1, 2, ...): their ingredients.
+		static readonly BMIngredient[][] SushiMenu =
 		{
-			new object[] { 1, true, new[] { BMIngredient.Rice, BMIngredient.Salmon } },
-			new object[] { 2, true, new[] { BMIngredient.GreenTea } },
-			new object[] { 3, true, new[] { BMIngredient.WhiteTea } },
-			new object[] { 4, true, new[] { BMIngredient.Rice, BMIngredient.NoriSeaweed, BMIngredient.Salmon } },
-			new object[] { 5, true, new[] { BMIngredient.Rice, BMIngredient.NoriSeaweed, BMIngredient.Cucumber } },
-			new object[] { 6, true, new[] { BMIngredient.Rice, BMIngredient.Shrimp } },
-			new object[] { 7, true, new[] { BMIngredient.Rice, BMIngredient.Tuna } },
-			new object[] { 8, true, new[] { BMIngredient.Rice, BMIngredient.Avocado, BMIngredient.Salmon } },
-			new object[] { 9, true, new[] { BMIngredient.Rice, BMIngredient.NoriSeaweed, BMIngredient.Crab, BMIngredient.Avocado } },
-			new object[] { 10, true, new[] { BMIngredient.Rice, BMIngredient.Caviar, BMIngredient.Salmon } },
-			new object[] { 11, true, new[] { BMIngredient.Rice, BMIngredient.NoriRibbon, BMIngredient.Tuna } },
-			new object[] { 12, true, new[] { BMIngredient.Rice, BMIngredient.Pancake, BMIngredient.Shrimp } },
-			new object[] { 13, true, new[] { BMIngredient.Rice, BMIngredient.Lettuce, BMIngredient.Crab, BMIngredient.Cucumber } },
-			new object[] { 14, true, new[] { BMIngredient.Rice, BMIngredient.Eel, BMIngredient.NoriRibbon } },
-			new object[] { 15, true, new[] { BMIngredient.Rice, BMIngredient.Squid, BMIngredient.Caviar } },
-			new object[] { 16, true, new[] { BMIngredient.Rice, BMIngredient.MushroomMun, BMIngredient.NoriSeaweed } },
-			new object[] { 17, true, new[] { BMIngredient.Rice, BMIngredient.Carrot, BMIngredient.Cucumber, BMIngredient.NoriSeaweed } },
-			new object[] { 18, true, new[] { BMIngredient.Rice, BMIngredient.GourdPickled, BMIngredient.NoriSeaweed } },
-			new object[] { 19, true, new[] { BMIngredient.Rice, BMIngredient.Artichokes, BMIngredient.Eel, BMIngredient.NoriRibbon } },
+			new[] { BMIngredient.Rice, BMIngredient.Salmon },
+			new[] { BMIngredient.GreenTea },
+			new[] { BMIngredient.WhiteTea },
+			new[] { BMIngredient.Rice, BMIngredient.NoriSeaweed, BMIngredient.Salmon },
+			new[] { BMIngredient.Rice, BMIngredient.NoriSeaweed, BMIngredient.Cucumber },
+			new[] { BMIngredient.Rice, BMIngredient.Shrimp },
+			new[] { BMIngredient.Rice, BMIngredient.Tuna },
+			new[] { BMIngredient.Rice, BMIngredient.Avocado, BMIngredient.Salmon },
+			new[] { BMIngredient.Rice, BMIngredient.NoriSeaweed, BMIngredient.Crab, BMIngredient.Avocado },
+			new[] { BMIngredient.Rice, BMIngredient.Caviar, BMIngredient.Salmon },
+			new[] { BMIngredient.Rice, BMIngredient.NoriRibbon, BMIngredient.Tuna },
+			new[] { BMIngredient.Rice, BMIngredient.Pancake, BMIngredient.Shrimp },
+			new[] { BMIngredient.Rice, BMIngredient.Lettuce, BMIngredient.Crab, BMIngredient.Cucumber },
+			new[] { BMIngredient.Rice, BMIngredient.Eel, BMIngredient.NoriRibbon },
+			new[] { BMIngredient.Rice, BMIngredient.Squid, BMIngredient.Caviar },
+			new[] { BMIngredient.Rice, BMIngredient.MushroomMun, BMIngredient.NoriSeaweed },
+			new[] { BMIngredient.Rice, BMIngredient.Carrot, BMIngredient.Cucumber, BMIngredient.NoriSeaweed },
+			new[] { BMIngredient.Rice, BMIngredient.GourdPickled, BMIngredient.NoriSeaweed },
+			new[] { BMIngredient.Rice, BMIngredient.Artichokes, BMIngredient.Eel, BMIngredient.NoriRibbon },
 		};
 
 		static GameObject[] sushiFood;
@@ -427,15 +426,17 @@ namespace Example
 				return sushiFood;
 			}
 			List<GameObject> food = new List<GameObject>();
-			foreach (object[] dish in SushiMenu)
+			for (int i = 0; i < SushiMenu.Length; i++)
 			{
-				GameObject prefab = SushiContainer("Dish_" + dish[0], (int)dish[0], (bool)dish[1], (BMIngredient[])dish[2]);
-				if (((BMIngredient[])dish[2])[0] != BMIngredient.Rice)
+				GameObject prefab = SushiContainer("Dish_" + (i + 1), i + 1, true, SushiMenu[i]);
+				if (SushiMenu[i][0] != BMIngredient.Rice)
 				{
+					// a tea is ordered poured: its cup's next state
 					prefab.GetComponent<BMFoodContainer>().state = 1;
 				}
 				food.Add(prefab);
 			}
+			// the single ingredients (the encyclopedia and the kitchen's sources use them)
 			for (BMIngredient ingredient = BMIngredient.Rice; ingredient < BMIngredient.Count; ingredient++)
 			{
 				if (ingredient != BMIngredient.GreenTea && ingredient != BMIngredient.WhiteTea)
