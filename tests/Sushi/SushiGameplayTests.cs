@@ -166,7 +166,7 @@ public class SushiGameplayTests : SushiTest
 	}
 
 	[Fact]
-	public void TrashCostsThePriceCandyBuysPatienceAndCustomersLeaveUnserved()
+	public void TrashCostsThePriceCandyBuysPatienceAndTheLevelEndsWhenTheTimeIsUp()
 	{
 		StartSushi();
 		Player.Execute("tap Console");
@@ -202,7 +202,7 @@ public class SushiGameplayTests : SushiTest
 		Assert.Equal(BMTutorial.tutorialCustomerTime, BMTutorial.tutorialID);
 		Player.Execute("tap TapToSkip");
 		Assert.True(UnityHost.RunUntil(() => ActiveScene == "sm_score", 120f));
-		Assert.Equal(0, BMGameplayManager.GetRemainderCustomers());
+		Assert.True(BMGameplayManager.GetLevelTime() >= BMGameplayManager.GetLevelMaxTime());
 		Assert.Equal(6f, BMGameplayManager.GetMoney());
 		UnityHost.Run(0.5f);
 		Assert.Contains("Level failed", Player.Texts());
