@@ -290,4 +290,27 @@ public class SushiGameplayTests : SushiTest
 		Assert.False(BMTutorial.isTutorial);
 		Assert.Empty(UnityHost.Errors);
 	}
+
+	[Fact]
+	public void ACustomerServedWithLessThanAQuarterOfTheirPatienceLeftGivesNoTip()
+	{
+		StartSushi();
+		PlayLevel(1);
+		Player.Execute("tap TapToSkip");
+		BMCustomer thirsty = null;
+		Assert.True(UnityHost.RunUntil(() => (thirsty = Object.FindObjectOfType<BMCustomerManager>().customersList.FirstOrDefault(x => x != null && !x.isMoving && x.placeStore.orders.Length == 1 && x.placeStore.orders[0].name == "Dish_2")) != null, 10f));
+		float patience = thirsty.waitingTime;
+		Tap("GreenTea");
+		RollSalmonNigiri();
+		Assert.True(UnityHost.RunUntil(() => thirsty.waitingTime < 0.22f * patience, 30f));
+		Assert.False(BMTutorial.isTutorial);
+
+		BMCustomerManager customers = Object.FindObjectOfType<BMCustomerManager>();
+		BMPlaceStore cash = customers.moneyPlace[System.Array.IndexOf(customers.customersList, thirsty)];
+		float tips = BMGameplayManager.GetTip();
+		Carry("GreenTea", thirsty.transform.position);
+		UnityHost.Run(0.1f);
+		Assert.Equal(Object.FindObjectOfType<BMMenuCard>().GetDish(2).GetComponent<BMFoodContainer>().price, cash.GetMoney());
+		Assert.Equal(tips, BMGameplayManager.GetTip());
+	}
 }
