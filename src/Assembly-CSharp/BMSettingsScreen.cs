@@ -93,7 +93,7 @@ namespace GalleNo.SushiManager
 				DisableScreen(); 
 				HideScreen();
 				CurrentScreen = parentScreen;
-				UIScreen.ParentScene = DispLevels.SelectBar;
+				if (DispInit.IsAmalgamation) UIScreen.ParentScene = DispLevels.SelectBar;
 			}
 		}
 	}

@@ -90,7 +90,10 @@ public class SushiMenuTests : SushiTest
 		GalleNo.Dispatcher.DispInit.IsAmalgamation = false;
 		Player.Execute("tap PlayButton");
 		Player.Execute("key escape");
+		Player.Execute("tap Settings");
+		Player.Execute("tap onBack");
 		Player.Execute("key escape");
+		Assert.Equal("sm_main_menu", ActiveScene);
 		Assert.Contains("Do you want to exit?", Player.Texts());
 		Player.Execute("tap YesButton");
 		Assert.True(UnityHost.QuitRequested);
