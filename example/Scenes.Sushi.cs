@@ -103,14 +103,15 @@ namespace Example
 				}
 				BMEquipmentScroll equipmentScroll = SushiPart<BMEquipmentScroll>("EquipmentScroll", equipment.transform);
 				equipment.equipmentScroll = equipmentScroll;
+				// the cards in the shop's order: roller, candies, white tea, green tea, then the ingredients
 				equipmentScroll.items = new BMEquipmentItem[BMEquipmentParam.eMax];
 				for (int i = 0; i < equipmentScroll.items.Length; i++)
 				{
 					BMEquipmentItem item = SushiPart<BMEquipmentItem>("Equipment_" + i, equipmentScroll.transform);
 					item.gameObject.AddComponent<RectTransform>();
 					item.icon.gameObject.AddComponent<Image>();
-					item.equipmentParamID = i;
-					item.informationType = i == BMEquipmentParam.eCandies ? 1 : (i == BMEquipmentParam.eSushiRoller || i == BMEquipmentParam.eGreenTea || i == BMEquipmentParam.eWhiteTea ? 2 : 0);
+					item.equipmentParamID = i == BMEquipmentParam.eGreenTea ? BMEquipmentParam.eWhiteTea : (i == BMEquipmentParam.eWhiteTea ? BMEquipmentParam.eGreenTea : i);
+					item.informationType = i == BMEquipmentParam.eCandies ? 1 : (i <= BMEquipmentParam.eWhiteTea ? 2 : 0);
 					item.upgradeLevelSprite = SushiSprites(3);
 					item.upgradeIcon = SushiSprites(4);
 					equipmentScroll.items[i] = item;

@@ -173,11 +173,9 @@ public class SushiGameplayTests : SushiTest
 		Console("101");
 		Player.Execute("key escape");
 		Player.Execute("tap KitchenButton");
-		Object.FindObjectOfType<BMEquipmentScroll>().Active(BMEquipmentParam.eCandies);
-		UnityHost.Run(0.5f);
+		SelectEquipment(BMEquipmentParam.eCandies);
 		Object.FindObjectOfType<BuyCandyBtn>().BuyCandy();
-		Object.FindObjectOfType<BMEquipmentScroll>().Active(BMEquipmentParam.eGreenTea);
-		UnityHost.Run(0.5f);
+		SelectEquipment(BMEquipmentParam.eGreenTea);
 		Object.FindObjectOfType<BMEquipmentScreen>().Upgrade();
 		PlayLevel(2);
 		Assert.Equal(1f / BMUserCareer.teaPrepareTime2, Object.FindObjectOfType<Tea>().prepareSpeed);
@@ -260,8 +258,7 @@ public class SushiGameplayTests : SushiTest
 		Console("101");
 		Player.Execute("key escape");
 		Player.Execute("tap KitchenButton");
-		Object.FindObjectOfType<BMEquipmentScroll>().Active(BMEquipmentParam.eCandies);
-		UnityHost.Run(0.5f);
+		SelectEquipment(BMEquipmentParam.eCandies);
 		Object.FindObjectOfType<BuyCandyBtn>().BuyCandy();
 		PlayLevel(2);
 

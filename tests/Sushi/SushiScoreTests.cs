@@ -108,11 +108,9 @@ public class SushiScoreTests : SushiTest
 		Assert.True(BMTutorialEquipment.isTutorial);
 		Assert.Contains("Select this item", Player.Texts());
 
-		Object.FindObjectOfType<BMEquipmentScroll>().Active(BMEquipmentParam.eRice);
-		UnityHost.Run(0.5f);
+		SelectEquipment(BMEquipmentParam.eRice);
 		Assert.Equal(BMEquipmentParam.eSushiRoller, Object.FindObjectOfType<BMEquipmentScroll>().GetCurrentItem());
-		Object.FindObjectOfType<BMEquipmentScroll>().Active(BMEquipmentParam.eSushiRoller);
-		UnityHost.Run(0.5f);
+		SelectEquipment(BMEquipmentParam.eSushiRoller);
 		Assert.True(tutorial.upgradeButton.interactable);
 		Assert.True(tutorial.ovenUpgrade.activeSelf);
 
@@ -148,5 +146,21 @@ public class SushiScoreTests : SushiTest
 		UnityHost.Run(0.5f);
 		Assert.Equal(1, BMUserCareer.decorationUpgrade[BMDecorationParam.eBonsaiTree].GetCurrentLevel());
 		Assert.Contains("Customers will wait longer now!", Player.Texts());
+	}
+
+	[Fact]
+	public void WithMoneyForTheTeaOnlyTheGreenTeaPopupLeadsToItsCard()
+	{
+		StartSushi();
+		Score(1, 160, 0);
+		Assert.True(UnityHost.RunUntil(() => UnityHost.LoadedScenes.Contains("sm_info_popup"), 10f));
+		UnityHost.Run(0.5f);
+		Assert.Contains("Upgrade the green teapot to pour tea faster.", Player.Texts());
+		Player.Execute("tap GoToShop");
+		BMEquipmentScroll scroll = Object.FindObjectOfType<BMEquipmentScroll>();
+		Assert.Equal(BMEquipmentParam.eGreenTea, scroll.items[scroll.GetCurrentItem()].equipmentParamID);
+		Object.FindObjectOfType<BMEquipmentScreen>().Upgrade();
+		UnityHost.Run(0.5f);
+		Assert.Contains("The green tea is faster now!", Player.Texts());
 	}
 }

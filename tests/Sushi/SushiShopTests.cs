@@ -17,12 +17,6 @@ public class SushiShopTests : SushiTest
 		Player.Execute("tap KitchenButton");
 	}
 
-	static void SelectEquipment(int equipmentID)
-	{
-		Object.FindObjectOfType<BMEquipmentScroll>().Active(equipmentID);
-		UnityHost.Run(0.5f);
-	}
-
 	[Fact]
 	public void TheEquipmentShopSellsTheNextLevelOfAnIngredientOrAMachine()
 	{

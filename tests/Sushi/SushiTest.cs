@@ -32,4 +32,12 @@ public abstract class SushiTest : EngineTest
 			Player.Tap("AddValue", digit.ToString());
 		}
 	}
+
+	// Selects the equipment shop's card of the given equipment.
+	protected static void SelectEquipment(int equipmentID)
+	{
+		BMEquipmentScroll scroll = Object.FindObjectOfType<BMEquipmentScroll>();
+		scroll.Active(System.Array.FindIndex(scroll.items, x => x.equipmentParamID == equipmentID));
+		UnityHost.Run(0.5f);
+	}
 }
