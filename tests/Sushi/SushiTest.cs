@@ -13,6 +13,7 @@ public abstract class SushiTest : EngineTest
 		BMTutorialEquipment.tutorialEquipment_FryingPanBuy = false;
 		BMTutorialEquipment.tutorialEquipment_BurgerPlateBuy = false;
 		BMTutorialEquipment.tutorialEquipment_BeefBuy = false;
+		BMTutorialEquipment.isTutorial = false;
 		BMTutorialDecoration.tutorialChairBuy = false;
 		BMMenuBar.CanBack(true);
 		BMGameplayManager.pause = false;
