@@ -10,9 +10,9 @@ using UnityEngine.UI;
 
 namespace Example
 {
-	// The shared objects (global namespace) live in the games' scenes: the scenes that hold them
-	// call these helpers. The more games server is the folder stubs/MoreGamesServer, served here
-	// on 127.0.0.1; BMG_MoreGames.QuamelixAdress points at it.
+	// The shared objects (global namespace) live in Breakfast's scenes: AddShared adds them to the
+	// scenes that hold them, after the game's own objects. The more games server is the folder
+	// stubs/MoreGamesServer, served here on 127.0.0.1; BMG_MoreGames.QuamelixAdress points at it.
 	public static partial class Scenes
 	{
 		static string moreGamesServer;
@@ -20,14 +20,56 @@ namespace Example
 		static partial void AddShared(Dictionary<string, Action> table)
 		{
 			BMG_MoreGames.QuamelixAdress = ServeMoreGames();
+			AddTo(table, "br_init", SharedManagers);
+			AddTo(table, "br_menu_bar", () =>
+			{
+				MoreGames();
+				AdsButton();
+			});
+			AddTo(table, "br_main_menu", () =>
+			{
+				NoAdsButton();
+				AchievementsButton();
+			});
 		}
 
-		// The more games window, inactive as the scene holds it until its button opens it.
-		public static GameObject MoreGamesWindow(Transform parent = null)
+		// Adds the shared objects to a game's scene, after the game's own.
+		static void AddTo(Dictionary<string, Action> table, string sceneName, Action addShared)
+		{
+			Action build;
+			if (table.TryGetValue(sceneName, out build))
+			{
+				table[sceneName] = () =>
+				{
+					build();
+					addShared();
+				};
+			}
+		}
+
+		// The more games button of the menu bar, with its window.
+		static BMG_OpenMoreGames MoreGames()
+		{
+			GameObject window = MoreGamesWindow();
+			window.AddComponent<DisableMenuBar>();
+			GameObject button = new GameObject("MoreGamesButton");
+			button.SetActive(false);
+			button.AddComponent<Button>();
+			BMG_OpenMoreGames open = button.AddComponent<BMG_OpenMoreGames>();
+			open.MoreGamesWindow = window;
+			open.Loader = window.transform.Find("Loader").gameObject;
+			open.MoreGamesManager = open.Loader.GetComponent<BMG_Loader>().moreGames;
+			button.SetActive(true);
+			return open;
+		}
+
+		// The more games window, inactive until its button opens it, and beside it the manager that
+		// reads the games list as the scene loads and builds the window's list and carousel.
+		public static GameObject MoreGamesWindow()
 		{
 			GameObject window = new GameObject("MoreGamesWindow");
-			window.transform.SetParent(parent);
 			window.SetActive(false);
+			window.AddComponent<GalleNo.BreakfastManager.BMG_MoreGamesWindow>();
 
 			BMG_Sounds sounds = Child("Sounds", window.transform).AddComponent<BMG_Sounds>();
 			Fill(sounds);
@@ -66,7 +108,8 @@ namespace Example
 			SetField(dots, "activeSprite", new Sprite { name = "DotActive" });
 			SetField(dots, "defaultSprite", new Sprite { name = "Dot" });
 
-			GameObject moreGamesObject = Child("MoreGames", window.transform);
+			GameObject moreGamesObject = new GameObject("MoreGamesManager");
+			moreGamesObject.SetActive(false);
 			moreGamesObject.AddComponent<BMG_WebManager>();
 			BMG_MoreGames moreGames = moreGamesObject.AddComponent<BMG_MoreGames>();
 			moreGames.AlwaysUseCachedIcons = true;
@@ -75,7 +118,7 @@ namespace Example
 			moreGames.gamePrefabPortrait = GamePrefab("GamePortrait");
 			moreGames.gamesContainer = Child("Games", window.transform).transform;
 
-			BMG_CreateGames createGames = Child("CreateGames", window.transform).AddComponent<BMG_CreateGames>();
+			BMG_CreateGames createGames = moreGamesObject.AddComponent<BMG_CreateGames>();
 			createGames.MoreGamesManager = moreGames;
 			SetField(createGames, "carousel", carousel);
 			SetField(createGames, "hoverArea", dots);
@@ -85,6 +128,7 @@ namespace Example
 			loader.moreGames = moreGames;
 			loader.disconnectContainer.SetActive(false);
 			Label("Disconnected", loader.disconnectContainer.transform, "TID_MOREGAMES_DISCONNECTED");
+			moreGamesObject.SetActive(true);
 			return window;
 		}
 
@@ -136,10 +180,9 @@ namespace Example
 			return text;
 		}
 
-		// The watch-an-ad-for-coins button with its two rolling labels, and the ads manager it calls.
-		public static AdsButton AdsButton(int gamesAdLimit = 3)
+		// The watch-an-ad-for-coins button with its two rolling labels.
+		static AdsButton AdsButton()
 		{
-			AdsManager(gamesAdLimit);
 			GameObject button = new GameObject("AdsButton");
 			button.SetActive(false);
 			button.AddComponent<Image>();
@@ -152,13 +195,28 @@ namespace Example
 			return adsButton;
 		}
 
-		// The ads manager of a scene whose code calls AdsManager.Instance (the score screen's
-		// forced ad, the ads button); the forced ad comes every gamesAdLimit score screens.
-		public static AdsManager AdsManager(int gamesAdLimit = 3)
+		// The no-ads purchase button and the in-app store it finds.
+		static DisableAds NoAdsButton()
 		{
-			AdsManager ads = new GameObject("AdsManager").AddComponent<AdsManager>();
-			SetField(ads, "gamesAdLimit", gamesAdLimit);
-			return ads;
+			new GameObject("IApiManager").AddComponent<IApiManager>();
+			GameObject button = new GameObject("NoAdsButton");
+			button.AddComponent<Button>();
+			return button.AddComponent<DisableAds>();
+		}
+
+		// The achievements button, shown by ShowAchievements while the player is signed in.
+		static AchiButton AchievementsButton()
+		{
+			GameObject button = new GameObject("AchievementsButton");
+			button.SetActive(false);
+			button.AddComponent<Button>();
+			AchiButton achievements = button.AddComponent<AchiButton>();
+			GameObject show = new GameObject("ShowAchievements");
+			show.SetActive(false);
+			SetField(show.AddComponent<ShowAchievements>(), "achiButton", button);
+			button.SetActive(true);
+			show.SetActive(true);
+			return achievements;
 		}
 
 		// The init scene's shared singletons: analytics and Play Games (both DontDestroyOnLoad).

@@ -83,13 +83,13 @@ namespace UnityEngine
 		// Clears all engine state; PlayerPrefs are read again from the file under the given folder.
 		public static void Reset(string persistentDataPath = null)
 		{
-			// The objects of the run before are gone, as when a program starts anew.
-			foreach (GameObject gameObject in objects)
+			// What the last run left is destroyed, as when the player quits: OnDisable and OnDestroy
+			// run (so static events are left), and it compares equal to null.
+			foreach (GameObject gameObject in objects.ToArray())
 			{
-				gameObject.destroyed = true;
-				foreach (Component component in gameObject.components)
+				if (!gameObject.destroyed && (object)gameObject.transformComponent.parentTransform == null)
 				{
-					component.destroyed = true;
+					DestroyNow(gameObject);
 				}
 			}
 			objects.Clear();
