@@ -44,8 +44,8 @@ namespace Example
 			{
 				new GameObject("BMFoodPrefabs").AddComponent<BMFoodPrefabs>().dishes = SushiFood();
 				BMSoundManager sound = new GameObject("BMSoundManager").AddComponent<BMSoundManager>();
-				sound.sounds = SushiSounds(sound.transform, "menu1", "menu2", "screen_open", "coins", "countdown", "clock_alarm");
-				sound.music = SushiSounds(sound.transform, "music_01", "gameplay_01");
+				sound.sounds = AudioSources(sound.transform, "menu1", "menu2", "screen_open", "coins", "countdown", "clock_alarm");
+				sound.music = AudioSources(sound.transform, "music_01", "gameplay_01");
 				sound.mixer = new AudioMixer();
 				new GameObject("BMApplicationData").AddComponent<BMApplicationData>();
 				BMSplashScreen splash = Screen<BMSplashScreen>();
@@ -94,46 +94,46 @@ namespace Example
 			table["sm_food_upgrade"] = () =>
 			{
 				BMEquipmentScreen equipment = Screen<BMEquipmentScreen>();
-				equipment.value1Bar = SushiPart<BMUpgradeBar>("value1Bar", equipment.transform);
-				equipment.value2Bar = SushiPart<BMUpgradeBar>("value2Bar", equipment.transform);
-				BuyCandyBtn candy = SushiPart<BuyCandyBtn>("BuyCandyBtn", equipment.candyBuyBtn.transform);
+				equipment.value1Bar = Child<BMUpgradeBar>(equipment.transform, "value1Bar");
+				equipment.value2Bar = Child<BMUpgradeBar>(equipment.transform, "value2Bar");
+				BuyCandyBtn candy = Child<BuyCandyBtn>(equipment.candyBuyBtn.transform, "BuyCandyBtn");
 				for (int i = 0; i < BMUserCareer.candyMaxNum; i++)
 				{
 					Placeholder(typeof(GameObject), "candy" + i, candy.fillBar);
 				}
-				BMEquipmentScroll equipmentScroll = SushiPart<BMEquipmentScroll>("EquipmentScroll", equipment.transform);
+				BMEquipmentScroll equipmentScroll = Child<BMEquipmentScroll>(equipment.transform, "EquipmentScroll");
 				equipment.equipmentScroll = equipmentScroll;
 				// the cards in the shop's order: roller, candies, white tea, green tea, then the ingredients
 				equipmentScroll.items = new BMEquipmentItem[BMEquipmentParam.eMax];
 				for (int i = 0; i < equipmentScroll.items.Length; i++)
 				{
-					BMEquipmentItem item = SushiPart<BMEquipmentItem>("Equipment_" + i, equipmentScroll.transform);
+					BMEquipmentItem item = Child<BMEquipmentItem>(equipmentScroll.transform, "Equipment_" + i);
 					item.gameObject.AddComponent<RectTransform>();
 					item.icon.gameObject.AddComponent<Image>();
 					item.equipmentParamID = i == BMEquipmentParam.eGreenTea ? BMEquipmentParam.eWhiteTea : (i == BMEquipmentParam.eWhiteTea ? BMEquipmentParam.eGreenTea : i);
 					item.informationType = i == BMEquipmentParam.eCandies ? 1 : (i <= BMEquipmentParam.eWhiteTea ? 2 : 0);
-					item.upgradeLevelSprite = SushiSprites(3);
-					item.upgradeIcon = SushiSprites(4);
+					item.upgradeLevelSprite = Sprites(3);
+					item.upgradeIcon = Sprites(4);
 					equipmentScroll.items[i] = item;
 				}
 
 				BMDecorationScreen decoration = Screen<BMDecorationScreen>();
-				decoration.waitingTimeBar = SushiPart<BMUpgradeBar>("waitingTimeBar", decoration.transform);
-				decoration.tipAmountBar = SushiPart<BMUpgradeBar>("tipAmountBar", decoration.transform);
-				decoration.bonsaiSprite = SushiSprites(4);
-				decoration.lampUpgradeSprite = SushiSprites(4);
-				decoration.boatUpgradeSprites = SushiSprites(4);
-				BMDecorationScroll decorationScroll = SushiPart<BMDecorationScroll>("DecorationScroll", decoration.transform);
+				decoration.waitingTimeBar = Child<BMUpgradeBar>(decoration.transform, "waitingTimeBar");
+				decoration.tipAmountBar = Child<BMUpgradeBar>(decoration.transform, "tipAmountBar");
+				decoration.bonsaiSprite = Sprites(4);
+				decoration.lampUpgradeSprite = Sprites(4);
+				decoration.boatUpgradeSprites = Sprites(4);
+				BMDecorationScroll decorationScroll = Child<BMDecorationScroll>(decoration.transform, "DecorationScroll");
 				decoration.decorationScroll = decorationScroll;
 				decorationScroll.items = new BMUpgradeItem[BMDecorationParam.eMax];
 				for (int i = 0; i < decorationScroll.items.Length; i++)
 				{
-					BMUpgradeItem item = SushiPart<BMUpgradeItem>("Decoration_" + i, decorationScroll.transform);
+					BMUpgradeItem item = Child<BMUpgradeItem>(decorationScroll.transform, "Decoration_" + i);
 					item.gameObject.AddComponent<RectTransform>();
 					item.decorationParamID = i;
 					item.informationType = i;
-					item.upgradeLevelSprite = SushiSprites(4);
-					item.upgradeIcon = SushiSprites(4);
+					item.upgradeLevelSprite = Sprites(4);
+					item.upgradeIcon = Sprites(4);
 					item.icon = new RectTransform[4];
 					item.iconBG = new RectTransform[4];
 					item.availableIcon = new Image[4];
@@ -151,10 +151,10 @@ namespace Example
 				decorationScroll.infoBG_food = equipmentScroll.infoBG_food;
 				decorationScroll.infoBG_decoration = equipmentScroll.infoBG_decoration;
 
-				BMTutorialEquipment equipmentTutorial = SushiPart<BMTutorialEquipment>("BMTutorialEquipment", equipment.transform);
+				BMTutorialEquipment equipmentTutorial = Child<BMTutorialEquipment>(equipment.transform, "BMTutorialEquipment");
 				equipmentTutorial.upgradeButton = equipment.upgradeButton;
 				equipmentTutorial.selectOvenID = BMEquipmentParam.eSushiRoller;
-				SushiPart<BMTutorialDecoration>("BMTutorialDecoration", decoration.transform);
+				Child<BMTutorialDecoration>(decoration.transform, "BMTutorialDecoration");
 
 				UpgradeMenu menu = Screen<UpgradeMenu>();
 				menu.foodTabBtn.onClick.AddListener(() => { decoration.gameObject.SetActive(false); equipment.gameObject.SetActive(true); UIScreen.CurrentScreen = equipment; });
@@ -192,7 +192,7 @@ namespace Example
 			BMHoldObject hold = kitchen.gameObject.AddComponent<BMHoldObject>();
 			hold.scale = 1f;
 
-			BMCustomerManager customers = SushiPart<BMCustomerManager>("BMCustomerManager", kitchen);
+			BMCustomerManager customers = Child<BMCustomerManager>(kitchen, "BMCustomerManager");
 			customers.menuCard = menuCard;
 			customers.differentCustomers = false;
 			customers.waitPosition = new[] { new Vector2(-3f, 3f), new Vector2(0f, 3f) };
@@ -213,32 +213,32 @@ namespace Example
 			GameObject timer = UnityHost.CreatePrefab("CustomerTimer");
 			Fill(timer.AddComponent<BMCustomerTimer>());
 			customers.customerTimerPrefab = timer;
-			customers.maleVoiceAngry = SushiSounds(customers.transform, "male_angry");
-			customers.maleVoiceHappy = SushiSounds(customers.transform, "male_happy");
-			customers.femaleVoiceAngry = SushiSounds(customers.transform, "female_angry");
-			customers.femaleVoiceHappy = SushiSounds(customers.transform, "female_happy");
+			customers.maleVoiceAngry = AudioSources(customers.transform, "male_angry");
+			customers.maleVoiceHappy = AudioSources(customers.transform, "male_happy");
+			customers.femaleVoiceAngry = AudioSources(customers.transform, "female_angry");
+			customers.femaleVoiceHappy = AudioSources(customers.transform, "female_happy");
 
 			BMGameplayManager manager = kitchen.gameObject.AddComponent<BMGameplayManager>();
 			manager.customerManager = customers;
 
-			MovingTable table = SushiPart<MovingTable>("MovingTable", kitchen);
+			MovingTable table = Child<MovingTable>(kitchen, "MovingTable");
 			table.fullIndicator.AddComponent<Animator>();
 			UnityHost.AnimationLengths["TileMove"] = 4f;
 			MovingTableTile[] tiles = new MovingTableTile[3];
 			for (int i = 0; i < tiles.Length; i++)
 			{
-				tiles[i] = SushiPart<MovingTableTile>("Tile_" + i, table.tableTiles.transform);
+				tiles[i] = Child<MovingTableTile>(table.tableTiles.transform, "Tile_" + i);
 				tiles[i].transform.position = new Vector3(-4f + 1.5f * i, 0f, 0f);
 				tiles[i].gameObject.AddComponent<SpriteRenderer>();
 				tiles[i].gameObject.AddComponent<Animator>().Play("TileMove", 0, i / (float)tiles.Length);
 				tiles[i].customerManager = customers;
-				tiles[i].sprites1 = SushiSprites(1);
-				tiles[i].sprites2 = SushiSprites(1);
-				tiles[i].sprites3 = SushiSprites(1);
+				tiles[i].sprites1 = Sprites(1);
+				tiles[i].sprites2 = Sprites(1);
+				tiles[i].sprites3 = Sprites(1);
 				BMPlaceStore place = SushiPlace("Place", tiles[i].transform, BMStoreType.Plate, tiles[i].transform.position, menuCard, typeof(MovingtableTilePlace));
 			}
 
-			SushiRoller roller = SushiPart<SushiRoller>("SushiRoller", kitchen);
+			SushiRoller roller = Child<SushiRoller>(kitchen, "SushiRoller");
 			roller.transform.position = new Vector3(3f, -3f, 0f);
 			roller.gameObject.AddComponent<BoxCollider2D>();
 			roller.gameObject.AddComponent<Animator>();
@@ -281,8 +281,8 @@ namespace Example
 
 			BMTrash trash = (BMTrash)SushiPlace("Trash", kitchen, BMStoreType.Trash, new Vector3(-6f, -4f, 0f), menuCard, typeof(BMTrash));
 			Fill(trash);
-			trash.openFrames = SushiSprites(1);
-			trash.closeFrames = SushiSprites(1);
+			trash.openFrames = Sprites(1);
+			trash.closeFrames = Sprites(1);
 
 			BMHudScreen hud = Screen<BMHudScreen>();
 			hud.CustomerManager = customers;
@@ -300,7 +300,7 @@ namespace Example
 			pause.gameObject.SetActive(false);
 			hud.pauseScreen = pause;
 
-			BMTutorial tutorial = SushiPart<BMTutorial>("BMTutorial", kitchen);
+			BMTutorial tutorial = Child<BMTutorial>(kitchen, "BMTutorial");
 			tutorial.customerManager = customers;
 			tutorial.takeCake_Cake = rice;
 			tutorial.takeCake_Plate = roller.ingredientSlots[0];
@@ -312,7 +312,7 @@ namespace Example
 			tutorial.takeMoney_Money = customers.moneyPlace[1];
 			tutorial.giveJuice_Juice = tea;
 			tutorial.giveCandy_source = firstCandy;
-			BMTutorialInfo info = SushiPart<BMTutorialInfo>("BMTutorialInfo", kitchen);
+			BMTutorialInfo info = Child<BMTutorialInfo>(kitchen, "BMTutorialInfo");
 			info.continueTexts = new Text[0];
 			info.skipTexts = new Text[0];
 
@@ -363,7 +363,7 @@ namespace Example
 			customer.placeStore = store;
 			customer.moveSpeed = 20f;
 			customer.customerType = 1;
-			customer.faces = SushiSprites(3);
+			customer.faces = Sprites(3);
 			customer.animationsName = new[] { "eyes_idle", "eyes_look" };
 			customer.eyes.AddComponent<SpriteRenderer>();
 			customer.eyes.AddComponent<Animator>().Play("eyes_idle");
@@ -481,18 +481,6 @@ namespace Example
 			return prefab;
 		}
 
-		static AudioSource[] SushiSounds(Transform parent, params string[] names)
-		{
-			AudioSource[] sources = new AudioSource[names.Length];
-			for (int i = 0; i < names.Length; i++)
-			{
-				sources[i] = (AudioSource)Placeholder(typeof(AudioSource), names[i], parent);
-				sources[i].clip = new AudioClip();
-				sources[i].clip.name = names[i];
-			}
-			return sources;
-		}
-
 		static Sprite[] SushiSprites(Sprite[] sprites)
 		{
 			for (int i = 0; i < sprites.Length; i++)
@@ -500,21 +488,6 @@ namespace Example
 				sprites[i] = new Sprite();
 			}
 			return sprites;
-		}
-
-		static Sprite[] SushiSprites(int count)
-		{
-			return SushiSprites(new Sprite[count]);
-		}
-
-		// A child holding T, its engine fields filled.
-		static T SushiPart<T>(string name, Transform parent) where T : Component
-		{
-			GameObject child = new GameObject(name);
-			child.transform.SetParent(parent);
-			T component = child.AddComponent<T>();
-			Fill(component);
-			return component;
 		}
 
 		static void SushiObjects(GameObject[] objects, Transform parent)
