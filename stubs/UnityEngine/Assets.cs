@@ -16,8 +16,6 @@ namespace UnityEngine
 
 	public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, Default = 7 }
 
-	public enum FilterMode { Point, Bilinear, Trilinear }
-
 	public enum HorizontalWrapMode { Wrap, Overflow }
 
 	public enum VerticalWrapMode { Truncate, Overflow }
@@ -87,7 +85,6 @@ namespace UnityEngine
 	{
 		public virtual int width { get; set; }
 		public virtual int height { get; set; }
-		public FilterMode filterMode;
 	}
 
 	public class Texture2D : Texture
@@ -123,10 +120,6 @@ namespace UnityEngine
 			return pixels.Length == 0 ? Color.clear : pixels[y * width + x];
 		}
 
-		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
-
-		public void SetPixels(Color[] colors) { Array.Copy(colors, pixels, Math.Min(colors.Length, pixels.Length)); }
-
 		public void Apply() { }
 
 		// No renderer: what the camera drew is blank.
@@ -159,8 +152,6 @@ namespace UnityEngine
 		}
 
 		public bool Create() { return true; }
-
-		public void Release() { }
 	}
 
 	public static class Resources
@@ -182,8 +173,6 @@ namespace UnityEngine
 		}
 
 		public static Object[] LoadAll(string path) { return UnityHost.LoadAllResources(path, typeof(Object)).ToArray(); }
-
-		public static void UnloadUnusedAssets() { }
 	}
 
 	public class WWW : CustomYieldInstruction, IDisposable

@@ -85,8 +85,6 @@ namespace UnityEngine
 				RectTransform rect = (RectTransform)copy.transformComponent;
 				RectTransform sourceRect = (RectTransform)sourceTransform;
 				rect.sizeDelta = sourceRect.sizeDelta;
-				rect.anchorMin = sourceRect.anchorMin;
-				rect.anchorMax = sourceRect.anchorMax;
 				rect.pivot = sourceRect.pivot;
 			}
 			copy.transformComponent.localPosition = sourceTransform.localPosition;

@@ -11,24 +11,14 @@ namespace UnityEngine
 		public bool enabled = true;
 		public string sortingLayerName = "Default";
 		public int sortingOrder;
-		public Material material;
-		public Material sharedMaterial;
 
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
-	}
-
-	public class Material : Object
-	{
-		public Color color = Color.white;
-		public Texture mainTexture;
 	}
 
 	public class SpriteRenderer : Renderer
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX;
-		public bool flipY;
 	}
 
 	public class MeshRenderer : Renderer
@@ -59,8 +49,6 @@ namespace UnityEngine
 				return new Bounds(center, new Vector3(Math.Abs(size.x * scale.x), Math.Abs(size.y * scale.y), 0f));
 			}
 		}
-
-		public bool OverlapPoint(Vector2 point) { return enabled && bounds.Contains2D(point); }
 	}
 
 	public class BoxCollider2D : Collider2D
@@ -70,21 +58,11 @@ namespace UnityEngine
 		internal override Vector2 Size { get { return size; } }
 	}
 
-	public class CircleCollider2D : Collider2D
-	{
-		public float radius = 0.5f;
-
-		internal override Vector2 Size { get { return new Vector2(radius * 2f, radius * 2f); } }
-	}
-
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
-		public bool playOnAwake = true;
 		bool playing;
 		bool paused;
 
@@ -101,9 +79,7 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5f;
-		public bool orthographic = true;
 		public RenderTexture targetTexture;
-		public Color backgroundColor;
 
 		public static Camera main
 		{
@@ -114,14 +90,8 @@ namespace UnityEngine
 
 		public Rect pixelRect { get { return new Rect(0f, 0f, Screen.width, Screen.height); } }
 
-		public int pixelWidth { get { return Screen.width; } }
-
-		public int pixelHeight { get { return Screen.height; } }
-
 		// Screen and world coincide in the stand-in.
 		public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
-
-		public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
 
 		public void Render() { }
 	}
@@ -137,10 +107,6 @@ namespace UnityEngine
 		public float length { get { return stateLength; } }
 
 		public float normalizedTime { get { return stateLength <= 0f ? 1f : stateTime / stateLength; } }
-
-		public int shortNameHash { get { return Animator.StringToHash(state ?? ""); } }
-
-		public int fullPathHash { get { return Animator.StringToHash(state ?? ""); } }
 	}
 
 	public class AnimationClip : Object
@@ -193,13 +159,8 @@ namespace UnityEngine
 
 		public void SetFloat(string name, float value) { parameters[name] = value; }
 		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public void SetBool(string name, bool value) { parameters[name] = value; }
-		public void SetTrigger(string name) { parameters[name] = true; }
-		public void ResetTrigger(string name) { parameters.Remove(name); }
 
 		public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
-		public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) && v is int ? (int)v : 0; }
-		public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && v is bool && (bool)v; }
 
 		static float Length(string stateName)
 		{

@@ -22,10 +22,6 @@ namespace UnityEngine
 	{
 	}
 
-	public sealed class WaitForFixedUpdate : YieldInstruction
-	{
-	}
-
 	public abstract class CustomYieldInstruction : IEnumerator
 	{
 		public abstract bool keepWaiting { get; }
@@ -44,15 +40,6 @@ namespace UnityEngine
 		public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
 
 		public override bool keepWaiting { get { return Time.realtimeSinceStartup < until; } }
-	}
-
-	public class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-
-		public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-
-		public override bool keepWaiting { get { return !predicate(); } }
 	}
 
 	public class AsyncOperation : YieldInstruction
@@ -98,7 +85,7 @@ namespace UnityEngine
 			{
 				return false;
 			}
-			if (waitFor == null || waitFor is WaitForFixedUpdate)
+			if (waitFor == null)
 			{
 				return true;
 			}

@@ -17,8 +17,6 @@ namespace UnityEngine.Events
 
 		public void RemoveAllListeners() { listeners.Clear(); }
 
-		public int GetListenerCount() { return listeners.Count; }
-
 		internal UnityEventBase CopyFor(Dictionary<object, object> map)
 		{
 			UnityEventBase copy = (UnityEventBase)Activator.CreateInstance(GetType(), true);

@@ -311,38 +311,11 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return transformComponent.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return transformComponent.GetComponentInParent<T>(); }
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null); }
-
-		public void SendMessage(string methodName, object value)
-		{
-			foreach (Component component in components.ToArray())
-			{
-				if (component is MonoBehaviour)
-				{
-					UnityHost.Call((MonoBehaviour)component, methodName, value);
-				}
-			}
-		}
-
-		public bool CompareTag(string tag) { return this.tag == tag; }
-
 		public static GameObject Find(string name)
 		{
 			foreach (GameObject gameObject in UnityHost.LiveObjects())
 			{
 				if (gameObject.activeInHierarchy && gameObject.name == name)
-				{
-					return gameObject;
-				}
-			}
-			return null;
-		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			foreach (GameObject gameObject in UnityHost.LiveObjects())
-			{
-				if (gameObject.activeInHierarchy && gameObject.tag == tag)
 				{
 					return gameObject;
 				}
@@ -462,12 +435,6 @@ namespace UnityEngine
 			}
 			return default(T);
 		}
-
-		public void SendMessage(string methodName) { owner.SendMessage(methodName); }
-
-		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
-
-		public bool CompareTag(string tag) { return owner.tag == tag; }
 	}
 
 	public class Behaviour : Component
@@ -487,8 +454,6 @@ namespace UnityEngine
 				UnityHost.EnabledChanged(this);
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return enabledState && owner.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -602,12 +567,6 @@ namespace UnityEngine
 			set { rotation = Quaternion.Euler(value); }
 		}
 
-		public Vector3 localEulerAngles
-		{
-			get { return localRotation.eulerAngles; }
-			set { localRotation = Quaternion.Euler(value); }
-		}
-
 		public Vector3 TransformPoint(Vector3 point)
 		{
 			Vector3 s = lossyScale;
@@ -655,8 +614,6 @@ namespace UnityEngine
 
 		public Transform GetChild(int index) { return children[index]; }
 
-		public int GetSiblingIndex() { return (object)parentTransform == null ? 0 : parentTransform.children.IndexOf(this); }
-
 		public void SetSiblingIndex(int index)
 		{
 			if ((object)parentTransform == null)
@@ -667,10 +624,6 @@ namespace UnityEngine
 			siblings.Remove(this);
 			siblings.Insert(Math.Max(0, Math.Min(index, siblings.Count)), this);
 		}
-
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
 		public Transform Find(string name)
 		{
@@ -723,8 +676,6 @@ namespace UnityEngine
 	public class RectTransform : Transform
 	{
 		public Vector2 sizeDelta = new Vector2(100f, 100f);
-		public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
-		public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
 		public Vector2 pivot = new Vector2(0.5f, 0.5f);
 
 		public Vector2 anchoredPosition

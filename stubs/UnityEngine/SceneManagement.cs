@@ -15,10 +15,6 @@ namespace UnityEngine.SceneManagement
 
 		public string name { get { return data == null ? null : data.name; } }
 
-		public bool isLoaded { get { return data != null; } }
-
-		public bool IsValid() { return data != null; }
-
 		public int handle { get { return data == null ? 0 : data.handle; } }
 	}
 
@@ -36,11 +32,7 @@ namespace UnityEngine.SceneManagement
 			}
 		}
 
-		public static int sceneCount { get { return UnityHost.SceneCount; } }
-
 		public static Scene GetActiveScene() { return UnityHost.ActiveScene(); }
-
-		public static Scene GetSceneByName(string name) { return UnityHost.SceneByName(name); }
 
 		public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
 
@@ -56,11 +48,5 @@ namespace UnityEngine.SceneManagement
 		}
 
 		public static bool UnloadScene(string sceneName) { return UnityHost.UnloadNow(sceneName); }
-
-		public static AsyncOperation UnloadSceneAsync(string sceneName)
-		{
-			UnityHost.UnloadNow(sceneName);
-			return new AsyncOperation { isDone = true, progress = 1f };
-		}
 	}
 }

@@ -18,7 +18,6 @@ namespace UnityEngine
 		public static float unscaledTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		public static float timeSinceLevelLoad { get { return time; } }
 		public static int frameCount { get; private set; }
 		public static float timeScale = 1f;
 		public static float fixedDeltaTime = 0.02f;
@@ -46,13 +45,9 @@ namespace UnityEngine
 		}
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
 	public struct Touch
 	{
 		public Vector2 position;
-		public int fingerId;
-		public TouchPhase phase;
 	}
 
 	public static class Input
@@ -62,14 +57,10 @@ namespace UnityEngine
 
 		public static Touch GetTouch(int index)
 		{
-			return new Touch { position = UnityHost.Touches[index], fingerId = index, phase = TouchPhase.Stationary };
+			return new Touch { position = UnityHost.Touches[index] };
 		}
 
 		public static bool GetKeyDown(KeyCode key) { return UnityHost.keysDown.Contains(key); }
-		public static bool GetKey(KeyCode key) { return UnityHost.keysDown.Contains(key); }
-		public static bool GetMouseButton(int button) { return button == 0 && UnityHost.pointerHeld; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && UnityHost.pointerDownFrame; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && UnityHost.pointerUpFrame; }
 	}
 
 	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Menu = 319, Mouse0 = 323 }
@@ -77,8 +68,6 @@ namespace UnityEngine
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
 	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
-
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
 	public enum SystemLanguage
 	{
@@ -95,10 +84,6 @@ namespace UnityEngine
 		public static string productName { get { return UnityHost.ProductName; } }
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static bool isMobilePlatform { get { return false; } }
-		public static bool isEditor { get { return false; } }
-		public static int targetFrameRate = -1;
 
 		internal static void Reset(string path)
 		{
@@ -116,13 +101,7 @@ namespace UnityEngine
 	{
 		public static int width;
 		public static int height;
-		public static float dpi = 160f;
 		public static ScreenOrientation orientation;
-		public static bool autorotateToPortrait;
-		public static bool autorotateToPortraitUpsideDown;
-		public static bool autorotateToLandscapeLeft;
-		public static bool autorotateToLandscapeRight;
-		public static int sleepTimeout;
 
 		internal static void Reset()
 		{
@@ -130,12 +109,6 @@ namespace UnityEngine
 			height = 720;
 			orientation = ScreenOrientation.LandscapeLeft;
 		}
-	}
-
-	public static class SleepTimeout
-	{
-		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	public static class SystemInfo
@@ -167,9 +140,7 @@ namespace UnityEngine
 
 		public static void Log(object message) { Write("", message); }
 		public static void LogWarning(object message) { Write("warning: ", message); }
-		public static void LogError(object message) { Write("error: ", message); }
 		public static void LogFormat(string format, params object[] args) { Write("", string.Format(format, args)); }
-		public static void LogException(Exception exception) { Write("exception: ", exception); }
 	}
 
 	public static class PlayerPrefs
@@ -333,9 +304,6 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class ExecuteInEditMode : Attribute { }
 
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class DisallowMultipleComponent : Attribute { }
-
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
 	public class PropertyAttribute : Attribute { }
 
@@ -352,27 +320,6 @@ namespace UnityEngine
 		public readonly float max;
 
 		public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
-	}
-
-	public sealed class TooltipAttribute : PropertyAttribute
-	{
-		public readonly string tooltip;
-
-		public TooltipAttribute(string tooltip) { this.tooltip = tooltip; }
-	}
-
-	public sealed class SpaceAttribute : PropertyAttribute
-	{
-		public SpaceAttribute() { }
-
-		public SpaceAttribute(float height) { }
-	}
-
-	public sealed class TextAreaAttribute : PropertyAttribute
-	{
-		public TextAreaAttribute() { }
-
-		public TextAreaAttribute(int minLines, int maxLines) { }
 	}
 
 	// Android's Java bridge on a machine without Android: every call answers an empty value.

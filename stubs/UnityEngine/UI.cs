@@ -17,15 +17,11 @@ namespace UnityEngine.UI
 	public class Graphic : UIBehaviour
 	{
 		public Color color = Color.white;
-		public bool raycastTarget = true;
-		public Material material;
 	}
 
 	public class MaskableGraphic : Graphic
 	{
 	}
-
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
 	public class Text : MaskableGraphic
 	{
@@ -33,14 +29,8 @@ namespace UnityEngine.UI
 		public Font font;
 		public int fontSize = 14;
 		public float lineSpacing = 1f;
-		public bool resizeTextForBestFit;
-		public TextAnchor alignment;
 		public HorizontalWrapMode horizontalOverflow;
 		public VerticalWrapMode verticalOverflow;
-
-		public float preferredWidth { get { return text.Length * fontSize * 0.5f; } }
-
-		public float preferredHeight { get { return (text.Split('\n').Length) * fontSize * lineSpacing; } }
 	}
 
 	public class Image : MaskableGraphic
@@ -48,24 +38,14 @@ namespace UnityEngine.UI
 		public enum Type { Simple, Sliced, Tiled, Filled }
 
 		public Sprite sprite;
-		public Sprite overrideSprite;
 		float amount = 1f;
 		public float fillAmount { get { return amount; } set { amount = value < 0f ? 0f : (value > 1f ? 1f : value); } }
 		public Type type;
-		public bool preserveAspect;
-
-		public void SetNativeSize() { }
-	}
-
-	public class RawImage : MaskableGraphic
-	{
-		public Texture texture;
 	}
 
 	public class Selectable : UIBehaviour
 	{
 		public bool interactable = true;
-		public Graphic targetGraphic;
 	}
 
 	public class Button : Selectable
@@ -100,18 +80,6 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class Slider : Selectable
-	{
-		public class SliderEvent : UnityEvent<float>
-		{
-		}
-
-		public float minValue;
-		public float maxValue = 1f;
-		public float value;
-		public SliderEvent onValueChanged = new SliderEvent();
-	}
-
 	public class Scrollbar : Selectable
 	{
 		public float value;
@@ -123,7 +91,6 @@ namespace UnityEngine.UI
 		public enum MovementType { Unrestricted, Elastic, Clamped }
 
 		public RectTransform content;
-		public RectTransform viewport;
 		public bool horizontal = true;
 		public bool vertical = true;
 		public bool inertia = true;
@@ -131,8 +98,6 @@ namespace UnityEngine.UI
 		public float horizontalNormalizedPosition;
 		public float verticalNormalizedPosition;
 		public Vector2 velocity;
-		public Scrollbar horizontalScrollbar;
-		public Scrollbar verticalScrollbar;
 	}
 
 	public class ContentSizeFitter : UIBehaviour
@@ -143,31 +108,7 @@ namespace UnityEngine.UI
 		public FitMode verticalFit;
 	}
 
-	public class LayoutGroup : UIBehaviour
-	{
-	}
-
-	public class HorizontalLayoutGroup : LayoutGroup
-	{
-		public float spacing;
-	}
-
-	public class VerticalLayoutGroup : LayoutGroup
-	{
-		public float spacing;
-	}
-
-	public class GridLayoutGroup : LayoutGroup
-	{
-		public Vector2 cellSize;
-		public Vector2 spacing;
-	}
-
 	public class RectMask2D : UIBehaviour
-	{
-	}
-
-	public class Mask : UIBehaviour
 	{
 	}
 
@@ -177,32 +118,13 @@ namespace UnityEngine.UI
 
 	public class Shadow : BaseMeshEffect
 	{
-		public Color effectColor = new Color(0f, 0f, 0f, 0.5f);
-		public Vector2 effectDistance = new Vector2(1f, -1f);
 	}
 
 	public class Outline : Shadow
-	{
-	}
-
-	public class CanvasScaler : UIBehaviour
 	{
 	}
 }
 
 namespace UnityEngine
 {
-	public class Canvas : Behaviour
-	{
-		public int sortingOrder;
-		public string sortingLayerName = "Default";
-		public Camera worldCamera;
-	}
-
-	public class CanvasGroup : Behaviour
-	{
-		public float alpha = 1f;
-		public bool interactable = true;
-		public bool blocksRaycasts = true;
-	}
 }
