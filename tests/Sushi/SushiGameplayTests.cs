@@ -177,6 +177,7 @@ public class SushiGameplayTests : SushiTest
 		Object.FindObjectOfType<BuyCandyBtn>().BuyCandy();
 		SelectEquipment(BMEquipmentParam.eGreenTea);
 		Object.FindObjectOfType<BMEquipmentScreen>().Upgrade();
+		Object.FindObjectOfType<BMEquipmentScreen>().Upgrade();
 		PlayLevel(2);
 		Assert.Equal(1f / BMUserCareer.teaPrepareTime2, Object.FindObjectOfType<Tea>().prepareSpeed);
 		GameObject[] candies = Object.FindObjectOfType<CandyUpgradeManager>().candyList;

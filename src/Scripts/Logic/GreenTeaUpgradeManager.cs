@@ -15,10 +15,10 @@ namespace GalleNo.SushiManager
             switch (currentLevel)
             {
                 case 1:
-                    tea.prepareSpeed = 1 / BMUserCareer.teaPrepareTime2;
+                    tea.prepareSpeed = 1 / BMUserCareer.teaPrepareTime1;
                     break;
                 case 2:
-                    tea.prepareSpeed = 1 / BMUserCareer.teaPrepareTime3;
+                    tea.prepareSpeed = 1 / BMUserCareer.teaPrepareTime2;
                     break;
                 case 3:
                     tea.prepareSpeed = 1 / BMUserCareer.teaPrepareTime3;
