@@ -194,8 +194,8 @@ namespace Example
 		}
 
 		// The smallest kitchen that plays the first levels: rolls, beef, two frying pans with their heaters,
-		// two burger plates, juice, cola, the ice-cream machines, the deep fryer station, the trash, two
-		// customer places with their money. Each device shows as its equipment's level says.
+		// two burger plates, juice, cola, the ice-cream machines, the deep fryer station, an oven with its
+		// crust, the trash, two customer places with their money. Each device shows as its equipment's level says.
 		static void BurgerGameplay()
 		{
 			new GameObject("Camera").AddComponent<Camera>();
@@ -309,6 +309,16 @@ namespace Example
 			fryerUpgrades.ovenPlate = new[] { fryer.gameObject };
 			fryerUpgrades.doorClose = Sprites(4);
 			fryerUpgrades.doorOpen = Sprites(4);
+
+			// the square crust (Cake2): CakeRound has no equipment to price it
+			BMOven oven = Place<BMOven>("Oven", 9, 3, BMStoreType.Plate, menuCard);
+			oven.requiredType = new[] { Dish("Crust", 0, 0, BMIngredient.Cake2) };
+			oven.requiredState = new[] { 0 };
+			oven.onlyRequired = true;
+			oven.door.AddComponent<SpriteRenderer>();
+			oven.burntRound = Dish("BurntRoundCrust", 0, 2, BMIngredient.CakeRound);
+			oven.burntSquare = Dish("BurntSquareCrust", 0, 2, BMIngredient.CakeSquare);
+			Place<BMPlaceStore>("Crust", 3, 3, BMStoreType.Creator, menuCard).ingredient = oven.requiredType[0];
 
 			BMKitchenUpgradeManager kitchen = Screen<BMKitchenUpgradeManager>("Kitchen");
 			kitchen.burgerPlate_1 = plates[0].gameObject;

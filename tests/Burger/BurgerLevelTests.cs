@@ -106,6 +106,7 @@ public class BurgerLevelTests : BurgerPlayTest
 		}
 		BMUserCareer.CheckUnlockEquipment();
 		BMUserCareer.equipment[BMEquipmentParam.eFryingPanNum].Unlock(3);
+		BMUserCareer.equipment[BMEquipmentParam.eCake2].Unlock(0);
 		PlayLevel(20);
 		BMGameplayManager.AddMoney(100f);
 
@@ -114,12 +115,14 @@ public class BurgerLevelTests : BurgerPlayTest
 		Drag("RawFries", "DeepFryer");
 		Assert.True(UnityHost.RunUntil(() => Held("Cola").GetComponent<BMFoodContainer>().state == 1, 3f));
 		Assert.Equal(4, Held("Cola").GetComponent<BMFoodContainer>().orderID);
+		Drag("Crust", "Oven");
 
 		Wait(5.5f);
 		Assert.Equal(10, Held("IceCreamVanilla").GetComponent<BMFoodContainer>().orderID);
 		Assert.Equal(13, Held("IceCreamChocolate").GetComponent<BMFoodContainer>().orderID);
 		Assert.Equal(3, Held("DeepFryer").GetComponent<BMFoodContainer>().orderID);
 		Assert.Null(Held("FryingPan1"));
+		Assert.Equal(0, Held("Oven").GetComponent<BMFoodContainer>().state);
 		Assert.Equal(1, Held("Heater1").GetComponent<BMFoodContainer>().state);
 		Assert.Equal(100f, BMGameplayManager.GetMoney());
 
@@ -129,6 +132,11 @@ public class BurgerLevelTests : BurgerPlayTest
 		Assert.Equal("MeltedVanilla", Held("IceCreamVanilla").GetComponent<BMFoodContainer>().name);
 		Assert.Equal("MeltedChocolate", Held("IceCreamChocolate").GetComponent<BMFoodContainer>().name);
 		Assert.Equal(BMIngredient.BurntDeepFryierFries, Held("DeepFryer").GetComponent<BMFoodContainer>().ingredients[0]);
+		Assert.Equal(1, Held("Oven").GetComponent<BMFoodContainer>().state);
+
+		Wait(3f);
+		Assert.Equal(50f, BMGameplayManager.GetMoney());
+		Assert.Equal("BurntSquareCrust", Held("Oven").GetComponent<BMFoodContainer>().name);
 	}
 
 	[Fact]
