@@ -9,7 +9,8 @@ using UnityEngine.UI;
 namespace Example
 {
 	// Passes a player's typed input to the running program:
-	//   tap <Handler> [argument]   calls a button handler of the current screen (or of the scene's objects)
+	//   tap <Handler> [argument]   presses the button wired to a handler of the current screen (or of the scene's objects)
+	//   tap <Button>               presses the named button
 	//   drag <from> <to>           presses on one named object and releases on another
 	//   key escape                 presses a key
 	//   wait <seconds>             lets the game run
@@ -42,9 +43,31 @@ namespace Example
 			UnityHost.Run(0.5f);
 		}
 
-		// Calls the named public handler on the current screen, else on the first active object that has it.
-		public static void Tap(string handler, string argument = null)
+		// Presses the scene's button wired to the handler (and argument), or the button of that name
+		// ("Card/icon1" names a button by its parents too); of several, the first that can be pressed.
+		// A handler that no button of the scene is wired to is called on the current screen, else on the
+		// first active object that has it. Answers false when the button is hidden or disabled.
+		public static bool Tap(string handler, string argument = null)
 		{
+			Scenes.Wiring pressed = null;
+			foreach (Scenes.Wiring wiring in Scenes.Wirings)
+			{
+				if (wiring.button != null && (wiring.Named(handler) || wiring.handler == handler && wiring.argument == argument)
+					&& (pressed == null || !Pressable(pressed.button) && Pressable(wiring.button)))
+				{
+					pressed = wiring;
+				}
+			}
+			if (pressed != null)
+			{
+				if (!Pressable(pressed.button))
+				{
+					Console.WriteLine(pressed.button.name + (pressed.button.gameObject.activeInHierarchy ? " is disabled" : " is hidden"));
+					return false;
+				}
+				pressed.button.onClick.Invoke();
+				return true;
+			}
 			List<MonoBehaviour> candidates = new List<MonoBehaviour>();
 			if (UIScreen.CurrentScreen != null)
 			{
@@ -56,15 +79,24 @@ namespace Example
 				MethodInfo method = Handler(behaviour.GetType(), handler, argument != null);
 				if (method != null)
 				{
-					object[] args = argument == null ? null : new object[] { Convert.ChangeType(argument, method.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
-					method.Invoke(behaviour, args);
-					return;
+					method.Invoke(behaviour, argument == null ? null : new object[] { Argument(method, argument) });
+					return true;
 				}
 			}
 			throw new ArgumentException("no handler " + handler + " on the screen");
 		}
 
-		static MethodInfo Handler(Type type, string name, bool withArgument)
+		static bool Pressable(Button button)
+		{
+			return button.gameObject.activeInHierarchy && button.interactable;
+		}
+
+		public static object Argument(MethodInfo method, string argument)
+		{
+			return Convert.ChangeType(argument, method.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture);
+		}
+
+		public static MethodInfo Handler(Type type, string name, bool withArgument)
 		{
 			foreach (MethodInfo method in type.GetMethods(BindingFlags.Public | BindingFlags.Instance))
 			{

@@ -15,11 +15,7 @@ namespace Example
 				DispLevels chooser = Screen<DispLevels>("SelectBar");
 				foreach (string[] game in new[] { new[] { "Burger Manager", "bm_init" }, new[] { "Breakfast", "br_init" }, new[] { "Sushi Manager", "sm_init" }, new[] { "Pizza Manager", "pm_init" }, new[] { "Salad Manager", "sl_init" } })
 				{
-					GameObject button = new GameObject(game[0]);
-					button.transform.SetParent(chooser.transform);
-					button.AddComponent<Text>().text = game[0];
-					string initScene = game[1];
-					button.AddComponent<Button>().onClick.AddListener(() => chooser.LoadGame(initScene));
+					Wire(chooser.transform, game[0], chooser, "LoadGame", game[1]).gameObject.AddComponent<Text>().text = game[0];
 				}
 			};
 		}

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -133,6 +134,48 @@ namespace Example
 				children[i] = (GameObject)Placeholder(typeof(GameObject), name + i, parent);
 			}
 			return children;
+		}
+
+		// A button of a scene and the handler that the scene file wires it to.
+		public class Wiring
+		{
+			public Button button;
+			public string handler;
+			public string argument;
+
+			// The button's name, or its path from a parent: "Card/icon1".
+			public bool Named(string path)
+			{
+				Transform transform = button.transform;
+				string[] names = path.Split('/');
+				for (int i = names.Length - 1; i >= 0; i--, transform = transform.parent)
+				{
+					if ((object)transform == null || transform.name != names[i])
+					{
+						return false;
+					}
+				}
+				return true;
+			}
+		}
+
+		public static readonly List<Wiring> Wirings = new List<Wiring>();
+
+		// Wires a button to a handler of the target as the scene file does: a press calls target.handler(argument).
+		public static Button Wire(Button button, Component target, string handler, object argument = null)
+		{
+			MethodInfo method = Player.Handler(target.GetType(), handler, argument != null);
+			string text = argument == null ? null : Convert.ToString(argument, CultureInfo.InvariantCulture);
+			button.onClick.AddListener(() => method.Invoke(target, text == null ? null : new[] { Player.Argument(method, text) }));
+			Wirings.RemoveAll(wiring => wiring.button == null);
+			Wirings.Add(new Wiring { button = button, handler = handler, argument = text });
+			return button;
+		}
+
+		// A button on a new child of the parent, wired to a handler of the target.
+		public static Button Wire(Transform parent, string name, Component target, string handler, object argument = null)
+		{
+			return Wire((Button)Placeholder(typeof(Button), name, parent), target, handler, argument);
 		}
 
 		static bool IsEngineType(Type type)
