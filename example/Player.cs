@@ -45,8 +45,8 @@ namespace Example
 
 		// Presses the scene's button wired to the handler (and argument), or the button of that name
 		// ("Card/icon1" names a button by its parents too); of several, the first that can be pressed.
-		// A handler that no button of the scene is wired to is called on the current screen, else on the
-		// first active object that has it. Answers false when the button is hidden or disabled.
+		// A handler without argument that no button of the scene is wired to is called on the current screen,
+		// else on the first active object that has it. Answers false when the button is hidden or disabled.
 		public static bool Tap(string handler, string argument = null)
 		{
 			Scenes.Wiring pressed = null;
@@ -68,6 +68,10 @@ namespace Example
 				pressed.button.onClick.Invoke();
 				return true;
 			}
+			if (argument != null)
+			{
+				throw new ArgumentException("no button " + handler + " " + argument + " on the screen");
+			}
 			List<MonoBehaviour> candidates = new List<MonoBehaviour>();
 			if (UIScreen.CurrentScreen != null)
 			{
@@ -76,10 +80,10 @@ namespace Example
 			candidates.AddRange(UnityEngine.Object.FindObjectsOfType<MonoBehaviour>());
 			foreach (MonoBehaviour behaviour in candidates)
 			{
-				MethodInfo method = Handler(behaviour.GetType(), handler, argument != null);
+				MethodInfo method = Handler(behaviour.GetType(), handler, false);
 				if (method != null)
 				{
-					method.Invoke(behaviour, argument == null ? null : new object[] { Argument(method, argument) });
+					method.Invoke(behaviour, null);
 					return true;
 				}
 			}
