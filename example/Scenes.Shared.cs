@@ -186,8 +186,9 @@ namespace Example
 			GameObject button = new GameObject("AdsButton");
 			button.SetActive(false);
 			button.AddComponent<Image>();
-			button.AddComponent<Button>();
+			Button press = button.AddComponent<Button>();
 			AdsButton adsButton = button.AddComponent<AdsButton>();
+			Wire(press, adsButton, "MoneyForAdvert");
 			adsButton.watchAdAndTimerLabel = Label("WatchAdAndTimer", button.transform, null);
 			adsButton.amountLabel = Label("Amount", button.transform, null);
 			Fill(adsButton);
@@ -200,8 +201,10 @@ namespace Example
 		{
 			new GameObject("IApiManager").AddComponent<IApiManager>();
 			GameObject button = new GameObject("NoAdsButton");
-			button.AddComponent<Button>();
-			return button.AddComponent<DisableAds>();
+			Button press = button.AddComponent<Button>();
+			DisableAds disableAds = button.AddComponent<DisableAds>();
+			Wire(press, disableAds, "DisabelAds");
+			return disableAds;
 		}
 
 		// The achievements button, shown by ShowAchievements while the player is signed in.
@@ -209,8 +212,9 @@ namespace Example
 		{
 			GameObject button = new GameObject("AchievementsButton");
 			button.SetActive(false);
-			button.AddComponent<Button>();
+			Button press = button.AddComponent<Button>();
 			AchiButton achievements = button.AddComponent<AchiButton>();
+			Wire(press, achievements, "ShowAchi");
 			GameObject show = new GameObject("ShowAchievements");
 			show.SetActive(false);
 			SetField(show.AddComponent<ShowAchievements>(), "achiButton", button);
