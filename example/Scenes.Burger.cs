@@ -58,9 +58,11 @@ namespace Example
 				select.items = new BMSelectLevelItem[BMUserCareer.maxLevel];
 				for (int i = 0; i < select.items.Length; i++)
 				{
-					BMSelectLevelItem item = Screen<BMSelectLevelItem>("Level_" + (i + 1));
-					item.transform.SetParent(select.transform);
-					item.button.onClick.AddListener(item.Play);
+					GameObject card = new GameObject("Level_" + (i + 1));
+					card.transform.SetParent(select.transform);
+					BMSelectLevelItem item = card.AddComponent<BMSelectLevelItem>();
+					item.button = Wire(card.AddComponent<Button>(), item, "Play");
+					Fill(item);
 					select.items[i] = item;
 				}
 			};
@@ -77,7 +79,14 @@ namespace Example
 
 			table[BMScenesList.YesNo] = () => Screen<BMYesNoScreen>("YesNo");
 
-			table[BMScenesList.Console] = () => Screen<BMConsoleScreen>("Console");
+			table[BMScenesList.Console] = () =>
+			{
+				BMConsoleScreen console = Screen<BMConsoleScreen>("Console");
+				for (int digit = 0; digit < 10; digit++)
+				{
+					Wire(console.transform, "Digit" + digit, console, "AddValue", digit);
+				}
+			};
 
 			table[BMScenesList.InfoPopup] = () =>
 			{
@@ -94,6 +103,9 @@ namespace Example
 				score.stars = Children(score, "star", 3);
 				score.starsEmpty = Children(score, "starEmpty", 3);
 				score.ingredientsSprites = Sprites(BMEquipmentParam.eMax);
+				Wire(score.playButton.AddComponent<Button>(), score, "Play");
+				Wire(score.homeButton.AddComponent<Button>(), score, "Home");
+				Wire(score.restartButton.AddComponent<Button>(), score, "Restart");
 			};
 
 			table[BMScenesList.Congratulations] = () => Screen<BMCongratulationsScreen>("Congratulations");
@@ -107,6 +119,7 @@ namespace Example
 				shop.equipmentScroll = scroll;
 				shop.value1Bar = Screen<BMUpgradeBar>("value1Bar");
 				shop.value2Bar = Screen<BMUpgradeBar>("value2Bar");
+				Wire(shop.upgradeButton, shop, "Upgrade");
 				// the shop's cards, in the order the info popups point at (1 plates, 3 rolls, 4 cheese, 15 beef)
 				int[] cards = { BMEquipmentParam.eFryingPanNum, BMEquipmentParam.eBurgerPlate, BMEquipmentParam.eDeepFryerNum, BMEquipmentParam.eRoll,
 					BMEquipmentParam.eCheeseForBurger, BMEquipmentParam.eJuice, BMEquipmentParam.eCola, BMEquipmentParam.eFries,
@@ -122,6 +135,7 @@ namespace Example
 					card.AddComponent<RectTransform>();
 					card.transform.SetParent(scroll.transform);
 					BMEquipmentItem item = card.AddComponent<BMEquipmentItem>();
+					Wire(card.AddComponent<Button>(), scroll, "Active", i);
 					item.equipmentParamID = cards[i];
 					item.informationType = cards[i] == BMEquipmentParam.eDeepFryerNum || cards[i] == BMEquipmentParam.eIceCreamNum ? 2
 						: cards[i] == BMEquipmentParam.eFryingPanNum || cards[i] == BMEquipmentParam.eBurgerPlate ? 1 : 0;
@@ -158,6 +172,7 @@ namespace Example
 				shop.tipAmountBar = Screen<BMUpgradeBar>("tipAmountBar");
 				shop.tableSprite = Sprites(4);
 				shop.counterSprite = Sprites(4);
+				Wire(shop.upgradeButton, shop, "Upgrade");
 				// chairs first (the decoration popup points at item 0); 0 ribbon, 1 picture, 2 counter, 3 table
 				int[,] cards = { { BMDecorationParam.eChair, 0 }, { BMDecorationParam.eWall, 1 }, { BMDecorationParam.ePlant, 0 },
 					{ BMDecorationParam.eLamp, 0 }, { BMDecorationParam.eKitchenCounter, 2 }, { BMDecorationParam.eKitchenTables, 3 } };
@@ -168,6 +183,7 @@ namespace Example
 					card.AddComponent<RectTransform>();
 					card.transform.SetParent(scroll.transform);
 					BMUpgradeItem item = card.AddComponent<BMUpgradeItem>();
+					Wire(card.AddComponent<Button>(), scroll, "Active", i);
 					item.decorationParamID = cards[i, 0];
 					item.informationType = cards[i, 1];
 					Fill(item);
@@ -181,6 +197,10 @@ namespace Example
 					{
 						item.icon[j] = (RectTransform)Placeholder(typeof(RectTransform), "icon" + j, card.transform);
 						item.icon[j].gameObject.AddComponent<Image>();
+						if (icons > 1)
+						{
+							Wire(Wire(item.icon[j].gameObject.AddComponent<Button>(), item, "SelectIcon", j), scroll, "Active", i);
+						}
 						item.iconBG[j] = (RectTransform)Placeholder(typeof(RectTransform), "iconBG" + j, card.transform);
 					}
 					for (int j = 0; j < item.availableIcon.Length; j++)

@@ -114,6 +114,23 @@ public class BurgerScoreAndShopTests : BurgerPlayTest
 	}
 
 	[Fact]
+	public void AShortWalletCannotPressTheUpgradeButton()
+	{
+		StartFromChooser();
+		UserCareer.Instance.AddMoney(100f);
+		Player.Tap("KitchenButton");
+		Wait();
+		Player.Tap("EquipmentRoll");
+		Wait();
+		Assert.True(Player.Tap("Upgrade"));
+		Wait();
+
+		Assert.False(Player.Tap("Upgrade"));
+		Assert.Equal(0f, UserCareer.Instance.Money);
+		Assert.Equal(1, BMUserCareer.equipment[BMEquipmentParam.eRoll].GetCurrentLevel());
+	}
+
+	[Fact]
 	public void DecorationUpgradesAndVariantsChangeTheWaitingTimeAndTheTip()
 	{
 		StartFromChooser();
