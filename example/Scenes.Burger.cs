@@ -35,6 +35,7 @@ namespace Example
 			table[BMScenesList.MainMenu] = () =>
 			{
 				BMMainMenuScreen menu = Screen<BMMainMenuScreen>("MainMenu");
+				menu.newIngredientText.transform.SetParent(menu.newIngredient.transform);
 				BMSettingsScreen settings = Screen<BMSettingsScreen>("Settings");
 				settings.musicIcons = new[] { new Sprite(), new Sprite() };
 				settings.soundIcons = new[] { new Sprite(), new Sprite() };
@@ -73,6 +74,7 @@ namespace Example
 				info.stars = Children(info, "star", 3);
 				info.starsEmpty = Children(info, "starEmpty", 3);
 				info.goalPointer = Children(info, "goalPointer", 3);
+				info.newIngredientText.transform.SetParent(info.newIngredient.transform);
 			};
 
 			table[BMScenesList.Loading] = () => Screen<BMLoadingScreen>("Loading");
@@ -103,6 +105,12 @@ namespace Example
 				score.stars = Children(score, "star", 3);
 				score.starsEmpty = Children(score, "starEmpty", 3);
 				score.ingredientsSprites = Sprites(BMEquipmentParam.eMax);
+				foreach (Component part in new Component[] { score.ingredientPanel, score.ingredientInfoText, score.newIngredientText })
+				{
+					part.transform.SetParent(score.newIngredient.transform);
+				}
+				score.ingredientIcon.transform.SetParent(score.ingredientPanel);
+				score.ingredientName.transform.SetParent(score.ingredientPanel);
 				Wire(score.playButton.AddComponent<Button>(), score, "Play");
 				Wire(score.homeButton.AddComponent<Button>(), score, "Home");
 				Wire(score.restartButton.AddComponent<Button>(), score, "Restart");
@@ -120,6 +128,7 @@ namespace Example
 				shop.value1Bar = Screen<BMUpgradeBar>("value1Bar");
 				shop.value2Bar = Screen<BMUpgradeBar>("value2Bar");
 				Wire(shop.upgradeButton, shop, "Upgrade");
+				shop.upgradeButtonText.transform.SetParent(shop.upgradeButton.transform);
 				// the shop's cards, in the order the info popups point at (1 plates, 3 rolls, 4 cheese, 15 beef)
 				int[] cards = { BMEquipmentParam.eFryingPanNum, BMEquipmentParam.eBurgerPlate, BMEquipmentParam.eDeepFryerNum, BMEquipmentParam.eRoll,
 					BMEquipmentParam.eCheeseForBurger, BMEquipmentParam.eJuice, BMEquipmentParam.eCola, BMEquipmentParam.eFries,
@@ -159,6 +168,9 @@ namespace Example
 				BMTutorialEquipment tutorial = Screen<BMTutorialEquipment>("TutorialEquipment");
 				tutorial.upgradeButton = shop.upgradeButton;
 				tutorial.selectOvenID = 0;
+				tutorial.ovenSelectCardText.transform.SetParent(tutorial.ovenSelectCard.transform);
+				tutorial.ovenUpgradeText.transform.SetParent(tutorial.ovenUpgrade.transform);
+				tutorial.congratulationBuyText.transform.SetParent(tutorial.congratulationScreen.transform);
 			};
 
 			table[BMScenesList.Decoration] = () =>
@@ -173,6 +185,7 @@ namespace Example
 				shop.tableSprite = Sprites(4);
 				shop.counterSprite = Sprites(4);
 				Wire(shop.upgradeButton, shop, "Upgrade");
+				shop.upgradeButtonText.transform.SetParent(shop.upgradeButton.transform);
 				// chairs first (the decoration popup points at item 0); 0 ribbon, 1 picture, 2 counter, 3 table
 				int[,] cards = { { BMDecorationParam.eChair, 0 }, { BMDecorationParam.eWall, 1 }, { BMDecorationParam.ePlant, 0 },
 					{ BMDecorationParam.eLamp, 0 }, { BMDecorationParam.eKitchenCounter, 2 }, { BMDecorationParam.eKitchenTables, 3 } };
@@ -209,7 +222,8 @@ namespace Example
 					}
 					scroll.items[i] = item;
 				}
-				Screen<BMTutorialDecoration>("TutorialDecoration");
+				BMTutorialDecoration tutorial = Screen<BMTutorialDecoration>("TutorialDecoration");
+				tutorial.congratulationBuyText.transform.SetParent(tutorial.congratulationScreen.transform);
 			};
 		}
 
