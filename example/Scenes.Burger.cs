@@ -171,6 +171,7 @@ namespace Example
 				tutorial.ovenSelectCardText.transform.SetParent(tutorial.ovenSelectCard.transform);
 				tutorial.ovenUpgradeText.transform.SetParent(tutorial.ovenUpgrade.transform);
 				tutorial.congratulationBuyText.transform.SetParent(tutorial.congratulationScreen.transform);
+				Wire(tutorial.congratulationScreen.transform, "OkButton", tutorial, "HideCongratulation");
 			};
 
 			table[BMScenesList.Decoration] = () =>
@@ -224,6 +225,7 @@ namespace Example
 				}
 				BMTutorialDecoration tutorial = Screen<BMTutorialDecoration>("TutorialDecoration");
 				tutorial.congratulationBuyText.transform.SetParent(tutorial.congratulationScreen.transform);
+				Wire(tutorial.congratulationScreen.transform, "OkButton", tutorial, "HideCongratulation");
 			};
 		}
 
