@@ -219,8 +219,11 @@ namespace Example
 				select.items = new PMSelectLevelItem[PMUserCareer.maxLevel];
 				for (int i = 0; i < select.items.Length; i++)
 				{
-					PMSelectLevelItem item = Child<PMSelectLevelItem>(select.transform, "Level" + (i + 1));
-					item.button.onClick.AddListener(item.Play);
+					GameObject card = new GameObject("Level" + (i + 1));
+					card.transform.SetParent(select.transform);
+					PMSelectLevelItem item = card.AddComponent<PMSelectLevelItem>();
+					item.button = Wire(card.AddComponent<Button>(), item, "Play");
+					Fill(item);
 					select.items[i] = item;
 				}
 			};
@@ -241,7 +244,14 @@ namespace Example
 				yesNo.mainObject = yesNo.gameObject;
 			};
 
-			table[PMScenesList.Console] = () => Screen<PMConsoleScreen>();
+			table[PMScenesList.Console] = () =>
+			{
+				PMConsoleScreen console = Screen<PMConsoleScreen>();
+				for (int digit = 0; digit < 10; digit++)
+				{
+					Wire(console.transform, "Digit" + digit, console, "AddValue", digit);
+				}
+			};
 
 			table[PMScenesList.InfoPopup] = () =>
 			{
@@ -345,6 +355,7 @@ namespace Example
 			table[PMScenesList.FoodUpgrade] = () =>
 			{
 				PMEquipmentScreen screen = Screen<PMEquipmentScreen>();
+				Wire(screen.upgradeButton, screen, "Upgrade");
 				screen.value1Bar = Child<PMUpgradeBar>(screen.transform, "value1Bar");
 				screen.value2Bar = Child<PMUpgradeBar>(screen.transform, "value2Bar");
 				PMEquipmentScroll scroll = Child<PMEquipmentScroll>(screen.transform, "PMEquipmentScroll");
@@ -356,12 +367,15 @@ namespace Example
 					PMEquipmentParam.eTomatoes, PMEquipmentParam.eChampignone, PMEquipmentParam.eCake2, PMEquipmentParam.eSpinach,
 					PMEquipmentParam.eBacon, PMEquipmentParam.eShrimps, PMEquipmentParam.ePepper, PMEquipmentParam.eOnion,
 					PMEquipmentParam.eOlives, PMEquipmentParam.eJuice };
+				string[] names = { "Plates", "ServingPlates", "Ovens", "ThickCrust", "Ketchup", "Cheese", "Salami", "Mozzarella", "Tomatoes",
+					"Champignons", "ThinCrust", "Spinach", "Bacon", "Shrimps", "Pepper", "Onion", "Olives", "Juice" };
 				scroll.items = new PMEquipmentItem[cards.Length];
 				for (int i = 0; i < cards.Length; i++)
 				{
-					GameObject card = new GameObject("Equipment" + i);
+					GameObject card = new GameObject(names[i]);
 					card.transform.SetParent(scroll.transform);
 					card.AddComponent<RectTransform>();
+					Wire(card.AddComponent<Button>(), scroll, "Active", i);
 					PMEquipmentItem item = card.AddComponent<PMEquipmentItem>();
 					item.equipmentParamID = cards[i];
 					item.informationType = i < 3 ? 1 : 0;
@@ -383,6 +397,7 @@ namespace Example
 			table[PMScenesList.Decoration] = () =>
 			{
 				PMDecorationScreen screen = Screen<PMDecorationScreen>();
+				Wire(screen.upgradeButton, screen, "Upgrade");
 				screen.waitingTimeBar = Child<PMUpgradeBar>(screen.transform, "waitingTimeBar");
 				screen.tipAmountBar = Child<PMUpgradeBar>(screen.transform, "tipAmountBar");
 				screen.tableSprite = Sprites(4);
@@ -395,12 +410,14 @@ namespace Example
 					new[] { PMDecorationParam.ePlant, PMUpgradeItem.TYPE_NORMAL }, new[] { PMDecorationParam.eLamp, PMUpgradeItem.TYPE_NORMAL },
 					new[] { PMDecorationParam.eKitchenCounter, PMUpgradeItem.TYPE_SECOND_ICON }, new[] { PMDecorationParam.eKitchenTables, PMUpgradeItem.TYPE_SECOND_ICON_2 },
 					new[] { PMDecorationParam.eOven, PMUpgradeItem.TYPE_ICON } };
+				string[] names = { "Chairs", "Walls", "Plant", "Lamp", "Counter", "Tables", "Oven" };
 				scroll.items = new PMUpgradeItem[cards.Length];
 				for (int i = 0; i < cards.Length; i++)
 				{
-					GameObject card = new GameObject("Decoration" + i);
+					GameObject card = new GameObject(names[i]);
 					card.transform.SetParent(scroll.transform);
 					card.AddComponent<RectTransform>();
+					Wire(card.AddComponent<Button>(), scroll, "Active", i);
 					PMUpgradeItem item = card.AddComponent<PMUpgradeItem>();
 					item.decorationParamID = cards[i][0];
 					item.informationType = cards[i][1];
@@ -415,6 +432,7 @@ namespace Example
 						if (k < item.availableIcon.Length)
 						{
 							item.availableIcon[k] = Child<Image>(card.transform, "available" + k);
+							Wire(Wire(item.icon[k].gameObject.AddComponent<Button>(), item, "SelectIcon", k), scroll, "Active", i);
 						}
 					}
 					Fill(item);
