@@ -200,6 +200,7 @@ namespace Example
 				settings.soundIcons = Sprites(2);
 				PMCreditsScreen credits = Screen<PMCreditsScreen>();
 				settings.creditsScreen = credits;
+				menu.newIngredientText.transform.SetParent(menu.newIngredient.transform);
 				menu.settingsScreen = settings;
 				settings.DisableScreen();
 				settings.HideScreen();
@@ -234,6 +235,7 @@ namespace Example
 				info.stars = Children(info.transform, "star", 3);
 				info.starsEmpty = Children(info.transform, "starEmpty", 3);
 				info.goalPointer = Children(info.transform, "goalPointer", 3);
+				info.newIngredientText.transform.SetParent(info.newIngredient.transform);
 			};
 
 			table[PMScenesList.Loading] = () => Screen<PMLoadingScreen>();
@@ -350,12 +352,21 @@ namespace Example
 				PizzaScreen<PMInteriorUpgradeManager>();
 			};
 
-			table[PMScenesList.Score] = () => PizzaScreen<PMScoreScreen>(3);
+			table[PMScenesList.Score] = () =>
+			{
+				PMScoreScreen score = PizzaScreen<PMScoreScreen>(3);
+				score.ingredientPanel.SetParent(score.newIngredient.transform);
+				score.ingredientIcon.transform.SetParent(score.ingredientPanel);
+				score.ingredientName.transform.SetParent(score.ingredientPanel);
+				score.ingredientInfoText.transform.SetParent(score.newIngredient.transform);
+				score.newIngredientText.transform.SetParent(score.newIngredient.transform);
+			};
 
 			table[PMScenesList.FoodUpgrade] = () =>
 			{
 				PMEquipmentScreen screen = Screen<PMEquipmentScreen>();
 				Wire(screen.upgradeButton, screen, "Upgrade");
+				screen.upgradeButtonText.transform.SetParent(screen.upgradeButton.transform);
 				screen.value1Bar = Child<PMUpgradeBar>(screen.transform, "value1Bar");
 				screen.value2Bar = Child<PMUpgradeBar>(screen.transform, "value2Bar");
 				PMEquipmentScroll scroll = Child<PMEquipmentScroll>(screen.transform, "PMEquipmentScroll");
@@ -398,6 +409,7 @@ namespace Example
 			{
 				PMDecorationScreen screen = Screen<PMDecorationScreen>();
 				Wire(screen.upgradeButton, screen, "Upgrade");
+				screen.upgradeButtonText.transform.SetParent(screen.upgradeButton.transform);
 				screen.waitingTimeBar = Child<PMUpgradeBar>(screen.transform, "waitingTimeBar");
 				screen.tipAmountBar = Child<PMUpgradeBar>(screen.transform, "tipAmountBar");
 				screen.tableSprite = Sprites(4);
