@@ -287,6 +287,23 @@ public class PizzaGameplayTests : PizzaTest
 	}
 
 	[Fact]
+	public void TheCoinsOfAWonLevelAreKeptForTheNextRun()
+	{
+		StartPizza();
+		NoTutorials();
+		Score(1, 40f, 0f);
+		UnityHost.Run(6f);
+		Player.Tap("Home");
+		Go(PMScenesList.MainMenu);
+
+		UnityHost.Reset(DataPath);
+		UnityHost.SceneBuilder = Scenes.Build;
+		PMUserCareer.Reset();
+		PMUserCareer.Load();
+		Assert.Equal(40f, UserCareer.Instance.Money);
+	}
+
+	[Fact]
 	public void TheScoreOffersEachShopHintOnceWhenAffordableAndCongratulatesAfterTheLastLevel()
 	{
 		StartPizza();

@@ -331,6 +331,7 @@ namespace GalleNo.PizzaManager
 			if (!isMoneyAdd)
 			{
 				UserCareer.Instance.AddMoney (gameplayMoney);
+				UserCareer.Instance.Save ();
 				isMoneyAdd = true;
 			}
 		}
