@@ -56,6 +56,8 @@ namespace Example
 				BMMainMenuScreen menu = Screen<BMMainMenuScreen>();
 				BMSettingsScreen settings = Screen<BMSettingsScreen>();
 				settings.creditsScreen = Screen<BMCreditsScreen>();
+				settings.creditsScreen.gameObject.SetActive(false);
+				settings.gameObject.SetActive(false);
 				menu.settingsScreen = settings;
 				menu.onBackScreen = Screen<BMExitScreen>();
 			};
@@ -70,6 +72,7 @@ namespace Example
 					GameObject item = new GameObject("Level_" + (i + 1));
 					item.transform.SetParent(select.transform);
 					select.items[i] = item.AddComponent<BMSelectLevelItem>();
+					select.items[i].button = Wire(item.AddComponent<Button>(), select.items[i], "Play");
 					Fill(select.items[i]);
 				}
 			};
@@ -90,13 +93,25 @@ namespace Example
 				SushiSprites(popup.spriteIcons);
 			};
 			table["sm_congratulations"] = () => Screen<BMCongratulationsScreen>();
-			table["sm_console"] = () => Screen<BMConsoleScreen>();
+			table["sm_console"] = () =>
+			{
+				BMConsoleScreen console = Screen<BMConsoleScreen>();
+				for (int i = 0; i < 10; i++)
+				{
+					Wire(console.transform, "Digit" + i, console, "AddValue", i);
+				}
+			};
 			table["sm_food_upgrade"] = () =>
 			{
 				BMEquipmentScreen equipment = Screen<BMEquipmentScreen>();
 				equipment.value1Bar = Child<BMUpgradeBar>(equipment.transform, "value1Bar");
 				equipment.value2Bar = Child<BMUpgradeBar>(equipment.transform, "value2Bar");
+				Wire(equipment.upgradeButton, equipment, "Upgrade").transform.SetParent(equipment.defaultBuyBtn.transform);
+				equipment.upgradeButtonText.transform.SetParent(equipment.upgradeButton.transform);
+				equipment.value1AddText.transform.SetParent(equipment.value1Bar.transform);
+				equipment.value2AddText.transform.SetParent(equipment.value2Bar.transform);
 				BuyCandyBtn candy = Child<BuyCandyBtn>(equipment.candyBuyBtn.transform, "BuyCandyBtn");
+				Wire(candy.GetComponent<Button>(), candy, "BuyCandy");
 				for (int i = 0; i < BMUserCareer.candyMaxNum; i++)
 				{
 					Placeholder(typeof(GameObject), "candy" + i, candy.fillBar);
@@ -107,10 +122,12 @@ namespace Example
 				equipmentScroll.items = new BMEquipmentItem[BMEquipmentParam.eMax];
 				for (int i = 0; i < equipmentScroll.items.Length; i++)
 				{
-					BMEquipmentItem item = Child<BMEquipmentItem>(equipmentScroll.transform, "Equipment_" + i);
+					int id = i == BMEquipmentParam.eGreenTea ? BMEquipmentParam.eWhiteTea : (i == BMEquipmentParam.eWhiteTea ? BMEquipmentParam.eGreenTea : i);
+					BMEquipmentItem item = Child<BMEquipmentItem>(equipmentScroll.transform, BMEquipmentParam.nameXML[id].Replace("Equipment", ""));
 					item.gameObject.AddComponent<RectTransform>();
 					item.icon.gameObject.AddComponent<Image>();
-					item.equipmentParamID = i == BMEquipmentParam.eGreenTea ? BMEquipmentParam.eWhiteTea : (i == BMEquipmentParam.eWhiteTea ? BMEquipmentParam.eGreenTea : i);
+					item.equipmentParamID = id;
+					Wire(item.gameObject.AddComponent<Button>(), equipmentScroll, "Active", i);
 					item.informationType = i == BMEquipmentParam.eCandies ? 1 : (i <= BMEquipmentParam.eWhiteTea ? 2 : 0);
 					item.upgradeLevelSprite = Sprites(3);
 					item.upgradeIcon = Sprites(4);
@@ -123,12 +140,16 @@ namespace Example
 				decoration.bonsaiSprite = Sprites(4);
 				decoration.lampUpgradeSprite = Sprites(4);
 				decoration.boatUpgradeSprites = Sprites(4);
-				BMDecorationScroll decorationScroll = Child<BMDecorationScroll>(decoration.transform, "DecorationScroll");
+				Wire(decoration.upgradeButton, decoration, "Upgrade");
+				decoration.upgradeButtonText.transform.SetParent(decoration.upgradeButton.transform);
+				// the decoration cards share the list with the equipment cards; the tab shows the decoration's panel
+				BMDecorationScroll decorationScroll = Screen<BMDecorationScroll>("DecorationScroll");
 				decoration.decorationScroll = decorationScroll;
 				decorationScroll.items = new BMUpgradeItem[BMDecorationParam.eMax];
 				for (int i = 0; i < decorationScroll.items.Length; i++)
 				{
-					BMUpgradeItem item = Child<BMUpgradeItem>(decorationScroll.transform, "Decoration_" + i);
+					BMUpgradeItem item = Child<BMUpgradeItem>(decorationScroll.transform, BMDecorationParam.nameXML[i]);
+					Wire(item.gameObject.AddComponent<Button>(), decorationScroll, "Active", i);
 					item.gameObject.AddComponent<RectTransform>();
 					item.decorationParamID = i;
 					item.informationType = i;
@@ -141,6 +162,7 @@ namespace Example
 					{
 						item.icon[j] = (RectTransform)Placeholder(typeof(RectTransform), "icon" + j, item.transform);
 						item.icon[j].gameObject.AddComponent<Image>();
+						Wire(Wire(item.icon[j].gameObject.AddComponent<Button>(), item, "SelectIcon", j), decorationScroll, "Active", i);
 						item.iconBG[j] = (RectTransform)Placeholder(typeof(RectTransform), "iconBG" + j, item.transform);
 						item.availableIcon[j] = (Image)Placeholder(typeof(Image), "available" + j, item.transform);
 					}
@@ -154,11 +176,18 @@ namespace Example
 				BMTutorialEquipment equipmentTutorial = Child<BMTutorialEquipment>(equipment.transform, "BMTutorialEquipment");
 				equipmentTutorial.upgradeButton = equipment.upgradeButton;
 				equipmentTutorial.selectOvenID = BMEquipmentParam.eSushiRoller;
-				Child<BMTutorialDecoration>(decoration.transform, "BMTutorialDecoration");
+				equipmentTutorial.ovenSelectCardText.transform.SetParent(equipmentTutorial.ovenSelectCard.transform);
+				equipmentTutorial.ovenUpgradeText.transform.SetParent(equipmentTutorial.ovenUpgrade.transform);
+				equipmentTutorial.congratulationBuyText.transform.SetParent(equipmentTutorial.congratulationScreen.transform);
+				Wire(equipmentTutorial.congratulationScreen.transform, "OK", equipmentTutorial, "HideCongratulation");
+				BMTutorialDecoration decorationTutorial = Child<BMTutorialDecoration>(decoration.transform, "BMTutorialDecoration");
+				decorationTutorial.congratulationBuyText.transform.SetParent(decorationTutorial.congratulationScreen.transform);
+				Wire(decorationTutorial.congratulationScreen.transform, "OK", decorationTutorial, "HideCongratulation");
+				decoration.gameObject.SetActive(false);
 
 				UpgradeMenu menu = Screen<UpgradeMenu>();
-				menu.foodTabBtn.onClick.AddListener(() => { decoration.gameObject.SetActive(false); equipment.gameObject.SetActive(true); UIScreen.CurrentScreen = equipment; });
-				menu.decorationTabBtn.onClick.AddListener(() => { equipment.gameObject.SetActive(false); decoration.gameObject.SetActive(true); UIScreen.CurrentScreen = decoration; });
+				Wire(Wire(Wire(menu.foodTabBtn, decoration, "HideScreen"), equipment, "ShowScreen"), equipment, "EnableScreen");
+				Wire(Wire(Wire(menu.decorationTabBtn, equipment, "HideScreen"), decoration, "ShowScreen"), decoration, "EnableScreen");
 			};
 			table["sm_gameplay"] = () => SushiKitchen();
 			table["sm_score"] = () =>
@@ -315,6 +344,21 @@ namespace Example
 			BMTutorialInfo info = Child<BMTutorialInfo>(kitchen, "BMTutorialInfo");
 			info.continueTexts = new Text[0];
 			info.skipTexts = new Text[0];
+			info.welcomeText.transform.SetParent(tutorial.welcome.transform);
+			info.takeCake.transform.SetParent(tutorial.takeCake.transform);
+			info.createPizza.transform.SetParent(tutorial.createPizza.transform);
+			info.bakePizza.transform.SetParent(tutorial.bakePizza.transform);
+			info.waitOven.transform.SetParent(tutorial.loadingWheel.transform);
+			info.burnPizza.transform.SetParent(tutorial.burnPizza.transform);
+			info.givePizza.transform.SetParent(tutorial.givePizza.transform);
+			info.giveJuice.transform.SetParent(tutorial.giveJuice.transform);
+			info.takeMoney.transform.SetParent(tutorial.takeMoney.transform);
+			info.customerTime.transform.SetParent(tutorial.customerTime.transform);
+			info.tutorialCompleted.transform.SetParent(tutorial.completed.transform);
+			info.upgradeNagScreen.transform.SetParent(tutorial.upgradeNagScreen.transform);
+			info.juiceWait.transform.SetParent(tutorial.loadingWheelTea.transform);
+			info.juicePour.transform.SetParent(tutorial.juicePour.transform);
+			info.giveCandy.transform.SetParent(tutorial.giveCandy_tut.transform);
 
 			SushiClipEvents clips = kitchen.gameObject.AddComponent<SushiClipEvents>();
 			clips.roller = roller;
@@ -380,13 +424,19 @@ namespace Example
 		}
 
 		// The events that the clips of the roller and the conveyor tiles carry, sent as the clips would:
-		// the roll hides the slots' ingredients and makes the dish when it ends; a tile's lap passes each
-		// seat in turn, and hands its dish on there.
+		// the roll hides the slots' ingredients and makes the dish when it ends; a tile's lap passes the
+		// seats one after another, each at its own point of the lap, and hands its dish on there.
 		public class SushiClipEvents : MonoBehaviour
 		{
 			public SushiRoller roller;
 			public MovingTableTile[] tiles;
 			public int seats;
+			float[] laps;
+
+			void Start()
+			{
+				laps = Array.ConvertAll(tiles, x => x.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).normalizedTime);
+			}
 
 			void Update()
 			{
@@ -401,19 +451,24 @@ namespace Example
 					}
 					roller.OnAnimDonePreparing();
 				}
-				foreach (MovingTableTile tile in tiles)
+				for (int i = 0; i < tiles.Length; i++)
 				{
-					Animator animator = tile.GetComponent<Animator>();
-					AnimatorStateInfo lap = animator.GetCurrentAnimatorStateInfo(0);
-					if (!animator.enabled || lap.normalizedTime < 1f)
-					{
-						continue;
-					}
-					animator.Play("TileMove", 0, lap.normalizedTime - 1f);
+					Animator animator = tiles[i].GetComponent<Animator>();
+					float time = animator.GetCurrentAnimatorStateInfo(0).normalizedTime;
 					for (int seat = 0; seat < seats; seat++)
 					{
-						tile.PassContainerToCustomer(seat);
+						float mark = (seat + 1f) / (seats + 1f);
+						if (laps[i] < mark && time >= mark)
+						{
+							tiles[i].PassContainerToCustomer(seat);
+						}
 					}
+					if (time >= 1f)
+					{
+						time -= 1f;
+						animator.Play("TileMove", 0, time);
+					}
+					laps[i] = time;
 				}
 			}
 		}

@@ -101,7 +101,7 @@ public class SushiGameplayTests : SushiTest
 			}
 			TakeCash();
 			BMCustomer[] waiting = Object.FindObjectOfType<BMCustomerManager>().customersList.Where(x => x != null && !x.isMoving).ToArray();
-			bool conveyorBusy = Object.FindObjectsOfType<MovingtableTilePlace>().Any(x => x.GetContainer() != null);
+			bool conveyorBusy = Object.FindObjectsOfType<MovingtableTilePlace>().Concat(Object.FindObjectOfType<SushiRoller>().ingredientSlots).Any(x => x.GetContainer() != null);
 			if (!conveyorBusy && waiting.Any(x => x.placeStore.orders.Any(o => o != null && o.GetComponent<BMFoodContainer>().orderID == 1)))
 			{
 				RollSalmonNigiri();

@@ -59,17 +59,14 @@ public class SushiShopTests : SushiTest
 	public void DecorationsChangeTheWaitingTimeAndTheTip()
 	{
 		OpenShop("101");
-		BMDecorationScroll scroll = Object.FindObjectOfType<BMDecorationScroll>();
 		BMUserCareer.UpdateWaitingTime();
 		float waiting = BMUserCareer.GetWaitingTime();
-		scroll.items[BMDecorationParam.eLamps].SelectIcon(1);
-		scroll.Active(BMDecorationParam.eLamps);
-		UnityHost.Run(0.5f);
+		Player.Execute("tap decorationTabBtn");
+		Player.Execute("tap Lamps/icon1");
 		BMDecorationScreen shop = Object.FindObjectOfType<BMDecorationScreen>();
 		Assert.Equal("Lamps", shop.titleText.text);
 		Assert.Equal("150", shop.upgradeButtonText.text);
-		shop.Upgrade();
-		UnityHost.Run(0.5f);
+		Player.Execute("tap Upgrade");
 
 		Assert.Equal(850f, UserCareer.Instance.Money);
 		Assert.Equal(1, BMUserCareer.decorationUpgrade[BMDecorationParam.eLamps].GetCurrentLevel());
