@@ -124,6 +124,19 @@ public class SushiGameplayTests : SushiTest
 	}
 
 	[Fact]
+	public void OneRollServesOneOfTwoCustomersWhoOrderedIt()
+	{
+		StartSushi();
+		PlayLevel(2);
+		BMCustomerManager customers = Object.FindObjectOfType<BMCustomerManager>();
+		Assert.True(UnityHost.RunUntil(() => customers.customersList.Count(x => x != null && !x.isMoving) == 2, 20f));
+		RollSalmonNigiri();
+		UnityHost.Run(8f);
+		Assert.Equal("3", Object.FindObjectOfType<BMHudScreen>().customerText.text);
+		Assert.Single(customers.moneyPlace, x => x.GetContainer() != null);
+	}
+
+	[Fact]
 	public void PauseStopsTheConveyorResumeRestartsItAndRestartAndHomeAskFirst()
 	{
 		StartSushi();
