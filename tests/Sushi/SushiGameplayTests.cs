@@ -101,7 +101,7 @@ public class SushiGameplayTests : SushiTest
 			}
 			TakeCash();
 			BMCustomer[] waiting = Object.FindObjectOfType<BMCustomerManager>().customersList.Where(x => x != null && !x.isMoving).ToArray();
-			bool conveyorBusy = Object.FindObjectsOfType<MovingtableTilePlace>().Any(x => x.GetContainer() != null);
+			bool conveyorBusy = Object.FindObjectsOfType<MovingtableTilePlace>().Concat(Object.FindObjectOfType<SushiRoller>().ingredientSlots).Any(x => x.GetContainer() != null);
 			if (!conveyorBusy && waiting.Any(x => x.placeStore.orders.Any(o => o != null && o.GetComponent<BMFoodContainer>().orderID == 1)))
 			{
 				RollSalmonNigiri();
@@ -121,6 +121,19 @@ public class SushiGameplayTests : SushiTest
 		Assert.True(BMGameplayManager.GetMoney() >= 3 * nigiri + 2 * tea);
 		Assert.Empty(UnityHost.Errors);
 		Assert.True(UnityHost.RunUntil(() => ActiveScene == "sm_score", 200f));
+	}
+
+	[Fact]
+	public void OneRollServesOneOfTwoCustomersWhoOrderedIt()
+	{
+		StartSushi();
+		PlayLevel(2);
+		BMCustomerManager customers = Object.FindObjectOfType<BMCustomerManager>();
+		Assert.True(UnityHost.RunUntil(() => customers.customersList.Count(x => x != null && !x.isMoving) == 2, 20f));
+		RollSalmonNigiri();
+		UnityHost.Run(8f);
+		Assert.Equal("3", Object.FindObjectOfType<BMHudScreen>().customerText.text);
+		Assert.Single(customers.moneyPlace, x => x.GetContainer() != null);
 	}
 
 	[Fact]
