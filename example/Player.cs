@@ -44,7 +44,7 @@ namespace Example
 		}
 
 		// Presses the scene's button wired to the handler (and argument), or the button of that name
-		// ("Card/icon1" names a button by its parents too); of several, the first that can be pressed.
+		// ("Card/icon1" names a button by its parents too); of several, the first that can be pressed, else the first shown.
 		// A handler without argument that no button of the scene is wired to is called on the current screen,
 		// else on the first active object that has it. Answers false when the button is hidden or disabled.
 		public static bool Tap(string handler, string argument = null)
@@ -53,7 +53,7 @@ namespace Example
 			foreach (Scenes.Wiring wiring in Scenes.Wirings)
 			{
 				if (wiring.button != null && (wiring.Named(handler) || wiring.handler == handler && wiring.argument == argument)
-					&& (pressed == null || !Pressable(pressed.button) && Pressable(wiring.button)))
+					&& (pressed == null || Rank(wiring.button) > Rank(pressed.button)))
 				{
 					pressed = wiring;
 				}
@@ -88,6 +88,12 @@ namespace Example
 				}
 			}
 			throw new ArgumentException("no handler " + handler + " on the screen");
+		}
+
+		// A button that can be pressed comes first, then a shown one, then a hidden one.
+		static int Rank(Button button)
+		{
+			return Pressable(button) ? 2 : button.gameObject.activeInHierarchy ? 1 : 0;
 		}
 
 		static bool Pressable(Button button)
