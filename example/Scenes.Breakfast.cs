@@ -112,8 +112,11 @@ namespace Example
 				screen.items = new BMSelectLevelItem[BMUserCareer.maxLevel];
 				for (int i = 0; i < screen.items.Length; i++)
 				{
-					screen.items[i] = Screen<BMSelectLevelItem>("level_" + (i + 1));
-					screen.items[i].transform.SetParent(screen.transform);
+					GameObject card = new GameObject("Level_" + (i + 1));
+					card.transform.SetParent(screen.transform);
+					screen.items[i] = card.AddComponent<BMSelectLevelItem>();
+					screen.items[i].button = Wire(card.AddComponent<Button>(), screen.items[i], "Play");
+					Fill(screen.items[i]);
 				}
 			};
 			table["br_level_info"] = () =>
@@ -126,7 +129,14 @@ namespace Example
 			};
 			table["br_loading"] = () => Screen<BMLoadingScreen>();
 			table["br_yesno"] = () => Screen<BMYesNoScreen>();
-			table["br_console"] = () => Screen<BMConsoleScreen>();
+			table["br_console"] = () =>
+			{
+				BMConsoleScreen screen = Screen<BMConsoleScreen>();
+				for (int i = 0; i < 10; i++)
+				{
+					Wire(screen.transform, "Digit" + i, screen, "AddValue", i);
+				}
+			};
 			table["br_info_popup"] = () =>
 			{
 				BMInfoScreen screen = Screen<BMInfoScreen>();
@@ -355,9 +365,13 @@ namespace Example
 				Fill(item);
 				item.icon.gameObject.AddComponent<Image>();
 				screen.equipmentScroll.items[i] = item;
+				Wire(card.AddComponent<Button>(), screen.equipmentScroll, "Active", i);
 			}
+			screen.upgradeButton.transform.SetParent(screen.defaultBuyBtn.transform);
+			Wire(screen.upgradeButton, screen, "Upgrade");
 			BuyCandyBtn candy = screen.candyBuyBtn.AddComponent<BuyCandyBtn>();
 			Fill(candy);
+			Wire(candy.GetComponent<Button>(), candy, "BuyCandy");
 			BreakfastObjects(candy.fillBar, "candy", BMUserCareer.candyMaxNum);
 			BMTutorialEquipment tutorial = Screen<BMTutorialEquipment>();
 			tutorial.upgradeButton = screen.upgradeButton;
@@ -385,6 +399,7 @@ namespace Example
 			screen.decorationScroll = Screen<BMDecorationScroll>();
 			screen.decorationScroll.gameObject.AddComponent<RectTransform>();
 			screen.decorationScroll.items = new BMUpgradeItem[BreakfastInteriorItems.Length];
+			Wire(screen.upgradeButton, screen, "Upgrade");
 			for (int i = 0; i < BreakfastInteriorItems.Length; i++)
 			{
 				GameObject card = new GameObject("item_" + BMDecorationParam.nameXML[BreakfastInteriorItems[i][0]]);
@@ -406,9 +421,11 @@ namespace Example
 					if (j < item.availableIcon.Length)
 					{
 						item.availableIcon[j] = Child<Image>(card.transform, "available_" + (j + 1));
+						Wire(Wire(item.icon[j].gameObject.AddComponent<Button>(), item, "SelectIcon", j), screen.decorationScroll, "Active", i);
 					}
 				}
 				screen.decorationScroll.items[i] = item;
+				Wire(card.AddComponent<Button>(), screen.decorationScroll, "Active", i);
 			}
 			Screen<BMTutorialDecoration>();
 		}
