@@ -79,7 +79,7 @@ namespace Example
 				sound.music = AudioSources(sound.transform, BreakfastMusic);
 				sound.mixer = new AudioMixer();
 				Screen<BMApplicationData>();
-				AdsManager ads = sound.gameObject.AddComponent<AdsManager>();
+				AdsManager ads = Child<AdsManager>(sound.transform, "AdsManager");
 				typeof(AdsManager).GetField("gamesAdLimit", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ads, 3);
 				BMLogoQuamelix logo = Screen<BMLogoQuamelix>();
 				logo.gameObject.AddComponent<Animator>().Play("logoQuamelix_Out");

@@ -26,6 +26,21 @@ public class BreakfastStartTests : BreakfastTest
 	}
 
 	[Fact]
+	public void BreakfastPickedASecondTimeShowsItsMenuBarAndWallet()
+	{
+		StartBreakfast();
+		UnityHost.PressKey(KeyCode.Escape);
+		UnityHost.Run(0.5f);
+		Assert.Equal("SelectBar", ActiveScene);
+		Player.Execute("tap LoadGame br_init");
+		Assert.True(UnityHost.RunUntil(() => ActiveScene == "br_main_menu", 10f));
+		UnityHost.Run(1f);
+		Assert.Equal("" + (int)UserCareer.Instance.Money, Object.FindObjectOfType<BMMenuBar>().moneyText.text);
+		Assert.NotNull(AdsManager.Instance);
+		Assert.Empty(UnityHost.Errors);
+	}
+
+	[Fact]
 	public void WhatOneRunSavesTheNextRunLoadsAndTheFirstRunStartsFresh()
 	{
 		StartBreakfast();
