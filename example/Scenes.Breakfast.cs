@@ -294,7 +294,38 @@ namespace Example
 				star.AddComponent<RectTransform>();
 			}
 
-			BMTutorial tutorial = Screen<BMTutorial>();
+			BMTutorialInfo texts = Screen<BMTutorialInfo>("TutorialTexts");
+			texts.continueTexts = new Text[0];
+			texts.skipTexts = new Text[0];
+			BMTutorial tutorial = new GameObject("BMTutorial").AddComponent<BMTutorial>();
+			foreach (string[] step in new[] { new[] { "welcomeText", "TID_TUTORIAL_1" }, new[] { "tutorialCompleted", "TID_TUTORIAL_8" }, new[] { "burnPizza", "TID_TUTORIAL_9" },
+				new[] { "customerTime", "TID_TUTORIAL_10" }, new[] { "upgradeNagScreen", "TID_TUTORIAL_12" } })
+			{
+				BMLangText label = ((Text)typeof(BMTutorialInfo).GetField(step[0]).GetValue(texts)).gameObject.AddComponent<BMLangText>();
+				label.stringID = step[1];
+			}
+			tutorial.welcome = texts.welcomeText.gameObject;
+			tutorial.takeCake = texts.takeCake.gameObject;
+			tutorial.createPizza = texts.createPizza.gameObject;
+			tutorial.bakePizza = texts.bakePizza.gameObject;
+			tutorial.loadingWheel = texts.waitOven.gameObject;
+			tutorial.burnPizza = texts.burnPizza.gameObject;
+			tutorial.givePizza = texts.givePizza.gameObject;
+			tutorial.giveJuice = texts.giveJuice.gameObject;
+			tutorial.takeMoney = texts.takeMoney.gameObject;
+			tutorial.customerTime = texts.customerTime.gameObject;
+			tutorial.completed = texts.tutorialCompleted.gameObject;
+			tutorial.upgradeNagScreen = texts.upgradeNagScreen.gameObject;
+			tutorial.screen_IceMelting = texts.screen_IceMelting.gameObject;
+			foreach (string[] step in new[] { new[] { "Toaster_Init", "TID_TUTORIAL_TOASTER_1" }, new[] { "Toaster_1", "TID_TUTORIAL_TOASTER_1" }, new[] { "Toaster_2", "TID_TUTORIAL_TOASTER_2" },
+				new[] { "Toaster_3", "TID_TUTORIAL_TOASTER_3" }, new[] { "Toaster_4", "TID_TUTORIAL_TOASTER_4" }, new[] { "Toaster_5", "TID_TUTORIAL_TOASTER_5" }, new[] { "Toaster_Finish", "TID_TUTORIAL_8" },
+				new[] { "FryingPan_Init", "TID_TUTORIAL_FRYINGPAN_1" }, new[] { "FryingPan_1", "TID_TUTORIAL_FRYINGPAN_1" }, new[] { "FryingPan_2", "TID_TUTORIAL_FRYINGPAN_2" },
+				new[] { "FryingPan_3", "TID_TUTORIAL_FRYINGPAN_3" }, new[] { "FryingPan_4", "TID_TUTORIAL_FRYINGPAN_4" }, new[] { "FryingPan_Finish", "TID_TUTORIAL_8" } })
+			{
+				BMLangText label = BreakfastLabel<BMLangText>(texts.transform, step[0]);
+				label.stringID = step[1];
+				typeof(BMTutorial).GetField("screen_" + step[0]).SetValue(tutorial, label.gameObject);
+			}
 			tutorial.customerManager = customers;
 			tutorial.takeCake_Cake = bread;
 			tutorial.takeCake_Plate = plate;
