@@ -344,28 +344,29 @@ namespace Example
 			tutorial.place_Pancake = pancake;
 		}
 
-		// The food shop's cards: equipment, what its bar shows (the candy card shows none of them), upgrade levels.
+		// The food shop's cards, in the order the info popups point at (1 bread, 2 butter, 7 cheese, 12 plates):
+		// equipment, what its bar shows (the candy card shows none of them), upgrade levels.
 		static readonly object[][] BreakfastShopItems =
 		{
 			new object[] { BMEquipmentParam.EquipmentId.DrinkJuice, 0, 4 },
+			new object[] { BMEquipmentParam.EquipmentId.BreadSandwich, 0, 3 },
+			new object[] { BMEquipmentParam.EquipmentId.AddonButter, 0, 3 },
 			new object[] { BMEquipmentParam.EquipmentId.DrinkYoghurt, 0, 4 },
 			new object[] { BMEquipmentParam.EquipmentId.DrinkCoffee, 0, 4 },
 			new object[] { BMEquipmentParam.EquipmentId.DrinkTea, 0, 4 },
-			new object[] { BMEquipmentParam.EquipmentId.BreadSandwich, 0, 3 },
-			new object[] { BMEquipmentParam.EquipmentId.AddonButter, 0, 3 },
 			new object[] { BMEquipmentParam.EquipmentId.AddonJam, 0, 3 },
-			new object[] { BMEquipmentParam.EquipmentId.AddonCottageCheese, 0, 3 },
-			new object[] { BMEquipmentParam.EquipmentId.BreadToast, 0, 3 },
 			new object[] { BMEquipmentParam.EquipmentId.AddonCheese, 0, 3 },
+			new object[] { BMEquipmentParam.EquipmentId.BreadToast, 0, 3 },
+			new object[] { BMEquipmentParam.EquipmentId.AddonCottageCheese, 0, 3 },
 			new object[] { BMEquipmentParam.EquipmentId.AddonTomato, 0, 3 },
 			new object[] { BMEquipmentParam.EquipmentId.AddonHam, 0, 3 },
+			new object[] { BMEquipmentParam.EquipmentId.DevicePlate, 1, 4 },
 			new object[] { BMEquipmentParam.EquipmentId.AddonLettuce, 0, 3 },
 			new object[] { BMEquipmentParam.EquipmentId.AddonFruits, 0, 3 },
 			new object[] { BMEquipmentParam.EquipmentId.AddonPowderedSugar, 0, 3 },
 			new object[] { BMEquipmentParam.EquipmentId.FriedPancake, 0, 3 },
 			new object[] { BMEquipmentParam.EquipmentId.FriedEgg, 0, 3 },
 			new object[] { BMEquipmentParam.EquipmentId.FriedSausage, 0, 3 },
-			new object[] { BMEquipmentParam.EquipmentId.DevicePlate, 1, 4 },
 			new object[] { BMEquipmentParam.EquipmentId.DeviceToaster, 2, 4 },
 			new object[] { BMEquipmentParam.EquipmentId.DeviceFryingPan, 1, 4 },
 			new object[] { BMEquipmentParam.EquipmentId.GiftCookie, 3, 1 },
