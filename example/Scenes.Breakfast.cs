@@ -103,6 +103,7 @@ namespace Example
 				exit.gameObject.AddComponent<Animator>();
 				exit.gameObject.SetActive(false);
 				menu.onBackScreen = exit;
+				BreakfastInto(menu.newIngredient, menu.newIngredientText);
 				BreakfastLabel<BMLangText>(menu.transform, "settings_label").stringID = "TID_SETTINGS";
 			};
 			table["br_menu_bar"] = () => Screen<BMMenuBar>();
@@ -125,6 +126,7 @@ namespace Example
 				screen.stars = BreakfastObjects(screen.transform, "star", 3);
 				screen.starsEmpty = BreakfastObjects(screen.transform, "star_empty", 3);
 				screen.goalPointer = BreakfastObjects(screen.transform, "goal_pointer", 3);
+				BreakfastInto(screen.newIngredient, screen.newIngredientText);
 				BreakfastLabel<BMUIText>(screen.transform, "play_label").GetComponent<Text>().text = "TID_PLAY";
 			};
 			table["br_loading"] = () => Screen<BMLoadingScreen>();
@@ -150,6 +152,8 @@ namespace Example
 			table["br_score"] = () =>
 			{
 				BMScoreScreen screen = Screen<BMScoreScreen>();
+				BreakfastInto(screen.newIngredient, screen.newIngredientText, screen.ingredientInfoText, screen.ingredientPanel);
+				BreakfastInto(screen.ingredientPanel.gameObject, screen.ingredientName, screen.ingredientIcon);
 				screen.stars = BreakfastObjects(screen.transform, "star", 3);
 				screen.starsEmpty = BreakfastObjects(screen.transform, "star_empty", 3);
 			};
@@ -389,6 +393,7 @@ namespace Example
 				newIngredient.transform.SetParent(card.transform);
 				Child<Text>(newIngredient.transform, "new_1_txt");
 				BMEquipmentItem item = card.AddComponent<BMEquipmentItem>();
+				item.newEquipment = newIngredient;
 				item.equipmentParamID = (BMEquipmentParam.EquipmentId)BreakfastShopItems[i][0];
 				item.informationType = (GalleNo.BreakfastManager.Share.EquipmentProgressKind)(int)BreakfastShopItems[i][1];
 				int levels = (int)BreakfastShopItems[i][2];
@@ -400,6 +405,9 @@ namespace Example
 				Wire(card.AddComponent<Button>(), screen.equipmentScroll, "Active", i);
 			}
 			screen.upgradeButton.transform.SetParent(screen.defaultBuyBtn.transform);
+			BreakfastInto(screen.upgradeButton.gameObject, screen.upgradeButtonText);
+			BreakfastInto(screen.value1Bar.gameObject, screen.value1AddText);
+			BreakfastInto(screen.value2Bar.gameObject, screen.value2AddText);
 			Wire(screen.upgradeButton, screen, "Upgrade");
 			BuyCandyBtn candy = screen.candyBuyBtn.AddComponent<BuyCandyBtn>();
 			Fill(candy);
@@ -407,6 +415,9 @@ namespace Example
 			BreakfastObjects(candy.fillBar, "candy", BMUserCareer.candyMaxNum);
 			BMTutorialEquipment tutorial = Screen<BMTutorialEquipment>();
 			tutorial.upgradeButton = screen.upgradeButton;
+			BreakfastInto(tutorial.ovenSelectCard, tutorial.ovenSelectCardText);
+			BreakfastInto(tutorial.ovenUpgrade, tutorial.ovenUpgradeText);
+			BreakfastInto(tutorial.congratulationScreen, tutorial.congratulationBuyText);
 			tutorial.selectOvenID = Array.FindIndex(BreakfastShopItems, item => (BMEquipmentParam.EquipmentId)item[0] == BMEquipmentParam.EquipmentId.DeviceFryingPan);
 		}
 
@@ -432,6 +443,9 @@ namespace Example
 			screen.decorationScroll.gameObject.AddComponent<RectTransform>();
 			screen.decorationScroll.items = new BMUpgradeItem[BreakfastInteriorItems.Length];
 			Wire(screen.upgradeButton, screen, "Upgrade");
+			BreakfastInto(screen.upgradeButton.gameObject, screen.upgradeButtonText);
+			BreakfastInto(screen.waitingTimeBar.gameObject, screen.waitingTimeValueText);
+			BreakfastInto(screen.tipAmountBar.gameObject, screen.tipAmountValueText);
 			for (int i = 0; i < BreakfastInteriorItems.Length; i++)
 			{
 				GameObject card = new GameObject("item_" + BMDecorationParam.nameXML[BreakfastInteriorItems[i][0]]);
@@ -459,7 +473,8 @@ namespace Example
 				screen.decorationScroll.items[i] = item;
 				Wire(card.AddComponent<Button>(), screen.decorationScroll, "Active", i);
 			}
-			Screen<BMTutorialDecoration>();
+			BMTutorialDecoration tutorial = Screen<BMTutorialDecoration>();
+			BreakfastInto(tutorial.congratulationScreen, tutorial.congratulationBuyText);
 		}
 
 		// A food prefab holding only its look (money, and dishes the code builds).
@@ -541,6 +556,15 @@ namespace Example
 			label.transform.SetParent(parent);
 			label.AddComponent<Text>();
 			return label.AddComponent<T>();
+		}
+
+		// Puts the parts of a panel that the code shows and hides inside it.
+		static void BreakfastInto(GameObject panel, params Component[] parts)
+		{
+			foreach (Component part in parts)
+			{
+				part.transform.SetParent(panel.transform);
+			}
 		}
 
 		static GameObject[] BreakfastObjects(Transform parent, string name, int count)
