@@ -159,7 +159,7 @@ namespace Example
 			};
 		}
 
-		// The smallest kitchen that plays the levels: two customer places, juice, bread and butter,
+		// The smallest kitchen that plays the levels: two customer places, juice, yoghurt, bread and butter,
 		// a plate, the trash, the toaster with toast and cheese, the frying pan with pancakes, cookies.
 		static void BreakfastGameplay()
 		{
@@ -217,6 +217,13 @@ namespace Example
 			DrinkDeviceUpgradeManager drinks = new GameObject("DrinkDevices").AddComponent<DrinkDeviceUpgradeManager>();
 			drinks.Equipment = BMEquipmentParam.EquipmentId.DrinkJuice;
 			drinks.Devices = new[] { juice.gameObject };
+			DrinkDevice yoghurt = BreakfastStation<DrinkDevice>("yoghurt", -8f, -4f, BMStoreType.Ingredient, dish("yoghurt_glass"));
+			yoghurt.visible = true;
+			yoghurt.menuCard = menuCard;
+			yoghurt.AnimationObject = (GameObject)Placeholder(typeof(GameObject), "pouring", yoghurt.transform);
+			DrinkDeviceUpgradeManager yoghurts = new GameObject("YoghurtDevices").AddComponent<DrinkDeviceUpgradeManager>();
+			yoghurts.Equipment = BMEquipmentParam.EquipmentId.DrinkYoghurt;
+			yoghurts.Devices = new[] { yoghurt.gameObject };
 
 			BMPlaceStore bread = BreakfastStation<BMPlaceStore>("bread", -4f, -4f, BMStoreType.Ingredient, dish("bread"));
 			BMPlaceStore butter = BreakfastStation<BMPlaceStore>("butter", -2f, -4f, BMStoreType.Ingredient, dish("butter"));
