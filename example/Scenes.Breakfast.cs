@@ -154,6 +154,9 @@ namespace Example
 				BMScoreScreen screen = Screen<BMScoreScreen>();
 				BreakfastInto(screen.newIngredient, screen.newIngredientText, screen.ingredientInfoText, screen.ingredientPanel);
 				BreakfastInto(screen.ingredientPanel.gameObject, screen.ingredientName, screen.ingredientIcon);
+				Wire(screen.playButton.AddComponent<Button>(), screen, "Play");
+				Wire(screen.restartButton.AddComponent<Button>(), screen, "Restart");
+				Wire(screen.homeButton.AddComponent<Button>(), screen, "Home");
 				screen.stars = BreakfastObjects(screen.transform, "star", 3);
 				screen.starsEmpty = BreakfastObjects(screen.transform, "star_empty", 3);
 			};
