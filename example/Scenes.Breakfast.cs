@@ -312,12 +312,11 @@ namespace Example
 			texts.continueTexts = new Text[0];
 			texts.skipTexts = new Text[0];
 			BMTutorial tutorial = new GameObject("BMTutorial").AddComponent<BMTutorial>();
-			foreach (string[] step in new[] { new[] { "welcomeText", "TID_TUTORIAL_1" }, new[] { "tutorialCompleted", "TID_TUTORIAL_8" }, new[] { "burnPizza", "TID_TUTORIAL_9" },
-				new[] { "customerTime", "TID_TUTORIAL_10" }, new[] { "upgradeNagScreen", "TID_TUTORIAL_12" } })
-			{
-				BMLangText label = ((Text)typeof(BMTutorialInfo).GetField(step[0]).GetValue(texts)).gameObject.AddComponent<BMLangText>();
-				label.stringID = step[1];
-			}
+			texts.welcomeText.gameObject.AddComponent<BMLangText>().stringID = "TID_TUTORIAL_1";
+			texts.tutorialCompleted.gameObject.AddComponent<BMLangText>().stringID = "TID_TUTORIAL_8";
+			texts.burnPizza.gameObject.AddComponent<BMLangText>().stringID = "TID_TUTORIAL_9";
+			texts.customerTime.gameObject.AddComponent<BMLangText>().stringID = "TID_TUTORIAL_10";
+			texts.upgradeNagScreen.gameObject.AddComponent<BMLangText>().stringID = "TID_TUTORIAL_12";
 			tutorial.welcome = texts.welcomeText.gameObject;
 			tutorial.takeCake = texts.takeCake.gameObject;
 			tutorial.createPizza = texts.createPizza.gameObject;
