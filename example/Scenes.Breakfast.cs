@@ -79,7 +79,7 @@ namespace Example
 				sound.music = AudioSources(sound.transform, BreakfastMusic);
 				sound.mixer = new AudioMixer();
 				Screen<BMApplicationData>();
-				AdsManager ads = sound.gameObject.AddComponent<AdsManager>();
+				AdsManager ads = Child<AdsManager>(sound.transform, "AdsManager");
 				typeof(AdsManager).GetField("gamesAdLimit", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ads, 3);
 				BMLogoQuamelix logo = Screen<BMLogoQuamelix>();
 				logo.gameObject.AddComponent<Animator>().Play("logoQuamelix_Out");
@@ -103,6 +103,7 @@ namespace Example
 				exit.gameObject.AddComponent<Animator>();
 				exit.gameObject.SetActive(false);
 				menu.onBackScreen = exit;
+				BreakfastInto(menu.newIngredient, menu.newIngredientText);
 				BreakfastLabel<BMLangText>(menu.transform, "settings_label").stringID = "TID_SETTINGS";
 			};
 			table["br_menu_bar"] = () => Screen<BMMenuBar>();
@@ -112,8 +113,11 @@ namespace Example
 				screen.items = new BMSelectLevelItem[BMUserCareer.maxLevel];
 				for (int i = 0; i < screen.items.Length; i++)
 				{
-					screen.items[i] = Screen<BMSelectLevelItem>("level_" + (i + 1));
-					screen.items[i].transform.SetParent(screen.transform);
+					GameObject card = new GameObject("Level_" + (i + 1));
+					card.transform.SetParent(screen.transform);
+					screen.items[i] = card.AddComponent<BMSelectLevelItem>();
+					screen.items[i].button = Wire(card.AddComponent<Button>(), screen.items[i], "Play");
+					Fill(screen.items[i]);
 				}
 			};
 			table["br_level_info"] = () =>
@@ -122,11 +126,19 @@ namespace Example
 				screen.stars = BreakfastObjects(screen.transform, "star", 3);
 				screen.starsEmpty = BreakfastObjects(screen.transform, "star_empty", 3);
 				screen.goalPointer = BreakfastObjects(screen.transform, "goal_pointer", 3);
+				BreakfastInto(screen.newIngredient, screen.newIngredientText);
 				BreakfastLabel<BMUIText>(screen.transform, "play_label").GetComponent<Text>().text = "TID_PLAY";
 			};
 			table["br_loading"] = () => Screen<BMLoadingScreen>();
 			table["br_yesno"] = () => Screen<BMYesNoScreen>();
-			table["br_console"] = () => Screen<BMConsoleScreen>();
+			table["br_console"] = () =>
+			{
+				BMConsoleScreen screen = Screen<BMConsoleScreen>();
+				for (int i = 0; i < 10; i++)
+				{
+					Wire(screen.transform, "Digit" + i, screen, "AddValue", i);
+				}
+			};
 			table["br_info_popup"] = () =>
 			{
 				BMInfoScreen screen = Screen<BMInfoScreen>();
@@ -140,12 +152,17 @@ namespace Example
 			table["br_score"] = () =>
 			{
 				BMScoreScreen screen = Screen<BMScoreScreen>();
+				BreakfastInto(screen.newIngredient, screen.newIngredientText, screen.ingredientInfoText, screen.ingredientPanel);
+				BreakfastInto(screen.ingredientPanel.gameObject, screen.ingredientName, screen.ingredientIcon);
+				Wire(screen.playButton.AddComponent<Button>(), screen, "Play");
+				Wire(screen.restartButton.AddComponent<Button>(), screen, "Restart");
+				Wire(screen.homeButton.AddComponent<Button>(), screen, "Home");
 				screen.stars = BreakfastObjects(screen.transform, "star", 3);
 				screen.starsEmpty = BreakfastObjects(screen.transform, "star_empty", 3);
 			};
 		}
 
-		// The smallest kitchen that plays the levels: two customer places, juice, bread and butter,
+		// The smallest kitchen that plays the levels: two customer places, juice, yoghurt, bread and butter,
 		// a plate, the trash, the toaster with toast and cheese, the frying pan with pancakes, cookies.
 		static void BreakfastGameplay()
 		{
@@ -203,6 +220,13 @@ namespace Example
 			DrinkDeviceUpgradeManager drinks = new GameObject("DrinkDevices").AddComponent<DrinkDeviceUpgradeManager>();
 			drinks.Equipment = BMEquipmentParam.EquipmentId.DrinkJuice;
 			drinks.Devices = new[] { juice.gameObject };
+			DrinkDevice yoghurt = BreakfastStation<DrinkDevice>("yoghurt", -8f, -4f, BMStoreType.Ingredient, dish("yoghurt_glass"));
+			yoghurt.visible = true;
+			yoghurt.menuCard = menuCard;
+			yoghurt.AnimationObject = (GameObject)Placeholder(typeof(GameObject), "pouring", yoghurt.transform);
+			DrinkDeviceUpgradeManager yoghurts = new GameObject("YoghurtDevices").AddComponent<DrinkDeviceUpgradeManager>();
+			yoghurts.Equipment = BMEquipmentParam.EquipmentId.DrinkYoghurt;
+			yoghurts.Devices = new[] { yoghurt.gameObject };
 
 			BMPlaceStore bread = BreakfastStation<BMPlaceStore>("bread", -4f, -4f, BMStoreType.Ingredient, dish("bread"));
 			BMPlaceStore butter = BreakfastStation<BMPlaceStore>("butter", -2f, -4f, BMStoreType.Ingredient, dish("butter"));
@@ -284,7 +308,37 @@ namespace Example
 				star.AddComponent<RectTransform>();
 			}
 
-			BMTutorial tutorial = Screen<BMTutorial>();
+			BMTutorialInfo texts = Screen<BMTutorialInfo>("TutorialTexts");
+			texts.continueTexts = new Text[0];
+			texts.skipTexts = new Text[0];
+			BMTutorial tutorial = new GameObject("BMTutorial").AddComponent<BMTutorial>();
+			texts.welcomeText.gameObject.AddComponent<BMLangText>().stringID = "TID_TUTORIAL_1";
+			texts.tutorialCompleted.gameObject.AddComponent<BMLangText>().stringID = "TID_TUTORIAL_8";
+			texts.burnPizza.gameObject.AddComponent<BMLangText>().stringID = "TID_TUTORIAL_9";
+			texts.customerTime.gameObject.AddComponent<BMLangText>().stringID = "TID_TUTORIAL_10";
+			texts.upgradeNagScreen.gameObject.AddComponent<BMLangText>().stringID = "TID_TUTORIAL_12";
+			tutorial.welcome = texts.welcomeText.gameObject;
+			tutorial.takeCake = texts.takeCake.gameObject;
+			tutorial.createPizza = texts.createPizza.gameObject;
+			tutorial.bakePizza = texts.bakePizza.gameObject;
+			tutorial.loadingWheel = texts.waitOven.gameObject;
+			tutorial.burnPizza = texts.burnPizza.gameObject;
+			tutorial.givePizza = texts.givePizza.gameObject;
+			tutorial.giveJuice = texts.giveJuice.gameObject;
+			tutorial.takeMoney = texts.takeMoney.gameObject;
+			tutorial.customerTime = texts.customerTime.gameObject;
+			tutorial.completed = texts.tutorialCompleted.gameObject;
+			tutorial.upgradeNagScreen = texts.upgradeNagScreen.gameObject;
+			tutorial.screen_IceMelting = texts.screen_IceMelting.gameObject;
+			foreach (string[] step in new[] { new[] { "Toaster_Init", "TID_TUTORIAL_TOASTER_1" }, new[] { "Toaster_1", "TID_TUTORIAL_TOASTER_1" }, new[] { "Toaster_2", "TID_TUTORIAL_TOASTER_2" },
+				new[] { "Toaster_3", "TID_TUTORIAL_TOASTER_3" }, new[] { "Toaster_4", "TID_TUTORIAL_TOASTER_4" }, new[] { "Toaster_5", "TID_TUTORIAL_TOASTER_5" }, new[] { "Toaster_Finish", "TID_TUTORIAL_8" },
+				new[] { "FryingPan_Init", "TID_TUTORIAL_FRYINGPAN_1" }, new[] { "FryingPan_1", "TID_TUTORIAL_FRYINGPAN_1" }, new[] { "FryingPan_2", "TID_TUTORIAL_FRYINGPAN_2" },
+				new[] { "FryingPan_3", "TID_TUTORIAL_FRYINGPAN_3" }, new[] { "FryingPan_4", "TID_TUTORIAL_FRYINGPAN_4" }, new[] { "FryingPan_Finish", "TID_TUTORIAL_8" } })
+			{
+				BMLangText label = BreakfastLabel<BMLangText>(texts.transform, step[0]);
+				label.stringID = step[1];
+				typeof(BMTutorial).GetField("screen_" + step[0]).SetValue(tutorial, label.gameObject);
+			}
 			tutorial.customerManager = customers;
 			tutorial.takeCake_Cake = bread;
 			tutorial.takeCake_Plate = plate;
@@ -303,28 +357,29 @@ namespace Example
 			tutorial.place_Pancake = pancake;
 		}
 
-		// The food shop's cards: equipment, what its bar shows (the candy card shows none of them), upgrade levels.
+		// The food shop's cards, in the order the info popups point at (1 bread, 2 butter, 7 cheese, 12 plates):
+		// equipment, what its bar shows (the candy card shows none of them), upgrade levels.
 		static readonly object[][] BreakfastShopItems =
 		{
 			new object[] { BMEquipmentParam.EquipmentId.DrinkJuice, 0, 4 },
+			new object[] { BMEquipmentParam.EquipmentId.BreadSandwich, 0, 3 },
+			new object[] { BMEquipmentParam.EquipmentId.AddonButter, 0, 3 },
 			new object[] { BMEquipmentParam.EquipmentId.DrinkYoghurt, 0, 4 },
 			new object[] { BMEquipmentParam.EquipmentId.DrinkCoffee, 0, 4 },
 			new object[] { BMEquipmentParam.EquipmentId.DrinkTea, 0, 4 },
-			new object[] { BMEquipmentParam.EquipmentId.BreadSandwich, 0, 3 },
-			new object[] { BMEquipmentParam.EquipmentId.AddonButter, 0, 3 },
 			new object[] { BMEquipmentParam.EquipmentId.AddonJam, 0, 3 },
-			new object[] { BMEquipmentParam.EquipmentId.AddonCottageCheese, 0, 3 },
-			new object[] { BMEquipmentParam.EquipmentId.BreadToast, 0, 3 },
 			new object[] { BMEquipmentParam.EquipmentId.AddonCheese, 0, 3 },
+			new object[] { BMEquipmentParam.EquipmentId.BreadToast, 0, 3 },
+			new object[] { BMEquipmentParam.EquipmentId.AddonCottageCheese, 0, 3 },
 			new object[] { BMEquipmentParam.EquipmentId.AddonTomato, 0, 3 },
 			new object[] { BMEquipmentParam.EquipmentId.AddonHam, 0, 3 },
+			new object[] { BMEquipmentParam.EquipmentId.DevicePlate, 1, 4 },
 			new object[] { BMEquipmentParam.EquipmentId.AddonLettuce, 0, 3 },
 			new object[] { BMEquipmentParam.EquipmentId.AddonFruits, 0, 3 },
 			new object[] { BMEquipmentParam.EquipmentId.AddonPowderedSugar, 0, 3 },
 			new object[] { BMEquipmentParam.EquipmentId.FriedPancake, 0, 3 },
 			new object[] { BMEquipmentParam.EquipmentId.FriedEgg, 0, 3 },
 			new object[] { BMEquipmentParam.EquipmentId.FriedSausage, 0, 3 },
-			new object[] { BMEquipmentParam.EquipmentId.DevicePlate, 1, 4 },
 			new object[] { BMEquipmentParam.EquipmentId.DeviceToaster, 2, 4 },
 			new object[] { BMEquipmentParam.EquipmentId.DeviceFryingPan, 1, 4 },
 			new object[] { BMEquipmentParam.EquipmentId.GiftCookie, 3, 1 },
@@ -347,6 +402,7 @@ namespace Example
 				newIngredient.transform.SetParent(card.transform);
 				Child<Text>(newIngredient.transform, "new_1_txt");
 				BMEquipmentItem item = card.AddComponent<BMEquipmentItem>();
+				item.newEquipment = newIngredient;
 				item.equipmentParamID = (BMEquipmentParam.EquipmentId)BreakfastShopItems[i][0];
 				item.informationType = (GalleNo.BreakfastManager.Share.EquipmentProgressKind)(int)BreakfastShopItems[i][1];
 				int levels = (int)BreakfastShopItems[i][2];
@@ -355,12 +411,22 @@ namespace Example
 				Fill(item);
 				item.icon.gameObject.AddComponent<Image>();
 				screen.equipmentScroll.items[i] = item;
+				Wire(card.AddComponent<Button>(), screen.equipmentScroll, "Active", i);
 			}
+			screen.upgradeButton.transform.SetParent(screen.defaultBuyBtn.transform);
+			BreakfastInto(screen.upgradeButton.gameObject, screen.upgradeButtonText);
+			BreakfastInto(screen.value1Bar.gameObject, screen.value1AddText);
+			BreakfastInto(screen.value2Bar.gameObject, screen.value2AddText);
+			Wire(screen.upgradeButton, screen, "Upgrade");
 			BuyCandyBtn candy = screen.candyBuyBtn.AddComponent<BuyCandyBtn>();
 			Fill(candy);
+			Wire(candy.GetComponent<Button>(), candy, "BuyCandy");
 			BreakfastObjects(candy.fillBar, "candy", BMUserCareer.candyMaxNum);
 			BMTutorialEquipment tutorial = Screen<BMTutorialEquipment>();
 			tutorial.upgradeButton = screen.upgradeButton;
+			BreakfastInto(tutorial.ovenSelectCard, tutorial.ovenSelectCardText);
+			BreakfastInto(tutorial.ovenUpgrade, tutorial.ovenUpgradeText);
+			BreakfastInto(tutorial.congratulationScreen, tutorial.congratulationBuyText);
 			tutorial.selectOvenID = Array.FindIndex(BreakfastShopItems, item => (BMEquipmentParam.EquipmentId)item[0] == BMEquipmentParam.EquipmentId.DeviceFryingPan);
 		}
 
@@ -385,6 +451,10 @@ namespace Example
 			screen.decorationScroll = Screen<BMDecorationScroll>();
 			screen.decorationScroll.gameObject.AddComponent<RectTransform>();
 			screen.decorationScroll.items = new BMUpgradeItem[BreakfastInteriorItems.Length];
+			Wire(screen.upgradeButton, screen, "Upgrade");
+			BreakfastInto(screen.upgradeButton.gameObject, screen.upgradeButtonText);
+			BreakfastInto(screen.waitingTimeBar.gameObject, screen.waitingTimeValueText);
+			BreakfastInto(screen.tipAmountBar.gameObject, screen.tipAmountValueText);
 			for (int i = 0; i < BreakfastInteriorItems.Length; i++)
 			{
 				GameObject card = new GameObject("item_" + BMDecorationParam.nameXML[BreakfastInteriorItems[i][0]]);
@@ -406,11 +476,14 @@ namespace Example
 					if (j < item.availableIcon.Length)
 					{
 						item.availableIcon[j] = Child<Image>(card.transform, "available_" + (j + 1));
+						Wire(Wire(item.icon[j].gameObject.AddComponent<Button>(), item, "SelectIcon", j), screen.decorationScroll, "Active", i);
 					}
 				}
 				screen.decorationScroll.items[i] = item;
+				Wire(card.AddComponent<Button>(), screen.decorationScroll, "Active", i);
 			}
-			Screen<BMTutorialDecoration>();
+			BMTutorialDecoration tutorial = Screen<BMTutorialDecoration>();
+			BreakfastInto(tutorial.congratulationScreen, tutorial.congratulationBuyText);
 		}
 
 		// A food prefab holding only its look (money, and dishes the code builds).
@@ -492,6 +565,15 @@ namespace Example
 			label.transform.SetParent(parent);
 			label.AddComponent<Text>();
 			return label.AddComponent<T>();
+		}
+
+		// Puts the parts of a panel that the code shows and hides inside it.
+		static void BreakfastInto(GameObject panel, params Component[] parts)
+		{
+			foreach (Component part in parts)
+			{
+				part.transform.SetParent(panel.transform);
+			}
 		}
 
 		static GameObject[] BreakfastObjects(Transform parent, string name, int count)
