@@ -60,8 +60,11 @@ namespace Example
 				screen.items = new BMSelectLevelItem[LevelManager.LevelCount];
 				for (int i = 0; i < screen.items.Length; i++)
 				{
-					screen.items[i] = Screen<BMSelectLevelItem>("Level " + (i + 1));
-					screen.items[i].transform.SetParent(screen.transform);
+					GameObject card = new GameObject("Level" + (i + 1));
+					card.transform.SetParent(screen.transform);
+					screen.items[i] = card.AddComponent<BMSelectLevelItem>();
+					screen.items[i].button = Wire(card.AddComponent<Button>(), screen.items[i], "Play");
+					Fill(screen.items[i]);
 				}
 			};
 
@@ -75,7 +78,14 @@ namespace Example
 
 			table[BMScenesList.Loading] = () => Screen<BMLoadingScreen>();
 
-			table[BMScenesList.Console] = () => Screen<BMConsoleScreen>();
+			table[BMScenesList.Console] = () =>
+			{
+				BMConsoleScreen screen = Screen<BMConsoleScreen>();
+				for (int i = 0; i < 10; i++)
+				{
+					Wire(screen.transform, "Digit" + i, screen, "AddValue", i);
+				}
+			};
 
 			table[BMScenesList.InfoPopup] = () =>
 			{
@@ -197,8 +207,7 @@ namespace Example
 				BMHudScreen hud = Screen<BMHudScreen>();
 				Button callButton = (Button)Placeholder(typeof(Button), "CallCustomerButton", hud.transform);
 				TutorialButtonClick callClick = callButton.gameObject.AddComponent<TutorialButtonClick>();
-				callButton.onClick.AddListener(hud.CallNextCustomer);
-				callButton.onClick.AddListener(callClick.DoClick);
+				Wire(Wire(callButton, hud, "CallNextCustomer"), callClick, "DoClick");
 
 				// The tutorials: each stage waits for one action on its objects.
 				GameObject bowl1 = GameObject.Find("Bowl1");
@@ -245,7 +254,7 @@ namespace Example
 			{
 				Screen<TutorialSystem>().Stages = new TutorialStage[0];
 				BMEquipmentScreen screen = Screen<BMEquipmentScreen>();
-				screen.upgradeButton.onClick.AddListener(screen.Upgrade);
+				Wire(screen.upgradeButton, screen, "Upgrade");
 				screen.value1Bar = Screen<BMUpgradeBar>("value1Bar");
 				screen.value2Bar = Screen<BMUpgradeBar>("value2Bar");
 				screen.equipmentScroll = Screen<BMEquipmentScroll>();
@@ -275,6 +284,7 @@ namespace Example
 					GameObject newText = new GameObject("new_1_txt");
 					newText.transform.SetParent(newIngredient.transform);
 					newText.AddComponent<Text>();
+					Wire(Wire(row.gameObject.AddComponent<Button>(), screen.equipmentScroll, "Active", i), row, "HandleButtonClick");
 					screen.equipmentScroll.items[i] = row;
 				}
 			};
@@ -285,7 +295,7 @@ namespace Example
 			{
 				Screen<TutorialSystem>().Stages = new TutorialStage[0];
 				BMDecorationScreen screen = Screen<BMDecorationScreen>();
-				screen.upgradeButton.onClick.AddListener(screen.Upgrade);
+				Wire(screen.upgradeButton, screen, "Upgrade");
 				screen.waitingTimeBar = Screen<BMUpgradeBar>("waitingTimeBar");
 				screen.tipAmountBar = Screen<BMUpgradeBar>("tipAmountBar");
 				screen.tableSprite = Sprites(4);
@@ -316,8 +326,10 @@ namespace Example
 						if (icons > 1)
 						{
 							row.availableIcon[j] = (Image)Placeholder(typeof(Image), "available" + j, row.transform);
+							Wire(Wire(row.icon[j].gameObject.AddComponent<Button>(), row, "SelectIcon", j), screen.decorationScroll, "Active", i);
 						}
 					}
+					Wire(row.gameObject.AddComponent<Button>(), screen.decorationScroll, "Active", i);
 					screen.decorationScroll.items[i] = row;
 				}
 			};
@@ -329,6 +341,9 @@ namespace Example
 				screen.starsEmpty = new GameObject[3];
 				SaladFill(screen.stars, "star", screen.transform);
 				SaladFill(screen.starsEmpty, "starEmpty", screen.transform);
+				Wire(screen.playButton.AddComponent<Button>(), screen, "Play");
+				Wire(screen.restartButton.AddComponent<Button>(), screen, "Restart");
+				Wire(screen.homeButton.AddComponent<Button>(), screen, "Home");
 			};
 		}
 
