@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using GalleNo;
 using GalleNo.SaladManager;
 using UnityEngine;
@@ -34,7 +35,11 @@ namespace Example
 				logo.nextScreen = splash;
 			};
 
-			table[BMScenesList.MenuBar] = () => Screen<BMMenuBar>();
+			table[BMScenesList.MenuBar] = () =>
+			{
+				BMMenuBar bar = Screen<BMMenuBar>();
+				Wire(bar.exitButton.gameObject.AddComponent<Button>(), bar, "onBack");
+			};
 
 			table[BMScenesList.MainMenu] = () =>
 			{
@@ -252,7 +257,7 @@ namespace Example
 			// The kitchen shop: one row for each equipment item, the bowls first and the yoghurt machine last.
 			table[BMScenesList.FoodUpgrade] = () =>
 			{
-				Screen<TutorialSystem>().Stages = new TutorialStage[0];
+				TutorialSystem tutorials = Screen<TutorialSystem>();
 				BMEquipmentScreen screen = Screen<BMEquipmentScreen>();
 				Wire(screen.upgradeButton, screen, "Upgrade");
 				screen.value1Bar = Screen<BMUpgradeBar>("value1Bar");
@@ -287,15 +292,17 @@ namespace Example
 					Wire(Wire(row.gameObject.AddComponent<Button>(), screen.equipmentScroll, "Active", i), row, "HandleButtonClick");
 					screen.equipmentScroll.items[i] = row;
 				}
+				BMEquipmentItem[] rows = screen.equipmentScroll.items;
+				tutorials.Stages = SaladShopStages(1, rows[0].gameObject, screen.upgradeButton).Concat(SaladShopStages(2, rows[1].gameObject, screen.upgradeButton)).Concat(SaladShopStages(3, rows[rows.Length - 1].gameObject, screen.upgradeButton)).ToArray();
 			};
 
 			// The interior shop: the chairs, plants and lamps go up level by level, the walls change
 			// between variants, the counter and the tables are bought one by one.
 			table[BMScenesList.Decoration] = () =>
 			{
-				Screen<TutorialSystem>().Stages = new TutorialStage[0];
+				TutorialSystem tutorials = Screen<TutorialSystem>();
 				BMDecorationScreen screen = Screen<BMDecorationScreen>();
-				Wire(screen.upgradeButton, screen, "Upgrade");
+				Wire(Wire(screen.upgradeButton, screen, "Upgrade"), screen.upgradeButton.gameObject.AddComponent<TutorialButtonClick>(), "DoClick");
 				screen.waitingTimeBar = Screen<BMUpgradeBar>("waitingTimeBar");
 				screen.tipAmountBar = Screen<BMUpgradeBar>("tipAmountBar");
 				screen.tableSprite = Sprites(4);
@@ -329,9 +336,10 @@ namespace Example
 							Wire(Wire(row.icon[j].gameObject.AddComponent<Button>(), row, "SelectIcon", j), screen.decorationScroll, "Active", i);
 						}
 					}
-					Wire(row.gameObject.AddComponent<Button>(), screen.decorationScroll, "Active", i);
+					Wire(Wire(row.gameObject.AddComponent<Button>(), screen.decorationScroll, "Active", i), row.gameObject.AddComponent<TutorialButtonClick>(), "DoClick");
 					screen.decorationScroll.items[i] = row;
 				}
+				tutorials.Stages = SaladShopStages(4, screen.decorationScroll.items[0].gameObject, screen.upgradeButton);
 			};
 
 			table[BMScenesList.Score] = () =>
@@ -375,6 +383,17 @@ namespace Example
 			stage.Popup.AddComponent<Text>().text = id;
 			stage.Popup.AddComponent<TutorialButtonClick>();
 			return stage;
+		}
+
+		// A shop tutorial: tap the item's card, buy the upgrade, then go back with the popup's button.
+		static TutorialStage[] SaladShopStages(int tutorial, GameObject card, Button upgradeButton)
+		{
+			string id = "menu_equipment_tutorial_" + tutorial + "_stage_";
+			TutorialStage back = SaladStage(id + 3, TutorialAction.Click, null, null, null);
+			back.Source = back.Popup;
+			Wire(back.Popup.AddComponent<Button>(), back.Popup.GetComponent<TutorialButtonClick>(), "DoBack");
+			TutorialStage upgrade = SaladStage(id + 2, TutorialAction.Click, upgradeButton.gameObject, null, back);
+			return new[] { SaladStage(id + 1, TutorialAction.Click, card, null, upgrade), upgrade, back };
 		}
 
 		static GameObject[] SaladSprites(Transform parent, string name, int count)
