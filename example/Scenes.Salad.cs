@@ -369,7 +369,7 @@ namespace Example
 			return prefab;
 		}
 
-		// A tutorial stage with its popup, whose button skips the tutorials.
+		// A tutorial stage with its popup, which shows the stage's text and whose button skips the tutorials.
 		static TutorialStage SaladStage(string id, TutorialAction action, GameObject source, GameObject destination, TutorialStage next)
 		{
 			TutorialStage stage = new GameObject(id).AddComponent<TutorialStage>();
@@ -380,7 +380,8 @@ namespace Example
 			stage.Next = next;
 			stage.Popup = new GameObject(id + "_popup");
 			stage.Popup.transform.SetParent(stage.transform);
-			stage.Popup.AddComponent<Text>().text = id;
+			stage.Popup.AddComponent<Text>().text = "TID_" + id.ToUpperInvariant();
+			stage.Popup.AddComponent<BMUIText>();
 			stage.Popup.AddComponent<TutorialButtonClick>();
 			return stage;
 		}

@@ -166,12 +166,12 @@ public class SaladGameplayTests : SaladTest
 		Player.Tap("GoToShop");
 		UnityHost.Run(0.5f);
 		Assert.Equal(0, Find<BMEquipmentScroll>().GetCurrentItem());
-		Assert.Contains("menu_equipment_tutorial_1_stage_1", Player.Texts());
+		Assert.Contains("Tap the salad bowls.", Player.Texts());
 		Player.Tap("CREATOR_VegetableSalads");
 		Player.Tap("Upgrade");
 		UnityHost.Run(0.5f);
 		Assert.Equal(2, EquipmentUpgradeManager.Instance.GetDescriptor(EquipmentItem.CREATOR_VegetableSalads).EQ_UpgradeLevel);
-		Assert.Contains("menu_equipment_tutorial_1_stage_3", Player.Texts());
+		Assert.Contains("Tap here to go back and play.", Player.Texts());
 		Player.Tap("DoBack");
 		UnityHost.Run(0.5f);
 		Assert.Equal(BMScenesList.LevelInfo, ActiveScene);
@@ -349,34 +349,34 @@ public class SaladTutorialTests : SaladTest
 		Play(0);
 		TutorialSystem tutorials = TutorialSystem.Instance;
 		Assert.True(tutorials.IsTutorialActive);
-		Assert.Contains("tutorial_1_stage_0", Player.Texts());
+		Assert.Contains("Drag the lettuce into a bowl.", Player.Texts());
 
 		Drag(At("Tomato"), At("Bowl1"));
-		Assert.Contains("tutorial_1_stage_0", Player.Texts());
+		Assert.Contains("Drag the lettuce into a bowl.", Player.Texts());
 		Drag(At("Lettuce"), At("Bowl1"));
-		Assert.Contains("tutorial_1_stage_1", Player.Texts());
-		Assert.DoesNotContain("tutorial_1_stage_0", Player.Texts());
+		Assert.Contains("Now add the tomato.", Player.Texts());
+		Assert.DoesNotContain("Drag the lettuce into a bowl.", Player.Texts());
 		Drag(At("Tomato"), At("Bowl1"));
 		Vector3 seat = SeatedCustomer();
 		Assert.Equal(0f, GameplayManager.Instance.LevelTime);
 		Drag(At("Bowl1"), seat);
 		UnityHost.Run(0.5f);
-		Assert.Contains("tutorial_1_stage_3", Player.Texts());
+		Assert.Contains("Tap the money to collect it.", Player.Texts());
 		Click(At("MoneyPlace3"));
 		Assert.True(GameplayManager.Instance.Money > 0f);
 
 		UnityHost.Run(0.5f);
-		Assert.Contains("tutorial_3_stage_1", Player.Texts());
+		Assert.Contains("Tap the vanilla button to make a yoghurt.", Player.Texts());
 		Click(At("YoghurtVanilla"));
 		UnityHost.Run(2.5f);
-		Assert.Contains("tutorial_3_stage_3", Player.Texts());
+		Assert.Contains("Drag the yoghurt to the customer.", Player.Texts());
 		seat = SeatedCustomer();
 		Drag(At("YoghurtMachine"), seat);
 		UnityHost.Run(0.5f);
 		Click(At("MoneyPlace3"));
 
 		UnityHost.Run(0.5f);
-		Assert.Contains("tutorial_5_stage_0", Player.Texts());
+		Assert.Contains("Tap this button to call the next customer at once.", Player.Texts());
 		Assert.True(TutorialsList.CallCustomerButtonTutorial.IsExecuting);
 		Player.Find("CallCustomerButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
 		UnityHost.Run(0.5f);
@@ -403,7 +403,7 @@ public class SaladTutorialTests : SaladTest
 		Assert.True(GameplayManager.Instance.LevelTime > 0f);
 
 		Play(9);
-		Assert.Contains("tutorial_2_stage_0", Player.Texts());
+		Assert.Contains("Drag the kiwi into the fruit bowl.", Player.Texts());
 		Player.Find("tutorial_2_stage_0_popup").GetComponent<TutorialButtonClick>().DoSkip();
 		Assert.False(TutorialSystem.Instance.IsTutorialActive);
 
