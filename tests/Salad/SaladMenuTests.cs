@@ -160,5 +160,6 @@ public class SaladLevelTests : SaladTest
 		Assert.True(UnityHost.RunUntil(() => ActiveScene == BMScenesList.Score, LevelManager.Instance.CurrentLevel.LevelTime + 10f));
 		UnityHost.Run(0.5f);
 		Assert.Contains("Level failed", Player.Texts());
+		Assert.DoesNotContain("New unlocked", Player.Texts());
 	}
 }
