@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using GalleNo;
 using GalleNo.SaladManager;
 using UnityEngine;
@@ -34,11 +35,16 @@ namespace Example
 				logo.nextScreen = splash;
 			};
 
-			table[BMScenesList.MenuBar] = () => Screen<BMMenuBar>();
+			table[BMScenesList.MenuBar] = () =>
+			{
+				BMMenuBar bar = Screen<BMMenuBar>();
+				Wire(bar.exitButton.gameObject.AddComponent<Button>(), bar, "onBack");
+			};
 
 			table[BMScenesList.MainMenu] = () =>
 			{
 				BMMainMenuScreen menu = Screen<BMMainMenuScreen>();
+				SaladPanel(menu.newIngredient, menu.newIngredientText);
 				BMSettingsScreen settings = Screen<BMSettingsScreen>();
 				BMCreditsScreen credits = Screen<BMCreditsScreen>();
 				BMExitScreen exit = Screen<BMExitScreen>();
@@ -60,14 +66,18 @@ namespace Example
 				screen.items = new BMSelectLevelItem[LevelManager.LevelCount];
 				for (int i = 0; i < screen.items.Length; i++)
 				{
-					screen.items[i] = Screen<BMSelectLevelItem>("Level " + (i + 1));
-					screen.items[i].transform.SetParent(screen.transform);
+					GameObject card = new GameObject("Level" + (i + 1));
+					card.transform.SetParent(screen.transform);
+					screen.items[i] = card.AddComponent<BMSelectLevelItem>();
+					screen.items[i].button = Wire(card.AddComponent<Button>(), screen.items[i], "Play");
+					Fill(screen.items[i]);
 				}
 			};
 
 			table[BMScenesList.LevelInfo] = () =>
 			{
 				BMLevelInfoScreen screen = Screen<BMLevelInfoScreen>();
+				SaladPanel(screen.newIngredient, screen.newIngredientText);
 				SaladFill(screen.stars, "star", screen.transform);
 				SaladFill(screen.starsEmpty, "starEmpty", screen.transform);
 				SaladFill(screen.goalPointer, "goalPointer", screen.transform);
@@ -75,7 +85,14 @@ namespace Example
 
 			table[BMScenesList.Loading] = () => Screen<BMLoadingScreen>();
 
-			table[BMScenesList.Console] = () => Screen<BMConsoleScreen>();
+			table[BMScenesList.Console] = () =>
+			{
+				BMConsoleScreen screen = Screen<BMConsoleScreen>();
+				for (int i = 0; i < 10; i++)
+				{
+					Wire(screen.transform, "Digit" + i, screen, "AddValue", i);
+				}
+			};
 
 			table[BMScenesList.InfoPopup] = () =>
 			{
@@ -197,8 +214,7 @@ namespace Example
 				BMHudScreen hud = Screen<BMHudScreen>();
 				Button callButton = (Button)Placeholder(typeof(Button), "CallCustomerButton", hud.transform);
 				TutorialButtonClick callClick = callButton.gameObject.AddComponent<TutorialButtonClick>();
-				callButton.onClick.AddListener(hud.CallNextCustomer);
-				callButton.onClick.AddListener(callClick.DoClick);
+				Wire(Wire(callButton, hud, "CallNextCustomer"), callClick, "DoClick");
 
 				// The tutorials: each stage waits for one action on its objects.
 				GameObject bowl1 = GameObject.Find("Bowl1");
@@ -243,11 +259,14 @@ namespace Example
 			// The kitchen shop: one row for each equipment item, the bowls first and the yoghurt machine last.
 			table[BMScenesList.FoodUpgrade] = () =>
 			{
-				Screen<TutorialSystem>().Stages = new TutorialStage[0];
+				TutorialSystem tutorials = Screen<TutorialSystem>();
 				BMEquipmentScreen screen = Screen<BMEquipmentScreen>();
-				screen.upgradeButton.onClick.AddListener(screen.Upgrade);
+				Wire(screen.upgradeButton, screen, "Upgrade");
+				SaladPanel(screen.upgradeButton.gameObject, screen.upgradeButtonText);
 				screen.value1Bar = Screen<BMUpgradeBar>("value1Bar");
 				screen.value2Bar = Screen<BMUpgradeBar>("value2Bar");
+				SaladPanel(screen.value1Bar.gameObject, screen.value1AddText);
+				SaladPanel(screen.value2Bar.gameObject, screen.value2AddText);
 				screen.equipmentScroll = Screen<BMEquipmentScroll>();
 				screen.equipmentScroll.gameObject.AddComponent<RectTransform>();
 				EquipmentUpgradeManager equipment = EquipmentUpgradeManager.Instance;
@@ -275,17 +294,22 @@ namespace Example
 					GameObject newText = new GameObject("new_1_txt");
 					newText.transform.SetParent(newIngredient.transform);
 					newText.AddComponent<Text>();
+					row.newEquipment = newIngredient;
+					Wire(Wire(row.gameObject.AddComponent<Button>(), screen.equipmentScroll, "Active", i), row, "HandleButtonClick");
 					screen.equipmentScroll.items[i] = row;
 				}
+				BMEquipmentItem[] rows = screen.equipmentScroll.items;
+				tutorials.Stages = SaladShopStages(1, rows[0].gameObject, screen.upgradeButton).Concat(SaladShopStages(2, rows[1].gameObject, screen.upgradeButton)).Concat(SaladShopStages(3, rows[rows.Length - 1].gameObject, screen.upgradeButton)).ToArray();
 			};
 
 			// The interior shop: the chairs, plants and lamps go up level by level, the walls change
 			// between variants, the counter and the tables are bought one by one.
 			table[BMScenesList.Decoration] = () =>
 			{
-				Screen<TutorialSystem>().Stages = new TutorialStage[0];
+				TutorialSystem tutorials = Screen<TutorialSystem>();
 				BMDecorationScreen screen = Screen<BMDecorationScreen>();
-				screen.upgradeButton.onClick.AddListener(screen.Upgrade);
+				Wire(Wire(screen.upgradeButton, screen, "Upgrade"), screen.upgradeButton.gameObject.AddComponent<TutorialButtonClick>(), "DoClick");
+				SaladPanel(screen.upgradeButton.gameObject, screen.upgradeButtonText);
 				screen.waitingTimeBar = Screen<BMUpgradeBar>("waitingTimeBar");
 				screen.tipAmountBar = Screen<BMUpgradeBar>("tipAmountBar");
 				screen.tableSprite = Sprites(4);
@@ -316,19 +340,26 @@ namespace Example
 						if (icons > 1)
 						{
 							row.availableIcon[j] = (Image)Placeholder(typeof(Image), "available" + j, row.transform);
+							Wire(Wire(row.icon[j].gameObject.AddComponent<Button>(), row, "SelectIcon", j), screen.decorationScroll, "Active", i);
 						}
 					}
+					Wire(Wire(row.gameObject.AddComponent<Button>(), screen.decorationScroll, "Active", i), row.gameObject.AddComponent<TutorialButtonClick>(), "DoClick");
 					screen.decorationScroll.items[i] = row;
 				}
+				tutorials.Stages = SaladShopStages(4, screen.decorationScroll.items[0].gameObject, screen.upgradeButton);
 			};
 
 			table[BMScenesList.Score] = () =>
 			{
 				BMScoreScreen screen = Screen<BMScoreScreen>();
+				SaladPanel(screen.newIngredient, screen.ingredientPanel, screen.ingredientIcon, screen.ingredientName, screen.ingredientInfoText, screen.newIngredientText);
 				screen.stars = new GameObject[3];
 				screen.starsEmpty = new GameObject[3];
 				SaladFill(screen.stars, "star", screen.transform);
 				SaladFill(screen.starsEmpty, "starEmpty", screen.transform);
+				Wire(screen.playButton.AddComponent<Button>(), screen, "Play");
+				Wire(screen.restartButton.AddComponent<Button>(), screen, "Restart");
+				Wire(screen.homeButton.AddComponent<Button>(), screen, "Home");
 			};
 		}
 
@@ -346,7 +377,7 @@ namespace Example
 			return prefab;
 		}
 
-		// A tutorial stage with its popup, whose button skips the tutorials.
+		// A tutorial stage with its popup, which shows the stage's text and whose button skips the tutorials.
 		static TutorialStage SaladStage(string id, TutorialAction action, GameObject source, GameObject destination, TutorialStage next)
 		{
 			TutorialStage stage = new GameObject(id).AddComponent<TutorialStage>();
@@ -357,9 +388,21 @@ namespace Example
 			stage.Next = next;
 			stage.Popup = new GameObject(id + "_popup");
 			stage.Popup.transform.SetParent(stage.transform);
-			stage.Popup.AddComponent<Text>().text = id;
+			stage.Popup.AddComponent<Text>().text = "TID_" + id.ToUpperInvariant();
+			stage.Popup.AddComponent<BMUIText>();
 			stage.Popup.AddComponent<TutorialButtonClick>();
 			return stage;
+		}
+
+		// A shop tutorial: tap the item's card, buy the upgrade, then go back with the popup's button.
+		static TutorialStage[] SaladShopStages(int tutorial, GameObject card, Button upgradeButton)
+		{
+			string id = "menu_equipment_tutorial_" + tutorial + "_stage_";
+			TutorialStage back = SaladStage(id + 3, TutorialAction.Click, null, null, null);
+			back.Source = back.Popup;
+			Wire(back.Popup.AddComponent<Button>(), back.Popup.GetComponent<TutorialButtonClick>(), "DoBack");
+			TutorialStage upgrade = SaladStage(id + 2, TutorialAction.Click, upgradeButton.gameObject, null, back);
+			return new[] { SaladStage(id + 1, TutorialAction.Click, card, null, upgrade), upgrade, back };
 		}
 
 		static GameObject[] SaladSprites(Transform parent, string name, int count)
@@ -480,6 +523,15 @@ namespace Example
 			descriptor.EQ_NotifyAsDiscovered = true;
 			descriptor.DefaultSprite = new Sprite();
 			return descriptor;
+		}
+
+		// The parts that the scene holds in a panel that the code shows and hides.
+		static void SaladPanel(GameObject panel, params Component[] parts)
+		{
+			foreach (Component part in parts)
+			{
+				part.transform.SetParent(panel.transform);
+			}
 		}
 
 		static void SaladFill(GameObject[] objects, string name, Transform parent)
