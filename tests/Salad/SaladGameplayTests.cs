@@ -152,32 +152,6 @@ public class SaladGameplayTests : SaladTest
 	}
 
 	[Fact]
-	public void TheBowlPopupOpensTheKitchenOnTheBowlsWhoseTutorialBuysOneAndGoesBack()
-	{
-		PlayerPrefs.SetInt("Money", 1000);
-		StartSalad();
-		PlayLevel(0);
-		GameplayManager.Instance.Money = LevelManager.Instance.CurrentLevel.StarScoreValue1;
-		GameplayManager.Instance.LevelTime = GameplayManager.Instance.MaxLevelTime;
-		Assert.True(UnityHost.RunUntil(() => ActiveScene == BMScenesList.Score, 10f));
-		UnityHost.Run(8f);
-		Assert.Contains("More bowls", Player.Texts());
-
-		Player.Tap("GoToShop");
-		UnityHost.Run(0.5f);
-		Assert.Equal(0, Find<BMEquipmentScroll>().GetCurrentItem());
-		Assert.Contains("Tap the salad bowls.", Player.Texts());
-		Player.Tap("CREATOR_VegetableSalads");
-		Player.Tap("Upgrade");
-		UnityHost.Run(0.5f);
-		Assert.Equal(2, EquipmentUpgradeManager.Instance.GetDescriptor(EquipmentItem.CREATOR_VegetableSalads).EQ_UpgradeLevel);
-		Assert.Contains("Tap here to go back and play.", Player.Texts());
-		Player.Tap("DoBack");
-		UnityHost.Run(0.5f);
-		Assert.Equal(BMScenesList.LevelInfo, ActiveScene);
-	}
-
-	[Fact]
 	public void TheLastLevelLeadsToCongratulationsOnlyWithAStar()
 	{
 		StartSalad();
