@@ -103,7 +103,7 @@ namespace Example
 				exit.gameObject.AddComponent<Animator>();
 				exit.gameObject.SetActive(false);
 				menu.onBackScreen = exit;
-				BreakfastInto(menu.newIngredient, menu.newIngredientText);
+				Panel(menu.newIngredient, menu.newIngredientText);
 				BreakfastLabel<BMLangText>(menu.transform, "settings_label").stringID = "TID_SETTINGS";
 			};
 			table["br_menu_bar"] = () => Screen<BMMenuBar>();
@@ -126,19 +126,12 @@ namespace Example
 				screen.stars = BreakfastObjects(screen.transform, "star", 3);
 				screen.starsEmpty = BreakfastObjects(screen.transform, "star_empty", 3);
 				screen.goalPointer = BreakfastObjects(screen.transform, "goal_pointer", 3);
-				BreakfastInto(screen.newIngredient, screen.newIngredientText);
+				Panel(screen.newIngredient, screen.newIngredientText);
 				BreakfastLabel<BMUIText>(screen.transform, "play_label").GetComponent<Text>().text = "TID_PLAY";
 			};
 			table["br_loading"] = () => Screen<BMLoadingScreen>();
 			table["br_yesno"] = () => Screen<BMYesNoScreen>();
-			table["br_console"] = () =>
-			{
-				BMConsoleScreen screen = Screen<BMConsoleScreen>();
-				for (int i = 0; i < 10; i++)
-				{
-					Wire(screen.transform, "Digit" + i, screen, "AddValue", i);
-				}
-			};
+			table["br_console"] = () => Console<BMConsoleScreen>();
 			table["br_info_popup"] = () =>
 			{
 				BMInfoScreen screen = Screen<BMInfoScreen>();
@@ -152,8 +145,8 @@ namespace Example
 			table["br_score"] = () =>
 			{
 				BMScoreScreen screen = Screen<BMScoreScreen>();
-				BreakfastInto(screen.newIngredient, screen.newIngredientText, screen.ingredientInfoText, screen.ingredientPanel);
-				BreakfastInto(screen.ingredientPanel.gameObject, screen.ingredientName, screen.ingredientIcon);
+				Panel(screen.newIngredient, screen.newIngredientText, screen.ingredientInfoText, screen.ingredientPanel);
+				Panel(screen.ingredientPanel.gameObject, screen.ingredientName, screen.ingredientIcon);
 				Wire(screen.playButton.AddComponent<Button>(), screen, "Play");
 				Wire(screen.restartButton.AddComponent<Button>(), screen, "Restart");
 				Wire(screen.homeButton.AddComponent<Button>(), screen, "Home");
@@ -414,9 +407,9 @@ namespace Example
 				Wire(card.AddComponent<Button>(), screen.equipmentScroll, "Active", i);
 			}
 			screen.upgradeButton.transform.SetParent(screen.defaultBuyBtn.transform);
-			BreakfastInto(screen.upgradeButton.gameObject, screen.upgradeButtonText);
-			BreakfastInto(screen.value1Bar.gameObject, screen.value1AddText);
-			BreakfastInto(screen.value2Bar.gameObject, screen.value2AddText);
+			Panel(screen.upgradeButton.gameObject, screen.upgradeButtonText);
+			Panel(screen.value1Bar.gameObject, screen.value1AddText);
+			Panel(screen.value2Bar.gameObject, screen.value2AddText);
 			Wire(screen.upgradeButton, screen, "Upgrade");
 			BuyCandyBtn candy = screen.candyBuyBtn.AddComponent<BuyCandyBtn>();
 			Fill(candy);
@@ -424,9 +417,9 @@ namespace Example
 			BreakfastObjects(candy.fillBar, "candy", BMUserCareer.candyMaxNum);
 			BMTutorialEquipment tutorial = Screen<BMTutorialEquipment>();
 			tutorial.upgradeButton = screen.upgradeButton;
-			BreakfastInto(tutorial.ovenSelectCard, tutorial.ovenSelectCardText);
-			BreakfastInto(tutorial.ovenUpgrade, tutorial.ovenUpgradeText);
-			BreakfastInto(tutorial.congratulationScreen, tutorial.congratulationBuyText);
+			Panel(tutorial.ovenSelectCard, tutorial.ovenSelectCardText);
+			Panel(tutorial.ovenUpgrade, tutorial.ovenUpgradeText);
+			Panel(tutorial.congratulationScreen, tutorial.congratulationBuyText);
 			tutorial.selectOvenID = Array.FindIndex(BreakfastShopItems, item => (BMEquipmentParam.EquipmentId)item[0] == BMEquipmentParam.EquipmentId.DeviceFryingPan);
 		}
 
@@ -452,9 +445,9 @@ namespace Example
 			screen.decorationScroll.gameObject.AddComponent<RectTransform>();
 			screen.decorationScroll.items = new BMUpgradeItem[BreakfastInteriorItems.Length];
 			Wire(screen.upgradeButton, screen, "Upgrade");
-			BreakfastInto(screen.upgradeButton.gameObject, screen.upgradeButtonText);
-			BreakfastInto(screen.waitingTimeBar.gameObject, screen.waitingTimeValueText);
-			BreakfastInto(screen.tipAmountBar.gameObject, screen.tipAmountValueText);
+			Panel(screen.upgradeButton.gameObject, screen.upgradeButtonText);
+			Panel(screen.waitingTimeBar.gameObject, screen.waitingTimeValueText);
+			Panel(screen.tipAmountBar.gameObject, screen.tipAmountValueText);
 			for (int i = 0; i < BreakfastInteriorItems.Length; i++)
 			{
 				GameObject card = new GameObject("item_" + BMDecorationParam.nameXML[BreakfastInteriorItems[i][0]]);
@@ -483,7 +476,7 @@ namespace Example
 				Wire(card.AddComponent<Button>(), screen.decorationScroll, "Active", i);
 			}
 			BMTutorialDecoration tutorial = Screen<BMTutorialDecoration>();
-			BreakfastInto(tutorial.congratulationScreen, tutorial.congratulationBuyText);
+			Panel(tutorial.congratulationScreen, tutorial.congratulationBuyText);
 		}
 
 		// A food prefab holding only its look (money, and dishes the code builds).
@@ -565,15 +558,6 @@ namespace Example
 			label.transform.SetParent(parent);
 			label.AddComponent<Text>();
 			return label.AddComponent<T>();
-		}
-
-		// Puts the parts of a panel that the code shows and hides inside it.
-		static void BreakfastInto(GameObject panel, params Component[] parts)
-		{
-			foreach (Component part in parts)
-			{
-				part.transform.SetParent(panel.transform);
-			}
 		}
 
 		static GameObject[] BreakfastObjects(Transform parent, string name, int count)

@@ -81,14 +81,7 @@ namespace Example
 
 			table[BMScenesList.YesNo] = () => Screen<BMYesNoScreen>("YesNo");
 
-			table[BMScenesList.Console] = () =>
-			{
-				BMConsoleScreen console = Screen<BMConsoleScreen>("Console");
-				for (int digit = 0; digit < 10; digit++)
-				{
-					Wire(console.transform, "Digit" + digit, console, "AddValue", digit);
-				}
-			};
+			table[BMScenesList.Console] = () => Console<BMConsoleScreen>("Console");
 
 			table[BMScenesList.InfoPopup] = () =>
 			{
@@ -105,10 +98,7 @@ namespace Example
 				score.stars = Children(score, "star", 3);
 				score.starsEmpty = Children(score, "starEmpty", 3);
 				score.ingredientsSprites = Sprites(BMEquipmentParam.eMax);
-				foreach (Component part in new Component[] { score.ingredientPanel, score.ingredientInfoText, score.newIngredientText })
-				{
-					part.transform.SetParent(score.newIngredient.transform);
-				}
+				Panel(score.newIngredient, score.ingredientPanel, score.ingredientInfoText, score.newIngredientText);
 				score.ingredientIcon.transform.SetParent(score.ingredientPanel);
 				score.ingredientName.transform.SetParent(score.ingredientPanel);
 				Wire(score.playButton.AddComponent<Button>(), score, "Play");

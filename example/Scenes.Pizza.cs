@@ -246,14 +246,7 @@ namespace Example
 				yesNo.mainObject = yesNo.gameObject;
 			};
 
-			table[PMScenesList.Console] = () =>
-			{
-				PMConsoleScreen console = Screen<PMConsoleScreen>();
-				for (int digit = 0; digit < 10; digit++)
-				{
-					Wire(console.transform, "Digit" + digit, console, "AddValue", digit);
-				}
-			};
+			table[PMScenesList.Console] = () => Console<PMConsoleScreen>();
 
 			table[PMScenesList.InfoPopup] = () =>
 			{

@@ -44,7 +44,7 @@ namespace Example
 			table[BMScenesList.MainMenu] = () =>
 			{
 				BMMainMenuScreen menu = Screen<BMMainMenuScreen>();
-				SaladPanel(menu.newIngredient, menu.newIngredientText);
+				Panel(menu.newIngredient, menu.newIngredientText);
 				BMSettingsScreen settings = Screen<BMSettingsScreen>();
 				BMCreditsScreen credits = Screen<BMCreditsScreen>();
 				BMExitScreen exit = Screen<BMExitScreen>();
@@ -77,7 +77,7 @@ namespace Example
 			table[BMScenesList.LevelInfo] = () =>
 			{
 				BMLevelInfoScreen screen = Screen<BMLevelInfoScreen>();
-				SaladPanel(screen.newIngredient, screen.newIngredientText);
+				Panel(screen.newIngredient, screen.newIngredientText);
 				SaladFill(screen.stars, "star", screen.transform);
 				SaladFill(screen.starsEmpty, "starEmpty", screen.transform);
 				SaladFill(screen.goalPointer, "goalPointer", screen.transform);
@@ -85,14 +85,7 @@ namespace Example
 
 			table[BMScenesList.Loading] = () => Screen<BMLoadingScreen>();
 
-			table[BMScenesList.Console] = () =>
-			{
-				BMConsoleScreen screen = Screen<BMConsoleScreen>();
-				for (int i = 0; i < 10; i++)
-				{
-					Wire(screen.transform, "Digit" + i, screen, "AddValue", i);
-				}
-			};
+			table[BMScenesList.Console] = () => Console<BMConsoleScreen>();
 
 			table[BMScenesList.InfoPopup] = () =>
 			{
@@ -262,11 +255,11 @@ namespace Example
 				TutorialSystem tutorials = Screen<TutorialSystem>();
 				BMEquipmentScreen screen = Screen<BMEquipmentScreen>();
 				Wire(screen.upgradeButton, screen, "Upgrade");
-				SaladPanel(screen.upgradeButton.gameObject, screen.upgradeButtonText);
+				Panel(screen.upgradeButton.gameObject, screen.upgradeButtonText);
 				screen.value1Bar = Screen<BMUpgradeBar>("value1Bar");
 				screen.value2Bar = Screen<BMUpgradeBar>("value2Bar");
-				SaladPanel(screen.value1Bar.gameObject, screen.value1AddText);
-				SaladPanel(screen.value2Bar.gameObject, screen.value2AddText);
+				Panel(screen.value1Bar.gameObject, screen.value1AddText);
+				Panel(screen.value2Bar.gameObject, screen.value2AddText);
 				screen.equipmentScroll = Screen<BMEquipmentScroll>();
 				screen.equipmentScroll.gameObject.AddComponent<RectTransform>();
 				EquipmentUpgradeManager equipment = EquipmentUpgradeManager.Instance;
@@ -309,7 +302,7 @@ namespace Example
 				TutorialSystem tutorials = Screen<TutorialSystem>();
 				BMDecorationScreen screen = Screen<BMDecorationScreen>();
 				Wire(Wire(screen.upgradeButton, screen, "Upgrade"), screen.upgradeButton.gameObject.AddComponent<TutorialButtonClick>(), "DoClick");
-				SaladPanel(screen.upgradeButton.gameObject, screen.upgradeButtonText);
+				Panel(screen.upgradeButton.gameObject, screen.upgradeButtonText);
 				screen.waitingTimeBar = Screen<BMUpgradeBar>("waitingTimeBar");
 				screen.tipAmountBar = Screen<BMUpgradeBar>("tipAmountBar");
 				screen.tableSprite = Sprites(4);
@@ -352,7 +345,7 @@ namespace Example
 			table[BMScenesList.Score] = () =>
 			{
 				BMScoreScreen screen = Screen<BMScoreScreen>();
-				SaladPanel(screen.newIngredient, screen.ingredientPanel, screen.ingredientIcon, screen.ingredientName, screen.ingredientInfoText, screen.newIngredientText);
+				Panel(screen.newIngredient, screen.ingredientPanel, screen.ingredientIcon, screen.ingredientName, screen.ingredientInfoText, screen.newIngredientText);
 				screen.stars = new GameObject[3];
 				screen.starsEmpty = new GameObject[3];
 				SaladFill(screen.stars, "star", screen.transform);
@@ -523,15 +516,6 @@ namespace Example
 			descriptor.EQ_NotifyAsDiscovered = true;
 			descriptor.DefaultSprite = new Sprite();
 			return descriptor;
-		}
-
-		// The parts that the scene holds in a panel that the code shows and hides.
-		static void SaladPanel(GameObject panel, params Component[] parts)
-		{
-			foreach (Component part in parts)
-			{
-				part.transform.SetParent(panel.transform);
-			}
 		}
 
 		static void SaladFill(GameObject[] objects, string name, Transform parent)

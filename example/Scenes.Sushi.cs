@@ -93,14 +93,7 @@ namespace Example
 				SushiSprites(popup.spriteIcons);
 			};
 			table["sm_congratulations"] = () => Screen<BMCongratulationsScreen>();
-			table["sm_console"] = () =>
-			{
-				BMConsoleScreen console = Screen<BMConsoleScreen>();
-				for (int i = 0; i < 10; i++)
-				{
-					Wire(console.transform, "Digit" + i, console, "AddValue", i);
-				}
-			};
+			table["sm_console"] = () => Console<BMConsoleScreen>();
 			table["sm_food_upgrade"] = () =>
 			{
 				BMEquipmentScreen equipment = Screen<BMEquipmentScreen>();

@@ -178,6 +178,26 @@ namespace Example
 			return Wire((Button)Placeholder(typeof(Button), name, parent), target, handler, argument);
 		}
 
+		// Puts the parts of a panel that the code shows and hides inside it.
+		public static void Panel(GameObject panel, params Component[] parts)
+		{
+			foreach (Component part in parts)
+			{
+				part.transform.SetParent(panel.transform);
+			}
+		}
+
+		// A console screen with its digit buttons, Digit0 to Digit9, wired to AddValue.
+		public static T Console<T>(string name = null) where T : Component
+		{
+			T console = Screen<T>(name);
+			for (int digit = 0; digit < 10; digit++)
+			{
+				Wire(console.transform, "Digit" + digit, console, "AddValue", digit);
+			}
+			return console;
+		}
+
 		static bool IsEngineType(Type type)
 		{
 			return type.Assembly == typeof(GameObject).Assembly;
