@@ -26,16 +26,21 @@ namespace Example
 			switch (words[0])
 			{
 				case "tap":
+					if (words.Length < 2) throw new ArgumentException("tap needs a name");
 					Tap(words[1], words.Length > 2 ? words[2] : null);
 					break;
 				case "drag":
+					if (words.Length < 3) throw new ArgumentException("drag needs two names");
 					Drag(words[1], words[2]);
 					break;
 				case "key":
+					if (words.Length < 2) throw new ArgumentException("key needs a name");
 					UnityHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
 					break;
 				case "wait":
-					UnityHost.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
+					float seconds;
+					if (words.Length < 2 || !float.TryParse(words[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out seconds)) throw new ArgumentException("wait needs a number of seconds");
+					UnityHost.Run(seconds);
 					return;
 				default:
 					throw new ArgumentException("unknown command: " + words[0]);

@@ -12,6 +12,11 @@ public class StartTests : EngineTest
 		Assert.True(GalleNo.Dispatcher.DispInit.IsAmalgamation);
 		Assert.Contains("Pizza Manager", Player.Texts());
 
+		foreach (string line in new[] { "tap", "drag Cake", "key", "wait", "wait soon" })
+		{
+			Assert.Throws<System.ArgumentException>(() => Player.Execute(line));
+		}
+
 		Player.Find("Pizza Manager").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
 		UnityHost.Step();
 		Assert.Contains("pm_init", UnityHost.LoadedScenes);
