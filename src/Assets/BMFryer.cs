@@ -200,7 +200,7 @@ namespace GalleNo.BurgerManager
                 InteractingEnable(true);
             }
             OpenDoor();
-            InteractingEnable(false);
+            InteractingEnable(true);
 
         }
 
