@@ -39,6 +39,11 @@ namespace GalleNo.SushiManager
 
             for (int i = 0; i < highlight.Length; i++)
             {
+                if (orderObject[i] == null)
+                {
+                    highlight[i] = 0;
+                    continue;
+                }
                 if (highlight[i] == 1)
                 {
                     float nScale = orderObject[i].GetComponent<BMFoodContainer>().GetScale() * highlightScale;
