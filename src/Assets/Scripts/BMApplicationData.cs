@@ -82,7 +82,12 @@ namespace GalleNo.BurgerManager
 		{
 			WWW www = new WWW(BMUserCareer.URL + "bm_gameTexts.txt");
 			yield return www;
-
+			if (!string.IsNullOrEmpty(www.error))
+			{
+				TextAsset textAsset = Resources.Load("bm_gameTexts") as TextAsset;
+				BMLanguagePack.Create(new MemoryStream(textAsset.bytes), lang);
+				yield break;
+			}
 			BMLanguagePack.Create(new MemoryStream(www.bytes), lang);
 		}
 
