@@ -323,6 +323,7 @@ public class BMDecorationScreen : UIScreen
 		if (param.IsAvailable(selectedIcon))
 		{
 			upgradeMoney = 0;
+			upgradeButton.interactable = true;
 			
 			if (currentLevel == selectedIcon)
 			{
