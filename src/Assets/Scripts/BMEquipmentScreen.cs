@@ -92,6 +92,7 @@ namespace GalleNo.SushiManager
 							}
 							return -1;
 						})
+					.DefaultIfEmpty(-1)
 					.Min();
 
 
