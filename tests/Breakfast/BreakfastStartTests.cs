@@ -37,6 +37,7 @@ public class BreakfastStartTests : BreakfastTest
 		UnityHost.Run(1f);
 		Assert.Equal("" + (int)UserCareer.Instance.Money, Object.FindObjectOfType<BMMenuBar>().moneyText.text);
 		Assert.NotNull(AdsManager.Instance);
+		Assert.Single(Object.FindObjectsOfType<BMSoundManager>());
 		Assert.Empty(UnityHost.Errors);
 	}
 

@@ -29,6 +29,11 @@ namespace GalleNo.BreakfastManager
 
 		private void Awake()
 		{
+			if (instance != null && instance != this)
+			{
+				Object.Destroy(base.gameObject);
+				return;
+			}
 			Object.DontDestroyOnLoad(this);
 			instance = this;
 		}
