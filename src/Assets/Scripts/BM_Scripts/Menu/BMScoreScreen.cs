@@ -130,7 +130,7 @@ namespace GalleNo.SaladManager
                 loseAudio.Play();
             }
 
-            if ((gameplayMoney - gameplayTip) >= level.PlayerBestScore)
+            if (gameplayMoney >= level.PlayerBestScore + level.PlayerBestTip)
             {
                 level.PlayerBestScore = (int)(gameplayMoney - gameplayTip);
                 level.PlayerBestTip = (int)gameplayTip;
