@@ -239,7 +239,10 @@ namespace GalleNo.SaladManager
             }
             this.m_UpgradeLevels = upgradeLevels.ToArray();
 
-            element.TryGetValue("UnlockLevel", out this.m_UnlockLevel);
+            if (!element.TryGetValue("UnlockLevel", out this.m_UnlockLevel))
+            {
+                this.m_UnlockLevel = Int32.MaxValue;
+            }
         }
 
         private IngredientUpgradeLevel m_CurrentUpgradeLevel = IngredientUpgradeLevel.Disabled;
