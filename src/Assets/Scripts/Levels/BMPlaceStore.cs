@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Linq;
+using System.Collections.Generic;
 
 namespace GalleNo.SushiManager
 {
@@ -60,6 +61,8 @@ namespace GalleNo.SushiManager
 		int moneyID;
 
 		bool backMove;
+
+		readonly HashSet<GameObject> triedAlternatives = new HashSet<GameObject>();
 
 		public void Reset()
 		{
@@ -592,8 +595,9 @@ namespace GalleNo.SushiManager
 						{
 							foreach (var altPlates in BMHoldObject.destination.GetComponent<BMPlaceStore>().AlternativePlates)
 							{
-								if(altPlates.container == null)
+								if(altPlates.container == null && !triedAlternatives.Contains(altPlates.gameObject))
 								{
+									triedAlternatives.Add(BMHoldObject.destination);
 									BMHoldObject.destination = altPlates.gameObject;
 									alternateOptionExists = true;
 									break;
@@ -604,6 +608,7 @@ namespace GalleNo.SushiManager
 						if (alternateOptionExists)
 						{
 							OnMouseUp();
+							triedAlternatives.Clear();
 						}
 						// otherwise put it back
 						else if (holdStore.type == BMStoreType.Ingredient)
