@@ -88,6 +88,10 @@ public class PizzaShopTests : PizzaTest
 		Assert.Equal(45f, PMUserCareer.GetWaitingTime());
 		Assert.Equal(3f, PMUserCareer.GetTipAmount());
 
+		oven.SelectIcon(3);
+		scroll.Active(6);
+		UnityHost.Step();
+		Assert.False(screen.upgradeButton.interactable);
 		oven.SelectIcon(0);
 		scroll.Active(6);
 		UnityHost.Step();

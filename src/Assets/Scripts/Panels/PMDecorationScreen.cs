@@ -293,6 +293,7 @@ namespace GalleNo.PizzaManager
 			if (param.IsAvailable(selectedIcon))
 			{
 				upgradeMoney = 0;				
+				upgradeButton.interactable = true;
 				if (currentLevel == selectedIcon)
 					upgradeButton.gameObject.SetActive (false);
 				else	
