@@ -9,7 +9,7 @@ namespace GalleNo.BreakfastManager
             var attribute = xmlElement.Attributes[name];
             if (attribute != null)
             {
-                return float.Parse(attribute.Value);
+                return float.Parse(attribute.Value, System.Globalization.CultureInfo.InvariantCulture);
             }
             return defaultValue;
         }
