@@ -914,6 +914,7 @@ namespace GalleNo.BreakfastManager
             catch (System.Exception e)
             {
                 Debug.Log(e.Message);
+                return null;
             }
 
             return doc;
