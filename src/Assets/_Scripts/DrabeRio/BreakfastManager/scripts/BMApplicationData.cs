@@ -62,7 +62,13 @@ namespace GalleNo.BreakfastManager{
 			
 			yield return www;
 			
-			BMLanguagePack.Create( new MemoryStream(www.bytes), lang, "default" );
+			if ( string.IsNullOrEmpty( www.error ) ){
+				BMLanguagePack.Create( new MemoryStream(www.bytes), lang, "default" );
+			}else{
+				Debug.Log( "GameTexts download failed: " + www.error );
+				TextAsset txtAsset = Resources.Load("br_gameTexts") as TextAsset;
+				BMLanguagePack.Create( new MemoryStream(txtAsset.bytes), lang, "default" );
+			}
 		}
 
 
