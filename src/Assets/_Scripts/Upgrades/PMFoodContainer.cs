@@ -100,6 +100,7 @@ namespace GalleNo.PizzaManager
 							{
 								isAvailable[j] = true;
 								foundNew = true;
+								break;
 							}
 						}
 					}
@@ -137,6 +138,7 @@ namespace GalleNo.PizzaManager
 						{
 							isAvailable[j] = true;
 							foundNew = true;
+							break;
 						}
 					}
 				}
