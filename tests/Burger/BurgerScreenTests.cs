@@ -1,3 +1,4 @@
+using System.Globalization;
 using GalleNo;
 using GalleNo.BurgerManager;
 using UnityEngine;
@@ -30,6 +31,24 @@ public class BurgerScreenTests : BurgerTest
 		UserCareer.Instance.AddMoney(120f);
 		Wait(1f);
 		Assert.Equal("120", Find<BMMenuBar>().moneyText.text);
+	}
+
+	[Fact]
+	public void AMachineThatWritesDecimalsWithACommaReadsTheSameData()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator = ",";
+		CultureInfo.CurrentCulture.NumberFormat.NumberGroupSeparator = ".";
+		try
+		{
+			StartFromChooser();
+			Assert.Equal(0.2f, BMUserCareer.levelInfo[0].tipValue);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]

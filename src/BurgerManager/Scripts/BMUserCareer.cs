@@ -866,7 +866,7 @@ namespace GalleNo.BurgerManager
 			
 			for (int i = 0; i < count; i++)
 				if (node.Attributes.Item(i).Name.Equals(name))
-				return float.Parse(node.Attributes.Item(i).Value);
+				return float.Parse(node.Attributes.Item(i).Value, System.Globalization.CultureInfo.InvariantCulture);
 			return (float) 0;
 		}
 	}
