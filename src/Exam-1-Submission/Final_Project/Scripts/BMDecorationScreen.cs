@@ -276,6 +276,7 @@ namespace GalleNo.BreakfastManager
 				else
 				{
 					upgradeButtonText.text = BMLanguagePack.GetTranslatedString("TID_USE");
+					upgradeButton.interactable = true;
 				}
 			}
 		}
