@@ -127,7 +127,7 @@ public class BMG_Carousel : MonoBehaviour
                 SetHeaderSprite(i, headers[index]);
                 items[i].GetComponent<BMG_ItemCtrl>().index = index;
                 items[i].GetComponent<BMG_ItemCtrl>().downloadLink = gameLinks[index];
-                index++;
+                index = (index + 1) % headers.Count;
             }
             SetHeaderSprite(0, headers[headers.Count - 1]);
             items[0].GetComponent<BMG_ItemCtrl>().index = headers.Count - 1;
