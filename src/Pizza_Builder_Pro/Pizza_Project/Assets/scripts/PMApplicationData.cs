@@ -81,7 +81,10 @@ namespace GalleNo.PizzaManager
 
             yield return www;
 
-            PMLanguagePack.Create(new MemoryStream(www.bytes), lang);
+            if (string.IsNullOrEmpty(www.error))
+                PMLanguagePack.Create(new MemoryStream(www.bytes), lang);
+            else
+                PMLanguagePack.Create(new MemoryStream((Resources.Load("pm_gameTexts") as TextAsset).bytes), lang);
         }
 
         public static void Quit()
