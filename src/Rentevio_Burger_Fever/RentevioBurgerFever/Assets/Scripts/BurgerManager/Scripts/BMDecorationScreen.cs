@@ -377,6 +377,7 @@ namespace GalleNo.BurgerManager
                 else
                 {
                     upgradeButtonText.text = BMLanguagePack.GetTranslatedString("TID_USE");
+                    upgradeButton.interactable = true;
                 }
             }
             else
