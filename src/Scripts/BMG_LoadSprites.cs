@@ -76,6 +76,7 @@ public class BMG_LoadSprites : MonoBehaviour
 
     private IEnumerator LoadIcon(string id, string iconPath)
     {
+        tmpIcon = null;
         if (gamesData.GetIsIcons()[id])
         {
             string url = BMG_MoreGames.QuamelixAdress + "games/" + iconPath + "/" + BMG_MoreGames.orientation + BMG_MoreGames.resolution + "icon.png";
@@ -99,6 +100,7 @@ public class BMG_LoadSprites : MonoBehaviour
 
     private IEnumerator LoadHeader(string id, string iconPath)
     {
+        tmpIcon = null;
         if (gamesData.GetIsHeaders()[id])
         {
             string url = BMG_MoreGames.QuamelixAdress + "games/" + iconPath + "/" + BMG_MoreGames.orientation + BMG_MoreGames.resolution + "header.png";
