@@ -187,6 +187,10 @@ public class BMG_MoreGames : MonoBehaviour
             localCache.SaveToCache(gamesData.GetSize(), CACHE_KEY_SIZE);
             inProcess = false;
         }
+        else if (didDataDownloaded && OnReadComplete != null)
+        {
+            OnReadComplete.Invoke(true);
+        }
 
         if (!didDataLoads && AutoLoadIcons)
         {
