@@ -114,7 +114,7 @@ namespace GalleNo.BreakfastManager
 
         private void OnTakeAway()
         {
-            if (SmokeWhite.isPlaying)
+            if (SmokeWhite != null && SmokeWhite.isPlaying)
             {
                 SmokeWhite.Stop();
             }
@@ -179,7 +179,8 @@ namespace GalleNo.BreakfastManager
         {
             CloseDoor();
             EnableInteraction(false);
-            SmokeWhite.gameObject.SetActive(false);
+            if (SmokeWhite != null)
+                SmokeWhite.gameObject.SetActive(false);
         }
 
         private void StartParticle(ParticleSystem particles)
