@@ -74,7 +74,7 @@ namespace GalleNo.SaladManager
 		public static int GetIndex(DecorationUpgradeLevel level)
 		{
 			int index = (int) level;
-			return Mathf.Clamp(index, 0, MaxLevelsCount - 1);
+			return (index >= 0 && index < MaxLevelsCount) ? index : -1;
 		}
 
 		public float GetUpgradePrice(DecorationUpgradeLevel level)
