@@ -67,7 +67,7 @@ namespace GalleNo.BreakfastManager
 						if ((int)equipmentScroll.items[i].equipmentParamID == x)
 							return i;
 					return -1;
-				}).Min();
+				}).DefaultIfEmpty(-1).Min();
 				Debug.LogFormat("EquipmentScreen: Activate item on: {0}", equipItemID);
 				if (equipItemID < 0)
 					equipItemID = 0;
