@@ -696,7 +696,7 @@ public class PMUserCareer
 		{
 			if(node.Attributes.Item(i).Name.Equals(name))
 			{
-				return float.Parse( node.Attributes.Item(i).Value);
+				return float.Parse( node.Attributes.Item(i).Value, System.Globalization.CultureInfo.InvariantCulture);
 			}
 		}
 		return 0;
