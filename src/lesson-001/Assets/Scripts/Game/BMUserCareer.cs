@@ -718,7 +718,7 @@ namespace GalleNo.SushiManager
 			{
 				if (node.Attributes.Item(i).Name.Equals(name))
 				{
-					return float.Parse(node.Attributes.Item(i).Value);
+					return float.Parse(node.Attributes.Item(i).Value, System.Globalization.CultureInfo.InvariantCulture);
 				}
 			}
 			return 0f;
