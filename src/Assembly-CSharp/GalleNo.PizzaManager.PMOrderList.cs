@@ -32,6 +32,11 @@ namespace GalleNo.PizzaManager{
 			this.gameObject.transform.localScale = newScale;
 			for(int i = 0; i < highlight.Length; ++i)
 			{
+				if(orderObject[i] == null)
+				{
+					highlight[i] = 0;
+					continue;
+				}
 				if(highlight[i] == 1)
 				{
 					float scale = orderObject[i].GetComponent<PMFoodContainer>().GetScale() * highlightScale;

@@ -42,6 +42,11 @@ namespace GalleNo.BreakfastManager
             {
                 for(int i=0; i<highlight.Length; i++)
                 {
+                    if(orderObject[i] == null)
+                    {
+                        highlight[i] = 0;
+                        continue;
+                    }
                     if(highlight[i] == 1)
                     {
                         float scale = orderObject[i].GetComponent<BMFoodContainer>().GetScale() * highlightScale;

@@ -33,6 +33,11 @@ public class BMOrderList : MonoBehaviour {
 
 		for(int c = 0; c < highlight.Length; c++)
 		{
+			if(orderObject[ c ] == null)
+			{
+				highlight[ c ] = 0;
+				continue;
+			}
 			if(highlight[ c ] == 1)
 			{
 				float scale = orderObject[c].GetComponent<BMFoodContainer>().GetScale()*highlightScale;
