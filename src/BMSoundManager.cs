@@ -19,6 +19,11 @@ namespace GalleNo.BurgerManager
 
         void Awake()
         {
+            if (instance != null && instance != this)
+            {
+                Destroy(gameObject);
+                return;
+            }
             DontDestroyOnLoad(this);
             instance = this;
         }

@@ -16,6 +16,11 @@ namespace GalleNo.PizzaManager
 
 		private void Awake ()
 		{
+			if (instance != null && instance != this)
+			{
+				Destroy (gameObject);
+				return;
+			}
 			DontDestroyOnLoad (this);
 			instance = this;
 		}
