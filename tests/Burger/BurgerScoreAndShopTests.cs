@@ -52,6 +52,10 @@ public class BurgerScoreAndShopTests : BurgerPlayTest
 		Assert.Equal(2, level.userStars);
 		score.Home();
 		Assert.Equal(level.starsScore[1] + level.starsScore[0] - 5, (int)UserCareer.Instance.Money);
+
+		Score(1, level.starsScore[1] - 2);
+		Assert.Equal(level.starsScore[1] - 2, level.userMoney);
+		Assert.Equal(2, level.userStars);
 	}
 
 	[Fact]

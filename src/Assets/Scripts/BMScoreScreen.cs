@@ -105,7 +105,7 @@ namespace GalleNo.BurgerManager
 			if (gameplayMoney - gameplayTip > info.userMoney) {
 				info.userMoney = (int)(gameplayMoney - gameplayTip);
 				info.userTip = (int)gameplayTip;
-				info.userStars = starCounter;
+				info.userStars = Mathf.Max(info.userStars, starCounter);
 			}
 
 			if (gameplayMoney >= info.starsScore [0]) {

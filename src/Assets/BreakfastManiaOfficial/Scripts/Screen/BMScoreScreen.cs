@@ -109,7 +109,7 @@ namespace GalleNo.BreakfastManager
             {
                 l.userMoney = (int)(gameplayMoney - gameplayTip);
                 l.userTip = (int)(gameplayTip);
-                l.userStars = starCounter;
+                l.userStars = Mathf.Max(l.userStars, starCounter);
             }
 
             if (gameplayMoney >= l.starsScore[0])
