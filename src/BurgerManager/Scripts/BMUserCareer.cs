@@ -845,6 +845,7 @@ namespace GalleNo.BurgerManager
 			catch (System.Exception e)
 			{
 				Debug.Log(e.Message);
+				return null;
 			}
 			
 			return doc;

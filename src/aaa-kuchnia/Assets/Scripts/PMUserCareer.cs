@@ -672,6 +672,7 @@ public class PMUserCareer
 		catch (Exception e)
 		{
 			Debug.Log(e.Message);
+			return null;
 		}
 		return xmlDoc;
 	}

@@ -695,6 +695,7 @@ namespace GalleNo.SushiManager
 			catch (System.Exception ex)
 			{
 				Debug.Log(ex.Message);
+				return null;
 			}
 
 			return xmldoc;
