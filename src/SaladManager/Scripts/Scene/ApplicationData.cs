@@ -79,7 +79,7 @@ namespace GalleNo.SushiManager
                 while (!www.isDone)
                 {
                 }
-                BMLanguagePack.Create(new MemoryStream(www.bytes), this.lang);
+                BMLanguagePack.Create(new MemoryStream(string.IsNullOrEmpty(www.error) ? www.bytes : (Resources.Load("sm_gameTexts") as TextAsset).bytes), this.lang);
             }
             else
             {
