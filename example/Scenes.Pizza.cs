@@ -11,7 +11,7 @@ namespace Example
 	public static partial class Scenes
 	{
 		// The dishes of the menu: order id (0 = not ordered by itself), state (0 raw, 1 baked, 2 burnt), ingredients.
-		// Orders in pm_level_orders name the ids; the pizzas are ordered baked, the juice as it is.
+		// Orders in pm_level_orders name the ids; the pizzas are ordered baked, the juice once its store has made it.
 		static readonly object[][] PizzaMenu =
 		{
 			new object[] { 1, 3, new[] { PMIngredient.eJuice } },
