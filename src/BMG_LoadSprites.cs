@@ -80,7 +80,6 @@ public class BMG_LoadSprites : MonoBehaviour
         if (gamesData.GetIsIcons()[id])
         {
             string url = BMG_MoreGames.QuamelixAdress + "games/" + iconPath + "/" + BMG_MoreGames.orientation + BMG_MoreGames.resolution + "icon.png";
-            tmpIcon = null;
             WWW www = new WWW(url);
 
             yield return www;
@@ -104,7 +103,6 @@ public class BMG_LoadSprites : MonoBehaviour
         if (gamesData.GetIsHeaders()[id])
         {
             string url = BMG_MoreGames.QuamelixAdress + "games/" + iconPath + "/" + BMG_MoreGames.orientation + BMG_MoreGames.resolution + "header.png";
-            tmpIcon = null;
             WWW www = new WWW(url);
 
 			yield return www;
