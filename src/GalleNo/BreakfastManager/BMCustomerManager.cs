@@ -546,7 +546,7 @@ namespace GalleNo.BreakfastManager
 
 			Vector3 v = new Vector3(startPosition[startPos].x, startPosition[startPos].y, 0);
 
-			GameObject newCustomer = (GameObject)Instantiate(customers[customerID], v, Quaternion.identity);
+			GameObject newCustomer = Instantiate(customers[customerID], v, Quaternion.identity);
 			BMCustomer customerComponent = newCustomer.GetComponent<BMCustomer>();
 			customersList[id] = customerComponent;
 			customerComponent.SetManager(this);

@@ -27,7 +27,7 @@ namespace GalleNo.BreakfastManager
 			{
 				RectTransform rt = scrollRect.gameObject.GetComponent<RectTransform>();
 				float height = items.Length*110f - rt.rect.height;
-				float progress = 1f - (110f*(float)startActiveItem) / height;
+				float progress = 1f - (110f*startActiveItem) / height;
 				progress = (progress < 0f ? 0f : progress);
 				scrollRect.verticalNormalizedPosition = progress;
 				startActiveItem = 0;

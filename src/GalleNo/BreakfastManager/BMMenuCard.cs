@@ -80,7 +80,7 @@ namespace GalleNo.BreakfastManager
 				{						
 					if(containers[i].CompareIngredients(temp))
 					{
-                        return (GameObject) GameObject.Instantiate(dishes[i]);
+                        return GameObject.Instantiate(dishes[i]);
 					}
 				}
 			}
@@ -96,7 +96,7 @@ namespace GalleNo.BreakfastManager
                 {
                     if (containers[i].CompareIngredientsAndState(temp, state))
                     {
-                        return (GameObject) GameObject.Instantiate(dishes[i]);
+                        return GameObject.Instantiate(dishes[i]);
                     }
                 }
             }

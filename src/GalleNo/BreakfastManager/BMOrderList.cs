@@ -84,7 +84,7 @@ namespace GalleNo.BreakfastManager
 
 			for(int i=0; i<size; i++)
 			{
-				GameObject temp = (GameObject) Instantiate(orders[i], gameObject.transform.position+new Vector3(0, center - foodSpace*i, 0), Quaternion.identity);
+				GameObject temp = Instantiate(orders[i], gameObject.transform.position+new Vector3(0, center - foodSpace*i, 0), Quaternion.identity);
 				temp.transform.parent = gameObject.transform;
                 temp.GetComponent<SpriteRenderer>().sortingOrder = layer + 1;
                 float scale = temp.GetComponent<BMFoodContainer>().GetScale() * foodScale;

@@ -190,7 +190,7 @@ public class BMPlaceStore : MonoBehaviour
 		if (type == BMStoreType.Ingredient && visible && container == null && ingredient != null)
 		{
 			if (infinite || counter > 0)
-				SetContainer(Instantiate(ingredient) as GameObject);
+				SetContainer(Instantiate(ingredient));
 		}
 
 			
@@ -413,7 +413,7 @@ public class BMPlaceStore : MonoBehaviour
 						if (container != null)
 							BMHoldObject.SetContainer(gameObject, container);
 						else	
-							BMHoldObject.SetContainer(gameObject, Instantiate(ingredient, createPosition, Quaternion.identity) as GameObject);
+							BMHoldObject.SetContainer(gameObject, Instantiate(ingredient, createPosition, Quaternion.identity));
 					}
 				}
 				else if (type == BMStoreType.Plate)
@@ -772,7 +772,7 @@ public class BMPlaceStore : MonoBehaviour
 									BMHoldObject.SetContainer(gameObject, container);
 								else
 									BMHoldObject.SetContainer(gameObject, 
-									                          Instantiate (ingredient, destPlaceStore[i].transform.position, Quaternion.identity) as GameObject);
+									                          Instantiate (ingredient, destPlaceStore[i].transform.position, Quaternion.identity));
 							}
 						}
 						else if (type == BMStoreType.Plate)
@@ -818,7 +818,7 @@ public class BMPlaceStore : MonoBehaviour
 									BMHoldObject.SetContainer(gameObject, container);
 								else
 									BMHoldObject.SetContainer(gameObject, 
-									                          Instantiate (ingredient, destPlaceStore[i].transform.position, Quaternion.identity) as GameObject);
+									                          Instantiate (ingredient, destPlaceStore[i].transform.position, Quaternion.identity));
 							}
 						}
 						else if (type == BMStoreType.Plate)

@@ -465,7 +465,7 @@ namespace GalleNo.BreakfastManager
             XmlDocument doc = GetDocument(filename);
             if (doc != null)
             {
-                XmlNode rootNode = (XmlNode)doc["params"];
+                XmlNode rootNode = doc["params"];
                 for (int i = 0; i < BMUserCareer.decorationUpgrade.Length; ++i)
                 {
                     if (i < BMDecorationParam.nameXML.Length)
@@ -513,13 +513,13 @@ namespace GalleNo.BreakfastManager
 
             if (doc != null)
             {
-                XmlElement rootNode = (XmlElement)doc["params"];
+                XmlElement rootNode = doc["params"];
 
                 for (int i = 0; i < BMUserCareer.equipment.Length; ++i)
                 {
                     if (i < BMEquipmentParam.nameXML.Length)
                     {
-                        XmlElement objTypeNode = (XmlElement)rootNode[BMEquipmentParam.nameXML[i]];
+                        XmlElement objTypeNode = rootNode[BMEquipmentParam.nameXML[i]];
                         if (objTypeNode != null)
                         {
                             {
@@ -561,11 +561,11 @@ namespace GalleNo.BreakfastManager
 
             if (doc != null)
             {
-                XmlElement rootNode = (XmlElement)doc["params"];
+                XmlElement rootNode = doc["params"];
 
                 for (int i = 0; i < levelInfo.Length; ++i)
                 {
-                    XmlElement objTypeNode = (XmlElement)rootNode["Level_" + (i + 1)];
+                    XmlElement objTypeNode = rootNode["Level_" + (i + 1)];
                     if (objTypeNode != null)
                     {
                         levelInfo[i].difficulty = objTypeNode.GetFloatValue("difficulty", 0);
@@ -590,9 +590,9 @@ namespace GalleNo.BreakfastManager
             XmlDocument doc = GetDocument(filename);
             if (doc != null)
             {
-                XmlElement rootNode = (XmlElement)doc["params"];
+                XmlElement rootNode = doc["params"];
                 {
-                    XmlElement objTypeNode = (XmlElement)rootNode["Customer"];
+                    XmlElement objTypeNode = rootNode["Customer"];
                     if (objTypeNode != null)
                     {
                         DefaultWaitingTime = objTypeNode.GetFloatValue("DefaultWaitingTime", 0);
@@ -601,7 +601,7 @@ namespace GalleNo.BreakfastManager
                     }
                 }
                 {
-                    XmlElement objTypeNode = (XmlElement)rootNode["ToasterDevice"];
+                    XmlElement objTypeNode = rootNode["ToasterDevice"];
                     if (objTypeNode != null)
                     {
                         Toaster_PrepareTime1 = objTypeNode.GetFloatValue("PrepareTime1", 0);
@@ -612,7 +612,7 @@ namespace GalleNo.BreakfastManager
                     }
                 }
                 {
-                    XmlElement objTypeNode = (XmlElement)rootNode["DrinkDevice"];
+                    XmlElement objTypeNode = rootNode["DrinkDevice"];
                     if (objTypeNode != null)
                     {
                         DrinkDevice_PrepareTime1 = objTypeNode.GetFloatValue("PrepareTime1", 0);
@@ -622,7 +622,7 @@ namespace GalleNo.BreakfastManager
                     }
                 }
                 {
-                    XmlElement objTypeNode = (XmlElement)rootNode["FryingPanDevice"];
+                    XmlElement objTypeNode = rootNode["FryingPanDevice"];
                     if (objTypeNode != null)
                     {
                         FryingPan_PrepareTime = objTypeNode.GetFloatValue("PrepareTime", 0);
@@ -630,7 +630,7 @@ namespace GalleNo.BreakfastManager
                     }
                 }
                 {
-                    XmlElement objTypeNode = (XmlElement)rootNode["Candy"];
+                    XmlElement objTypeNode = rootNode["Candy"];
                     if (objTypeNode != null)
                     {
                         candyBonusTime = objTypeNode.GetFloatValue("bonusTime", 0);
@@ -650,7 +650,7 @@ namespace GalleNo.BreakfastManager
             XmlDocument doc = GetDocument(filename);
             if (doc != null)
             {
-                XmlElement rootNode = (XmlElement)doc["params"];
+                XmlElement rootNode = doc["params"];
 
                 BMFoodPrefabs food = BMFoodPrefabs.GetFood();
                 BMFoodContainer[] foodPrefabs = food.containers;
@@ -660,14 +660,14 @@ namespace GalleNo.BreakfastManager
                 Debug.Log("LevelInfo:   T - czas   C - klienci   D - dania   I - skladniki   M - ruchy   P - cena bazowa   P1 - cena 1   P2 - cena 2   P3 - cena 3   P4 - cena 4");
                 for (int i = 0; i < levelInfo.Length; ++i)
                 {
-                    XmlElement objTypeNode = (XmlElement)rootNode["Level_" + (i + 1)];
+                    XmlElement objTypeNode = rootNode["Level_" + (i + 1)];
                     if (objTypeNode != null)
                     {
                         bool isExit = false;
                         int k = 0;
                         while (!isExit)
                         {
-                            XmlElement orderNode = (XmlElement)objTypeNode["Customer_" + (k + 1)];
+                            XmlElement orderNode = objTypeNode["Customer_" + (k + 1)];
                             if (orderNode != null)
                             {
                                 float order1 = orderNode.GetFloatValue("order_1", 0);
@@ -803,10 +803,10 @@ namespace GalleNo.BreakfastManager
         {
             maxInteriorUpgrade = 18f;
             interiorUpgrade = 0;
-            interiorUpgrade += (float)decorationUpgrade[BMDecorationParam.eWall].GetCurrentLevel();
-            interiorUpgrade += (float)decorationUpgrade[BMDecorationParam.ePlant].GetCurrentLevel();
-            interiorUpgrade += (float)decorationUpgrade[BMDecorationParam.eChair].GetCurrentLevel();
-            interiorUpgrade += (float)decorationUpgrade[BMDecorationParam.eLamp].GetCurrentLevel();
+            interiorUpgrade += decorationUpgrade[BMDecorationParam.eWall].GetCurrentLevel();
+            interiorUpgrade += decorationUpgrade[BMDecorationParam.ePlant].GetCurrentLevel();
+            interiorUpgrade += decorationUpgrade[BMDecorationParam.eChair].GetCurrentLevel();
+            interiorUpgrade += decorationUpgrade[BMDecorationParam.eLamp].GetCurrentLevel();
 
             for (int i = 1; i < 4; ++i)
             {

@@ -166,7 +166,7 @@ namespace GalleNo.BreakfastManager
                 }
             }
 
-            GameObject burntFood = (GameObject)Instantiate(BurntObject);
+            GameObject burntFood = Instantiate(BurntObject);
             BMGameplayManager.AddMoney(-GetContainer().GetComponent<BMFoodContainer>().price);
             burntFood.GetComponent<BMFoodContainer>().price = 0;
             Destroy(GetContainer());

@@ -38,7 +38,7 @@ namespace GalleNo.BreakfastManager
             }
 
 
-            float CurrentFrame = (float)((int)TrashFrames);
+            float CurrentFrame = (int)TrashFrames;
 
             if (TrashState == State.CloseHover)
             {
