@@ -203,7 +203,7 @@ namespace GalleNo.BurgerManager
 					waitingTime = startTime;
 				}
 			}
-			int num = faceTypes - (int)Mathf.Round(waitingTime / startTime * (float)faceTypes);
+			int num = faceTypes - (int)Mathf.Round(waitingTime / startTime * faceTypes);
 			if (currFace != num && num < faceTypes && num >= 0)
 			{
 				currFace = num;

@@ -152,7 +152,7 @@ namespace GalleNo.BurgerManager
                 }
             }
 
-            GameObject burntPizzaNew = (GameObject) GameObject.Instantiate(burntPizzaType);
+            GameObject burntPizzaNew = GameObject.Instantiate(burntPizzaType);
             BMGameplayManager.AddMoney(-GetContainer().GetComponent<BMFoodContainer>().price);
             burntPizzaNew.GetComponent<BMFoodContainer>().price = 0;
 

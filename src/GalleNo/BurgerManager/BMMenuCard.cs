@@ -60,7 +60,7 @@ public class BMMenuCard : MonoBehaviour {
 		for(int c = 0; c < size; c++)
 		{
 			if( dishes[c] != null && containers[c].CompareIngredients( temp ) ) 
-			return GameObject.Instantiate( dishes[c] ) as GameObject;
+			return GameObject.Instantiate( dishes[c] );
 		}		
 		return null;	
 	}
@@ -71,7 +71,7 @@ public class BMMenuCard : MonoBehaviour {
 		for(int c = 0; c < size; c++)
 		{
 			if( dishes[c] != null && containers[c].CompareIngredientsAndState( temp, state ) ) 
-			return GameObject.Instantiate( dishes[c] ) as GameObject;
+			return GameObject.Instantiate( dishes[c] );
 		}		
 		return null;	
 	}

@@ -75,7 +75,7 @@ public class BMOrderList : MonoBehaviour {
 		
 		for(int c = 0; c < orderCount; c++)
 		{
-			GameObject food = GameObject.Instantiate( this.orders[c], gameObject.transform.position + new Vector3( 0, foodSp - foodSpace*c, 0), Quaternion.identity ) as GameObject;
+			GameObject food = GameObject.Instantiate( this.orders[c], gameObject.transform.position + new Vector3( 0, foodSp - foodSpace*c, 0), Quaternion.identity );
 			food.transform.parent = gameObject.transform;
 			food.GetComponent<SpriteRenderer>().sortingOrder = layer + 1;
 		

@@ -228,7 +228,7 @@ namespace GalleNo.BurgerManager
                         particleRenderer.sortingOrder = burntSmokeLayer;
                     }
                 }
-                GameObject burntPizzaNew = (GameObject)GameObject.Instantiate(burntPizzaType);
+                GameObject burntPizzaNew = GameObject.Instantiate(burntPizzaType);
                 BMGameplayManager.AddMoney(-GetContainer().GetComponent<BMFoodContainer>().price);
                 burntPizzaNew.GetComponent<BMFoodContainer>().price = 0;
 

@@ -174,7 +174,7 @@ namespace GalleNo.BurgerManager
 				{
 					if (infinite || counter > 0)
 					{
-						SetContainer(Instantiate(ingredient) as GameObject);
+						SetContainer(Instantiate(ingredient));
 					}
 				}
 			}
@@ -384,7 +384,7 @@ namespace GalleNo.BurgerManager
 						}
 						else
 						{
-							BMHoldObject.SetContainer(gameObject, Instantiate(ingredient, position, Quaternion.identity) as GameObject);
+							BMHoldObject.SetContainer(gameObject, Instantiate(ingredient, position, Quaternion.identity));
 						}
 					}
 				}
@@ -706,7 +706,7 @@ namespace GalleNo.BurgerManager
 								}
 								else
 								{
-									BMHoldObject.SetContainer(gameObject, Instantiate(ingredient, destPlaceStore[i].transform.position, Quaternion.identity) as GameObject);
+									BMHoldObject.SetContainer(gameObject, Instantiate(ingredient, destPlaceStore[i].transform.position, Quaternion.identity));
 								}
 							}
 						}
@@ -748,7 +748,7 @@ namespace GalleNo.BurgerManager
 								}
 								else
 								{
-									BMHoldObject.SetContainer(gameObject, Instantiate(ingredient, destPlaceStore[i].transform.position, Quaternion.identity) as GameObject);
+									BMHoldObject.SetContainer(gameObject, Instantiate(ingredient, destPlaceStore[i].transform.position, Quaternion.identity));
 								}
 							}
 						}

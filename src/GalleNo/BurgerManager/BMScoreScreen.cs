@@ -83,8 +83,8 @@ namespace GalleNo.BurgerManager
 				tip = 0;
 			}
 
-			moneyText.text = "" + (int)money;
-			tipText.text = "" + (int)tip;
+			moneyText.text = "" + money;
+			tipText.text = "" + tip;
 
 			BMLevelInfo info = BMUserCareer.levelInfo [currentLevel];
 

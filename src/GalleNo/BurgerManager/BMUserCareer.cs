@@ -868,7 +868,7 @@ namespace GalleNo.BurgerManager
 			for (int i = 0; i < count; i++)
 				if (node.Attributes.Item(i).Name.Equals(name))
 				return float.Parse(node.Attributes.Item(i).Value, System.Globalization.CultureInfo.InvariantCulture);
-			return (float) 0;
+			return 0;
 		}
 	}
 }
