@@ -499,7 +499,7 @@ namespace GalleNo.PizzaManager
 			}
 
 			Vector3 pos = new Vector3(startPosition[newStartID].x, startPosition[newStartID].y, 0f);
-			GameObject prefab = Instantiate(customers[newCustomerID], pos, Quaternion.identity) as GameObject;
+			GameObject prefab = Instantiate(customers[newCustomerID], pos, Quaternion.identity);
 			PMCustomer customer = prefab.GetComponent<PMCustomer>();
 			customersList[id]=customer;
 			customer.SetManager(this);
@@ -659,7 +659,7 @@ namespace GalleNo.PizzaManager
 
 		public static GameObject GetOrderBackground()
 		{
-			GameObject orderPrefab = Instantiate(orderBG) as GameObject;
+			GameObject orderPrefab = Instantiate(orderBG);
 			return orderPrefab;
 		}
 
@@ -667,19 +667,19 @@ namespace GalleNo.PizzaManager
 		{
 			if(tip>0)
 			{
-				GameObject moneyPrefab = Instantiate(cashObj[1]) as GameObject;
+				GameObject moneyPrefab = Instantiate(cashObj[1]);
 				return moneyPrefab;
 			}
 			else
 			{
-				GameObject moneyPrefab = Instantiate(cashObj[0]) as GameObject;
+				GameObject moneyPrefab = Instantiate(cashObj[0]);
 				return moneyPrefab;
 			}
 		}
 
 		public static GameObject GetCustomerTimer()
 		{
-			GameObject timer = Instantiate(timerPrefab) as GameObject;
+			GameObject timer = Instantiate(timerPrefab);
 			timer.transform.parent = canvas.transform;
 			return timer;
 		}

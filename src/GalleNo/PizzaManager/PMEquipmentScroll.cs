@@ -28,7 +28,7 @@ namespace GalleNo.PizzaManager
             {
                 RectTransform rectTransform = scrollRect.gameObject.GetComponent<RectTransform>();
 
-                float maxY = ((float)items.Length) * 110.0f - rectTransform.rect.height;
+                float maxY = items.Length * 110.0f - rectTransform.rect.height;
                 float normalizedPosition = 1.0f - (110.0f * startActiveItem) / maxY;
 
                 normalizedPosition = normalizedPosition < 0 ? 0 : normalizedPosition;

@@ -128,7 +128,7 @@ namespace GalleNo.PizzaManager
 
             customerText.text = "" + PMGameplayManager.GetRemainderCustomers();
 
-            float progress = visibleMoney / (float)maxMoney;
+            float progress = visibleMoney / maxMoney;
             progress = progress > 1 ? 1 : progress < 0 ? 0 : progress;
 
             progressScore.fillAmount = progress;

@@ -65,9 +65,9 @@ namespace GalleNo.PizzaManager
 					for (int y = startItem; y < h; y++)
 					{
 						pixel = cameraTexture.GetPixel(x, y);
-						textureR[x, y] = (float)pixel.r;
-						textureG[x, y] = (float)pixel.g;
-						textureB[x, y] = (float)pixel.b;
+						textureR[x, y] = pixel.r;
+						textureG[x, y] = pixel.g;
+						textureB[x, y] = pixel.b;
 					}
 				}
 
@@ -86,7 +86,7 @@ namespace GalleNo.PizzaManager
 
 			interiorRenderer.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f); 
 			Sprite interiorSprite = new Sprite();
-			interiorSprite = Sprite.Create(cameraTexture, new Rect(0f, 0f, (float)renderTexture.width, (float)renderTexture.height), new Vector2(0.5f, 0.5f));
+			interiorSprite = Sprite.Create(cameraTexture, new Rect(0f, 0f, renderTexture.width, renderTexture.height), new Vector2(0.5f, 0.5f));
 
 			SpriteRenderer interiorSpriteRenderer = interiorRenderer.GetComponent<SpriteRenderer>();
 			interiorSpriteRenderer.sprite = interiorSprite;

@@ -137,7 +137,7 @@ namespace GalleNo.PizzaManager
 						StringTranslations.Add (StringList [j], value);
 					} else {
 						int valueLength = ReverseInt(dis.ReadInt32 ());
-						byte[] chars = dis.ReadBytes ((int)valueLength * 2);
+						byte[] chars = dis.ReadBytes (valueLength * 2);
 					}
 				}
 

@@ -53,7 +53,7 @@ namespace GalleNo.PizzaManager{
 			for (int i = 0; i < size; i++) {
 				if (dishes[i]!=null)
 				{ 
-					if (containers[i].CompareIngredients(temp)) return (GameObject)GameObject.Instantiate(dishes[i]);
+					if (containers[i].CompareIngredients(temp)) return GameObject.Instantiate(dishes[i]);
 				}
 			}
 			
@@ -65,7 +65,7 @@ namespace GalleNo.PizzaManager{
 			for (int i = 0; i < size; i++) {
 				if (dishes[i]!=null)
 				{ 
-					if (containers[i].CompareIngredientsAndState(temp, state)) return (GameObject)GameObject.Instantiate(dishes[i]);
+					if (containers[i].CompareIngredientsAndState(temp, state)) return GameObject.Instantiate(dishes[i]);
 				}
 			}
 			

@@ -67,7 +67,7 @@ namespace GalleNo.PizzaManager{
 			int size = orders.Length;
 			float initY = foodSpace * (size-1) / 2;
 			for (int i = 0; i < size; i++) {
-				GameObject obj = (GameObject)Instantiate(orders[i], this.gameObject.transform.position + new Vector3(0, initY - foodSpace * i, 0), Quaternion.identity);
+				GameObject obj = Instantiate(orders[i], this.gameObject.transform.position + new Vector3(0, initY - foodSpace * i, 0), Quaternion.identity);
 				obj.transform.parent = this.gameObject.transform;
 				obj.GetComponent<SpriteRenderer>().sortingOrder = layer + 1;
 				float scale = obj.GetComponent<PMFoodContainer>().GetScale() * foodScale;

@@ -255,7 +255,7 @@ ParticleSystemRenderer	particleRenderer;
 		        }
 
 		        // Burn the Pizza:
-		        GameObject temp = (GameObject) Instantiate(burntPizzaType);
+		        GameObject temp = Instantiate(burntPizzaType);
 				// Subtract some money since it's burnt.
 				PMGameplayManager.AddMoney(-GetContainer().GetComponent<PMFoodContainer>().price);
 				temp.GetComponent<PMFoodContainer>().price = 0;

@@ -185,7 +185,7 @@ public class PMUserCareer
 		int newUnlockListSize = newUnlockList.Count;
 		PlayerPrefs.SetInt("PM_NewEquipmentSize" , newUnlockListSize);
 		for(int i = 0; i < newUnlockListSize; ++i)	
-			PlayerPrefs.SetInt("PM_NewEquipment_" + (i+1) , (int) newUnlockList[i]);
+			PlayerPrefs.SetInt("PM_NewEquipment_" + (i+1) , newUnlockList[i]);
 		
 		//zapisywanie stanu samouczkow
 		PlayerPrefs.SetInt("PM_TutorialOvenBuy" , tutorialOvenBuy ? 1 : 0);
