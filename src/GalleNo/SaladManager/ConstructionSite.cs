@@ -213,7 +213,7 @@ namespace GalleNo.SaladManager
                     m_IsGrowEffect = true;
                     if (m_Particle != null)
                     {
-                        GameObject particle = (GameObject)GameObject.Instantiate(m_Particle, GetGrowEffectTargetObject().transform.position, Quaternion.identity);
+                        GameObject particle = GameObject.Instantiate(m_Particle, GetGrowEffectTargetObject().transform.position, Quaternion.identity);
                         particle.SetActive(true);
                     }
                 }
