@@ -539,7 +539,7 @@ namespace GalleNo.SushiManager
 			}
 			
 			Vector3 startPos = new Vector3(startPosition[randStartPosition].x, startPosition[randStartPosition].y, 0);
-			GameObject person =	Instantiate(customers[randCustomer], startPos, Quaternion.identity) as GameObject;
+			GameObject person =	Instantiate(customers[randCustomer], startPos, Quaternion.identity);
 			
 			BMCustomer customer = person.GetComponent<BMCustomer>();
 			
@@ -713,22 +713,22 @@ namespace GalleNo.SushiManager
 
 		public static GameObject GetOrderBackground()
 		{
-			return Instantiate(orderBG) as GameObject;
+			return Instantiate(orderBG);
         }
 
         public static GameObject GetObjectForMoney(int money , int tip)
 		{
 			if(tip > 0)
 			{
-				return Instantiate(cashObj[1]) as GameObject;
+				return Instantiate(cashObj[1]);
             }
 
-            return Instantiate(cashObj[0]) as GameObject;
+            return Instantiate(cashObj[0]);
         }
 
         public static GameObject GetCustomerTimer()
         {
-            GameObject obj = Instantiate(timerPrefab) as GameObject;
+            GameObject obj = Instantiate(timerPrefab);
             obj.transform.parent = canvas.transform;
             return obj;
         }

@@ -632,12 +632,12 @@ namespace GalleNo.SushiManager
 		
 		public static float GetEquipmentProgress()
 		{
-			return (float)equipmentUpgrade / (float)maxEquipmentUpgrade;
+			return equipmentUpgrade / maxEquipmentUpgrade;
 		}
 		
 		public static float GetInteriorProgress()
 		{
-			return (float)interiorUpgrade / (float)maxInteriorUpgrade;
+			return interiorUpgrade / maxInteriorUpgrade;
 		}
 		
 		public static float GetWaitingTime()
