@@ -51,7 +51,7 @@ namespace GalleNo
 					isGrowing = true;
 					if (growParticle != null)
 					{
-						GameObject particle = (GameObject)Instantiate(growParticle, transform.position, Quaternion.identity);
+						GameObject particle = Instantiate(growParticle, transform.position, Quaternion.identity);
 						particle.SetActive(true);
 					}
 				}
