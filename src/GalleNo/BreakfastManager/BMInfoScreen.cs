@@ -51,7 +51,7 @@ namespace GalleNo.BreakfastManager
 		{
 			BMSoundManager.PlaySound("menu1");
 			var temp = BMUserCareer.GetCurrentLevelID();
-			if (temp + 1 < 45 && BMUserCareer.levelInfo[temp + 1].available)
+			if (temp + 1 < BMUserCareer.maxLevel && BMUserCareer.levelInfo[temp + 1].available)
 				BMUserCareer.currentLevel++;
 			if (initID == 0)
 			{

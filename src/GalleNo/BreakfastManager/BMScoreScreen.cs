@@ -275,7 +275,7 @@ namespace GalleNo.BreakfastManager
         }
         void NextLevel()
         {
-            if (currentLevel + 1 < 45 && currentLevel + 1 == BMUserCareer.currentLevel)
+            if (currentLevel + 1 < BMUserCareer.maxLevel && currentLevel + 1 == BMUserCareer.currentLevel)
             {
                 if (BMUserCareer.levelInfo[currentLevel + 1].available)
                 {

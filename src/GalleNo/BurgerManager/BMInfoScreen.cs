@@ -61,7 +61,7 @@ namespace GalleNo.BurgerManager
             BMSoundManager.PlaySound("menu1");
 
             var curLevel = BMUserCareer.GetCurrentLevelID();
-            if (curLevel + 1 < 45 && BMUserCareer.levelInfo[curLevel + 1].available)
+            if (curLevel + 1 < BMUserCareer.maxLevel && BMUserCareer.levelInfo[curLevel + 1].available)
             {
                 BMUserCareer.currentLevel++;
             }

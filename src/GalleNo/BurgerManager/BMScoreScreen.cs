@@ -275,7 +275,7 @@ namespace GalleNo.BurgerManager
 
 		private void NextLevel ()
 		{
-			if (currentLevel + 1 < 45 && currentLevel + 1 == BMUserCareer.currentLevel && BMUserCareer.levelInfo [currentLevel + 1].available) {
+			if (currentLevel + 1 < BMUserCareer.maxLevel && currentLevel + 1 == BMUserCareer.currentLevel && BMUserCareer.levelInfo [currentLevel + 1].available) {
 				BMUserCareer.currentLevel++;
 			}
 		}

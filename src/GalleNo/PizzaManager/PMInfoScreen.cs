@@ -63,7 +63,7 @@ namespace GalleNo.PizzaManager
             PMSoundManager.PlaySound("menu1");
 
             int currentLevelID = PMUserCareer.GetCurrentLevelID();
-            if (currentLevelID + 1 < 45 && PMUserCareer.levelInfo[currentLevelID + 1].available)
+            if (currentLevelID + 1 < PMUserCareer.maxLevel && PMUserCareer.levelInfo[currentLevelID + 1].available)
             {
                 PMUserCareer.currentLevel++;
             }
