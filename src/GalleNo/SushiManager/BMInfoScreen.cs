@@ -62,7 +62,7 @@ namespace GalleNo.SushiManager
 			BMSoundManager.PlaySound("menu1");
 
 			int currentLevel = BMUserCareer.GetCurrentLevelID();
-			if ((currentLevel + 1) < 65)
+			if ((currentLevel + 1) < BMUserCareer.maxLevel)
 			{
 				if (BMUserCareer.levelInfo[currentLevel + 1].available)
 				{

@@ -341,7 +341,7 @@ namespace GalleNo.SushiManager
 
 		private void NextLevel()
 		{
-			if(currentLevel+1 < 65 && (currentLevel+1) == BMUserCareer.currentLevel)
+			if(currentLevel+1 < BMUserCareer.maxLevel && (currentLevel+1) == BMUserCareer.currentLevel)
 			{
 				if(BMUserCareer.levelInfo[currentLevel+1].available)
 				{
