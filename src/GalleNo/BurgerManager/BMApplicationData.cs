@@ -82,13 +82,8 @@ namespace GalleNo.BurgerManager
 		{
 			WWW www = new WWW(BMUserCareer.URL + "bm_gameTexts.txt");
 			yield return www;
-			if (!string.IsNullOrEmpty(www.error))
-			{
-				TextAsset textAsset = Resources.Load("bm_gameTexts") as TextAsset;
-				BMLanguagePack.Create(new MemoryStream(textAsset.bytes), lang);
-				yield break;
-			}
-			BMLanguagePack.Create(new MemoryStream(www.bytes), lang);
+
+			BMLanguagePack.Create(new MemoryStream(string.IsNullOrEmpty(www.error) ? www.bytes : (Resources.Load("bm_gameTexts") as TextAsset).bytes), lang);
 		}
 
 		public static void Quit()

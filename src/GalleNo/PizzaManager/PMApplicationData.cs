@@ -81,10 +81,7 @@ namespace GalleNo.PizzaManager
 
             yield return www;
 
-            if (string.IsNullOrEmpty(www.error))
-                PMLanguagePack.Create(new MemoryStream(www.bytes), lang);
-            else
-                PMLanguagePack.Create(new MemoryStream((Resources.Load("pm_gameTexts") as TextAsset).bytes), lang);
+            PMLanguagePack.Create(new MemoryStream(string.IsNullOrEmpty(www.error) ? www.bytes : (Resources.Load("pm_gameTexts") as TextAsset).bytes), lang);
         }
 
         public static void Quit()
