@@ -114,6 +114,7 @@ public class BreakfastGameplayTests : BreakfastTest
 		Assert.Contains("Are you sure you want to restart the level?", Player.Texts());
 		Player.Execute("tap NoButton");
 		Assert.Equal("br_gameplay", ActiveScene);
+		Object.FindObjectOfType<BMCustomerManager>().Reset();
 		Player.Execute("tap Restart");
 		Player.Execute("tap YesButton");
 		Assert.Equal("br_loading", ActiveScene);

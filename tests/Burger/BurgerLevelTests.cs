@@ -190,6 +190,7 @@ public class BurgerLevelTests : BurgerPlayTest
 		Wait();
 		Assert.Equal(BMScenesList.Gameplay, ActiveScene);
 		Assert.True(BMGameplayManager.pause);
+		Find<BMCustomerManager>().Reset();
 		pause.Restart();
 		Wait();
 		Find<BMYesNoScreen>().YesButton();

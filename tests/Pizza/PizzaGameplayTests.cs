@@ -216,6 +216,7 @@ public class PizzaGameplayTests : PizzaTest
 		Assert.Equal(PMScenesList.Gameplay, ActiveScene);
 		Assert.True(PMGameplayManager.pause);
 
+		Find<PMCustomerManager>().Reset();
 		Player.Tap("Restart");
 		UnityHost.Run(0.1f);
 		Player.Tap("YesButton");

@@ -163,6 +163,7 @@ public class SushiGameplayTests : SushiTest
 		Assert.Contains("Do you want to restart?", Player.Texts());
 		Player.Execute("tap NoButton");
 		Assert.Equal("sm_gameplay", ActiveScene);
+		Object.FindObjectOfType<BMCustomerManager>().Reset();
 		Player.Execute("tap Restart");
 		Player.Execute("tap YesButton");
 		Assert.Equal("sm_loading", ActiveScene);

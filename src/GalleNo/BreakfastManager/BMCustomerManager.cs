@@ -234,8 +234,8 @@ namespace GalleNo.BreakfastManager
 				for (int i = 0; i < randOrderList.Length; i++)
 				{
 					randOrderList[i].orderList.Clear();
-					randOrderList[i].orderList = null;
 					randOrderList[i].Clear();
+					randOrderList[i].orderList = null;
 					randOrderList[i] = null;
 				}
 			}
@@ -691,8 +691,8 @@ namespace GalleNo.BreakfastManager
 				for (int i = 0; i < randOrderList.Length; i++)
 				{
 					randOrderList[i].orderList.Clear();
-					randOrderList[i].orderList = null;
 					randOrderList[i].Clear();
+					randOrderList[i].orderList = null;
 					randOrderList[i] = null;
 				}
 			}

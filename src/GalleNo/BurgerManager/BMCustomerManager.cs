@@ -173,8 +173,8 @@ namespace GalleNo.BurgerManager {
 			if (randOrderList != null) {
 				for (int i = 0; i < randOrderList.Length; i++) {
 					randOrderList [i].orderList.Clear ();
-					randOrderList [i].orderList = null;
 					randOrderList [i].Clear ();
+					randOrderList [i].orderList = null;
 					randOrderList [i] = null;
 				}
 			}
@@ -483,8 +483,8 @@ namespace GalleNo.BurgerManager {
 			if (randOrderList != null) {
 				for (int i = 0; i < randOrderList.Length; i++) {
 					randOrderList [i].orderList.Clear ();
-					randOrderList [i].orderList = null;
 					randOrderList [i].Clear ();
+					randOrderList [i].orderList = null;
 					randOrderList [i] = null;
 				}
 			}

@@ -198,8 +198,8 @@ namespace GalleNo.PizzaManager
 				for(int i=0; i<randOrderList.Length; i++)
 				{
 					randOrderList[i].orderList.Clear();
-					randOrderList[i].orderList = null;
 					randOrderList[i].Clear();
+					randOrderList[i].orderList = null;
 					randOrderList[i] = null;
 				}
 			}
@@ -615,8 +615,8 @@ namespace GalleNo.PizzaManager
 				for(int i=0; i<randOrderList.Length; i++)
 				{
 					randOrderList[i].orderList.Clear();
-					randOrderList[i].orderList = null;
 					randOrderList[i].Clear();
+					randOrderList[i].orderList = null;
 					randOrderList[i] = null;
 				}
 			}

@@ -227,8 +227,8 @@ namespace GalleNo.SushiManager
                 for (int i = 0; i < randOrderList.Length; ++i)
                 {
                     randOrderList[i].orderList.Clear();
-                    randOrderList[i].orderList = null;
                     randOrderList[i].Clear();
+                    randOrderList[i].orderList = null;
                     randOrderList[i] = null;
                 }
             }
@@ -670,8 +670,8 @@ namespace GalleNo.SushiManager
                 for (int i = 0; i < randOrderList.Length; ++i)
                 {
                     randOrderList[i].orderList.Clear();
-                    randOrderList[i].orderList = null;
                     randOrderList[i].Clear();
+                    randOrderList[i].orderList = null;
                     randOrderList[i] = null;
                 }
             }
